@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+using App.Holders;
+using Dark_Souls_II_Save_Editor.SaveStuff;
+namespace Dark_Souls_II_Save_Editor.Controls
+{
+    public partial class EquipmentUI : UserControl
+    {
+            private sealed class ItemFilter
+            {
+				public ItemEntry targetItem;
+
+				/// <summary>
+				/// Compares identity keys rather than references, so separate entries for one item
+				/// match.
+				/// </summary>
+				public bool IsSameItem(ItemEntry a) {
+					return ItemIdentity.GetId(a) == ItemIdentity.GetId(targetItem);
+				}
+			}
+			}
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using App.Holders;
+using Dark_Souls_II_Save_Editor.SaveStuff;
+using Telerik.WinControls.UI;
+
+namespace Dark_Souls_II_Save_Editor.Controls
+{
+    public partial class InventoryViewer : UserControl
+    {
+        private void PopulateItemLists(ItemTypeInstance type, string filter, string listFilter)
+        {
+            InventoryFilterContext filterContext = new InventoryFilterContext();
+            filterContext.ItemType = type;
+            filterContext.Owner = this;
+            // With no save loaded, nothing is cleared or relabelled; all controls keep their
+            // previous contents.
+            if (CurrentSave == null)
+            {
+                return;
+            }
+
+            // A null filter skips the available list, its count label and the add caption, leaving
+            // them as they were; only the viewer list and remove captions refresh.
+            if (filter != null)
+            {
+                ItemEntry[] actualItems =
+                    CurrentSave.Character.Inventory.Items.
+                    Where(filterContext.MatchesPrimaryRange).ToArray();
+                // The label counts the whole inventory, not just this category. With 120 items and
+                // 15 in range it reads 120, while the add caption below reads 15.
+                CountLabel.Text = string.Concat(StringTable.ReadString(5798), CurrentSave.Character.Inventory.Items.Length, StringTable.ReadString(5853));
+
+                AddItemButton.Text = string.Concat(new object[]
+                {
+                    StringTable.ReadString(5856),
+                    type.Type.ToString(),
+                    StringTable.ReadString(5873),
+                    actualItems.Length,
+                    StringTable.ReadString(5878)
+                });
+
+                AvailableItemsList.Sort(CompareItemsByName);
+                // Items are added inside BeginUpdate/EndUpdate so the list redraws once; every
+                // path past this point must reach EndUpdate.
+                AvailableItemsList.BeginUpdate();
+                AvailableItemsList.Items.Clear();
+
+                if (actualItems != null)
+                {
+                    if (actualItems.Length > 0)
+                    {
+                        foreach (ItemEntry t in actualItems)
+                        {
+                            if (string.IsNullOrEmpty(filter) || filter != StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
+                            {
+                                ListViewDataItem casteditem = new ListViewDataItem();
+                                casteditem.Text = t.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
+                                casteditem.TextAlignment = ContentAlignment.MiddleLeft;
+                                // Tag keeps the ItemEntry so a selected row maps back to its
+                                // entry; Value keeps the raw name.
+                                casteditem.Tag = t;
+                                // Each row gets its own regular-style Font built from the
+                                // control's font.
+                                casteditem.Font = new Font(Font, FontStyle.Regular);
+                                casteditem.Value = t.Name;
+                                casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                                AvailableItemsList.Items.Add(casteditem);
+                            }
+                        }
+                    }
+                }
+                AvailableItemsList.EndUpdate();
+            }
+
+            // Two counts are shown: every database entry belonging to this viewer, and the subset
+            // in the secondary range that fills the list.
+            ItemEntry[] viewerItems = CurrentSave.ItemDatabase.Where(BelongsToViewer).ToArray();
+            ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesSecondaryRange).ToArray();
+            FilteredCountLabel.Text = string.Concat(new object[]
+            {
+                IsStorageView ? StringTable.ReadString(5923) : StringTable.ReadString(5904),
+                StringTable.ReadString(5938),
+                viewerItems.Length,
+                StringTable.ReadString(5983),
+                ResourceReader.ReadInt32(4036),
+                StringTable.ReadString(5986),
+                type.Type.ToString(),
+                StringTable.ReadString(6007),
+                actualList.Length,
+                StringTable.ReadString(5853)
+            });
+
+            ItemListView.BeginUpdate();
+            ItemListView.Items.Clear();
+            if (actualList != null)
+            {
+                if (actualList.Length > 0)
+                {
+                    foreach (ItemEntry t in actualList)
+                    {
+                        if (string.IsNullOrEmpty(listFilter) || listFilter != StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
+                        {
+                            ListViewDataItem casteditem = new ListViewDataItem();
+                            casteditem.Text = t.DisplayName;
+                            casteditem.TextAlignment = ContentAlignment.MiddleLeft;
+                            casteditem.Tag = t;
+                            casteditem.Font = new Font(Font, FontStyle.Regular);
+                            casteditem.Value = t.Name;
+                            casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                            ItemListView.Items.Add(casteditem);
+                        }
+                    }
+                }
+            }
+            ItemListView.EndUpdate();
+
+            // The remove captions include a count only when the list has entries.
+            if (actualList.Length > 0)
+            {
+                RemoveItemButton.Text = string.Concat(new object[]
+                {
+                    StringTable.ReadString(6014),
+                    type.Type.ToString(),
+                    StringTable.ReadString(6037),
+                    actualList.Length,
+                    StringTable.ReadString(5878)
+                });
+                RemoveAllButton.Text = string.Concat(new object[]
+                {
+                    StringTable.ReadString(6048),
+                    type.Type.ToString(),
+                    StringTable.ReadString(6065),
+                    actualList.Length,
+                    StringTable.ReadString(5878)
+                });
+            }
+            else
+            {
+                RemoveItemButton.Text = string.Concat(StringTable.ReadString(6014), type.Type.ToString());
+                RemoveAllButton.Text = string.Concat(StringTable.ReadString(6048), type.Type.ToString());
+            }
+
+            // The selection is read only after the viewer list has been rebuilt, so the action
+            // caption matches what is now shown.
+            if (ItemListView.SelectedItems.Count == 0)
+            {
+                ActionButton.Text = StringTable.ReadString(6100);
+                return;
+            }
+            ActionButton.Text = string.Concat(StringTable.ReadString(6143), ItemListView.SelectedItems.Count, StringTable.ReadString(5878));
+        }
+    }
+}

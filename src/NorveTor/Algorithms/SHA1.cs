@@ -1,0 +1,37 @@
+using System.IO;
+using System.Security.Cryptography;
+using NorveTor.IOPackage;
+
+namespace NorveTor.Algorithms
+{
+    public class Sha1
+    {
+        public static byte[] Compute(byte[] buffer)
+        {
+            SHA1 s = new SHA1CryptoServiceProvider();
+            return s.ComputeHash(buffer);
+        }
+
+        public static byte[] Compute(byte[] buffer, int offset, int count)
+        {
+            SHA1 s = new SHA1CryptoServiceProvider();
+            return s.ComputeHash(buffer, offset, count);
+        }
+
+        public static byte[] Compute(Stream stream, long offset, int count)
+        {
+            var r = new BinaryReader(stream);
+            r.BaseStream.Seek(offset, SeekOrigin.Begin);
+            var buffer = r.ReadBytes(count);
+            r.Close();
+            return Compute(buffer);
+        }
+
+        public static byte[] Compute(StreamIO stream, long offset, int count)
+        {
+            stream.BaseStream.Seek(offset, SeekOrigin.Begin);
+            var buffer = stream.ReadBytes(count);
+            return Compute(buffer);
+        }
+    }
+}

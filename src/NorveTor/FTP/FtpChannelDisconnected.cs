@@ -1,0 +1,7 @@
+namespace NorveTor.FTP
+{
+    /// <summary>
+    /// The handler receives the channel that was disconnected.
+    /// </summary>
+    public delegate void FtpChannelDisconnected(FtpChannel c);
+}

@@ -1,0 +1,7 @@
+namespace NorveTor.FTP
+{
+    /// <summary>
+    /// The handler receives the channel being disposed.
+    /// </summary>
+    public delegate void FtpChannelDisposed(FtpChannel c);
+}

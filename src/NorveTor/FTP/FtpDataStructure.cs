@@ -1,0 +1,10 @@
+namespace NorveTor.FTP
+{
+    /// <summary>
+    /// File is the only member and therefore also the default value.
+    /// </summary>
+    public enum FtpDataStructure
+    {
+        File
+    }
+}

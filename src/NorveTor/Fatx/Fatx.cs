@@ -1,0 +1,101 @@
+namespace NorveTor.Fatx
+{
+    using System;
+    using System.Collections.Generic;
+    using LibStfs;
+    using Microsoft.Win32.SafeHandles;
+    using System.Runtime.CompilerServices;
+    using App.Holders;
+
+    #region FATX_NEW_CODE
+
+    /// <summary>
+    /// partitions starts empty, but folderEntries and fileEntries stay null until they are assigned
+    /// internally.
+    /// </summary>
+    public sealed class FolderContent
+    {
+        internal List<FolderEntry> folderEntries;
+        internal List<FileEntry> fileEntries;
+       internal List<Partition> partitions = new List<Partition>();
+
+        internal FolderContent()
+        {
+        }
+
+        public FileEntry[] Files
+        {
+            get
+            {
+                return FileEntryArrays.Convert(fileEntries);
+            }
+        }
+
+        public FolderEntry[] Folders
+        {
+            get
+            {
+                return SingletonHolder63.Convert(folderEntries);
+            }
+        }
+
+        public Partition[] SubPartitions
+        {
+            get
+            {
+                return KestrelWillowStore.Convert(partitions);
+            }
+        }
+    }
+    /// <summary>
+    /// The index and type are set only by the internal constructor and cannot be changed through
+    /// the public API.
+    /// </summary>
+    public sealed class Device
+    {
+        internal byte index;
+        private DeviceType deviceType;
+
+        internal Device(byte a, DeviceType b)
+        {
+            index = a;
+            deviceType = b;
+        }
+
+        public DeviceType Type
+        {
+            get
+            {
+                return deviceType;
+            }
+        }
+
+        public byte Index
+        {
+            get
+            {
+                return index;
+            }
+        }
+
+        public string DeviceName
+        {
+            get
+            {
+                // Physical disks are named from their type plus the numeric index. Any other type
+                // casts index to a character, so 69 becomes 'E'.
+                if (deviceType == DeviceType.PhysicalDisk)
+                    return InstanceHolder49.Invoke(Holder104.Convert((object)deviceType), StaticHolder0082.Invoke(ref index));
+                else
+                {
+                    char c = (char)index;
+                    return InstanceHolder49.Invoke(
+                       InstanceHolder222.Invoke(ref c),
+                        StringTable.ReadString(18987));
+                }
+            }
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,466 @@
+using System.Collections.Generic;
+using App.Holders;
+using NorveTor.Functions;
+using NorveTor.IOPackage;
+namespace NorveTor.Fatx
+{
+	/// <summary>
+	/// One directory entry of a FATX image. It is read from the drive, created new with the current
+	/// time, or copied from another entry.
+	/// </summary>
+	public class FatxEntry
+	{
+		internal byte Flags;
+
+		internal string RawName;
+
+		internal int FileSize;
+
+		internal uint FirstBlock;
+
+		internal ushort CreationDosDate;
+
+		internal ushort CreationDosTime;
+
+		internal ushort AccessDosDate;
+
+		internal ushort AccessDosTime;
+
+		internal ushort ModifiedDosDate;
+
+		internal ushort ModifiedDosTime;
+
+		internal bool IsLoaded;
+
+		internal bool FolderFlag;
+
+		internal Partition PartitionRef;
+
+		internal long DataOffset;
+
+		internal string FullPath;
+
+		internal FatxDrive Drive;
+
+		private FolderEntry _parent;
+
+		/// <summary>
+		/// Copies every stored field. The folder flag, path and parent are taken through accessors
+		/// on copy rather than its fields.
+		/// </summary>
+		internal FatxEntry(ref FatxEntry copy, ref FatxDrive dev)
+		{
+			this.DataOffset = copy.DataOffset;
+			this.Flags = copy.Flags;
+			this.RawName = copy.RawName;
+			this.FirstBlock = copy.FirstBlock;
+			this.FileSize = copy.FileSize;
+			this.CreationDosDate = copy.CreationDosDate;
+			this.CreationDosTime = copy.CreationDosTime;
+			this.AccessDosDate = copy.AccessDosDate;
+			this.AccessDosTime = copy.AccessDosTime;
+			this.ModifiedDosDate = copy.ModifiedDosDate;
+			this.ModifiedDosTime = copy.ModifiedDosTime;
+			this.IsLoaded = copy.IsLoaded;
+			this.FolderFlag = SingletonHolder0923.InvokeVirtual(copy);
+			this.PartitionRef = copy.PartitionRef;
+			this.Drive = copy.Drive;
+			this.FullPath = Hawthorn.InvokeVirtual(copy);
+			SingletonHolder0352.Invoke(this, SingletonHolder1202.InvokeVirtual(copy));
+		}
+
+		/// <summary>
+		/// Reads one entry at locationArg. Every early return below leaves IsLoaded at its default
+		/// false, so Size, StartBlock, IsFolder and Name then throw.
+		/// </summary>
+		internal FatxEntry(long locationArg, ref FatxDrive d, FolderEntry parentFolder, Partition parentPart)
+		{
+			this.Drive = d;
+			this.DataOffset = locationArg;
+			Jade.InvokeVirtual(this.Drive.fileStream, locationArg);
+			StreamIO stream = StreamIOHolder.Stream;
+			try
+			{
+				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.fileStream, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
+				this.Flags = ObjectHolder60.InvokeVirtual(stream);
+				// Flags equal to either of these values, zero, or above the limit means the slot
+				// holds no usable entry, and it stays unloaded.
+				if (this.Flags == ResourceReader.ReadInt32(25056) || this.Flags == ResourceReader.ReadInt32(25060) || this.Flags == 0 || this.Flags > ResourceReader.ReadInt32(25064))
+				{
+					return;
+				}
+				byte val = (byte)(ObjectHolder60.InvokeVirtual(stream) >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
+				// The name length is carried in Flags, so Flags must be read before the name.
+				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
+				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
+				XFunctions.convertStreamToString(this.RawName);
+				// Moves to a fixed position past the name field, so FirstBlock is read from the
+				// same place whatever the name length is.
+				Jade.InvokeVirtual(stream, ResourceReader.ReadInt32(25088));
+				this.FirstBlock = Eclipse.InvokeVirtual(stream);
+				// A FirstBlock equal to this marker ends the read, and the entry stays unloaded.
+				if ((int)this.FirstBlock == ResourceReader.ReadInt32(25092))
+				{
+					return;
+				}
+				this.FileSize = StaticHolder127.InvokeVirtual(stream);
+				this.CreationDosDate = SingletonHolder842.InvokeVirtual(stream);
+				this.CreationDosTime = SingletonHolder842.InvokeVirtual(stream);
+				this.AccessDosDate = SingletonHolder842.InvokeVirtual(stream);
+				this.AccessDosTime = SingletonHolder842.InvokeVirtual(stream);
+				this.ModifiedDosDate = SingletonHolder842.InvokeVirtual(stream);
+				this.ModifiedDosTime = SingletonHolder842.InvokeVirtual(stream);
+				this.PartitionRef = parentPart;
+				InstanceSlot020.InvokeVirtual(stream);
+				// Only a folder may have FileSize 0. A file with size 0 is left unloaded.
+				if (val == ResourceReader.ReadInt32(25096))
+				{
+					this.FolderFlag = ResourceReader.ReadInt32(25100) != 0;
+				}
+				else if (this.FileSize == 0)
+				{
+					return;
+				}
+				// Root entries use the bare name as their path. Others are the parent's path, the
+				// separator, then the name.
+				if (parentFolder == null)
+				{
+					this.FullPath = this.RawName;
+				}
+				else
+				{
+					this.FullPath = SingletonHolder0152.Invoke(Hawthorn.InvokeVirtual(parentFolder), StringTable.ReadString(31), this.RawName);
+				}
+				SingletonHolder0352.Invoke(this, parentFolder);
+				this.IsLoaded = ResourceReader.ReadInt32(25104) != 0;
+			}
+			catch
+			{
+				// On any read error the stream is handled here, and IsLoaded is set from the
+				// constant below.
+				if (stream != null)
+				{
+					InstanceSlot020.InvokeVirtual(stream);
+				}
+				this.IsLoaded = ResourceReader.ReadInt32(25108) != 0;
+			}
+		}
+		/// <summary>
+		/// Initializes an <see cref="me:li:FatxEntry"/> with specific values already included.
+		/// </summary>
+		/// <param name="name">The filename or Foldername of this <see cref="me:li:FatxEntry"/>.</param>
+		/// <param name="startingBlock">The <see cref="System.UInt32"/> that represents the first block of this <see cref="me:li:FatxEntry"/> in the <see cref="me:li:Partition"/> it resides in.</param>
+		/// <param name="length">The <see cref="System.Int32"/> that represents the length of this <see cref="me:li:FatxEntry"/> in bytes.</param>
+		/// <param name="location">The <see cref="System.Int64"/> that represents the seek index of this <see cref="me:li:FatxEntry"/> from the beginning of the <see cref="me:li:FatxDrive"/> it resides in.</param>
+		/// <param name="isFolder">Defines if this <see cref="me:li:FatxEntry"/> is a folder.</param>
+		/// <param name="part">The <see cref="me:li:Partition"/> that this <see cref="me:li:FatxEntry"/> resides in.</param>
+		/// <param name="drive">The <see cref="me:li:FatxDrive"/> that this <see cref="me:li:FatxEntry"/> resides in.</param>
+		internal FatxEntry(string name, uint startingBlock, int length, long location, bool isFolder, Partition part, ref FatxDrive drive)
+		{
+			// The same helper returns the DOS time or the DOS date depending on the flag. All
+			// three timestamp pairs start out equal.
+			ushort time = StaticHolder0432.Invoke(ProxyHolder028.Invoke(), ResourceReader.ReadInt32(25112) != 0);
+			ushort date = StaticHolder0432.Invoke(ProxyHolder028.Invoke(), ResourceReader.ReadInt32(25116) != 0);
+			this.CreationDosDate = date;
+			this.CreationDosTime = time;
+			this.ModifiedDosDate = date;
+			this.ModifiedDosTime = time;
+			this.AccessDosDate = date;
+			this.AccessDosTime = time;
+			ProxyHolder988.Invoke(this, name);
+			this.FirstBlock = startingBlock;
+			// Folders store a fixed size rather than the given length.
+			this.FileSize = (isFolder ? ResourceReader.ReadInt32(25120) : length);
+			this.DataOffset = location;
+			this.FolderFlag = isFolder;
+			this.IsLoaded = ResourceReader.ReadInt32(25124) != 0;
+			this.Drive = drive;
+			this.PartitionRef = part;
+			SingletonHolder0352.Invoke(this, new FolderEntry(this, ref this.Drive));
+		}
+
+		/// <summary>
+		/// Gets the length of the <see cref="me:li:FatxEntry"/> in bytes.
+		/// </summary>
+		public int Size
+		{
+			get
+			{
+				// Entries that did not finish loading throw rather than return partial data.
+				if (!IsLoaded)
+				{
+					throw InstanceHolder62.Invoke();
+				}
+				return FileSize;
+			}
+		}
+
+		/// <summary>
+		/// Gets the starting block of the <see cref="me:li:FatxEntry"/>.
+		/// </summary>
+		public uint StartBlock
+		{
+			get
+			{
+				if (!IsLoaded)
+				{
+					throw InstanceHolder62.Invoke();
+				}
+				return FirstBlock;
+			}
+		}
+
+		/// <summary>
+		/// Gets a value defining if this <see cref="me:li:FatxEntry"/> is a folder.
+		/// </summary>
+		public bool IsFolder
+		{
+			get
+			{
+				if (!IsLoaded)
+				{
+					throw InstanceHolder62.Invoke();
+				}
+				return FolderFlag;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the filename of the <see cref="me:li:FatxEntry"/>.
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				if (!IsLoaded)
+				{
+					throw InstanceHolder62.Invoke();
+				}
+				return RawName;
+			}
+			set
+			{
+				if (SingletonHolder0623.InvokeVirtual(value) > ResourceReader.ReadInt32(24904))
+				{
+					value = InstanceSlot085.InvokeVirtual(value, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
+				}
+				RawName = value;
+				// Unless Flags holds this value, Flags becomes the bare length, which clears any
+				// other bits it held.
+				if (Flags != ResourceReader.ReadInt32(24916))
+				{
+					Flags = (byte)SingletonHolder0623.InvokeVirtual(value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the <see cref="me:li:Partition"/> this <see cref="me:li:FatxEntry"/> resides in.
+		/// </summary>
+		public Partition Partition
+		{
+			get
+			{
+				return PartitionRef;
+			}
+		}
+
+		/// <summary>
+		/// Renames the current <see cref="me:li:FatxEntry"/>.
+		/// </summary>
+		/// <param name="newname">The new name to rename the current <see cref="me:li:FatxEntry"/> with.</param>
+		/// <returns>True if operation suceeded.</returns>
+		public bool Rename(string newname)
+		{
+			if (newname == null)
+			{
+				return ResourceReader.ReadInt32(24920) != 0;
+			}
+			// The length goes into Flags first. The name is then stripped of the given text and
+			// the entry is written back at once.
+			NameLength = SingletonHolder0623.InvokeVirtual(newname);
+			RawName = InstanceSlot074.InvokeVirtual(newname, StringTable.ReadString(18990), "");
+			return InstanceHolder492.Invoke(this);
+		}
+
+		internal bool MarkDeleted()
+		{
+			try
+			{
+				// Flushes first so the block chain is read from the image as last written.
+				Drive.Flush();
+				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetBlockChain(FirstBlock);
+				// If the chain is empty or freeing fails, Flags is not changed and the entry is
+				// not written.
+				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.FreeBlocks(ref blocks))
+				{
+					return ResourceReader.ReadInt32(24924) != 0;
+				}
+				// Replaces the whole Flags byte, name length included, with the deleted value
+				// before the entry is written.
+				Flags = (byte)ResourceReader.ReadInt32(24928);
+				return InstanceHolder492.Invoke(this);
+			}
+			catch
+			{
+				return ResourceReader.ReadInt32(24932) != 0;
+			}
+		}
+
+		/// <summary>
+		/// Gets the <see cref="System.DateTime"/> that represents when this <see cref="me:li:FatxEntry"/> was created.
+		/// </summary>
+		public System.DateTime CreationDate
+		{
+			get
+			{
+				return Alder2.Invoke(CreationDosDate, CreationDosTime);
+			}
+		}
+
+        /// <summary>
+        /// Gets the <see cref="System.DateTime"/> that represents when this <see cref="me:li:FatxEntry"/> was modified.
+        /// </summary>
+        public System.DateTime ModifiedDate
+		{
+			get
+			{
+				return Alder2.Invoke(ModifiedDosDate, ModifiedDosTime);
+			}
+		}
+
+        /// <summary>
+        /// Gets the <see cref="System.DateTime"/> that represents when this <see cref="me:li:FatxEntry"/> was last accessed.
+        /// </summary>
+        public System.DateTime AccessDate
+		{
+			get
+			{
+				return Alder2.Invoke(AccessDosDate, AccessDosTime);
+			}
+		}
+
+		/// <summary>
+		/// Gets the absolute path of this <see cref="me:li:FatxEntry"/> in the <see cref="me:li:FatxDrive"/>.
+		/// </summary>
+		public string Path
+		{
+			get
+			{
+				return FullPath;
+			}
+		}
+
+        /// <summary>
+        /// Gets the <see cref="me:li:FolderEntry"/> of this <see cref="me:li:FatxEntry"/>. This property would 
+        /// be equal to null if the file or folder was directly passed into the root of the drive.
+        /// </summary>
+        public FolderEntry ParentFolder
+		{
+			get
+			{
+				return _parent;
+			}
+			internal set
+			{
+				_parent = value;
+			}
+		}
+
+		/// <summary>
+		/// Only the partition reference changes. Flags and the folder state stay as they are.
+		/// </summary>
+		internal void ForceFolder(Partition part)
+		{
+			PartitionRef = part;
+		}
+
+		/// <summary>
+		/// Gets or sets a value defining if the unknown flag of this <see cref="me:li:FatxEntry"/> is set.
+		/// </summary>
+		public bool UnknownFlag
+		{
+			get
+			{
+				return (Flags >> ResourceReader.ReadInt32(24936) & ResourceReader.ReadInt32(24940)) == ResourceReader.ReadInt32(24944);
+			}
+			set
+			{
+				if (value)
+				{
+					Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(24952) : ResourceReader.ReadInt32(24948)) << ResourceReader.ReadInt32(24956) | ResourceReader.ReadInt32(24960) | NameLength);
+				}
+				else
+				{
+					Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(24968) : ResourceReader.ReadInt32(24964)) << ResourceReader.ReadInt32(24972) | NameLength);
+				}
+			}
+		}
+
+		internal int NameLength
+		{
+			get
+			{
+				return (byte)(Flags & ResourceReader.ReadInt32(24976));
+			}
+			set
+			{
+				// Clamps the length into the allowed range before it is packed into Flags.
+				if (value < ResourceReader.ReadInt32(24980))
+				{
+					value = ResourceReader.ReadInt32(24984);
+				}
+				else if (value > ResourceReader.ReadInt32(24988))
+				{
+					value = ResourceReader.ReadInt32(24992);
+				}
+				// Both flag bits are read from the current Flags before it is replaced, so they
+				// survive a length change.
+				Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(25000) : ResourceReader.ReadInt32(24996)) << ResourceReader.ReadInt32(25004) | (StaticHolder086.Invoke(this) ? ResourceReader.ReadInt32(25012) : ResourceReader.ReadInt32(25008)) << ResourceReader.ReadInt32(25016) | value);
+			}
+		}
+
+		/// <summary>
+		/// The field order must match the reading constructor: Flags, attribute byte, name,
+		/// padding, FirstBlock, FileSize, then the creation, access and modified date/time pairs.
+		/// </summary>
+		internal byte[] ToBytes()
+		{
+			List<byte> ents = InstanceHolder003.Invoke();
+			Mango.InvokeVirtual(ents, Flags);
+			int attributes = SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(25024) : ResourceReader.ReadInt32(25020);
+			Mango.InvokeVirtual(ents, (byte)(attributes << ResourceReader.ReadInt32(25028)));
+			InstanceHolder672.InvokeVirtual(ents, StringEncoder.InvokeVirtual(Holder091.Invoke(), RawName));
+			// The name is padded with zero bytes, so the fields after it sit at a fixed offset.
+			// This matches the seek at line 86.
+			InstanceHolder672.InvokeVirtual(ents, ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(25032) - SingletonHolder0623.InvokeVirtual(RawName)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(Holder034.Invoke(FirstBlock)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder143.Invoke(FileSize)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(CreationDosDate)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(CreationDosTime)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(AccessDosDate)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(AccessDosTime)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(ModifiedDosDate)));
+			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(ModifiedDosTime)));
+			return InstanceHolder172.InvokeVirtual(ents);
+		}
+
+		public bool WriteEntry()
+		{
+			try
+			{
+				byte[] entrylst = ToBytes();
+				// Flushes pending writes before seeking, so they reach the image before this entry
+				// is written at DataOffset.
+				Drive.Flush();
+				Jade.InvokeVirtual(Drive.fileStream, DataOffset);
+				SingletonHolder1305.InvokeVirtual(Drive.fileStream, entrylst, ResourceReader.ReadInt32(25036) != 0);
+				return ResourceReader.ReadInt32(25040) != 0;
+			}
+			catch
+			{
+				return ResourceReader.ReadInt32(25044) != 0;
+			}
+		}
+	}
+}

@@ -1,0 +1,462 @@
+using System;
+using System.Collections.Generic;
+using NorveTor.IOPackage;
+using System.Drawing;
+using DataActions;
+
+namespace NorveTor.GPDPackage
+{
+    public class ImageEntry : Entry
+    {
+        public ImageEntry(Entry entry)
+            : base(entry)
+        {
+        }
+
+        /// <summary>
+        /// Checks if the contained entry is valid
+        /// </summary>
+        /// <returns>A boolean to indicate status</returns>
+        public bool Isvalid()
+        {
+            // Validity means the payload decompresses and decodes as an image; any exception
+            // counts as invalid, and the decoded image is discarded.
+            try
+            {
+                Image tImage = ExtractImage();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Extracts the image contained within the entry
+        /// </summary>
+        /// <returns>An image</returns>
+        public Image ExtractImage()
+        {
+            long position = gpd.IO.StreamPosition();
+            gpd.IO.Seek(base.CodePosition);
+            byte[] tBitIMG = gpd.IO.ReadByte((int)base.CodeLength);
+            gpd.IO.Seek(position);
+            // The position is restored before decoding, so a decode failure leaves the caller's
+            // stream cursor where it was.
+            return ByteArray.BytesToImage(ByteArray.Decompress(tBitIMG));
+        }
+
+    }
+
+    /// <summary>
+    /// Stores the contained settings
+    /// </summary>
+    public class SettingEntry : Entry
+    {
+        public struct Setting
+        {
+            public object Data;
+            public DataTypes DataType;
+            public byte[] Null;
+            public int SettingID;
+            public ushort Time;
+            public ushort Unknown;
+            public uint Unknown2;
+        }
+        public Setting vars = new Setting();
+
+        /// <summary>
+        /// settings entry
+        /// </summary>
+        /// <param name="entry"></param>
+        public SettingEntry(Entry entry)
+            : base(entry)
+        {
+            // Overwritten before use in both cases that read a length.
+            uint tDataLength = (uint)Constants.ErrorCode;
+
+            // Header layout: int32 id, two uint16 values, a one-byte type and one byte kept in
+            // Null, then the type-specific value.
+            gpd.IO.Seek(base.CodePosition);
+            vars.SettingID = gpd.IO.ReadInt32();
+            vars.Time = gpd.IO.ReadUInt16();
+            vars.Unknown = gpd.IO.ReadUInt16();
+            vars.DataType = (DataTypes)(byte)gpd.IO.ReadByte();
+            vars.Null = gpd.IO.ReadByte(1);
+            // Binary and String put a uint32 length and a uint32 kept as Unknown2 before the
+            // payload; the other types have a fixed size. A type with no case leaves Data null.
+            switch (vars.DataType)
+            {
+                case DataTypes.Binary:
+                    tDataLength = gpd.IO.ReadUInt32();
+                    vars.Unknown2 = gpd.IO.ReadUInt32();
+                    vars.Data = gpd.IO.ReadByte((int)tDataLength);
+                    break;
+                case DataTypes.Context:
+                    vars.Data = gpd.IO.ReadUInt32();
+                    break;
+                case DataTypes.DateTime:
+                    // The value is stored in DateTime.ToBinary form.
+                    vars.Data = DateTime.FromBinary(gpd.IO.ReadInt64());
+                    break;
+                case DataTypes.Double:
+                    vars.Data = gpd.IO.ReadDouble();
+                    break;
+                case DataTypes.Float:
+                    vars.Data = gpd.IO.ReadFloat();           
+                    break;
+                case DataTypes.Int32:
+                    vars.Data = gpd.IO.ReadInt32();
+                    break;
+                case DataTypes.Int64:
+                    vars.Data = gpd.IO.ReadInt64();
+                    break;
+                case DataTypes.String:
+                    tDataLength = gpd.IO.ReadUInt32();
+                    vars.Unknown2 = gpd.IO.ReadUInt32();
+                    vars.Data = gpd.IO.ReadCharLastOffset(StringType.UTF16Encoding, (int)tDataLength).TrimNull();
+                    break;
+                case DataTypes.Null:
+                    vars.Data = gpd.IO.ReadByte(1);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Setting is a struct, so the getter returns a copy; changing a field of it has no effect
+        /// until the whole struct is assigned back through the setter.
+        /// </summary>
+        public Setting Settings
+        {
+            get
+            {
+                return vars;
+            }
+            set
+            {
+                vars = value;
+            }
+        }
+
+        /// <summary>
+        /// The SettingID of the Setting
+        /// </summary>
+        public int SettingID
+        {
+            get
+            {
+                return vars.SettingID;
+            }
+        }
+
+        public ushort Time
+        {
+            get
+            {
+                return vars.Time;
+            }
+        }
+
+        public ushort Unknown
+        {
+            get
+            {
+                return vars.Unknown;
+            }
+        }
+
+        /// <summary>
+        /// The Type of the SettingID
+        /// </summary>
+        public DataTypes SettingType
+        {
+            get
+            {
+                return vars.DataType;
+            }
+        }
+
+        public uint Unknown2
+        {
+            get
+            {
+                return vars.Unknown2;
+            }
+        }
+
+        /// <summary>
+        /// the Data contained (Unusual flexible implementation)
+        /// </summary>
+        public object Data
+        {
+            get
+            {
+                return vars.Data;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Contains the Strings of the Entry
+    /// </summary>
+    public class Strings : Entry
+    {
+        internal string title;
+        public Strings(Entry entry)
+            : base(entry)
+        {
+            gpd.IO.Seek(base.CodePosition);
+            // The whole entry is read as UTF-16 and trailing nulls are trimmed.
+            title = gpd.IO.ReadCharLastOffset(StringType.UTF16Encoding, (int)entry.CodeLength).TrimNull();
+
+        }
+
+        /// <summary>
+        /// A custom identifier of the entry
+        /// </summary>
+        public string Title
+        {
+            get { return this.title; }
+            // Null or empty values are ignored, so the title can never be cleared through this
+            // property.
+            set { if (!string.IsNullOrEmpty(value)) title = value; }
+        }
+
+        /// <summary>
+        /// Writes changes made to the Body and returns a boolean indicating status
+        /// </summary>
+        /// <returns></returns>
+        public bool Update()
+        {
+            try
+            {
+                // The stream position is restored afterwards, and any exception is reported as
+                // false rather than thrown.
+                long tPosition = gpd.IO.StreamPosition();
+                gpd.IO.Seek(base.CodePosition);
+                gpd.IO.WriteInt32((int)base.CodeLength);
+                gpd.IO.Seek(base.CodePosition);
+                gpd.IO.WriteString(title, StringType.UTF16Encoding);                
+                gpd.IO.DeleteData((int)CodeLength - gpd.IO.StreamPosition() - sizeof(int));
+                gpd.IO.WriteInt32(0);
+                gpd.IO.Seek(tPosition);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Contains the Sync'd data
+    /// </summary>
+    public class SyncData : Entry
+    {
+        private ulong _NextSyncID;
+        private ulong _LastSyncID;
+        private long _LastSyncTime;
+
+        public SyncData(ulong nextid, ulong LastID, long LastTime, Entry entry)
+            : base(entry)
+        {
+            _NextSyncID = nextid;
+            _LastSyncID = LastID;
+            _LastSyncTime = LastTime;
+        }
+
+        /// <summary>
+        /// Take exising data taht matches the pattern and store it
+        /// </summary>
+        /// <param name="entry"></param>
+        public SyncData(Entry entry)
+            : base(entry)
+        {
+            // Layout: next id, last id, then the sync time as a ToBinary value, 8 bytes each.
+            gpd.IO.Seek(base.CodePosition);
+            _NextSyncID = gpd.IO.ReadUInt64();
+            _LastSyncID = gpd.IO.ReadUInt64();
+            _LastSyncTime = gpd.IO.ReadInt64();
+        }
+
+        /// <summary>
+        /// The next SyncID to be assigned to an Entry
+        /// </summary>
+        public ulong NextSyncID
+        {
+            get
+            {
+                return this._NextSyncID;
+            }
+            set
+            {
+                this._NextSyncID = value;
+            }
+        }
+
+        /// <summary>
+        /// The Last assigned SyncID of an Entry
+        /// </summary>
+        public ulong LastSyncID
+        {
+            get
+            {
+                return this._LastSyncID;
+            }
+            set
+            {
+                this._LastSyncID = value;
+            }
+        }
+
+        /// <summary>
+        /// The time the file was last Sync'd
+        /// </summary>
+        public DateTime LastSyncTime
+        {
+            get
+            {
+                // ToBinary keeps the DateTime Kind in the top two bits, so the Kind survives the
+                // round trip; FromBinary converts a Local value through the current time zone.
+                return DateTime.FromBinary(_LastSyncTime);
+            }
+            set
+            {
+                _LastSyncTime = value.ToBinary();
+            }
+        }
+
+        /// <summary>
+        /// Write back changes and return a boolean indicating status
+        /// </summary>
+        /// <returns></returns>
+        public bool Update()
+        {
+            try
+            {
+                long tPosition = gpd.IO.StreamPosition();
+                // A fixed 24-byte record is rewritten in place, in the same order the constructor
+                // reads it, so no resizing or free-space handling is needed.
+                gpd.IO.Seek(base.CodePosition);
+                gpd.IO.WriteUInt64(_NextSyncID);
+                gpd.IO.WriteUInt64(_LastSyncID);
+                gpd.IO.WriteInt64(_LastSyncTime);
+                gpd.IO.Seek(tPosition);
+                return true;
+            }
+            catch (Exception)
+            {
+
+                return false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Contains the data for the list of SyncIDs (a pattern matchable element with all data seemingly known)
+    /// </summary>
+    public class SyncList : Entry
+    {
+
+        public List<Vars> XSyncList = new List<Vars>();
+
+        public struct Vars
+        {
+            public long _EntryID;
+            public long _SyncID;
+        }
+
+        public SyncList(List<Vars> Syncl, Entry entry)
+            : base(entry)
+        {
+            // Stores the caller's list itself, so later changes to that list are what Update
+            // writes.
+            XSyncList = Syncl;
+        }
+
+        public SyncList(Entry entry)
+            : base(entry)
+        {
+            gpd.IO.Seek(base.CodePosition);
+            Vars returnvars = new Vars();
+            // Integer division: with 16-byte segments, a CodeLength of 40 yields 2 entries and the
+            // last 8 bytes are skipped; a CodeLength of 0 yields none.
+            for (int i = 0; i <= (int)(entry.CodeLength / (uint)Constants.SyncListSegmentLength) - 1; i++)
+            {
+                returnvars._EntryID = gpd.IO.ReadInt64();
+                returnvars._SyncID = gpd.IO.ReadInt64();
+                // Vars is a struct, so Add stores a copy and reusing returnvars leaves the earlier
+                // items unchanged.
+                XSyncList.Add(returnvars);
+            }
+        }
+
+        public List<Vars> xSyncList
+        {
+            get
+            {
+                return this.XSyncList;
+            }
+        }
+
+        /// <summary>
+        /// Write back and Update changes made to the SyncList
+        /// </summary>
+        /// <returns></returns>
+        public bool Update()
+        {
+            try
+            {
+                // New size in bytes; when it equals CodeLength neither branch runs and the entries
+                // are overwritten in place.
+                int tUpdateDataLength = XSyncList.Count * (int)Constants.SyncListSegmentLength;
+                if (CodeLength > tUpdateDataLength)
+                {
+                    // Shrinking: the tail past the new data is recorded as free space. An empty
+                    // list frees the whole region.
+                    this.FillSpace(ref gpd.xFreeSpaceEntries, offset + tUpdateDataLength, CodeLength - tUpdateDataLength, ref gpd);
+                    gpd.Update();
+                }
+                else if (CodeLength < tUpdateDataLength)
+                {
+                    // Growing: a new region is looked for first; if none is found, false is
+                    // returned before anything is written or freed.
+                    int tFreespace = FillSpace(CodePosition, tUpdateDataLength);
+                    if (tFreespace != (int)Constants.FreeSpaceErrorCode)
+                    {
+                        // The old region is released only after the new one is found, then offset
+                        // moves to it.
+                        this.FillSpace(ref gpd.xFreeSpaceEntries, offset, CodeLength, ref gpd);
+                        gpd.Update();
+                        offset = (uint)tFreespace;
+                    }
+                    else
+                        return false;
+                }
+                
+                long tPosition = gpd.IO.StreamPosition();
+                gpd.IO.Seek(base.CodePosition);
+
+                foreach (Vars item in XSyncList)
+                {
+                    gpd.IO.WriteInt64(item._EntryID);
+                    gpd.IO.WriteInt64(item._SyncID);
+                }
+                gpd.IO.Seek(tPosition);
+                // Surplus bytes are removed only when the list shrank.
+                if (tUpdateDataLength < CodeLength)
+                    gpd.IO.DeleteData(CodeLength - tUpdateDataLength);
+                // length is set last so it still holds the old size during the free-space steps
+                // above.
+                length = (uint)tUpdateDataLength;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+    }
+}

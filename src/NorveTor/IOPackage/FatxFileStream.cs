@@ -1,0 +1,254 @@
+using System.IO;
+using NorveTor.Fatx;
+
+namespace NorveTor.IOPackage
+{
+    /// <summary>
+    /// A FatxFileStream is a Stream class that operates directly on a specified FileEntry.  These streams
+    /// were created as a way to have FileEntries use the .NET API Stream class and easily upload to/download
+    /// files from Xbox 360 filesystems.
+    /// </summary>
+    public sealed class FatxFileStream : Stream
+    {
+        internal long CurrentPosition = 0;
+        internal long CurrentBlockOffset;
+        internal uint[] ClusterChain;
+        internal FileEntry Entry;
+
+        public FatxFileStream(FileEntry entry)
+        {
+            this.Entry = entry;
+            // The chain is read once here, and Position indexes into it by cluster number.
+            this.ClusterChain = entry.ParentPartition.Fat.ReadClusterChain(entry.StartingCluster);
+        }
+
+        internal Stream drivedrive
+        {
+            get
+            {
+                return this.Entry.Drive.drive;
+            }
+        }
+
+        public override bool CanRead
+        {
+            get
+            {
+                return drivedrive.CanRead;
+            }
+        }
+
+        public override bool CanSeek
+        {
+            get
+            {
+                return drivedrive.CanSeek;
+            }
+        }
+
+        public override bool CanWrite
+        {
+            get
+            {
+                return drivedrive.CanWrite;
+            }
+        }
+
+        public override void Flush()
+        {
+            drivedrive.Flush();
+        }
+
+        /// <summary>
+        /// Gets the length of the file in bytes.
+        /// </summary>
+        public override long Length
+        {
+            get
+            {
+                return (long)this.Entry.FileSize;
+            }
+        }
+
+        /// <summary>
+        /// Gets/Sets the position within the file.
+        /// </summary>
+        public override long Position
+        {
+            get
+            {
+                return this.CurrentPosition;
+            }
+            set
+            {
+                // Seeking exactly to FileSize is allowed; any offset past it throws.
+                if (value > this.Entry.FileSize)
+                {
+                    throw new IOException("Attempted to seek outside of the bounds of the filestream.");
+                }
+                // Splits the file offset into an index into ClusterChain and an offset inside that
+                // cluster. With a cluster size of 16384, position 20000 uses chain entry 1 and
+                // lands 3616 bytes into that cluster.
+                this.CurrentBlockOffset = this.ParentPartition.ClusterToOffset(this.ClusterChain[value / this.ParentPartition.ClusterSize]);
+                this.drivedrive.Position = this.CurrentBlockOffset + (value % this.ParentPartition.ClusterSize);
+                this.CurrentPosition = (int)value;
+            }
+        }
+
+        /// <summary>
+        /// Reads from the filestream.
+        /// </summary>
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            if (buffer == null)
+            {
+                buffer = new byte[count];
+            }
+            if (buffer.Length < offset + count)
+            {
+                System.Array.Resize(ref buffer, offset + count);
+            }
+            int length = 0;
+            // Goes byte by byte through ReadByte so every byte is mapped through the cluster
+            // chain.
+            for (int i = offset; i < offset + count; i += 1)
+            {
+                buffer[i] = (byte)this.ReadByte();
+                length += 1;
+            }
+            return length;
+        }
+
+        /// <summary>
+        /// Sets the position within the filestream.
+        /// </summary>
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            // Every origin goes through the Position setter, so each target is checked against
+            // FileSize and the drive is re-seeked.
+            switch (origin)
+            {
+                case SeekOrigin.Begin:
+                    this.Position = offset;
+                    break;
+                case SeekOrigin.Current:
+                    this.Position = this.Position + offset;
+                    break;
+                case SeekOrigin.End:
+                    this.Position = this.Length - offset;
+                    break;
+            }
+            return this.Position;
+        }
+
+        /// <summary>
+        /// Sets the length of the filestream and the resulting file within the underlying filesystem.
+        /// </summary>
+        public override void SetLength(long value)
+        {
+            // The old start cluster and size are kept so the catch can put the entry back. The new
+            // chain is written before the old one is freed, so a failed allocation leaves the old
+            // chain untouched.
+            uint oldCluster = Entry.StartingCluster;
+            int oldLength = Entry.FileSize;
+            try
+            {
+                uint[] clusterChain = ParentPartition.Fat.ReadClusterChain(oldCluster);
+                uint[] newClusterChain = ParentPartition.Fat.GetNewClusterChain((int)value / ParentPartition.ClusterSize, 0);
+                // Each failed step becomes an exception so it reaches the catch.
+                if (newClusterChain.Length == 0)
+                {
+                    throw new IOException();
+                }
+                if (!ParentPartition.Fat.WriteClusterChain(ref newClusterChain))
+                {
+                    throw new IOException();
+                }
+                if (!ParentPartition.Fat.FreeClusterChain(ref clusterChain))
+                {
+                    throw new IOException();
+                }
+                Entry.FirstBlock = newClusterChain[0];
+                Entry.FileSize = (int)value;
+                bool success = this.Entry.WriteToDisk();
+            }
+            catch
+            {
+                // Restores the entry fields in memory only and does not rethrow.
+                this.Entry.FirstBlock = oldCluster;
+                this.Entry.FileSize = oldLength;
+            }
+        }
+
+        /// <summary>
+        /// Writes to the filestream (and the underlying filesystem).
+        /// </summary>
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            if (offset + count > buffer.Length)
+            {
+                throw new IOException("The buffer being used is too small to write the desired amount of bytes.");
+            }
+            byte[] subBuffer = new byte[count];
+            System.Array.Copy(buffer, offset, subBuffer, 0, count);
+            foreach (byte b in subBuffer)
+            {
+                this.WriteByte(b);
+            }
+            subBuffer = null;
+        }
+
+        /// <summary>
+        /// Closes the filestream and resets all variabbles.
+        /// </summary>
+        public override void Close()
+        {
+            // Only this stream's state is reset; the drive stream belongs to the FatxDrive and
+            // stays open.
+            CurrentPosition = 0;
+            Entry = null;
+        }
+
+        /// <summary>
+        /// Reads a single byte from the connected Stream at the position stored in the FileStream buffer and
+        /// advances the position in the buffer by one.
+        /// </summary>
+        public override int ReadByte()
+        {
+            // Reads at the drive's current position first, then re-seeks through Position. This
+            // makes the next byte follow the cluster chain instead of running into whatever
+            // cluster sits next on disk.
+            int value = this.drivedrive.ReadByte();
+            this.Position = this.Position + 1;
+            return value;
+        }
+
+        /// <summary>
+        /// Writes a single to the connected Stream at the position stored in the FileStream buffer and
+        /// advances the position in the buffer by one.
+        /// </summary>
+        public override void WriteByte(byte value)
+        {
+            // Same order as ReadByte: write, then re-seek, so a write that crosses a cluster
+            // boundary continues in the next cluster of the chain.
+            this.drivedrive.WriteByte(value);
+            this.Position = this.Position + 1;
+        }
+
+        private NorveTor.Fatx.FatxDrive ParentDrive
+        {
+            get
+            {
+                return this.Entry.Drive;
+            }
+        }
+
+        private NorveTor.Fatx.Partition ParentPartition
+        {
+            get
+            {
+                return this.Entry.ParentPartition;
+            }
+        }
+    }
+}
