@@ -29,7 +29,7 @@ namespace NorveTor.Algorithms
 
         public static byte[] Compute(StreamIO stream, long offset, int count)
         {
-            stream.BaseStream.Seek(offset, SeekOrigin.Begin);
+            stream.Stream.Seek(offset, SeekOrigin.Begin);
             var buffer = stream.ReadBytes(count);
             return Compute(buffer);
         }
