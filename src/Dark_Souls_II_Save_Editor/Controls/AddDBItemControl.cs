@@ -136,7 +136,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     string.IsNullOrEmpty(this.txtItemDesc.Text))
                     throw new Exception("Can't leave the name field blank.");
 
-                var sect = MainInstance.Database.Items.Where(t => t.ItemId == numQuantity.Value)
+                var sect = MainInstance.Database.Items.Where(t => t.ID == numQuantity.Value)
                     .FirstOrDefault();
                 if (sect
                     != null)
@@ -146,15 +146,15 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 if (OnItemAdded != null)
                 {
                     var f = new ItemEntry();
-                    f.ItemName = this.txtItemName.Text;
+                    f.Name = this.txtItemName.Text;
                     f.MaxCount = Convert.ToInt32(numQuantity.Value);
-                    f.ItemCount = Convert.ToInt32(numQuantity.Value);
-                    f.ItemDesc = this.txtItemDesc.Text;
+                    f.Quantity = Convert.ToInt32(numQuantity.Value);
+                    f.ItemDescription = this.txtItemDesc.Text;
                     // Index is the current item count, so with 10 items the new one gets Index 10.
                     f.Index = (uint)MainInstance.Database.Items.Length;
                     // The stored category is the selected type's category plus 4, so a type with
                     // Category 12 yields 16, and the type lookup below uses that shifted value.
-                    f.Category = (int)(cboItemType.SelectedItem.Value as ItemTypeInstance).Category + 4;
+                    f.Category = (cboItemType.SelectedItem.Value as ItemTypeInstance).Category + 4;
                     ItemEntry item = f;
                     item.TypeInstance = ItemTypeInstance.FromCategory(MainInstance.itemCache, item.Category);
                     item.ImageStream = new MemoryStream();

@@ -40,7 +40,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 this.radPropertyGrid1.SelectedObject = data;
 
                 this.radLabel7.Text = item.GetGame();
-                this.radLabel2.Text = item.GetName();
+                this.radLabel2.Text = item.Name;
             }
         }
 

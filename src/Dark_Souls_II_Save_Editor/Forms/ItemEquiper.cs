@@ -40,7 +40,7 @@ namespace Dark_Souls_II_Save_Editor.Forms {
 
         private void CreateListItems(ItemEntry[] a, ItemTypeInstance b) {
             // Keeps only IDs within the slot type's range, with both ends inclusive.
-            this.Items = a.Where(q => (q.ID >= b.MinID) && (q.ID <= b.MaxID)).ToArray();
+            this.Items = a.Where(q => (q.ID >= b.StartID) && (q.ID <= b.EndID)).ToArray();
             this.CreateListItems("");
         }
 
@@ -59,10 +59,10 @@ namespace Dark_Souls_II_Save_Editor.Forms {
                     // The text handler strips ")", so the "(Search)" placeholder arrives here as
                     // "(Search" and must list everything. Matching is case-sensitive and ignores
                     // ")" in names.
-                    if (string.IsNullOrEmpty(a) || (a == "(Search") || entry.ItemName.Trim().Replace(")", "").Contains(a.Trim())) {
+                    if (string.IsNullOrEmpty(a) || (a == "(Search") || entry.Name.Trim().Replace(")", "").Contains(a.Trim())) {
                         ListViewDataItem item2 = new ListViewDataItem();
                         item2.Value = entry;
-                        item2.Text = entry.ItemName;
+                        item2.Text = entry.Name;
                         item2.Image = entry.ItemImage;
                         item2.TextImageRelation = TextImageRelation.ImageAboveText;
                         item = item2;
