@@ -115,6 +115,8 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder392 Instance;
+
+        internal static System.Exception Apply() { return new System.NotSupportedException(); }
     }
 
     internal sealed class SingletonHolder402
@@ -164,6 +166,8 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder582 Instance;
+
+        internal static List<BlockInfo> Apply() { return new List<BlockInfo>(); }
     }
 
     internal sealed class SingletonHolder592

@@ -83,6 +83,8 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder152 Shared;
+
+        internal static int Call(NorveTor.IOPackage.BlockInfo block) { return block.ID; }
     }
 
     internal sealed class SingletonHolder172

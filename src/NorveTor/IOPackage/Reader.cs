@@ -404,7 +404,7 @@ namespace NorveTor.IOPackage
 
 		public string ReadString(StringType stringType, int length)
 		{
-			// IsDefined rejects only values outside the enum. Any defined type other than UTF16 is
+			// IsDefined rejects only values outside the enum. Any defined type other than Unicode is
 			// decoded as ASCII, which turns bytes above 0x7F into '?'.
 			if (!Enum.IsDefined(typeof(StringType), stringType))
 			{
@@ -417,7 +417,7 @@ namespace NorveTor.IOPackage
 				return "";
 			}
 			byte[] bytes = this.ReadBytes(length, this.isBigEndian);
-			if (stringType != StringType.UTF16)
+			if (stringType != StringType.Unicode)
 			{
 				return Encoding.ASCII.GetString(bytes);
 			}
@@ -617,12 +617,12 @@ namespace NorveTor.IOPackage
 			byte[] bytes = null;
 			switch (type)
 			{
-				case StringType.NullTerminus:
+				case StringType.Ascii:
 				{
 					bytes = Encoding.ASCII.GetBytes(value);
 					break;
 				}
-				case StringType.UTF16:
+				case StringType.Unicode:
 				{
 					bytes = this.IsBigEndian ? Encoding.BigEndianUnicode.GetBytes(value) : Encoding.Unicode.GetBytes(value);
 					break;
@@ -639,7 +639,7 @@ namespace NorveTor.IOPackage
 				// Each try moves Position, so after the search it points past the last bytes
 				// compared, not back where it started.
 				this.Position = index;
-				// A type other than NullTerminus or UTF16 gives no pattern, so the start position
+				// A type other than Ascii or Unicode gives no pattern, so the start position
 				// itself is returned whenever it is below Length.
 				if (bytes == null)
 				{
@@ -1095,7 +1095,7 @@ namespace NorveTor.IOPackage
 				return "";
 			}
 			byte[] bytes = this.PeekBytes(length, this.isBigEndian);
-			if (stringType != StringType.UTF16)
+			if (stringType != StringType.Unicode)
 			{
 				return Encoding.ASCII.GetString(bytes);
 			}
