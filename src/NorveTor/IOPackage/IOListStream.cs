@@ -185,15 +185,15 @@ namespace NorveTor.IOPackage
         public Int32 ReadInt24(EndianType Endian)
         {
             byte[] index = ReadBytes(3, Endian);
-            // The first array byte becomes the high byte. The result is at most 16777215, so
-            // ReadInt24 never returns a negative value.
-            return (Int32)(((index[0] << 16) | (index[1] << 8) | index[2]));
+            // As with BitConverter, the last array byte becomes the high byte. The result is at
+            // most 16777215, so ReadInt24 never returns a negative value.
+            return (Int32)(((index[2] << 16) | (index[1] << 8) | index[0]));
         }
 
         public UInt32 ReadUInt24(EndianType Endian)
         {
             byte[] index = ReadBytes(3, Endian);
-            return (UInt32)(((index[0] << 16) | (index[1] << 8) | index[2]));
+            return (UInt32)(((index[2] << 16) | (index[1] << 8) | index[0]));
         }
 
 
@@ -539,13 +539,13 @@ namespace NorveTor.IOPackage
         public Int32 PeekInt24(EndianType Endian)
         {
             byte[] index = PeekBytes(3, Endian);
-            return (Int32)(((index[0] << 16) | (index[1] << 8) | index[2]));
+            return (Int32)(((index[2] << 16) | (index[1] << 8) | index[0]));
         }
 
         public UInt32 PeekUInt24(EndianType Endian)
         {
             byte[] index = PeekBytes(3, Endian);
-            return (UInt32)(((index[0] << 16) | (index[1] << 8) | index[2]));
+            return (UInt32)(((index[2] << 16) | (index[1] << 8) | index[0]));
         }
 
 
@@ -1179,7 +1179,7 @@ namespace NorveTor.IOPackage
         public Boolean IsValidHex(string value)
         {
             if (value.Length % 2 != 0) return false;
-            else return new Regex("[^0-9A-Fa-f]", RegexOptions.IgnoreCase).IsMatch(value);
+            else return !new Regex("[^0-9A-Fa-f]", RegexOptions.IgnoreCase).IsMatch(value);
         }
 
         public string BytesToString(Byte[] buffer, StringType stringtype)

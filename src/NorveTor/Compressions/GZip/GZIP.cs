@@ -19,7 +19,7 @@ namespace NorveTor.Compressions.GZip
                 var sizeBytes = new byte[4];
                 input.Seek(input.Length - 4, SeekOrigin.Begin);
                 input.Read(sizeBytes, 0, 4);
-                input.Seek(4, SeekOrigin.Begin);
+                input.Seek(0, SeekOrigin.Begin);
                 var gzip = new GZipStream(input, CompressionMode.Decompress);
                 var data = new byte[sizeBytes[0] + (sizeBytes[1] << 8) + (sizeBytes[2] << 16) + (sizeBytes[3] << 24)];
                 gzip.Read(data, 0, data.Length);

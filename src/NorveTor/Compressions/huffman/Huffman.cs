@@ -113,7 +113,8 @@ namespace NorveTor.Compressions.huffman
 					Leaf.Symbol = FT.FoundBytes[0];
 					Leaf.Weight = FT.Frequency[0];
 					Root = new HuffmanNode();
-					Root.Left = Root.Right = Leaf;
+					Root.Left = Root.Right = Leaves[0] = Leaf;
+					Leaf.Parent = Root;
 				}
 
 				Nodes.Clear();
@@ -667,7 +668,9 @@ namespace NorveTor.Compressions.huffman
 			BitBuffer BR = new BitBuffer();
 			long SizeOfGFData = Data.Length - Data.Position;
 
-			if (Header.ComplementsBits == 0)
+			// FindNumberOfZerosBeforeSettingTheBits gives 8, not 0, when the last byte is full; one
+			// more load is then needed so that byte is decoded in the loop.
+			if (Header.ComplementsBits == 8)
 				SizeOfGFData++;
 
 			HuffmanNode Crush = null;
@@ -769,7 +772,7 @@ namespace NorveTor.Compressions.huffman
 			BitBuffer BR = new BitBuffer();
 			long SizeOfGFData = Data.Length - Data.Position;
 
-			if (Header.ComplementsBits == 0)
+			if (Header.ComplementsBits == 8)
 				SizeOfGFData++;
 
 			HuffmanNode Crush = null;
