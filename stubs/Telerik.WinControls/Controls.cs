@@ -59,6 +59,23 @@ namespace Telerik.WinControls.UI
     {
         public string ThemeName { get; set; }
         public HorizontalAlignment TextAlignment { get => TextAlign; set => TextAlign = value; }
+
+        /// <summary>Raised before Value changes (set in code or by the up and down buttons); cancelling keeps the old value.</summary>
+        public event ValueChangingEventHandler ValueChanging;
+
+        public new decimal Value
+        {
+            get => base.Value;
+            set
+            {
+                ValueChangingEventArgs args = new ValueChangingEventArgs(value);
+                ValueChanging?.Invoke(this, args);
+                if (!args.Cancel) base.Value = value;
+            }
+        }
+
+        public override void UpButton() => Value = Math.Min(Maximum, base.Value + Increment);
+        public override void DownButton() => Value = Math.Max(Minimum, base.Value - Increment);
     }
 
     public class RadTrackBar : TrackBar
@@ -150,10 +167,17 @@ namespace Telerik.WinControls.UI
         public string ThemeName { get; set; }
         public new RadListDataItemCollection Items { get; }
         public new RadListDataItem SelectedItem { get => base.SelectedItem as RadListDataItem; set => base.SelectedItem = value; }
+        public new event Data.PositionChangedEventHandler SelectedIndexChanged;
         public void BeginInit() { }
         public void EndInit() { }
 
         internal ComboBox.ObjectCollection BaseItems => base.Items;
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            SelectedIndexChanged?.Invoke(this, new Data.PositionChangedEventArgs());
+        }
     }
 
     public class RadListDataItem
@@ -234,4 +258,6 @@ namespace Telerik.WinControls.UI
 namespace Telerik.WinControls.UI.Data
 {
     public class PositionChangedEventArgs : EventArgs { }
+
+    public delegate void PositionChangedEventHandler(object sender, PositionChangedEventArgs e);
 }

@@ -53,6 +53,12 @@ namespace Telerik.WinControls.UI
         public void BeginInit() { }
         public void EndInit() { }
 
+        /// <summary>Sorts the items by the comparison, now and as items are added.</summary>
+        public void Sort(Comparison<ListViewDataItem> comparison)
+        {
+            ListViewItemSorter = Comparer<object>.Create((x, y) => comparison((ListViewDataItem)x, (ListViewDataItem)y));
+        }
+
         internal ListView.ListViewItemCollection BaseItems => base.Items;
 
         internal void ClearItems()

@@ -18,6 +18,7 @@ using Dark_Souls_II_Save_Editor.SaveStuff;
 
 using System.Media;
 
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Dark_Souls_II_Save_Editor.Tools;
 using App.Holders;
@@ -118,7 +119,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     var setQuantity = new Set_Quantity(inventoryItem, itemTypeInstance);
 
                     // The tile is redrawn only when the dialog ends with OK.
-                    if (setQuantity.result == DialogResult.OK)
+                    if (setQuantity.ShowDialog() == DialogResult.OK)
                     {
                         // An item has been either changed or removed.
                         SetTileItem(radTileElement, inventoryItem, itemTypeInstance);
@@ -150,13 +151,13 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     return;
 
                 var choose = new ItemEquiper(new EquipmentManager(this).HostedApplication.SaveDataManager.CurrentCharacter, itemTypeInstance);
-                // The result is read straight after the ItemEquiper is constructed.
-                if (choose.result == DialogResult.OK)
+                // The chooser is shown as a dialog, and its choice is read once it ends with OK.
+                if (choose.ShowDialog() == DialogResult.OK)
                 {
                     var filter = new ItemFilter();
                     filter.targetItem = ((object[])radTileElement.Tag)[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
 
-                    if (choose.entry.Quantity > ResourceReader.ReadInt32(1212))
+                    if (choose.SelectedItem.Quantity > ResourceReader.ReadInt32(1212))
                     {
                         ItemEntry[] thisEquipmentMenu = new EquipmentManager(this).GetItemEntries();
 
@@ -165,29 +166,29 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                         if (newEquippedItem == null)
                         {
-                            choose.entry.Equipped = ResourceReader.ReadInt32(1216) != 0;
-                            choose.entry.Previous = filter.targetItem;
+                            choose.SelectedItem.Equipped = ResourceReader.ReadInt32(1216) != 0;
+                            choose.SelectedItem.Previous = filter.targetItem;
 
                             new EquipmentManager(this).PresetEquipmentUI(filter.targetItem, ResourceReader.ReadInt32(1220) != 0);
                         }
                         else
                         {
                             filter.targetItem.Selected = ResourceReader.ReadInt32(1224) != 0;
-                            choose.entry.Equipped = ResourceReader.ReadInt32(1228) != 0;
+                            choose.SelectedItem.Equipped = ResourceReader.ReadInt32(1228) != 0;
 
-                            choose.entry.Previous = newEquippedItem;
+                            choose.SelectedItem.Previous = newEquippedItem;
                         }
                     }
                     else
                     {
                         filter.targetItem.Equipped = ResourceReader.ReadInt32(1232) != 0;
                         // The category is assigned only on this path.
-                        choose.entry.Category = GetItemCategory(itemTypeInstance);
+                        choose.SelectedItem.Category = GetItemCategory(itemTypeInstance);
                     }
 
                     if (itemTypeInstance.TypeOfItemInstance == ItemTypeInstance.InstanceEntryType.Weapon)
                     {
-                        if (choose.entry.Parameters != null)
+                        if (choose.SelectedItem.Parameters != null)
                         {
                             var slotsR1R2L1L2Ammo = new List<ItemEntry>();
 
@@ -201,14 +202,14 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                                 if (xInventoryItem != null)
                                 {
-                                    if (xInventoryItem.Quantity > ResourceReader.ReadInt32(1248) && xInventoryItem.ID != choose.entry.ID)
+                                    if (xInventoryItem.Quantity > ResourceReader.ReadInt32(1248) && xInventoryItem.ID != choose.SelectedItem.ID)
                                     {
                                         slotsR1R2L1L2Ammo.Add(xInventoryItem);
                                     }
                                 }
                             }
 
-                            var weaponParameters = choose.entry.Parameters;
+                            var weaponParameters = choose.SelectedItem.Parameters;
 
                             // The kept items plus the weapon's ammo must fit in 2 tiles; for
                             // example, 1 kept item plus 2 ammo makes 3, which shows the warning
@@ -217,7 +218,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                             {
                                 var dr = RadMessageBox.Show(string.Concat(new object[]{
                         new References().GetFullString(905),
-                        new Reference().Item_Name(choose.entry),
+                        new Reference().Item_Name(choose.SelectedItem),
                         new References().GetFullString(906),
                         weaponParameters.Ammos,
                         new References().GetFullString(907)}),
@@ -238,14 +239,14 @@ namespace Dark_Souls_II_Save_Editor.Controls
                                 {
                                     // Ammo tiles follow straight after the kept items; with 1 kept
                                     // item, ammo number 0 goes to tile 1.
-                                    SetTileItem(panorama.Items[slotsR1R2L1L2Ammo.Count + ammoSlot] as RadTileElement, choose.entry, itemTypeInstance);
+                                    SetTileItem(panorama.Items[slotsR1R2L1L2Ammo.Count + ammoSlot] as RadTileElement, choose.SelectedItem, itemTypeInstance);
                                 }
                             }
                         }
                     }
                     else
                     {
-                        SetTileItem(radTileElement, choose.entry, itemTypeInstance);
+                        SetTileItem(radTileElement, choose.SelectedItem, itemTypeInstance);
                     }
                 }
             }

@@ -5,6 +5,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
 {
     public partial class EquipmentUI : UserControl
     {
+            /// <summary>
+            /// Positions in a tile's Tag array, as SetTileItem lays it out.
+            /// </summary>
+            private enum EquipmentMenuTag { Type, ItemEntry, ItemTypeInstance }
+
             private sealed class ItemFilter
             {
 				public ItemEntry targetItem;

@@ -498,7 +498,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
         /// <summary>
         /// This handler is shared by FTP and USB. When isFtorage is true the sender is read as an
-        /// FTPSaveInfo; otherwise it is read as a FatxFileEntry.
+        /// FTPSaveInfo; otherwise it is read as a NorveTor.Fatx.FileEntry.
         /// </summary>
         private void ftpControl_OnFinish(object sender, bool isFtorage)
         {
@@ -588,7 +588,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                         pr.OnProgress += pview.DoProgress;
                         errorContainer.Controls.Add(pview);
 
-                        DarkSoulsFile = new SaveStuff.MainFile(sender as FatxFileEntry, resourceFile1, resourceFile2, pr);
+                        DarkSoulsFile = new SaveStuff.MainFile(sender as NorveTor.Fatx.FileEntry, resourceFile1, resourceFile2, pr);
                     }
 
                     errorContainer.Controls.Clear();

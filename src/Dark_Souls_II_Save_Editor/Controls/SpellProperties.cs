@@ -63,7 +63,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             // the previously shown record.
             this.Instance = null;
             lblName.Text = ent.Name;
-            lbIdentifier.Text = ent.ID;
+            lbIdentifier.Text = ent.ID.ToString();
             picIcon.Image = ImageUtilities.ImageFromBytes(ent, ResourceReader.ReadInt32(8504) != 0);
 
             // Each of these assignments can raise ValueChanged. Nothing is written back because

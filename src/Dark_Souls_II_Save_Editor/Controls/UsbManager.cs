@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Management;
-using Dark_Souls_II_Save_Editor.SaveStuff.FTPSave;
+using static Dark_Souls_II_Save_Editor.SaveStuff.FTPSave;
 using Dark_Souls_II_Save_Editor.Forms;
 using NorveTor;
 using Telerik.WinControls.UI;
@@ -18,7 +18,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 {
     /// <summary>
     /// Panel that scans connected FATX drives for save files, lists each one as a control, and
-    /// forwards their data changes through OnLoaded.
+    /// forwards their data changes through OnFinish.
     /// </summary>
     public class USBManager : UserControl
     {
@@ -27,7 +27,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
         {
             InitializeComponent();
         }
-        public event FTPSaveChanged OnLoaded;
+        public event FTPSaveChanged OnFinish;
+        public event NorveTor.FTP.FtpTransferProgress OnProgress;
         public delegate void SearchComplete(FatxDrive[] drives);
         public FatxDrive[] Drives { get; private set; }
         public bool IsBussy { get; private set; }
@@ -103,9 +104,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
                                         drivels.Add(dev);
                                     FTPSaveFile ff = new FTPSaveFile(dfile);
                                     ff.Dock = DockStyle.Left;
-                                    ff.OnDataChanged += SaveFile_DataChanged;
-                                    ff.OnTitleChanged += SaveFile_TitleChanged;
-                                    ff.OnIsBussy += SaveFile_IsBusyChanged;
+                                    ff.OnSaveLoaded += SaveFile_DataChanged;
+                                    ff.OnSaveDeleted += SaveFile_TitleChanged;
+                                    ff.OnSaveReplaced += SaveFile_IsBusyChanged;
+                                    dfile._transfered += SaveFile_Transfered;
                                     files.Add(ff);
                                 }
                             }
@@ -132,8 +134,16 @@ namespace Dark_Souls_II_Save_Editor.Controls
         void SaveFile_DataChanged(object sender, bool value)
         {
             // The null check covers the case where no host has subscribed.
-            if (OnLoaded != null)
-                OnLoaded(sender, value);
+            if (OnFinish != null)
+                OnFinish(sender, value);
+        }
+        /// <summary>
+        /// A found save's transfers are reported through OnProgress.
+        /// </summary>
+        void SaveFile_Transfered(NorveTor.FTP.FtpTransferInfo info)
+        {
+            if (OnProgress != null)
+                OnProgress(info);
         }
         void SaveFile_TitleChanged(object sender, bool value)
         {

@@ -78,13 +78,15 @@ namespace App.Holders {
             System.Windows.Forms.Application.Run (new MainForm ());
         }
     }
+}
+namespace Dark_Souls_II_Save_Editor.Properties {
 
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-    internal sealed class Resources2 {
+    internal sealed partial class Resources {
         private static global::System.Resources.ResourceManager resourceMan;
 
         private static global::System.Globalization.CultureInfo resourceCulture;
@@ -92,7 +94,7 @@ namespace App.Holders {
         /// <summary>
         /// Every member is static, so an instance is never needed for lookups.
         /// </summary>
-        internal Resources2() {
+        internal Resources() {
         }
 
         /// <summary>
@@ -107,7 +109,7 @@ namespace App.Holders {
                     // The base name is the manifest name of the embedded resources, not this
                     // class's namespace. Renaming or moving this class does not change the lookup,
                     // but renaming the resource file would.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Dark_Souls_II_Save_Editor.Properties.Resources", typeof(Resources2).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Dark_Souls_II_Save_Editor.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

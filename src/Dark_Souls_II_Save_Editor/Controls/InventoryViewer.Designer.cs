@@ -1,0 +1,140 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Dark_Souls_II_Save_Editor.SaveStuff;
+using Telerik.WinControls.UI;
+
+namespace Dark_Souls_II_Save_Editor.Controls
+{
+	/// <summary>
+	/// Shows the items of the open file's current character: the character's items of one type on
+	/// the left, the database entries of this viewer on the right, and a details panel below.
+	/// </summary>
+	public partial class InventoryViewer : UserControl
+	{
+		private IContainer components;
+		private TableLayoutPanel layout;
+		private RadLabel CountLabel;
+		private RadListView AvailableItemsList;
+		private RadButton AddItemButton;
+		private RadLabel FilteredCountLabel;
+		private RadListView ItemListView;
+		private RadButton RemoveItemButton;
+		private RadButton RemoveAllButton;
+		private RadButton ActionButton;
+		private RadPanel DetailsPanel;
+		private RadButton InfoButton;
+		private RadButton refreshButton;
+
+		/// <summary>
+		/// Whether the details panel was last set to the height SetEditMode compares against.
+		/// </summary>
+		private Boolean IsRefreshing;
+
+		public InventoryViewer()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// The open file whose current character this viewer shows.
+		/// </summary>
+		public MainFile CurrentSave { get; set; }
+
+		/// <summary>
+		/// False for the character's inventory, true for the item box.
+		/// </summary>
+		public Boolean IsStorageView { get; set; }
+
+		/// <summary>
+		/// An entry belongs to the inventory view when the character carries it, and to the
+		/// storage view when the character does not.
+		/// </summary>
+		private Boolean BelongsToViewer( ItemEntry entry )
+		{
+			Boolean carried = Array.IndexOf( CurrentSave.Character.Inventory.Items, entry ) >= 0;
+
+			return IsStorageView ? !carried : carried;
+		}
+
+		/// <summary>
+		/// Orders rows by the raw item name each row keeps in Value, ignoring case.
+		/// </summary>
+		private int CompareItemsByName( ListViewDataItem a, ListViewDataItem b )
+		{
+			return String.Compare( a.Value as String, b.Value as String, StringComparison.CurrentCultureIgnoreCase );
+		}
+
+		private void RefreshDetails()
+		{
+			DetailsPanel.Refresh();
+		}
+
+		private void InitializeComponent()
+		{
+			this.layout = new TableLayoutPanel();
+			this.CountLabel = new RadLabel();
+			this.AvailableItemsList = new RadListView();
+			this.AddItemButton = new RadButton();
+			this.FilteredCountLabel = new RadLabel();
+			this.ItemListView = new RadListView();
+			this.RemoveItemButton = new RadButton();
+			this.RemoveAllButton = new RadButton();
+			this.ActionButton = new RadButton();
+			this.DetailsPanel = new RadPanel();
+			this.InfoButton = new RadButton();
+			this.refreshButton = new RadButton();
+			this.layout.SuspendLayout();
+			this.SuspendLayout();
+
+			this.layout.ColumnCount = 2;
+			this.layout.ColumnStyles.Add( new ColumnStyle( SizeType.Percent, 50F ) );
+			this.layout.ColumnStyles.Add( new ColumnStyle( SizeType.Percent, 50F ) );
+			this.layout.RowCount = 6;
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 24F ) );
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Percent, 100F ) );
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 30F ) );
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 30F ) );
+			this.layout.RowStyles.Add( new RowStyle( SizeType.AutoSize ) );
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 30F ) );
+			this.layout.Dock = DockStyle.Fill;
+			this.layout.Controls.Add( this.CountLabel, 0, 0 );
+			this.layout.Controls.Add( this.AvailableItemsList, 0, 1 );
+			this.layout.Controls.Add( this.AddItemButton, 0, 2 );
+			this.layout.Controls.Add( this.FilteredCountLabel, 1, 0 );
+			this.layout.Controls.Add( this.ItemListView, 1, 1 );
+			this.layout.Controls.Add( this.RemoveItemButton, 1, 2 );
+			this.layout.Controls.Add( this.RemoveAllButton, 1, 3 );
+			this.layout.Controls.Add( this.ActionButton, 0, 3 );
+			this.layout.Controls.Add( this.DetailsPanel, 0, 4 );
+			this.layout.SetColumnSpan( this.DetailsPanel, 2 );
+			this.layout.Controls.Add( this.InfoButton, 0, 5 );
+			this.layout.Controls.Add( this.refreshButton, 1, 5 );
+
+			foreach ( Control control in this.layout.Controls )
+				control.Dock = DockStyle.Fill;
+
+			this.AvailableItemsList.ViewType = ListViewType.ListView;
+			this.ItemListView.ViewType = ListViewType.ListView;
+			this.ItemListView.MultiSelect = true;
+			this.AddItemButton.Text = "Add";
+			this.RemoveItemButton.Text = "Remove";
+			this.RemoveAllButton.Text = "Remove All";
+			this.DetailsPanel.Height = 0;
+			this.DetailsPanel.Visible = false;
+			this.InfoButton.Text = "";
+			this.InfoButton.ImageAlign = ContentAlignment.MiddleCenter;
+
+			this.InfoButton.Click += new EventHandler( this.OnItemButtonClick );
+			this.refreshButton.Click += new EventHandler( this.RestoreCheckedState );
+			this.VisibleChanged += new EventHandler( this.UpdateToggleButton );
+
+			this.Controls.Add( this.layout );
+			this.Name = "InventoryViewer";
+			this.Size = new Size( 600, 450 );
+			this.layout.ResumeLayout( false );
+			this.ResumeLayout( false );
+		}
+	}
+}
