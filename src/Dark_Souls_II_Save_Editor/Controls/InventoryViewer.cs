@@ -77,7 +77,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
             // Two counts are shown: every database entry belonging to this viewer, and the subset
             // in the secondary range that fills the list.
-            ItemEntry[] viewerItems = CurrentSave.ItemDatabase.Where(BelongsToViewer).ToArray();
+            ItemEntry[] viewerItems = CurrentSave.Database.Items.Where(BelongsToViewer).ToArray();
             ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesSecondaryRange).ToArray();
             FilteredCountLabel.Text = string.Concat(new object[]
             {

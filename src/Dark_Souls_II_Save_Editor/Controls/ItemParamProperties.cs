@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telerik.WinControls.UI;
 using App.Holders;
 using Dark_Souls_II_Save_Editor.SaveStuff;
-using Dark_Souls_II_Save_Editor.SaveStuff.PropertyDescriptors;
 
 namespace Dark_Souls_II_Save_Editor.Controls
 {

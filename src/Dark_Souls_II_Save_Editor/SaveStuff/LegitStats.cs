@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-
 namespace Dark_Souls_II_Save_Editor.SaveStuff
 {
     /// <summary>
@@ -8,7 +6,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
     /// </summary>
     public class LegitStats
     {
-        public LegitStats(SaveSlot slot, Control owner)
+        public LegitStats(SaveSlot slot, Controls.PlayerStatus owner)
         {
         }
     }

@@ -64,7 +64,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
         /// </summary>
         public FileMain.FileActionArg FileActionHandler { get; set; }
 
-        public MainBnd4 Bnd { get; private set; }
+        public MainBnd4 Bnd4 { get; private set; }
 
         public SaveSlot[] Slots { get; private set; }
 
@@ -79,7 +79,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
 
         public bool HasChanges
         {
-            get { return Bnd.HasChanges; }
+            get { return Bnd4.HasChanges; }
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
         public void Save()
         {
             Report("Writing the save file", 0, 0, 1);
-            byte[] data = Bnd.Write();
+            byte[] data = Bnd4.Write();
             if (usbEntry != null)
             {
                 if (!usbEntry.Replace(new MemoryStream(data)))
@@ -147,9 +147,9 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
             Database = new ItemDatabase { Items = items.ToArray() };
 
             Report("Reading the save file", 50, 2, 3);
-            Bnd = new MainBnd4(data);
+            Bnd4 = new MainBnd4(data);
             List<SaveSlot> slots = new List<SaveSlot>();
-            foreach (BndEntry entry in Bnd.Files)
+            foreach (BndEntry entry in Bnd4.Files)
             {
                 if (SaveSlot.HoldsCharacter(entry))
                 {
