@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Management;
-using Dark_Souls_II_Save_Editor.SaveStuff.FTPSave;
+using static Dark_Souls_II_Save_Editor.SaveStuff.FTPSave;
 using Dark_Souls_II_Save_Editor.Forms;
 using NorveTor;
 using Telerik.WinControls.UI;
