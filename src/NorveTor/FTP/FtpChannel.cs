@@ -14,10 +14,8 @@ namespace NorveTor.FTP
         {
             Server = server;
             Port = port;
-            Username = String.IsNullOrEmpty(username) ? "anonymous" : username;
-            Password = password ?? "";
-            Ftp = new FluentFTP.FtpClient(server, Username, Password, port);
-            Ftp.ValidateCertificate += (control, e) =>
+            client = new FluentFTP.FtpClient(server, String.IsNullOrEmpty(username) ? "anonymous" : username, password ?? "", port);
+            client.ValidateCertificate += (control, e) =>
             {
                 // A certificate that fails validation is taken only when a handler ignores it.
                 e.Accept = e.PolicyErrors == System.Net.Security.SslPolicyErrors.None;
@@ -38,25 +36,19 @@ namespace NorveTor.FTP
 
         public string Server { get; private set; }
         public int Port { get; private set; }
-        public string Username { get; private set; }
-        public string Password { get; private set; }
         public FtpSslMode SslMode { get; set; }
-        public bool Connected { get { return Ftp.IsConnected; } }
 
-        /// <summary>
-        /// The FluentFTP client doing the work.
-        /// </summary>
-        public FluentFTP.FtpClient Ftp { get; private set; }
+        private readonly FluentFTP.FtpClient client;
 
         public void Connect()
         {
-            if (Ftp.IsConnected)
+            if (client.IsConnected)
                 return;
-            Ftp.Config.EncryptionMode = SslMode == FtpSslMode.Explicit ? FluentFTP.FtpEncryptionMode.Explicit
+            client.Config.EncryptionMode = SslMode == FtpSslMode.Explicit ? FluentFTP.FtpEncryptionMode.Explicit
                 : SslMode == FtpSslMode.Implicit ? FluentFTP.FtpEncryptionMode.Implicit : FluentFTP.FtpEncryptionMode.None;
             try
             {
-                Run(() => { Ftp.Connect(); return true; });
+                Run(() => { client.Connect(); return true; });
             }
             catch (FtpException e) when (e.InnerException is FluentFTP.Exceptions.FtpSecurityNotAvailableException)
             {
@@ -76,9 +68,9 @@ namespace NorveTor.FTP
 
         public void Disconnect()
         {
-            if (!Ftp.IsConnected)
+            if (!client.IsConnected)
                 return;
-            Run(() => { Ftp.Disconnect(); return true; });
+            Run(() => { client.Disconnect(); return true; });
             if (ConnectionClosed != null)
                 ConnectionClosed(this);
         }
@@ -88,7 +80,7 @@ namespace NorveTor.FTP
         /// </summary>
         public FluentFTP.FtpListItem[] GetListing(string path)
         {
-            return Run(() => Ftp.GetListing(path, FluentFTP.FtpListOption.ForceList));
+            return Run(() => client.GetListing(path, FluentFTP.FtpListOption.ForceList));
         }
 
         /// <summary>
@@ -96,7 +88,7 @@ namespace NorveTor.FTP
         /// </summary>
         public void DownloadFile(string remotePath, string localPath, Action<long> progress)
         {
-            Check(Run(() => Ftp.DownloadFile(localPath, remotePath, FluentFTP.FtpLocalExists.Overwrite, FluentFTP.FtpVerify.None, p => progress(p.TransferredBytes))), remotePath);
+            Check(Run(() => client.DownloadFile(localPath, remotePath, FluentFTP.FtpLocalExists.Overwrite, FluentFTP.FtpVerify.None, p => progress(p.TransferredBytes))), remotePath);
         }
 
         /// <summary>
@@ -104,12 +96,12 @@ namespace NorveTor.FTP
         /// </summary>
         public void UploadFile(string localPath, string remotePath, Action<long> progress)
         {
-            Check(Run(() => Ftp.UploadFile(localPath, remotePath, FluentFTP.FtpRemoteExists.OverwriteInPlace, false, FluentFTP.FtpVerify.None, p => progress(p.TransferredBytes))), remotePath);
+            Check(Run(() => client.UploadFile(localPath, remotePath, FluentFTP.FtpRemoteExists.OverwriteInPlace, false, FluentFTP.FtpVerify.None, p => progress(p.TransferredBytes))), remotePath);
         }
 
         public void CreateDirectory(string path)
         {
-            Run(() => Ftp.CreateDirectory(path));
+            Run(() => client.CreateDirectory(path));
         }
 
         /// <summary>
@@ -117,12 +109,13 @@ namespace NorveTor.FTP
         /// </summary>
         public void Chmod(string path, int mode)
         {
-            Run(() => { Ftp.Chmod(path, mode); return true; });
+            Run(() => { client.Chmod(path, mode); return true; });
         }
 
         public void Dispose()
         {
-            Ftp.Dispose();
+            Disconnect();
+            client.Dispose();
             if (Disposed != null)
                 Disposed(this);
         }
