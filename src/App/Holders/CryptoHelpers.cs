@@ -134,7 +134,7 @@ namespace App.Holders
 				char[] separators = CharArrayFactory.Create(ResourceReader.ReadInt32(48140));
 				separators[ResourceReader.ReadInt32(48144)] = (char)ResourceReader.ReadInt32(48148);
 				string text2 = SingletonHolder0710.Invoke(value, separators)[ResourceReader.ReadInt32(48152)];
-				if (InstanceSlot091.Run(ObjectHolder08.Invoke(text2), ObjectHolder08.Invoke(a)))
+				if (InstanceSlot091.Apply(ObjectHolder08.Call(text2), ObjectHolder08.Call(a)))
 				{
 					string value2 = text;
 					char[] separators2 = CharArrayFactory.Create(ResourceReader.ReadInt32(48156));
@@ -317,12 +317,12 @@ namespace App.Holders
 			for (int i = ResourceReader.ReadInt32(48292); i < num; i += ResourceReader.ReadInt32(48360))
 			{
 				byte[] key = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(48296));
-				InstanceHolder0852.Run(b, i * ResourceReader.ReadInt32(48300), key, ResourceReader.ReadInt32(48304), ResourceReader.ReadInt32(48308));
+				InstanceHolder0852.Apply(b, i * ResourceReader.ReadInt32(48300), key, ResourceReader.ReadInt32(48304), ResourceReader.ReadInt32(48308));
 				byte[] array2 = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(48312));
 				// The block index goes through SwapBytes before conversion, so its byte order
 				// inside the tweak is set by SwapBytes, not by the host. Changing either step
 				// changes every output block.
-				InstanceHolder0852.Run(UInt64BytesConverter.Run(SwapBytes((ulong)i)), ResourceReader.ReadInt32(48316), array2, ResourceReader.ReadInt32(48320), ResourceReader.ReadInt32(48324));
+				InstanceHolder0852.Apply(UInt64BytesConverter.Run(SwapBytes((ulong)i)), ResourceReader.ReadInt32(48316), array2, ResourceReader.ReadInt32(48320), ResourceReader.ReadInt32(48324));
 				array2 = StaticHolder135.Invoke(EncryptorFactory.Invoke(aes), array2, ResourceReader.ReadInt32(48328), (int)ByteArrayLength.GetLength(array2));
 				// Here the data block goes through the aes2 transform first and is XORed with the
 				// encrypted index afterwards. AesEncryptCounterModeAlternate does the XOR first,
@@ -332,7 +332,7 @@ namespace App.Holders
 				{
 					key[j] ^= array2[j];
 				}
-				InstanceHolder0852.Run(key, ResourceReader.ReadInt32(48348), array, i * ResourceReader.ReadInt32(48352), ResourceReader.ReadInt32(48356));
+				InstanceHolder0852.Apply(key, ResourceReader.ReadInt32(48348), array, i * ResourceReader.ReadInt32(48352), ResourceReader.ReadInt32(48356));
 			}
 			return array;
 		}
@@ -355,9 +355,9 @@ namespace App.Holders
 			for (int i = ResourceReader.ReadInt32(48396); i < num; i += ResourceReader.ReadInt32(48464))
 			{
 				byte[] key = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(48400));
-				InstanceHolder0852.Run(b, i * ResourceReader.ReadInt32(48404), key, ResourceReader.ReadInt32(48408), ResourceReader.ReadInt32(48412));
+				InstanceHolder0852.Apply(b, i * ResourceReader.ReadInt32(48404), key, ResourceReader.ReadInt32(48408), ResourceReader.ReadInt32(48412));
 				byte[] array2 = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(48416));
-				InstanceHolder0852.Run(UInt64BytesConverter.Run(SwapBytes((ulong)i)), ResourceReader.ReadInt32(48420), array2, ResourceReader.ReadInt32(48424), ResourceReader.ReadInt32(48428));
+				InstanceHolder0852.Apply(UInt64BytesConverter.Run(SwapBytes((ulong)i)), ResourceReader.ReadInt32(48420), array2, ResourceReader.ReadInt32(48424), ResourceReader.ReadInt32(48428));
 				array2 = StaticHolder135.Invoke(EncryptorFactory.Invoke(aes), array2, ResourceReader.ReadInt32(48432), (int)ByteArrayLength.GetLength(array2));
 				for (int j = ResourceReader.ReadInt32(48436); j < ResourceReader.ReadInt32(48444); j += ResourceReader.ReadInt32(48440))
 				{
@@ -366,7 +366,7 @@ namespace App.Holders
 				// The XOR with the encrypted index comes before the aes2 transform, the reverse of
 				// AesEncryptCounterMode.
 				key = StaticHolder135.Invoke(EncryptorFactory.Invoke(aes2), key, ResourceReader.ReadInt32(48448), (int)ByteArrayLength.GetLength(key));
-				InstanceHolder0852.Run(key, ResourceReader.ReadInt32(48452), array, i * ResourceReader.ReadInt32(48456), ResourceReader.ReadInt32(48460));
+				InstanceHolder0852.Apply(key, ResourceReader.ReadInt32(48452), array, i * ResourceReader.ReadInt32(48456), ResourceReader.ReadInt32(48460));
 			}
 			return array;
 		}

@@ -42,6 +42,8 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder0710 Shared;
+
+        internal static string[] Invoke(string value, char[] separators) { return value.Split(separators); }
     }
 
     internal sealed class SingletonHolder08
