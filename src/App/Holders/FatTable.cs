@@ -85,9 +85,9 @@ namespace App.Holders
             for (; cluster < ClusterCount && cluster != 0u; cluster = next)
             {
                 FlagKind kind = flagKind;
-                // Only flag values 1 and 3 keep following. Any other value returns what has been
-                // collected so far.
-                switch ((byte) kind - 1)
+                // Only flag values 2 and 4 (the entry widths) keep following. Any other value
+                // returns what has been collected so far.
+                switch ((byte) kind - 2)
                 {
                     case 0:
                         if ((int) cluster == -1)
@@ -119,7 +119,7 @@ namespace App.Holders
 
         /// <summary>
         /// Links each cluster to its successor. For the chain {5, 9, 12}, entry 5 gets 9, entry 9
-        /// gets 12, and entry 12 gets 0.
+        /// gets 12, and entry 12 gets the end mark (all ones).
         /// </summary>
         internal bool WriteClusterData(ref uint[] chain)
         {
@@ -135,13 +135,13 @@ namespace App.Holders
                 for (index = 0; index < chain.Length; index += 1)
                 {
                     Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) flagKind));
-                    // The last cluster gets 0, which GetClusterChain treats as the end of the
-                    // chain.
-                    next = (uint) (index < chain.Length - 1 ? chain[index + 1] : 0);
+                    // The last cluster gets the end mark, not 0, which would read as free; past
+                    // ClusterCount, GetClusterChain treats it as the end of the chain.
+                    next = (uint) (index < chain.Length - 1 ? chain[index + 1] : 0xFFFFFFFF);
                     FlagKind kind = flagKind;
-                    // Flag 1 writes a 16-bit entry and flag 3 writes a 32-bit entry. Other nonzero
+                    // Flag 2 writes a 16-bit entry and flag 4 writes a 32-bit entry. Other nonzero
                     // flags write nothing yet still return true.
-                    switch ((byte) kind - 1)
+                    switch ((byte) kind - 2)
                     {
                         case 0:
                             Drive.IO.WriteFatxNodeEntry((ushort) next);
@@ -164,7 +164,7 @@ namespace App.Holders
 
         /// <summary>
         /// Collects clusters whose entry is 0, scanning upward from start. Returns exactly count
-        /// clusters, or an empty array when the scan reaches ClusterCount.
+        /// clusters, or an empty array when fewer are free before ClusterCount.
         /// </summary>
         internal uint[] FindFreeClusters(uint count, uint start)
         {
@@ -180,7 +180,7 @@ namespace App.Holders
                 Drive.IO.SetAddress(fatOffset + (byte) flagKind*cluster);
                 uint entry = 0u;
                 FlagKind kind = flagKind;
-                switch ((byte) kind - 1)
+                switch ((byte) kind - 2)
                 {
                     case 0:
                         entry = Drive.IO.ReadFatxNodeEntry();
@@ -194,7 +194,7 @@ namespace App.Holders
                     found.Add(cluster);
                 }
             }
-            return new uint[0];
+            return found.LongCount() == count ? found.ToArray() : new uint[0];
         }
     }
 }

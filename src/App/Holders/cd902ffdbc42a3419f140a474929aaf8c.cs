@@ -353,6 +353,8 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder842 Instance;
+
+        internal static ushort InvokeVirtual(NorveTor.IOPackage.StreamIO io) { return io.ReadUInt16(); }
     }
 
     internal sealed class SingletonHolder852

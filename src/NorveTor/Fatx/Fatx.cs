@@ -2,7 +2,6 @@ namespace NorveTor.Fatx
 {
     using System;
     using System.Collections.Generic;
-    using LibStfs;
     using Microsoft.Win32.SafeHandles;
     using System.Runtime.CompilerServices;
     using App.Holders;
@@ -84,8 +83,8 @@ namespace NorveTor.Fatx
             {
                 // Physical disks are named from their type plus the numeric index. Any other type
                 // casts index to a character, so 69 becomes 'E'.
-                if (deviceType == DeviceType.PhysicalDisk)
-                    return InstanceHolder49.Invoke(Holder104.Convert((object)deviceType), StaticHolder0082.Invoke(ref index));
+                if (deviceType == DeviceType.PhysicalDrive)
+                    return InstanceHolder49.Invoke(Holder104.Call((object)deviceType), StaticHolder0082.Invoke(ref index));
                 else
                 {
                     char c = (char)index;

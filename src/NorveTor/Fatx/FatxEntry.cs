@@ -77,11 +77,11 @@ namespace NorveTor.Fatx
 		{
 			this.Drive = d;
 			this.DataOffset = locationArg;
-			Jade.InvokeVirtual(this.Drive.fileStream, locationArg);
+			Jade.InvokeVirtual(this.Drive.IO, locationArg);
 			StreamIO stream = StreamIOHolder.Stream;
 			try
 			{
-				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.fileStream, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
+				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.IO, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
 				this.Flags = ObjectHolder60.InvokeVirtual(stream);
 				// Flags equal to either of these values, zero, or above the limit means the slot
 				// holds no usable entry, and it stays unloaded.
@@ -93,7 +93,7 @@ namespace NorveTor.Fatx
 				// The name length is carried in Flags, so Flags must be read before the name.
 				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
 				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
-				XFunctions.convertStreamToString(this.RawName);
+				XFunctions.CleanXUIDString(this.RawName);
 				// Moves to a fixed position past the name field, so FirstBlock is read from the
 				// same place whatever the name length is.
 				Jade.InvokeVirtual(stream, ResourceReader.ReadInt32(25088));
@@ -289,10 +289,10 @@ namespace NorveTor.Fatx
 			{
 				// Flushes first so the block chain is read from the image as last written.
 				Drive.Flush();
-				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetBlockChain(FirstBlock);
+				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetClusterChain(FirstBlock);
 				// If the chain is empty or freeing fails, Flags is not changed and the entry is
 				// not written.
-				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.FreeBlocks(ref blocks))
+				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.WriteChain(ref blocks))
 				{
 					return ResourceReader.ReadInt32(24924) != 0;
 				}
@@ -453,8 +453,8 @@ namespace NorveTor.Fatx
 				// Flushes pending writes before seeking, so they reach the image before this entry
 				// is written at DataOffset.
 				Drive.Flush();
-				Jade.InvokeVirtual(Drive.fileStream, DataOffset);
-				SingletonHolder1305.InvokeVirtual(Drive.fileStream, entrylst, ResourceReader.ReadInt32(25036) != 0);
+				Jade.InvokeVirtual(Drive.IO, DataOffset);
+				SingletonHolder1305.InvokeVirtual(Drive.IO, entrylst, ResourceReader.ReadInt32(25036) != 0);
 				return ResourceReader.ReadInt32(25040) != 0;
 			}
 			catch

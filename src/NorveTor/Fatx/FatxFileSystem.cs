@@ -14,6 +14,15 @@ namespace NorveTor.Fatx
         /// 512 = 8,225,280,000 without wrapping.
         /// </summary>
         public Int64 DiskSize { get { return Sectors * Heads * Cylinders * Bsize; } }
+        /// <summary>A disk image's geometry: its length in whole sectors of one head and cylinder.</summary>
+        internal DiskGeometry(long length, uint bytesPerSector)
+        {
+            Sectors = length / bytesPerSector;
+            Reserved = 0;
+            Cylinders = 1;
+            Heads = 1;
+            Bsize = bytesPerSector;
+        }
         Int64 Sectors;
         uint Reserved;
         uint Cylinders;
@@ -26,9 +35,9 @@ namespace NorveTor.Fatx
         public static DiskIO[] GetDrives(byte maxcount)
         {
             List<DiskIO> ret = new List<DiskIO>();
-            for (byte i = 26; i < maxcount; i++)
+            for (byte i = 0; i < maxcount; i++)
             {
-                Device dev = Device.GetDevice(i, DeviceType.Drive);
+                Device dev = new Device(i, DeviceType.PhysicalDrive);
 
                 DiskIO IO = DiskIO.Get(dev, FileAccess.Read);
                 if (IO != null)
@@ -40,7 +49,7 @@ namespace NorveTor.Fatx
             foreach (DriveInfo drv in drvs)
             {
                 // Maps the drive letter to an index by subtracting 'A' (65), so "C:\" gives 2.
-                Device dev = Device.GetDevice((byte)((char)drv.Name.ToUpper()[0] - 65), DeviceType.Partition);
+                Device dev = new Device((byte)((char)drv.Name.ToUpper()[0] - 65), DeviceType.LogicalDrive);
                 DiskIO IO = DiskIO.Get(dev, FileAccess.Read);
                 if (IO != null)
                 {
@@ -52,26 +61,26 @@ namespace NorveTor.Fatx
 
         /// <summary>
         /// Probes run in a fixed order and the first match wins: drive magic at offset 0, then the
-        /// volume path, then game, then SFCX. Each probe's exceptions are swallowed so an
-        /// unreadable or short source falls through; with no match, xType stays None.
+        /// volume path. Each probe's exceptions are swallowed so an unreadable or short source
+        /// falls through; with no match, xType stays Unknown.
         /// </summary>
         public static bool IsFATX(Stream stream, out DriveTypes xType, Device device)
         {
             StreamIO IO = new StreamIO(stream, true);
-            xType = DriveTypes.None;
+            xType = DriveTypes.Unknown;
             try
             {
                 IO.Seek(0x0, SeekOrigin.Begin);
                 if (IO.ReadUInt32() == FatxDrive.Magic)
                 {
-                    xType = DriveTypes.Drive;
+                    xType = DriveTypes.MemoryUnit;
                     return true;
                 }
             }
             catch { }
             try
             {
-                string path = Volume.GetFullPath(device);
+                string path = Path.GetFullPath(device.DeviceName);
                 // Throwing here lands in the empty catch below and skips the partition probe.
                 if (!Directory.Exists(path)) throw new Exception();
                 StreamIO IO2 = new StreamIO(path, true);
@@ -81,7 +90,7 @@ namespace NorveTor.Fatx
                 {
                     if (IO2.ReadUInt32() == FatxDrive.Magic)
                     {
-                        xType = DriveTypes.Partition;
+                        xType = DriveTypes.USBFlashDrive;
                         IO2.Dispose();
                         return true;
                     }
@@ -96,35 +105,12 @@ namespace NorveTor.Fatx
             {
 
             }
-            try
-            {
-                // 399 * 4095 = 1,633,905 bytes.
-                IO.Seek(399 * 4095, SeekOrigin.Begin);
-                if (IO.ReadUInt32() == GameDrive.Magic)
-                {
-                    xType = DriveTypes.Game;
-                    return true;
-                }
-            }
-            catch { }
-            try
-            {
-                IO.Seek(0x0fd00000, SeekOrigin.Begin);
-                // The word at 0x0fd00000 is scaled by 0x400, so a value of 3 seeks to 0x0fd00c00.
-                IO.Seek(0x0fd00000 + (int)(IO.ReadUInt32() * 4 * 0x100), SeekOrigin.Begin);
-                if (IO.ReadUInt32() == SFCXDrive.Magic)
-                {
-                    xType = DriveTypes.SFCX;
-                    return true;
-                }
-            }
-            catch { }
             return false;
         }
 
         public static bool IsFATX(Device device, out DriveTypes xType)
         {
-            DiskIO IO = DiskIO.Get(device.index, FileAccess.Read);
+            DiskIO IO = DiskIO.Get(device, FileAccess.Read);
             return IsFATX(IO, out xType, device);
         }
 
@@ -134,7 +120,7 @@ namespace NorveTor.Fatx
             List<FatxDrive> Drives = new List<FatxDrive>();
             for (int i = 0; i != ios.Length; ++i)
             {
-                DriveTypes dt = DriveTypes.None;
+                DriveTypes dt = DriveTypes.Unknown;
                 if (IsFATX(ios[i], out dt, ios[i].device))
                 {
                     // Matching handles pass to the FatxDrive and stay open; the rest are disposed
@@ -151,9 +137,19 @@ namespace NorveTor.Fatx
         }
         public static FatxDrive[] GetFATXDrives()
         {
-            ManagementObjectCollection drives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive").Get();
-            // The WMI disk count becomes the probe limit for GetDrives.
-            return GetFATXDrives((byte)drives.Count);
+            byte count;
+            try
+            {
+                ManagementObjectCollection drives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive").Get();
+                // The WMI disk count becomes the probe limit for GetDrives.
+                count = (byte)drives.Count;
+            }
+            catch (NotImplementedException)
+            {
+                // Where WMI can't run, the disk image DiskIO.ImagePath names is the one physical drive.
+                count = (byte)(DiskIO.ImagePath == null ? 0 : 1);
+            }
+            return GetFATXDrives(count);
         }
     }
 }

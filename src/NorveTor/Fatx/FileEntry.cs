@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using NorveTor;
-using NorveTor.Enums;
 using NorveTor.FTP;
+using NorveTor.Functions;
 using NorveTor.iExtensions;
 using NorveTor.IOPackage;
 using NorveTor.Properties;
@@ -22,7 +22,7 @@ namespace NorveTor.Fatx
             Stream fileStream;
             try
             {
-                fileStream = FileFactory.Open(FileIn, FileMode.Open);
+                fileStream = File.Open(FileIn, FileMode.Open);
             }
             catch
             {
@@ -38,20 +38,20 @@ namespace NorveTor.Fatx
 
         public bool Replace(Stream stream)
         {
-            var input = stream.CreateIO(false);
+            var input = StreamIO.OpenStream(stream, false);
             var firstBlockTmp = FirstBlock;
             var sizeTmp = FileSize;
             try
             {
                 // The old chain's offsets are read while FirstBlock still points at them, before
                 // any new blocks are allocated.
-                var dataOffsets = Partition.FatBlockManager.GetDataByteOffsets(FirstBlock);
-                var allocatedBlocks = Partition.FatBlockManager.AllocateBlocks(input.GetBlockCount(Partition), 0);
+                var dataOffsets = Partition.Fat.GetClusterChain(FirstBlock);
+                var allocatedBlocks = Partition.Fat.FindFreeClusters(XFunctions.GetClusterCount(input, Partition), 0);
                 if (allocatedBlocks.Length == 0) throw ErrorFile.OutOfSpace();
-                if (!Partition.FatBlockManager.ReplaceBlocks(ref allocatedBlocks)) throw ErrorFile.Replace();
-                if (!Partition.FatBlockManager.ChainBlocks(ref dataOffsets)) throw ErrorFile.Replace();
+                if (!Partition.Fat.WriteClusterData(ref allocatedBlocks)) throw ErrorFile.Replace();
+                if (!Partition.Fat.WriteChain(ref dataOffsets)) throw ErrorFile.Replace();
                 input.Seek(0, SeekOrigin.Begin);
-                if (!Partition.WriteToBlocks(allocatedBlocks, ref input)) throw ErrorFile.Replace();
+                if (!Partition.WriteChain(allocatedBlocks, ref input)) throw ErrorFile.Replace();
                 ModifiedDosDate = DateTime.Now.GetDOSDateTime(false);
                 ModifiedDosTime = DateTime.Now.GetDOSDateTime(true);
                 AccessDosDate = DateTime.Now.GetDOSDateTime(false);
@@ -83,28 +83,28 @@ namespace NorveTor.Fatx
                 // and put back before returning true.
                 FileSize = (int)length;
                 output.Position = 0;
-                var offsets = Partition.FatBlockManager.GetDataByteOffsets(FirstBlock);
+                var offsets = Partition.Fat.GetClusterChain(FirstBlock);
                 // Ceiling division by the usable block size. For example, with 16384 usable bytes
                 // per block and a length of 40000, (39999 / 16384) + 1 = 3 blocks. A length of
                 // zero still gives 1 block.
-                var blocks = (uint)((FileSize - 1) / Partition.UsableBlockSize + 1);
+                var blocks = (uint)((FileSize - 1) / Partition.ClusterSize + 1);
                 // If the cluster chain is shorter than the requested length needs, false is
                 // returned before anything is written.
                 if (offsets.Length < blocks) return false;
-                Drive.OpenIO();
+                Drive.Open();
                 byte[] buf;
                 for (var i = 0u; i < blocks - 1; i++)
                 {
-                    Drive.IO.Seek(Partition.GetBlockByteOffset(offsets[(int)i]), SeekOrigin.Begin);
-                    buf = Drive.IO.ReadBytes(Partition.UsableBlockSize, true);
+                    Drive.IO.Seek(Partition.ClusterToOffset(offsets[(int)i]), SeekOrigin.Begin);
+                    buf = Drive.IO.ReadBytes(Partition.ClusterSize, true);
                     output.Write(buf, 0, buf.Length);
                     buf = null;
                 }
                 // The last block holds the remainder: 39999 % 16384 + 1 = 7232 bytes for the
                 // example above. For a length of zero this is 0, so only the first block's offset
                 // is used.
-                var count = (FileSize - 1) % Partition.UsableBlockSize + 1;
-                Drive.IO.Seek(Partition.GetBlockByteOffset(offsets[(int)blocks - 1]), SeekOrigin.Begin);
+                var count = (FileSize - 1) % Partition.ClusterSize + 1;
+                Drive.IO.Seek(Partition.ClusterToOffset(offsets[(int)blocks - 1]), SeekOrigin.Begin);
                 buf = Drive.IO.ReadBytes(count, true);
                 output.Write(buf, 0, buf.Length);
                 output.Flush();
@@ -122,13 +122,13 @@ namespace NorveTor.Fatx
 
         public bool Extract(string filepath)
         {
-            if (filepath.IsNull()) return false;
+            if (string.IsNullOrEmpty(filepath)) return false;
             // A path without a file name is treated as a folder, and the entry's DisplayName
             // becomes the file name.
             if (!FileFactory.HasFileName(filepath))
             {
-                var folder = Path.GetFullPath(filepath);
-                var combined = Path.GetFullPath(Path.Combine(folder, this.DisplayName));
+                var folder = System.IO.Path.GetFullPath(filepath);
+                var combined = System.IO.Path.GetFullPath(System.IO.Path.Combine(folder, this.Name));
                 // This rejects a DisplayName that resolves outside the chosen folder.
                 if (!IsInsideFolder(folder, combined)) return false;
                 filepath = combined;
@@ -148,7 +148,7 @@ namespace NorveTor.Fatx
         {
             // A trailing separator is added so that a path such as "C:\output\x" does not count as
             // inside "C:\out".
-            var root = folder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? folder : folder + Path.DirectorySeparatorChar;
+            var root = folder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()) ? folder : folder + System.IO.Path.DirectorySeparatorChar;
             return path.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
@@ -179,7 +179,7 @@ namespace NorveTor.Fatx
 
         public StreamOverStream GetStream()
         {
-            var blocks = Partition.FatBlockManager.GetDataByteOffsets(FirstBlock);
+            var blocks = Partition.Fat.GetClusterChain(FirstBlock);
             List<BlockInfo> bis = new List<BlockInfo>();
             int written = 0;
             foreach (var block in blocks)
@@ -188,10 +188,10 @@ namespace NorveTor.Fatx
                 // Every block is full except the last, which gets FileSize minus all the preceding
                 // full blocks.
                 if (written == blocks.Length - 1)
-                    blockLength = FileSize - (blocks.Length - 1) * Partition.UsableBlockSize;
+                    blockLength = FileSize - (blocks.Length - 1) * Partition.ClusterSize;
                 else
-                    blockLength = Partition.UsableBlockSize;
-                bis.Add(new BlockInfo(DisplayName, Partition.GetBlockByteOffset(block), blockLength, written));
+                    blockLength = Partition.ClusterSize;
+                bis.Add(new BlockInfo(Name, Partition.ClusterToOffset(block), blockLength, written));
                 written++;
             }
             return new StreamOverStream(Drive.IO.Stream, bis.ToArray());
@@ -201,22 +201,22 @@ namespace NorveTor.Fatx
         {
             get
             {
-                var input = Extensions.CreateIO(GetStream());
+                var input = StreamIO.OpenStream(GetStream(), true);
                 var magic = input.ReadUInt32();
                 input.Close();
-                return magic == (uint)StfsLabels.CON || magic == (uint)StfsLabels.LIVE || magic == (uint)StfsLabels.PIRS;
+                return magic == (uint)PackageMagic.CON || magic == (uint)PackageMagic.LIVE || magic == (uint)PackageMagic.PIRS;
             }
         }
 
         public System.Drawing.Image GetImage()
         {
             System.Drawing.Image i = null;
-            var input = Extensions.CreateIO(GetStream());
+            var input = StreamIO.OpenStream(GetStream(), true);
             input.Seek(0, SeekOrigin.Begin);
             // The image bytes are preceded by a 32-bit length.
             int size = input.ReadInt32();
             byte[] buf = input.ReadBytes(size, false);
-            i = (buf.ToBitmap());
+            i = (System.Drawing.Image.FromStream(new MemoryStream(buf)));
             buf = null;
             return i;
         }

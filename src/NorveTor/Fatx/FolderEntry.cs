@@ -26,14 +26,14 @@ namespace NorveTor.Fatx
             FolderContent returnval = new FolderContent();
             try
             {
-                this.Drive.SeekPosition();
+                this.Drive.Open();
 
                 List<FatxEntry> entries = new List<FatxEntry>();
-                uint[] _Clusters = this.Drive.Fat.GetSectorChain(this.FirstBlock);
+                uint[] _Clusters = this.PartitionRef.Fat.GetClusterChain(this.FirstBlock);
                 int i = 0x0;
                 while (i < _Clusters.Length)
                 {
-                    long nextPos = this.Drive.ClusterToOffset(_Clusters[i]);
+                    long nextPos = this.PartitionRef.ClusterToOffset(_Clusters[i]);
                     // An offset of -1 ends the whole listing, so clusters after it are never read.
                     if (nextPos == -1)
                     {
@@ -41,10 +41,10 @@ namespace NorveTor.Fatx
                     }
                     // Slot c sits at nextPos + 0x40 * c, so slot 3 starts 0xC0 bytes into the
                     // cluster.
-                    for (int c = 0x0; c < this.Drive.EntriesPerCluster; c += 0x1)
+                    for (int c = 0x0; c < this.PartitionRef.MaximumEntriesPerCluster; c += 0x1)
                     {
-                        FatxEntry f = FatxEntry._ReadEntryData(nextPos + 0x40 * c, ref this.Drive, this, this.PartitionRef);
-                        f._ReadEntryProperties(this.Drive);
+                        FatxEntry f = new FatxEntry(nextPos + 0x40 * c, ref this.Drive, this, this.PartitionRef);
+                        f.ForceFolder(this.PartitionRef);
                         // A slot flagged 0xE5 is skipped and the scan goes on. Any other slot that
                         // does not load ends this cluster only; the next cluster in the chain is
                         // still read.
@@ -68,7 +68,7 @@ namespace NorveTor.Fatx
                 // FileEntry and FolderEntry objects.
                 for (int i2 = 0x0; i2 < entries.Count; i2++ )
                 {
-                    if (entries[i2]._IsFolder)
+                    if (entries[i2].IsFolder)
                     {
                         folders.Add(new FolderEntry(entries[i2], ref this.Drive));
                     }
@@ -92,6 +92,18 @@ namespace NorveTor.Fatx
         }
 
         /// <summary>
+        /// True when the folder holds no files and no folders; false when it can't be read.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get
+            {
+                FolderContent content = this.ReadContent();
+                return content != null && content.Files.Length + content.Folders.Length == 0x0;
+            }
+        }
+
+        /// <summary>
         /// Returns the offset of the first free 0x40-byte slot in this folder's chain, or -1.
         /// clusternumber stays 0 when an existing slot is reused and is set only when a new cluster
         /// had to be added.
@@ -99,15 +111,15 @@ namespace NorveTor.Fatx
         private long _GetNextFreeFatxEntryOffset(out uint clusternumber)
         {
             clusternumber = 0x0;
-            this.Drive.SeekPosition();
-            List<uint> _ClusterSequence = new List<uint>(this.Drive.Fat.GetSectorChain(this.FirstBlock));
+            this.Drive.Open();
+            List<uint> _ClusterSequence = new List<uint>(this.PartitionRef.Fat.GetClusterChain(this.FirstBlock));
             for (int i = 0x0; i < _ClusterSequence.Count; i++)
             {
-                long c_offset = this.Drive.ClusterToOffset(_ClusterSequence[i]);
-                long length = 0x40 * this.Drive.EntriesPerCluster;
+                long c_offset = this.PartitionRef.ClusterToOffset(_ClusterSequence[i]);
+                long length = 0x40 * this.PartitionRef.MaximumEntriesPerCluster;
                 this.Drive.IO.Position = c_offset;
                 byte[] clusterdata = this.Drive.IO.ReadBytes((int)length);
-                for (int c = 0x0; c < this.Drive.EntriesPerCluster; c += 0x1)
+                for (int c = 0x0; c < this.PartitionRef.MaximumEntriesPerCluster; c += 0x1)
                 {
                     byte status = clusterdata[0x40 * c];
                     // The first byte of a slot marks its state: zero, 0xE5 or anything above 0x2A
@@ -122,17 +134,17 @@ namespace NorveTor.Fatx
 
             // Every slot is taken, so one cluster is allocated and zero-filled so that its slots
             // read as free.
-            uint[] newCluster = this.Drive.Fat.AllocateChain(0x1, 0x0);
+            uint[] newCluster = this.PartitionRef.Fat.FindFreeClusters(0x1, 0x0);
             if (newCluster.Length > 0x0)
             {
-                this.Drive.IO.Position = this.Drive.ClusterToOffset(newCluster[0x0]);
-                byte[] emptycluster = new byte[this.Drive.ClusterSize];
+                this.Drive.IO.Position = this.PartitionRef.ClusterToOffset(newCluster[0x0]);
+                byte[] emptycluster = new byte[this.PartitionRef.ClusterSize];
                 this.Drive.IO.WriteBytes(emptycluster);
                 // This adds to the local list only; the FAT is not changed here, and the caller
                 // must append clusternumber to the folder's chain.
                 _ClusterSequence.Add(newCluster[0x0]);
                 clusternumber = newCluster[0x0];
-                return this.Drive.ClusterToOffset(newCluster[0x0]);
+                return this.PartitionRef.ClusterToOffset(newCluster[0x0]);
             }
 
             return -1;
@@ -159,11 +171,11 @@ namespace NorveTor.Fatx
                 // If ReadContent returns null, this loop throws and the catch returns false.
                 foreach (FolderEntry fe in parentcontent.folderEntries)
                 {
-                    if (fe.ToString() == FolderName)
+                    if (fe.Name == FolderName)
                     {
                         // A folder with the same name blocks creation only when its _IsEmpty is
                         // false.
-                        if (!fe._IsEmpty)
+                        if (!fe.IsEmpty)
                         {
                             return false;
                         }
@@ -184,19 +196,19 @@ namespace NorveTor.Fatx
 
                 // Allocation starts looking just past the cluster taken for the slot, or at
                 // cluster 1 when no cluster was added.
-                uint[] nextClusters = this.Drive.Fat.AllocateChain(Functions._GetBounds(this.Drive.ClusterSize, this.Drive), prevcluster + 0x1);
+                uint[] nextClusters = this.PartitionRef.Fat.FindFreeClusters(NorveTor.Functions.XFunctions.GetClusterCount(this.PartitionRef.ClusterSize, this.PartitionRef), prevcluster + 0x1);
                 if (nextClusters.Length == 0x0)
                 {
                     return false;
                 }
-                if (!this.Drive.ClearClusters(nextClusters))
+                if (!this.PartitionRef.ZeroClusters(nextClusters))
                 {
                     return false;
                 }
 
-                FatxEntry newfolderentry = FatxEntry._CreateNewEntry(FolderName, nextClusters[0x0], this.Drive.ClusterSize, nextEntryOffset, true, this.Drive, ref this.Drive);
+                FatxEntry newfolderentry = new FatxEntry(FolderName, nextClusters[0x0], this.PartitionRef.ClusterSize, nextEntryOffset, true, this.PartitionRef, ref this.Drive);
 
-                if (!newfolderentry._PushEntryData())
+                if (!newfolderentry.WriteEntry())
                 {
                     return false;
                 }
@@ -205,16 +217,16 @@ namespace NorveTor.Fatx
                 // already complete.
                 if (prevcluster > 0x0)
                 {
-                    List<uint> prevclusters = new List<uint>(this.Drive.Fat.GetSectorChain(this.FirstBlock));
+                    List<uint> prevclusters = new List<uint>(this.PartitionRef.Fat.GetClusterChain(this.FirstBlock));
                     prevclusters.Add(prevcluster);
                     uint[] prevclustersArr = prevclusters.ToArray();
-                    if (!this.Drive.Fat.PushClusterChain(ref prevclustersArr))
+                    if (!this.PartitionRef.Fat.WriteClusterData(ref prevclustersArr))
                     {
                         return false;
                     }
                 }
 
-                if (!this.Drive.Fat.PushClusterChain(ref nextClusters))
+                if (!this.PartitionRef.Fat.WriteClusterData(ref nextClusters))
                 {
                     return false;
                 }
@@ -292,7 +304,7 @@ namespace NorveTor.Fatx
             FileEntry[] files = this.GetFiles(false);
             foreach (FileEntry file in files)
             {
-                if (Functions.ByteOps._CleanString(file.ToString()) == Functions.ByteOps._CleanString(name))
+                if (NorveTor.Functions.XFunctions.CleanXUIDString(file.Name) == NorveTor.Functions.XFunctions.CleanXUIDString(name))
                 {
                     return true;
                 }
@@ -305,7 +317,7 @@ namespace NorveTor.Fatx
             FolderEntry[] dirs = this.GetFolders(false);
             foreach (FolderEntry dir in dirs)
             {
-                if (Functions.ByteOps._CleanString(dir.ToString()) == Functions.ByteOps._CleanString(name))
+                if (NorveTor.Functions.XFunctions.CleanXUIDString(dir.Name) == NorveTor.Functions.XFunctions.CleanXUIDString(name))
                 {
                     return true;
                 }
@@ -328,7 +340,7 @@ namespace NorveTor.Fatx
         {
             try
             {
-                return this.AddFile(file._DataStream(), file.ToString(), false);
+                return this.AddFile(file.GetStream(), file.Name, false);
             }
             catch
             {
@@ -365,11 +377,11 @@ namespace NorveTor.Fatx
                 FolderContent content = this.ReadContent();
                 foreach (FileEntry e in content.fileEntries)
                 {
-                    if (e.ToString() == filename)
+                    if (e.Name == filename)
                     {
                         if (overwrite)
                         {
-                            return e._OverwriteData(BaseStream.Stream);
+                            return e.Replace(BaseStream.Stream);
                         }
                         else return false;
                     }
@@ -381,22 +393,22 @@ namespace NorveTor.Fatx
                 {
                     return false;
                 }
-                uint[] nextClusters = this.Drive.Fat.AllocateChain(Functions._GetBounds(BaseStream, this.Drive), prevcluster + 0x1);
+                uint[] nextClusters = this.PartitionRef.Fat.FindFreeClusters(NorveTor.Functions.XFunctions.GetClusterCount(BaseStream, this.PartitionRef), prevcluster + 0x1);
                 if (nextClusters.Length == 0x0)
                 {
                     return false;
                 }
                 // File data is written before the entry, so a failure here leaves no entry
                 // pointing at partly written clusters.
-                if (!this.Drive.WriteClusters(nextClusters, ref BaseStream))
+                if (!this.PartitionRef.WriteChain(nextClusters, ref BaseStream))
                 {
                     BaseStream._Dispose();
                     return false;
                 }
 
                 // The entry records the stream length narrowed to int.
-                FatxEntry newEntry = FatxEntry._CreateNewEntry(filename, nextClusters[0x0], (int)BaseStream._Length, nextEntryOffset, false, this.Drive, ref this.Drive);
-                if (!newEntry._PushEntryData())
+                FatxEntry newEntry = new FatxEntry(filename, nextClusters[0x0], (int)BaseStream._Length, nextEntryOffset, false, this.PartitionRef, ref this.Drive);
+                if (!newEntry.WriteEntry())
                 {
                     return false;
                 }
@@ -405,16 +417,16 @@ namespace NorveTor.Fatx
                 // already complete.
                 if (prevcluster > 0x0)
                 {
-                    List<uint> prevclusters = new List<uint>(this.Drive.Fat.GetSectorChain(this.FirstBlock));
+                    List<uint> prevclusters = new List<uint>(this.PartitionRef.Fat.GetClusterChain(this.FirstBlock));
                     prevclusters.Add(prevcluster);
                     uint[] prevclustersArr = prevclusters.ToArray();
-                    if (!this.Drive.Fat.PushClusterChain(ref prevclustersArr))
+                    if (!this.PartitionRef.Fat.WriteClusterData(ref prevclustersArr))
                     {
                         return false;
                     }
                 }
 
-                if (!this.Drive.Fat.PushClusterChain(ref nextClusters))
+                if (!this.PartitionRef.Fat.WriteClusterData(ref nextClusters))
                 {
                     return false;
                 }
@@ -514,7 +526,7 @@ namespace NorveTor.Fatx
                 xOutPath = String.Concat(xOutPath, @"\", this.RawName);
             }
 
-            if (!Functions.DirectoryExists( xOutPath))
+            if (!Directory.Exists( xOutPath))
             {
                 return false;
             }
@@ -524,30 +536,30 @@ namespace NorveTor.Fatx
                 return false;
             }
 
-            foreach (FileEntry file in content._Files)
+            foreach (FileEntry file in content.Files)
             {
                 // Children whose names fail the check are skipped without error.
-                if (!IsPlainEntryName(file.ToString()))
+                if (!IsPlainEntryName(file.Name))
                 {
                     continue;
                 }
-                Stream DirectoryStream = Functions.CreateFileData(String.Concat(xOutPath, @"\", file.ToString()), FileMode.Create, FileAccess.Write, FileShare.None);
-                if (Functions.CheckStream(DirectoryStream))
+                Stream DirectoryStream = File.Open(String.Concat(xOutPath, @"\", file.Name), FileMode.Create, FileAccess.Write, FileShare.None);
+                if (DirectoryStream.CanWrite)
                 {
-                    file.ExtractFileData(ref DirectoryStream);
-                    Functions.CloseStream(DirectoryStream);
+                    file.Extract(ref DirectoryStream);
+                    DirectoryStream.Close();
                 }
             }
 
             if (IncludeSubFolders)
             {
-                foreach (FolderEntry folder in content._Folders)
+                foreach (FolderEntry folder in content.Folders)
                 {
-                    if (!IsPlainEntryName(folder.ToString()))
+                    if (!IsPlainEntryName(folder.Name))
                     {
                         continue;
                     }
-                    folder.Extract(String.Concat(xOutPath, @"\", folder.ToString()), IncludeSubFolders);
+                    folder.Extract(String.Concat(xOutPath, @"\", folder.Name), IncludeSubFolders);
                 }
             }
 
@@ -567,26 +579,26 @@ namespace NorveTor.Fatx
                 return null;
             }
 
-            if (content._Files != null && content._Files.Length > 0x0)
+            if (content.Files != null && content.Files.Length > 0x0)
             {
-                files.AddRange(content._Files);
+                files.AddRange(content.Files);
             }
 
             if (includesubfiles)
             {
-                FolderEntry[] folders = content._Folders;
+                FolderEntry[] folders = content.Folders;
                 foreach (FolderEntry folder in folders)
                 {
                     FolderContent content2 = folder.ReadContent();
                     if (content2 != null)
                     {
-                        if (content2._Files != null && content2._Files.Length > 0x0)
+                        if (content2.Files != null && content2.Files.Length > 0x0)
                         {
-                            files.AddRange(content2._Files);
+                            files.AddRange(content2.Files);
                         }
-                        if(content2._Folders != null && content2._Folders.Length > 0x0)
+                        if(content2.Folders != null && content2.Folders.Length > 0x0)
                         {
-                            FolderEntry[] folders2 = content2._Folders;
+                            FolderEntry[] folders2 = content2.Folders;
                             foreach (FolderEntry folder2 in folders2)
                             {
                                 FileEntry[] subfolderfiles = folder2.GetFiles(includesubfiles);
@@ -608,7 +620,7 @@ namespace NorveTor.Fatx
             FileEntry[] files = this.GetFiles(false);
             foreach (FileEntry file in files)
             {
-                if (Functions.ByteOps._CleanString(file.ToString()) == Functions.ByteOps._CleanString(name))
+                if (NorveTor.Functions.XFunctions.CleanXUIDString(file.Name) == NorveTor.Functions.XFunctions.CleanXUIDString(name))
                 {
                     return file;
                 }
@@ -625,23 +637,23 @@ namespace NorveTor.Fatx
                 return null;
             }
 
-            if (content._Folders != null && content._Folders.Length > 0x0)
+            if (content.Folders != null && content.Folders.Length > 0x0)
             {
-                folders.AddRange(content._Folders);
+                folders.AddRange(content.Folders);
             }
 
             if (includesubfolders)
             {
-                FolderEntry[] fldrs = content._Folders;
+                FolderEntry[] fldrs = content.Folders;
                 foreach (FolderEntry fldr in fldrs)
                 {
                     FolderContent subcontent = fldr.ReadContent();
                     if (subcontent != null)
                     {
-                        if (subcontent._Folders != null && subcontent._Folders.Length > 0x0)
+                        if (subcontent.Folders != null && subcontent.Folders.Length > 0x0)
                         {
-                            folders.AddRange(subcontent._Folders);
-                            FolderEntry[] subfldrs = subcontent._Folders;
+                            folders.AddRange(subcontent.Folders);
+                            FolderEntry[] subfldrs = subcontent.Folders;
                             foreach (FolderEntry subfldr in subfldrs)
                             {
                                 FolderEntry[] subfolders = subfldr.GetFolders(includesubfolders);
@@ -668,7 +680,7 @@ namespace NorveTor.Fatx
             {
                 return null;
             }
-            else return content._Folders;
+            else return content.Folders;
         }
 
         /// <summary>
@@ -680,7 +692,7 @@ namespace NorveTor.Fatx
             FolderEntry[] folders = this.GetFolders(includesub);
             foreach (FolderEntry folder in folders)
             {
-                if (Functions.ByteOps._CleanString(folder.ToString()) == Functions.ByteOps._CleanString(name))
+                if (NorveTor.Functions.XFunctions.CleanXUIDString(folder.Name) == NorveTor.Functions.XFunctions.CleanXUIDString(name))
                 {
                     return folder;
                 }

@@ -31,15 +31,15 @@ namespace NorveTor.Fatx
       this.Drive.Open();
       // The header fields are read in sequence from StartingOffset, so the order of the reads
       // below must match the on-disk layout.
-      this.Drive.byteStream.IsBigEndian = ResourceReader.ReadInt32(26600) != 0;
-      this.Drive.byteStream.Seek(StartingOffset);
+      this.Drive.IO.IsBigEndian = ResourceReader.ReadInt32(26600) != 0;
+      this.Drive.IO.Seek(StartingOffset);
       // When the header check fails, the lists stay null, and IsValid then takes its fallback
       // branch instead of counting entries.
-      if ((int)this.Drive.byteStream.ReadUInt32() != ResourceReader.ReadInt32(26604))
+      if ((int)this.Drive.IO.ReadUInt32() != ResourceReader.ReadInt32(26604))
         return;
 
-      this.FatData = this.Drive.byteStream.ReadBytes(ResourceReader.ReadInt32(26608));
-      this.SectorsPerCluster = this.Drive.byteStream.ReadUInt32();
+      this.FatData = this.Drive.IO.ReadBytes(ResourceReader.ReadInt32(26608));
+      this.SectorsPerCluster = this.Drive.IO.ReadUInt32();
 
       // EndingOffset is used as a length here; nested partitions pass their file size.
       // SectorsPerCluster is read first because ClusterSize depends on it, and a zero value makes
@@ -49,7 +49,7 @@ namespace NorveTor.Fatx
         this.fatType = (FlagKind)(byte)ResourceReader.ReadInt32(26616);
       else
         this.fatType = (FlagKind)(byte)ResourceReader.ReadInt32(26620);
-      this.FirstCluster = this.Drive.byteStream.ReadUInt32();
+      this.FirstCluster = this.Drive.IO.ReadUInt32();
 
       // The FlagKind value chosen above is also used as the width of one table entry when sizing
       // the table.
@@ -70,13 +70,13 @@ namespace NorveTor.Fatx
 
       List<FatxEntry> AllEntries = new List<FatxEntry>();
 
-      this.Drive.byteStream.Seek(RootDirectoryOffset);
+      this.Drive.IO.Seek(RootDirectoryOffset);
 
       for (byte i = (byte)ResourceReader.ReadInt32(26636); i < this.MaximumEntriesPerCluster; i = (byte)(i + ResourceReader.ReadInt32(26648)))
       {
         FatxEntry tFatxEntry = new FatxEntry(RootDirectoryOffset + (ResourceReader.ReadInt32(26640) * i), ref this.Drive, (FolderEntry)null, this);
 
-        tFatxEntry.ReadEntry(this);
+        tFatxEntry.ForceFolder(this);
 
         if (tFatxEntry.IsLoaded)
         {
@@ -98,11 +98,11 @@ namespace NorveTor.Fatx
 
       for (int i = ResourceReader.ReadInt32(26652); i < this.FileList.Count; i += ResourceReader.ReadInt32(26660))
       {
-        if (!this.FileList[i].FileName.ToLower().StartsWith(StringTable.ReadString(19679)))
+        if (!this.FileList[i].Name.ToLower().StartsWith(StringTable.ReadString(19679)))
         {
           // The constructor recurses here: each candidate file is parsed as a partition that
           // starts at its first cluster.
-          Partition p = new Partition(this.ClusterToOffset(this.FileList[i].StartCluster), this.FileList[i].FileSize, this.Drive, this.FileList[i].FileName);
+          Partition p = new Partition(this.ClusterToOffset(this.FileList[i].StartBlock), this.FileList[i].FileSize, this.Drive, this.FileList[i].Name);
 
           if (p.IsValid)
           {
@@ -170,12 +170,12 @@ namespace NorveTor.Fatx
     {
       newfolder = null;
 
-      XFunctions.CorrectPath(FolderName);
+      XFunctions.CleanXUIDString(FolderName);
 
       try
       {
         foreach (FolderEntry fe in FolderList)
-          if (fe.FileName.Equals(FolderName))
+          if (fe.Name.Equals(FolderName))
           {
             if (!fe.IsEmpty)
               return ResourceReader.ReadInt32(26392) != 0;
@@ -201,9 +201,9 @@ namespace NorveTor.Fatx
         if (!ZeroClusters(FAT))
           return ResourceReader.ReadInt32(26416) != 0;
 
-        FatxEntry feFolder = FatxEntry.Info(FolderName, FAT[ResourceReader.ReadInt32(26420)], this.ClusterSize, TestOffset, ResourceReader.ReadInt32(26424) != 0, this, ref this.Drive);
+        FatxEntry feFolder = new FatxEntry(FolderName, FAT[ResourceReader.ReadInt32(26420)], this.ClusterSize, TestOffset, ResourceReader.ReadInt32(26424) != 0, this, ref this.Drive);
 
-        if (!FatxEntry.IsNullEntry(feFolder))
+        if (!feFolder.WriteEntry())
           return ResourceReader.ReadInt32(26428) != 0;
 
         // A cluster number set by FindFreeFileAddress means the root directory grew. That new
@@ -224,7 +224,7 @@ namespace NorveTor.Fatx
         if (!Fat.WriteClusterData(ref FAT))
           return ResourceReader.ReadInt32(26440) != 0;
 
-        newfolder = FolderEntry.Folder(feFolder, ref this.Drive);
+        newfolder = new FolderEntry(feFolder, ref this.Drive);
         this.FolderList.Add(newfolder);
 
         return ResourceReader.ReadInt32(26444) != 0;
@@ -251,9 +251,9 @@ namespace NorveTor.Fatx
 
         long address = ResourceReader.ReadInt32(26460) * this.MaximumEntriesPerCluster;
 
-        this.Drive.byteStream.Seek(AbsoluteClusterOffset);
+        this.Drive.IO.Seek(AbsoluteClusterOffset);
 
-        byte[] bytes = this.Drive.byteStream.ReadBytes((int)address);
+        byte[] bytes = this.Drive.IO.ReadBytes((int)address);
 
         int i = ResourceReader.ReadInt32(26464);
 
@@ -279,11 +279,11 @@ namespace NorveTor.Fatx
 
       if (newRootCluster.Length > ResourceReader.ReadInt32(26500))
       {
-        this.Drive.byteStream.Seek(ClusterToOffset(newRootCluster[ResourceReader.ReadInt32(26504)]));
+        this.Drive.IO.Seek(ClusterToOffset(newRootCluster[ResourceReader.ReadInt32(26504)]));
 
         byte[] emptyCluster = new byte[this.ClusterSize];
 
-        this.Drive.byteStream.WriteBytes(emptyCluster);
+        this.Drive.IO.WriteBytes(emptyCluster);
 
         RootFatTable.Add(newRootCluster[ResourceReader.ReadInt32(26508)]);
 
@@ -323,12 +323,12 @@ namespace NorveTor.Fatx
         this.Drive.Open();
         for (int i = ResourceReader.ReadInt32(26556); i < clusters.Length; i += ResourceReader.ReadInt32(26568))
         {
-          this.Drive.byteStream.Seek(this.ClusterToOffset(clusters[i]));
+          this.Drive.IO.Seek(this.ClusterToOffset(clusters[i]));
           // Cluster i of the chain takes bytes i*ClusterSize onward from data, so data should hold
           // clusters.Length full clusters.
           data.Seek(i * this.ClusterSize);
-          this.Drive.byteStream.WriteBytes(data.ReadBytes(this.ClusterSize, ResourceReader.ReadInt32(26560) != 0), ResourceReader.ReadInt32(26564) != 0);
-          this.Drive.byteStream.Flush();
+          this.Drive.IO.WriteBytes(data.ReadBytes(this.ClusterSize, ResourceReader.ReadInt32(26560) != 0), ResourceReader.ReadInt32(26564) != 0);
+          this.Drive.IO.Flush();
         }
         return ResourceReader.ReadInt32(26572) != 0;
       }
@@ -345,9 +345,9 @@ namespace NorveTor.Fatx
         this.Drive.Open();
         for (int i = ResourceReader.ReadInt32(26580); i < clusters.Length; i += ResourceReader.ReadInt32(26588))
         {
-          this.Drive.byteStream.Seek(this.ClusterToOffset(clusters[i]));
-          this.Drive.byteStream.WriteBytes(new byte[this.ClusterSize], ResourceReader.ReadInt32(26584) != 0);
-          this.Drive.byteStream.Flush();
+          this.Drive.IO.Seek(this.ClusterToOffset(clusters[i]));
+          this.Drive.IO.WriteBytes(new byte[this.ClusterSize], ResourceReader.ReadInt32(26584) != 0);
+          this.Drive.IO.Flush();
         }
         return ResourceReader.ReadInt32(26592) != 0;
       }

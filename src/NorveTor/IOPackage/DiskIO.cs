@@ -35,7 +35,7 @@ namespace NorveTor.IOPackage
 		{
 			this.driveindex = driveindex;
 			
-			driveType = DeviceType.MemoryUnit;
+			driveType = DeviceType.PhysicalDrive;
 			device = new Device(this.driveindex, driveType);
 			
 			OpenFile(this.DeviceName, fileacces);
@@ -49,7 +49,7 @@ namespace NorveTor.IOPackage
 			// the letter.
 			this.driveindex = (byte)driveletter;
 			
-			driveType = DeviceType.HardDisk;
+			driveType = DeviceType.LogicalDrive;
 			device = new Device(this.driveindex, driveType);
 			
 			OpenFile(this.DeviceName, fileacces);
@@ -135,15 +135,15 @@ namespace NorveTor.IOPackage
 		public override long Length
 		{
 			// Length comes from the disk geometry, not from the stream.
-			get { return hddGeometry.getLength(); }
+			get { return hddGeometry.DiskSize; }
 		}
 		public string DeviceName
 		{
 			get
 			{
-                if (driveType == DeviceType.MemoryUnit)
+                if (driveType == DeviceType.PhysicalDrive)
                 {
-                    // Memory units are named by the enum name followed by the index.
+                    // Physical drives are named by the enum name followed by the index.
                     return string.Concat(driveType.ToString(), driveindex.ToString());
                 }
                 else
@@ -172,6 +172,11 @@ namespace NorveTor.IOPackage
 		internal void LoadGeometry()
 		{
 			hddGeometry = new DiskGeometry();
+			if (image != null)
+			{
+				hddGeometry = new DiskGeometry(image.Length, 512);
+				return;
+			}
 			
 			bool write = NativeMethods.GetDiskGeometry(ref hddGeometry, driveindex, state.FileHandle);
 		}
@@ -180,8 +185,46 @@ namespace NorveTor.IOPackage
 		{
 			// The \\.\ prefix opens the raw device, and no-buffering mode needs sector-aligned
 			// positions and lengths, which is why Read and Write round to whole sectors.
-			return NativeMethods.CreateFile(string.Concat(@"\\.\", device), FileAccess.ReadWrite, FileShare.ReadWrite, IntPtr.Zero, FileMode.OpenOrCreate, NativeMethods.FileFlagsAndAttributes.FileFlagNoBuffering, IntPtr.Zero);
+			try
+			{
+				return NativeMethods.CreateFile(string.Concat(@"\\.\", device), FileAccess.ReadWrite, FileShare.ReadWrite, IntPtr.Zero, FileMode.OpenOrCreate, NativeMethods.FileFlagsAndAttributes.NoBuffering, IntPtr.Zero);
+			}
+			catch (DllNotFoundException)
+			{
+				// Where kernel32 can't run, the disk image file that ImagePath names stands in
+				// for the first physical drive; every other device stays unreachable.
+				if (driveType != DeviceType.PhysicalDrive || driveindex != 0 || !File.Exists(ImagePath))
+					throw;
+				if (image != null)
+					image.Close();
+				image = new FileStream(ImagePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+				return image.SafeFileHandle;
+			}
 		}
+		
+		/// <summary>The disk image file that stands in for a drive: the FATX_IMAGE setting.</summary>
+		public static string ImagePath
+		{
+			get { return Environment.GetEnvironmentVariable("FATX_IMAGE"); }
+		}
+		
+		// the stand-in image while it is open; its handle is the one the drive stream uses
+		private FileStream image;
+		
+		/// <summary>Opens the device, or gives null when it can't be opened.</summary>
+		public static DiskIO Get(Device device, FileAccess fileacces)
+		{
+			try
+			{
+				DiskIO io = new DiskIO(device, fileacces);
+				return io.Accessed ? io : null;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
 		
 		public override bool CanRead
 		{

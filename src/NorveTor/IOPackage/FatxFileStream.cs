@@ -19,7 +19,7 @@ namespace NorveTor.IOPackage
         {
             this.Entry = entry;
             // The chain is read once here, and Position indexes into it by cluster number.
-            this.ClusterChain = entry.ParentPartition.Fat.ReadClusterChain(entry.StartingCluster);
+            this.ClusterChain = entry.Partition.Fat.GetClusterChain(entry.StartBlock);
         }
 
         internal Stream drivedrive
@@ -149,28 +149,28 @@ namespace NorveTor.IOPackage
             // The old start cluster and size are kept so the catch can put the entry back. The new
             // chain is written before the old one is freed, so a failed allocation leaves the old
             // chain untouched.
-            uint oldCluster = Entry.StartingCluster;
+            uint oldCluster = Entry.StartBlock;
             int oldLength = Entry.FileSize;
             try
             {
-                uint[] clusterChain = ParentPartition.Fat.ReadClusterChain(oldCluster);
-                uint[] newClusterChain = ParentPartition.Fat.GetNewClusterChain((int)value / ParentPartition.ClusterSize, 0);
+                uint[] clusterChain = ParentPartition.Fat.GetClusterChain(oldCluster);
+                uint[] newClusterChain = ParentPartition.Fat.FindFreeClusters(NorveTor.Functions.XFunctions.GetClusterCount(value, ParentPartition), 0);
                 // Each failed step becomes an exception so it reaches the catch.
                 if (newClusterChain.Length == 0)
                 {
                     throw new IOException();
                 }
-                if (!ParentPartition.Fat.WriteClusterChain(ref newClusterChain))
+                if (!ParentPartition.Fat.WriteClusterData(ref newClusterChain))
                 {
                     throw new IOException();
                 }
-                if (!ParentPartition.Fat.FreeClusterChain(ref clusterChain))
+                if (!ParentPartition.Fat.WriteChain(ref clusterChain))
                 {
                     throw new IOException();
                 }
                 Entry.FirstBlock = newClusterChain[0];
                 Entry.FileSize = (int)value;
-                bool success = this.Entry.WriteToDisk();
+                bool success = this.Entry.WriteEntry();
             }
             catch
             {
@@ -247,7 +247,7 @@ namespace NorveTor.IOPackage
         {
             get
             {
-                return this.Entry.ParentPartition;
+                return this.Entry.Partition;
             }
         }
     }
