@@ -214,7 +214,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                         // Anything that is not a saved game is rejected. The package is closed
                         // before throwing, and the catch below shows the exception message.
-                        if (Utils.GetHeaderData(fileEo).ContentType != ContentTypes.SavedGame) {
+                        if (Utils.GetHeaderData(fileEo).ContentType != ContentType.SavedGame) {
                             Utils.CloseStfsPackage(fileEo);
                             throw new Exception("FileType does not belong to HostLocation.");
                         }

@@ -189,10 +189,11 @@ namespace NorveTor.IOPackage
 			{
 				return NativeMethods.CreateFile(string.Concat(@"\\.\", device), FileAccess.ReadWrite, FileShare.ReadWrite, IntPtr.Zero, FileMode.OpenOrCreate, NativeMethods.FileFlagsAndAttributes.NoBuffering, IntPtr.Zero);
 			}
-			catch (DllNotFoundException)
+			catch (TypeLoadException)
 			{
-				// Where kernel32 can't run, the disk image file that ImagePath names stands in
-				// for the first physical drive; every other device stays unreachable.
+				// Where kernel32 can't run (its library or entry point is missing), the disk image
+				// file that ImagePath names stands in for the first physical drive; every other
+				// device stays unreachable.
 				if (driveType != DeviceType.PhysicalDrive || driveindex != 0 || !File.Exists(ImagePath))
 					throw;
 				if (image != null)

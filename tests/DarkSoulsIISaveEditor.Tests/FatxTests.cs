@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using App.Holders;
+using NorveTor.Fatx;
+using NorveTor.IOPackage;
+using NorveTor.STFSPackage;
+using Xunit;
+
+namespace DarkSoulsIISaveEditor.Tests
+{
+    public class FatxTests
+    {
+        // Writes a disk image, names it in the FATX_IMAGE setting and scans the drives.
+        private static FatxDrive[] Scan(byte[] image)
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, image);
+            Environment.SetEnvironmentVariable("FATX_IMAGE", path);
+            return FatxDrive.GetAllXDrives();
+        }
+
+        private static byte[] XtafImage()
+        {
+            byte[] image = new byte[0x4000];
+            Encoding.ASCII.GetBytes("XTAF").CopyTo(image, 0);
+            return image;
+        }
+
+        [Fact]
+        public void ScanOpensTheImageAsADriveAndStopsAtPartitionHiddenValues()
+        {
+            Assert.Empty(Scan(new byte[0x4000]));
+
+            FatxDrive[] drives = Scan(XtafImage());
+            FatxDrive drive = Assert.Single(drives);
+            Assert.True(drive.Connected);
+            Assert.Equal(DriveTypes.MemoryUnit, drive.Type);
+            var ex = Assert.Throws<NotSupportedException>(() => drive.RootFolder);
+            Assert.Contains("26600", ex.Message);
+            drive.Dispose();
+            Assert.False(drive.Connected);
+        }
+
+        [Theory]
+        [InlineData(2)]
+        [InlineData(4)]
+        public void FatTableReadsAllocatesWritesAndFreesChains(int width)
+        {
+            var kind = (FlagKind)width;
+            byte[] image = XtafImage();
+            // Cluster 0 is reserved; the chain 1 -> 3 -> 2 ends with all ones.
+            uint[] entries = { 0xFFF8, 3, 0xFFFFFFFF, 2 };
+            for (int i = 0; i < entries.Length; i++)
+                for (int b = 0; b < width; b++)
+                    image[0x200 + i * width + b] = (byte)(entries[i] >> (8 * (width - 1 - b)));
+            FatxDrive drive = Scan(image)[0];
+            drive.Open();
+            var fat = new FatTable(drive, 0x200, 0x1000, 16, kind);
+
+            Assert.Equal(new uint[] { 1, 3, 2 }, fat.GetClusterChain(1));
+            uint[] chain = fat.FindFreeClusters(3, 1);
+            Assert.Equal(new uint[] { 4, 5, 6 }, chain);
+            Assert.True(fat.WriteClusterData(ref chain));
+            Assert.Equal(chain, fat.GetClusterChain(4));
+            drive.IO.Position = 0x200 + 4 * width;
+            Assert.Equal(new byte[] { 0, 5 }, drive.IO.ReadBytes(width).Skip(width - 2).ToArray());
+            // The end of the chain is not free, and the last cluster of the table can be taken.
+            Assert.Equal(Enumerable.Range(7, 9).Select(c => (uint)c), fat.FindFreeClusters(9, 4));
+            Assert.Empty(fat.FindFreeClusters(10, 4));
+
+            uint[] old = fat.GetClusterChain(1);
+            Assert.True(fat.WriteChain(ref old));
+            Assert.Equal(new uint[] { 1, 2, 3 }, fat.FindFreeClusters(3, 1));
+            drive.Dispose();
+        }
+
+        [Fact]
+        public void FileEntryStreamFollowsItsChainAndStopsAtClusterOffsetHiddenValues()
+        {
+            byte[] image = XtafImage();
+            image[0x200 + 2 * 2 + 1] = 7;
+            image[0x200 + 7 * 2] = 0xFF;
+            image[0x200 + 7 * 2 + 1] = 0xFF;
+            FatxDrive drive = Scan(image)[0];
+            var part = (Partition)FormatterServices.GetUninitializedObject(typeof(Partition));
+            part.Drive = drive;
+            part.SectorsPerCluster = 32;
+            part.Fat = new FatTable(drive, 0x200, 0x1000, 16, FlagKind.Option2);
+            var entry = (FileEntry)FormatterServices.GetUninitializedObject(typeof(FileEntry));
+            entry.Drive = drive;
+            entry.PartitionRef = part;
+            entry.FirstBlock = 2;
+            entry.FileSize = 100;
+            entry.IsLoaded = true;
+
+            var stream = new FatxFileStream(entry);
+            Assert.Equal(new uint[] { 2, 7 }, stream.ClusterChain);
+            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => stream.ReadByte()).Message);
+            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => Utils.StfsFatxDecompressed(entry)).Message);
+            drive.Dispose();
+        }
+
+        [Fact]
+        public void StfsHelpersReadAndChangeTheHeaderFields()
+        {
+            byte[] package = new byte[0x971A];
+            Encoding.ASCII.GetBytes("CON ").CopyTo(package, 0);
+            package[0x347] = 1;
+            package[0x34B] = 1;
+            new byte[] { 1, 2, 3, 4, 5 }.CopyTo(package, 0x36C);
+            package[0x378] = 0x42;
+            package[0x3FD] = 0xDD;
+            Encoding.BigEndianUnicode.GetBytes("Old Title").CopyTo(package, 0x1691);
+            package[0x1715] = 4;
+            package[0x1719] = 4;
+            package[0x171A] = 0xAA;
+            package[0x571A] = 0xBB;
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, package);
+
+            Stfs stfs = Utils.StfsFatxDecompressed(path);
+            HeaderData header = Utils.GetHeaderData(stfs);
+            Assert.Equal(ContentType.SavedGame, header.ContentType);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, header.ConsoleID);
+            Assert.Equal(0x42UL, header.ProfileID);
+            Assert.Equal(0xDD, header.DeviceID[0]);
+            Assert.Equal("Old Title", header.TitleName);
+
+            header.ProfileID = 0xE000000011223344;
+            header.ConsoleID = new byte[] { 9, 8, 7, 6, 5 };
+            header.DeviceID = new byte[] { 0x11 };
+            header.TitleName = "New";
+            Utils.RemoveMetaDataFromPackage(stfs);
+            Utils.CloseStfsPackage(stfs);
+
+            byte[] saved = File.ReadAllBytes(path);
+            Assert.Equal(new byte[] { 0xE0, 0, 0, 0, 0x11, 0x22, 0x33, 0x44 }, saved.Skip(0x371).Take(8));
+            Assert.Equal(new byte[] { 9, 8, 7, 6, 5 }, saved.Skip(0x36C).Take(5));
+            Assert.Equal(new byte[] { 0x11, 0 }, saved.Skip(0x3FD).Take(2));
+            Assert.Equal(Encoding.BigEndianUnicode.GetBytes("New\0"), saved.Skip(0x1691).Take(8));
+            Assert.All(new[] { 0x1715, 0x1719, 0x171A, 0x571A }, o => Assert.Equal(0, saved[o]));
+
+            File.WriteAllBytes(path, new byte[0x2000]);
+            Assert.Throws<InvalidDataException>(() => Utils.StfsFatxDecompressed(path));
+            File.Delete(path);
+        }
+    }
+}
