@@ -140,6 +140,7 @@ namespace App.Holders
 
     internal sealed class SingletonHolder482
     {
+        internal static bool Invoke(string path) { return System.IO.File.Exists(path); }
 
 
         internal static readonly SingletonHolder482 Instance;
@@ -348,6 +349,7 @@ namespace App.Holders
 
     internal sealed class SingletonHolder1144
     {
+        internal static uint Call(NorveTor.GPDPackage.DashGPD gpd) { return gpd.TotalUnlockedGamerScore(); }
 
         internal static readonly SingletonHolder1144 Instance;
     }
@@ -386,6 +388,7 @@ namespace App.Holders
 
     internal sealed class SingletonHolder1194
     {
+        internal static bool Call(NorveTor.GPDPackage.GPD gpd, NorveTor.GPDPackage.IDs id, object data, bool overwrite, NorveTor.GPDPackage.SyncType sync) { return gpd.AddSetting(id, data, overwrite, sync); }
 
         internal static readonly SingletonHolder1194 Instance;
     }

@@ -12,6 +12,7 @@ namespace App.Holders
     /// </summary>
     internal sealed class SingletonHolder0310
     {
+        internal static System.Net.Sockets.AddressFamily Call(System.Net.IPAddress address) { return address.AddressFamily; }
 
         /// <summary>
         /// This readonly field has no initializer, and the class has no static constructor. Under

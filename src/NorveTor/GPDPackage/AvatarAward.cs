@@ -31,7 +31,7 @@ namespace NorveTor.GPDPackage
         {
             // Fields are read in the same order Update writes them, so the two must change
             // together.
-            gpd.IO.Seek(Size);
+            gpd.IO.Seek(Offset);
             XInfo.StructSize = (int)gpd.IO.Int;
             XInfo.ID = new Guid(gpd.IO.ByteArray(16));
             XInfo.ImageID = gpd.IO.Int;
@@ -87,7 +87,7 @@ namespace NorveTor.GPDPackage
         {
             try
             {
-                gpd.IO.Seek(Size);
+                gpd.IO.Seek(Offset);
                 gpd.IO.Int = (uint)Info.StructSize;
                 gpd.IO.ByteArray(32, Info.ID.ToByteArray());
                 gpd.IO.Int = Info.ImageID;

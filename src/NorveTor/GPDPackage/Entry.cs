@@ -64,7 +64,7 @@ namespace NorveTor.GPDPackage {
         public uint Offset {
             get {
                 ulong TableOffset = offset;
-                int DataOffset = gpd.LogicalFileTable.TotalSize();
+                int DataOffset = gpd.HeaderSize;
                 return ((uint)(((long)(TableOffset) 
                                 + DataOffset)));
             }
@@ -74,6 +74,15 @@ namespace NorveTor.GPDPackage {
             get {
                 return length;
             }
+        }
+        
+        /// <summary>
+        /// Records length bytes at offset (relative to the data area) as free, merged with the
+        /// free blocks next to them.
+        /// </summary>
+        public void FillSpace(ref System.Collections.Generic.List<FreeSpaceEntry> FreeSpace, long xOffset, long xLength, ref GPD xgpd) {
+            FreeSpace.Add(new FreeSpaceEntry(((uint)(xOffset)), ((uint)(xLength)), xgpd));
+            xgpd.FreeSort();
         }
         
         /// <summary>
@@ -106,7 +115,7 @@ namespace NorveTor.GPDPackage {
             XVars.Type = (AchievementTypes)((byte)((XVars.Flags & ResourceReader.ReadInt32(32112))));
             XVars.UnlockTime = DateTime.FromFileTime(gpd.IO.ReadLong());
             int sLength = ResourceReader.ReadInt32(32116);
-            long Pos = gpd.IO.Position();
+            long Pos = gpd.IO.Position;
             // Counts 16-bit units up to the terminator, then seeks back to read the string with
             // that length. An empty string ends the loop at once.
             while ((gpd.IO.ReadShort() != 0)) {
@@ -117,8 +126,8 @@ namespace NorveTor.GPDPackage {
             sLength = ResourceReader.ReadInt32(32128);
             StreamIO seed1 = gpd.IO;
             // Steps past the previous string's terminator before measuring the next string.
-            seed1.Seek((seed1.Position() + ResourceReader.ReadInt32(32132)));
-            Pos = gpd.IO.Position();
+            seed1.Seek((seed1.Position + ResourceReader.ReadInt32(32132)));
+            Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32136));
             }
@@ -126,8 +135,8 @@ namespace NorveTor.GPDPackage {
             XVars.UnlockedDescription = gpd.IO.Read(((StringType)((byte)(ResourceReader.ReadInt32(32140)))), sLength).Replace(StringTable.ReadString(18990), "");
             sLength = ResourceReader.ReadInt32(32144);
             StreamIO seed = gpd.IO;
-            seed.Seek((seed.Position() + ResourceReader.ReadInt32(32148)));
-            Pos = gpd.IO.Position();
+            seed.Seek((seed.Position + ResourceReader.ReadInt32(32148)));
+            Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32152));
             }
@@ -257,7 +266,7 @@ namespace NorveTor.GPDPackage {
                         || (UnlockedOnline == true))) {
                 return gpd.GetAchievementImage(ID);
             }
-            return GPD.EmptyImage();
+            return Properties.Resources.DefaultIcon;
         }
         
         public bool SetImage(Image xImage, bool AutomaticOverwrite) {
@@ -289,7 +298,7 @@ namespace NorveTor.GPDPackage {
                 // Flush comes before SignEntry so the new bytes have reached the stream when the
                 // entry is signed.
                 gpd.IO.Flush();
-                return gpd.SignEntry(((ushort)(ResourceReader.ReadInt32(32100))), ((uint)(ID)), ((SyncType)((byte)(ResourceReader.ReadInt32(32104)))));
+                return gpd.UpdateSync(((ushort)(ResourceReader.ReadInt32(32100))), ((uint)(ID)), ((SyncType)((byte)(ResourceReader.ReadInt32(32104)))));
             }
             catch (Exception) {
                 return false;

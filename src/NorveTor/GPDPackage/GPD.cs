@@ -57,7 +57,7 @@ namespace NorveTor.GPDPackage
         {
             // The file is opened for reading and writing, shared for both, and parsed at once.
             IO = new StreamIO(GPDFile, true, System.IO.FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
-            XStreamType = StreamType.XboxGpd;
+            XStreamType = StreamType.LocalFile;
             // The title ID comes from the caller and is never read from the file.
             xTitleID = _TitleId;
             InitStream();
@@ -65,8 +65,8 @@ namespace NorveTor.GPDPackage
 
         public GPD(List<byte> GpdData, uint _TitleID)
         {
-            IO = new StreamIO(new IOListStream(GpdData, IOListStream.EndianType.BigEndian), true);
-            XStreamType = StreamType.XboxGpd;
+            IO = new StreamIO(new IOListStream(GpdData, IOListStream.EndianType.Big), true);
+            XStreamType = StreamType.Buffer;
             xTitleID = _TitleID;
             InitStream();
         }
@@ -77,7 +77,7 @@ namespace NorveTor.GPDPackage
             // shares its position.
             IO = GpdStream;
             IO.IsBigEndian = true;
-            XStreamType = StreamType.XboxGpd;
+            XStreamType = StreamType.Stream;
             xTitleID = _TitleID;
             InitStream();
         }
@@ -85,7 +85,7 @@ namespace NorveTor.GPDPackage
         public GPD(Stream gpdstream, uint _TitleID)
         {
             IO = new StreamIO(gpdstream, true);
-            XStreamType = StreamType.XboxGpd;
+            XStreamType = StreamType.Stream;
             xTitleID = _TitleID;
             InitStream();
         }
@@ -190,7 +190,7 @@ namespace NorveTor.GPDPackage
             }
             foreach (SyncList t in Synclist)
             {
-                if (t.NameSpace == (ushort)NameSpaces.ACHV)
+                if (t.XNameSpace == (ushort)NameSpaces.Achievement)
                 {
                     list.Add(t);
                     break;
@@ -198,7 +198,7 @@ namespace NorveTor.GPDPackage
             }
             foreach (SyncData t in SyncDataList)
             {
-                if (t.NameSpace == (ushort)NameSpaces.ACHV)
+                if (t.XNameSpace == (ushort)NameSpaces.Achievement)
                 {
                     list.Add(t);
                     break;
@@ -212,7 +212,7 @@ namespace NorveTor.GPDPackage
             list.AddRange(Sort_AchievementLists(Settings));
             foreach (SyncList t in Synclist)
             {
-                if (t.NameSpace == (ushort)NameSpaces.SET)
+                if (t.XNameSpace == (ushort)NameSpaces.Settings)
                 {
                     list.Add(t);
                     break;
@@ -220,7 +220,7 @@ namespace NorveTor.GPDPackage
             }
             foreach (SyncData t in SyncDataList)
             {
-                if (t.NameSpace == (ushort)NameSpaces.SET)
+                if (t.XNameSpace == (ushort)NameSpaces.Settings)
                 {
                     list.Add(t);
                     break;
@@ -229,7 +229,7 @@ namespace NorveTor.GPDPackage
             list.AddRange(Sort_AchievementLists(GPDStorage.ToArray()));
             foreach (SyncList t in Synclist)
             {
-                if (t.NameSpace == (ushort)NameSpaces.STO)
+                if (t.XNameSpace == (ushort)NameSpaces.Title)
                 {
                     list.Add(t);
                     break;
@@ -237,7 +237,7 @@ namespace NorveTor.GPDPackage
             }
             foreach (SyncData t in SyncDataList)
             {
-                if (t.NameSpace == (ushort)NameSpaces.STO)
+                if (t.XNameSpace == (ushort)NameSpaces.Title)
                 {
                     list.Add(t);
                     break;
@@ -254,10 +254,10 @@ namespace NorveTor.GPDPackage
                 // Zero-length entries are never added to a list, so the next table rewrite drops
                 // them. Namespaces not handled below are dropped the same way.
                 if (Ent.Length == 0U) return;
-                switch ((NameSpaces)Ent.NameSpace)
+                switch ((NameSpaces)Ent.XNameSpace)
                 {
                     // Achievements
-                    case NameSpaces.ACHV:
+                    case NameSpaces.Achievement:
                         // Within each namespace, two fixed IDs mark the sync data and the sync
                         // list. Every other ID is a regular record of that namespace.
                         if (Ent.ID == 10001UL)
@@ -270,11 +270,11 @@ namespace NorveTor.GPDPackage
                         else xAchievements.Add(new Achievement(Ent));
                         break;
                     // Images
-                    case NameSpaces.IMG:
+                    case NameSpaces.Image:
                         ImageList.Add(new ImageEntry(Ent));
                         break;
                     // Settings
-                    case NameSpaces.SET:
+                    case NameSpaces.Settings:
                         if (Ent.ID == 20001UL)
                             SyncDataList.Add(new SyncData(Ent));
                         else if (Ent.ID == 20002UL)
@@ -282,7 +282,7 @@ namespace NorveTor.GPDPackage
                         else xSettings.Add(new SettingEntry(Ent));
                         break;
                     // GPD Storage
-                    case NameSpaces.STO:
+                    case NameSpaces.Title:
                         if (Ent.ID == 30001UL)
                             SyncDataList.Add(new SyncData(Ent));
                         else if (Ent.ID == 30002UL)
@@ -290,11 +290,11 @@ namespace NorveTor.GPDPackage
                         else GPDStorage.Add(new Title(Ent));
                         break;
                     // Strings
-                    case NameSpaces.STR:
+                    case NameSpaces.String:
                         xStrings.Add(new Strings(Ent));
                         break;
                     // Avatar Awards
-                    case NameSpaces.AVT:
+                    case NameSpaces.AvatarAward:
                         xavatarAwards.Add(new AvatarAward(Ent));
                         break;
                 }
@@ -319,9 +319,9 @@ namespace NorveTor.GPDPackage
 
         int AchievementSort(Achievement temp1, Achievement temp2)
         {
-            Achievement.Variables Ach1Vars = temp1.ach_vars;
+            Achievement.Variables Ach1Vars = temp1.XVars;
             DateTime temp = Ach1Vars.UnlockTime;
-            Achievement.Variables Ach2Vars = temp2.ach_vars;
+            Achievement.Variables Ach2Vars = temp2.XVars;
             return temp.CompareTo(Ach2Vars.UnlockTime);
         }
 
@@ -346,8 +346,8 @@ namespace NorveTor.GPDPackage
         int EntryTypeSort(Entry temp1, Entry temp2)
         {
             // Convert.ToByte throws for a namespace above 255.
-            byte temp = Convert.ToByte(temp1.NameSpace);
-            return temp.CompareTo(Convert.ToByte(temp2.NameSpace));
+            byte temp = Convert.ToByte(temp1.XNameSpace);
+            return temp.CompareTo(Convert.ToByte(temp2.XNameSpace));
         }
 
         // Gets the data type id of value and returns the length.
@@ -361,13 +361,13 @@ namespace NorveTor.GPDPackage
                 switch (text)
                 {
                     case "Int32":
-                        type = DataTypes.Int;
+                        type = DataTypes.Int32;
                         return 4;
                     case "Double":
                         type = DataTypes.Double;
                         return 8;
                     case "Int64":
-                        type = DataTypes.Long;
+                        type = DataTypes.Int64;
                         return 8;
                     case "Single":
                         type = DataTypes.Float;
@@ -384,7 +384,7 @@ namespace NorveTor.GPDPackage
                         // 14.
                         return 4 + ((byte[])value).Length;
                     case "String":
-                        type = DataTypes.Unicode;
+                        type = DataTypes.String;
                         // Strings count as UTF-16 with a two-byte terminator: "abc" gives (3 + 1)
                         // * 2 = 8.
                         return (Convert.ToString(value).Length + 1) * 2;
@@ -411,30 +411,30 @@ namespace NorveTor.GPDPackage
         {
             // An existing setting is changed in place and marked for partial sync. A missing one
             // is added without sync.
-            SettingEntry setting = GetSetting(IDs.SyncGSData, DataTypes.Int);
+            SettingEntry setting = GetSetting(IDs.SyncGSData, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.SyncGSData, a, false, SyncType.NoSync);
+                bool b = AddSetting(IDs.SyncGSData, a, false, SyncType.None);
             }
             else
             {
                 setting.vars.Data = (int)a;
-                bool c = setting.ChangeSetting(SyncType.PartialSync);
+                bool c = setting.ChangeSetting(SyncType.Locale);
             }
             return true;
         }
 
         private bool UpdateTotalGS(uint a)
         {
-            SettingEntry setting = GetSetting(IDs.GSD, DataTypes.Int);
+            SettingEntry setting = GetSetting(IDs.GSD, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.GSD, a, false, SyncType.NoSync);
+                bool b = AddSetting(IDs.GSD, a, false, SyncType.None);
             }
             else
             {
                 setting.vars.Data = (int)a;
-                bool c = setting.ChangeSetting(SyncType.PartialSync);
+                bool c = setting.ChangeSetting(SyncType.Locale);
             }
             return true;
         }
@@ -491,11 +491,11 @@ namespace NorveTor.GPDPackage
                     case DataTypes.Double:
                         IO.WriteDouble((double)Data);
                         break;
-                    case DataTypes.Int:
+                    case DataTypes.Int32:
                         IO.WriteInt32((int)Data);
                         IO.WriteInt32(0);
                         break;
-                    case DataTypes.Long:
+                    case DataTypes.Int64:
                         IO.WriteInt64((long)Data);
                         break;
                     case DataTypes.DateTime:
@@ -510,7 +510,7 @@ namespace NorveTor.GPDPackage
                             IO.Write(array);
                             break;
                         }
-                    case DataTypes.Unicode:
+                    case DataTypes.String:
                         {
                             string text = Convert.ToString(Data);
                             IO.WriteInt32(dataLength - 4);
@@ -524,10 +524,10 @@ namespace NorveTor.GPDPackage
                 // The data is flushed before the record is registered and the tables are
                 // rewritten.
                 IO.Flush();
-                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.SET, (ulong)ID, (uint)num2, (uint)dataLength, this)));
-                if (xSync != SyncType.NoSync)
+                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)num2, (uint)dataLength, this)));
+                if (xSync != SyncType.None)
                 {
-                    bool a = UpdateSync((ushort)NameSpaces.SET, (int)ID, xSync);
+                    bool a = UpdateSync((ushort)NameSpaces.Settings, (int)ID, xSync);
                 }
                 // The tables are rewritten in the current IsErase order.
                 bool flag = UpdateXDBF(IsErase);
@@ -600,7 +600,7 @@ namespace NorveTor.GPDPackage
                 IO.Seek(num3 + HeaderSize, SeekOrigin.Begin);
                 IO.Write(buffer);
                 IO.Flush();
-                ImageEntry Image_Entry = new ImageEntry(new Entry((ushort)NameSpaces.IMG, ID, (uint)num3, (uint)buffer.Length, this));
+                ImageEntry Image_Entry = new ImageEntry(new Entry((ushort)NameSpaces.Image, ID, (uint)num3, (uint)buffer.Length, this));
                 if (Image_Entry == null)
                 {
                     return false;
@@ -631,6 +631,23 @@ namespace NorveTor.GPDPackage
         }
 
         /// <summary>
+        /// Removes a Setting from the XDBF and frees its space
+        /// </summary>
+        /// <param name="ID">ID of Setting to Remove</param>
+        public bool SetSetting(IDs ID)
+        {
+            int num = ContainsSetting(ID);
+            if (num == -1)
+            {
+                return false;
+            }
+            xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[num]));
+            bool freed = FreeSort();
+            xSettings.RemoveAt(num);
+            return UpdateXDBF(IsErase);
+        }
+
+        /// <summary>
         /// Returns a Setting by giving an ID
         /// </summary>
         /// <param name="xIDType">The ID Type of Setting to Find</param>
@@ -658,7 +675,7 @@ namespace NorveTor.GPDPackage
             {
                 foreach (SettingEntry t in xSettings)
                 {
-                    if (t.entryId == (ulong)xIDType && t.DataType == Type)
+                    if (t.entryId == (ulong)xIDType && t.SettingType == Type)
                     {
                         return t;
                     }
@@ -672,7 +689,7 @@ namespace NorveTor.GPDPackage
         /// </summary>
         public Byte[] ExtractEntryData(Entry Entry)
         {
-            return (Entry.ExtractData());
+            return (Entry.Extract());
         }
 
         /// <summary>
@@ -685,7 +702,7 @@ namespace NorveTor.GPDPackage
             {
                 if (ImageID == (ulong)t.ID)
                 {
-                    return t.Image;
+                    return t.ExtractImage();
                 }
             }
             // Never returns null; a missing ID yields the default icon.
@@ -717,6 +734,55 @@ namespace NorveTor.GPDPackage
             return GetImage(32768UL);
         }
 
+        // The achievement with this ID, or null.
+        Achievement GetAchievement(ulong ID)
+        {
+            foreach (Achievement t in xAchievements)
+            {
+                if (t.ID == ID)
+                {
+                    return t;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the image of an achievement, or the default icon
+        /// </summary>
+        /// <param name="ID">ID of the Achievement</param>
+        public System.Drawing.Image GetAchievementImage(ulong ID)
+        {
+            Achievement ach = GetAchievement(ID);
+            return ach == null ? Properties.Resources.DefaultIcon : GetImage(ach.ImageID);
+        }
+
+        /// <summary>
+        /// Adds or replaces the image of an achievement under its ImageID
+        /// </summary>
+        public bool WriteAchievementImage(System.Drawing.Image ximage, ulong ID, bool AutomaticOverWrite)
+        {
+            Achievement ach = GetAchievement(ID);
+            return ach != null && AddImage(ximage, ach.ImageID, AutomaticOverWrite);
+        }
+
+        /// <summary>
+        /// Removes the image of an achievement and frees its space
+        /// </summary>
+        public bool DeleteAchievementImage(ulong ID)
+        {
+            Achievement ach = GetAchievement(ID);
+            int num = ach == null ? -1 : GetImageIndex(ach.ImageID);
+            if (num == -1)
+            {
+                return false;
+            }
+            xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[num]));
+            bool freed = FreeSort();
+            ImageList.RemoveAt(num);
+            return UpdateXDBF(IsErase);
+        }
+
         /// <summary>
         /// Gets a string by an ID
         /// </summary>
@@ -727,7 +793,7 @@ namespace NorveTor.GPDPackage
             {
                 if ((ulong)((Entry)t).ID == (ulong)xID)
                 {
-                    return t.String;
+                    return t.Title;
                 }
             }
             return null;
@@ -814,7 +880,7 @@ namespace NorveTor.GPDPackage
         public bool UpdateSync(ushort NS, long ID, SyncType xType)
         {
             // NoSync returns false before anything is looked up or allocated.
-            if (xType == SyncType.NoSync)
+            if (xType == SyncType.None)
             {
                 return false;
             }
@@ -844,7 +910,7 @@ namespace NorveTor.GPDPackage
                 if (num == -1)
                 {
                     int num3;
-                    if (NS != (ushort)NameSpaces.ACHV)
+                    if (NS != (ushort)NameSpaces.Achievement)
                     {
                         num3 = 24;
                     }
@@ -860,7 +926,7 @@ namespace NorveTor.GPDPackage
                         return false;
                     }
                     syncList = new SyncList(new Entry(NS, 10002UL, (uint)num4, (uint)num3, this));
-                    if (NS == (ushort)NameSpaces.ACHV)
+                    if (NS == (ushort)NameSpaces.Achievement)
                     {
                         // A new achievement sync list gets one record per achievement, numbered
                         // from 1 in list order. With 40 achievements the sync IDs run from 1 to
@@ -882,7 +948,7 @@ namespace NorveTor.GPDPackage
                         return false;
                     }
                     syncData = new SyncData(new Entry(NS, 10001UL, (uint)num5, 12U, this));
-                    if (NS == (ushort)NameSpaces.ACHV)
+                    if (NS == (ushort)NameSpaces.Achievement)
                     {
                         syncData.NextSyncID = 1UL;
                         syncData.LastSyncID = (ulong)((long)(xAchievements.Count + 1));
@@ -915,7 +981,7 @@ namespace NorveTor.GPDPackage
             // A full sync gives the entry the next sync ID after LastSyncID; a partial sync
             // records it with sync ID 0. The new LastSyncID is stored only when the sync list's
             // Changed() returns true.
-            if (xType == SyncType.FullSync)
+            if (xType == SyncType.Server)
             {
                 num7 += 1UL;
                 value2._EntryID = (int)ID;
@@ -928,10 +994,10 @@ namespace NorveTor.GPDPackage
                 value2._SyncID = 0;
                 Synclist[num].XSyncList.Add(value2);
             }
-            if (Synclist[num].Changed())
+            if (Synclist[num].Update())
             {
                 SyncDataList[num2].LastSyncID = num7;
-                return SyncDataList[num2].Changed();
+                return SyncDataList[num2].Update();
             }
             return false;
         }
@@ -950,7 +1016,7 @@ namespace NorveTor.GPDPackage
                 // Updates the Entry Table
                 IO.Seek(0L, SeekOrigin.Begin);
                 IO.WriteUInt32(1481263876U);
-                IO.WriteUInt32(Headers.version);
+                IO.WriteUInt32(Headers.Version);
                 IO.WriteUInt32(Headers.EntryTableLength);
                 Headers._Info.EntryCount = (uint)entries.Count;
                 IO.WriteUInt32((uint)entries.Count);
@@ -1008,7 +1074,7 @@ namespace NorveTor.GPDPackage
         /// <param name="Count">The amount of Entries to Add</param>
         public bool IncreaseMaxXDBFCount(ushort Count)
         {
-            IOListStream temp = new IOListStream(IOListStream.EndianType.BigEndian);
+            IOListStream temp = new IOListStream(IOListStream.EndianType.Big);
             try
             {
                 // The data area is copied to where it will sit once the entry table has grown by
@@ -1019,10 +1085,10 @@ namespace NorveTor.GPDPackage
                 temp.Seek(HeaderSize + 18 * Count, SeekOrigin.Begin);
                 IO.Seek(HeaderSize, SeekOrigin.Begin);
                 int num = (int)((IO.Length - HeaderSize));
-                temp.Write(IO.ReadBytes(num));
+                temp.WriteBytes(IO.ReadBytes(num));
                 temp.Seek(0L, SeekOrigin.Begin);
                 temp.WriteUInt32(1481263876U);
-                temp.WriteUInt32(Headers.version);
+                temp.WriteUInt32(Headers.Version);
                 Headers._Info.EntryTableLength = EntryTableLength + Count;
                 temp.WriteUInt32(EntryTableLength);
                 temp.WriteUInt32(EntryCount);
@@ -1031,12 +1097,12 @@ namespace NorveTor.GPDPackage
                 List<Entry> list = GetEntries();
                 foreach (Entry Na in list)
                 {
-                    temp.WriteUInt16(Na.NameSpace);
+                    temp.WriteUInt16(Na.XNameSpace);
                     temp.WriteUInt64(Na.ID);
                     temp.WriteUInt32(Na.offset);
                     temp.WriteUInt32(Na.Length);
                 }
-                temp.Write(new byte[18 * ((int)EntryTableLength - list.Count)]);
+                temp.WriteBytes(new byte[18 * ((int)EntryTableLength - list.Count)]);
                 foreach (FreeSpaceEntry FreeSpaceEn in xFreeSpaceEntries)
                 {
                     if (FreeSpaceEn.Length != 0)
@@ -1048,12 +1114,12 @@ namespace NorveTor.GPDPackage
                 num = (int)((temp.Length - HeaderSize));
                 temp.WriteUInt32((uint)num);
                 temp.WriteInt32(0 - num);
-                temp.Write(new byte[8 * ((int)FreespaceTableLength - (xFreeSpaceEntries.Count + 1))]);
+                temp.WriteBytes(new byte[8 * ((int)FreespaceTableLength - (xFreeSpaceEntries.Count + 1))]);
                 temp.Flush();
                 IO.Seek(0L, SeekOrigin.Begin);
                 // The rebuilt image replaces the stream content from offset 0 and is 18 * Count
                 // bytes longer than before.
-                IO.WriteBytes(temp.GetBytesWithoutClose());
+                IO.WriteBytes(temp.ToArray());
                 temp.Close();
                 temp.Dispose();
                 return true;
@@ -1075,9 +1141,9 @@ namespace NorveTor.GPDPackage
             foreach (Achievement Ach in Achievements)
             {
                 // Synced achievements count as unlocked here, as in TotalUnlockedAchievements.
-                if ((Ach.IsUnlocked || Ach.IsSynced))
+                if ((Ach.UnlockedOffline || Ach.UnlockedOnline))
                 {
-                    num += Ach.GamerScore;
+                    num += (uint)Ach.GamerScore;
                 }
             }
             return num;
@@ -1091,7 +1157,7 @@ namespace NorveTor.GPDPackage
             uint num = 0;
             foreach (Achievement Ach in Achievements)
             {
-                num += Ach.GamerScore;
+                num += (uint)Ach.GamerScore;
             }
             return num;
         }
@@ -1104,7 +1170,7 @@ namespace NorveTor.GPDPackage
             uint num = 0;
             foreach (Achievement Ach in Achievements)
             {
-                if ((Ach.IsUnlocked || Ach.IsSynced))
+                if ((Ach.UnlockedOffline || Ach.UnlockedOnline))
                 {
                     num += 1;
                 }
@@ -1136,22 +1202,22 @@ namespace NorveTor.GPDPackage
             {
                 // Only achievement and settings sync data are reset; storage sync data is left as
                 // it is.
-                if (SyncDataList[i].NameSpace == (ushort)NameSpaces.ACHV || SyncDataList[i].NameSpace == (ushort)NameSpaces.SET)
+                if (SyncDataList[i].XNameSpace == (ushort)NameSpaces.Achievement || SyncDataList[i].XNameSpace == (ushort)NameSpaces.Settings)
                 {
                     SyncDataList[i].NextSyncID = 0UL;
                     SyncDataList[i].LastSyncID = 0UL;
                     SyncDataList[i].LastSyncTime = new DateTime(0L);
-                    bool b = SyncDataList[i].Changed();
+                    bool b = SyncDataList[i].Update();
                 }
             }
             foreach (Achievement Ach in xAchievements)
             {
                 // Only achievements that are unlocked or synced are rewritten.
-                if (Ach.IsUnlocked || Ach.IsSynced)
+                if (Ach.UnlockedOffline || Ach.UnlockedOnline)
                 {
-                    Ach.IsSynced = false;
-                    Ach.IsUnlocked = false;
-                    bool b = (Ach.ChangeAchievement());
+                    Ach.UnlockedOnline = false;
+                    Ach.UnlockedOffline = false;
+                    bool b = (Ach.Update());
                 }
             }
             for (int i = 0; i <= Settings.Length - 1; i += 1)
@@ -1171,12 +1237,12 @@ namespace NorveTor.GPDPackage
                 }
                 // The achievement sync list is emptied but kept. The settings sync list is removed
                 // and its space freed.
-                if (Synclist[i].NameSpace == (ushort)NameSpaces.ACHV)
+                if (Synclist[i].XNameSpace == (ushort)NameSpaces.Achievement)
                 {
                     Synclist[i].XSyncList.Clear();
-                    bool b = (Synclist[i].Changed());
+                    bool b = (Synclist[i].Update());
                 }
-                else if (Synclist[i].nameSpace == (ushort)NameSpaces.SET)
+                else if (Synclist[i].nameSpace == (ushort)NameSpaces.Settings)
                 {
                     xFreeSpaceEntries.Add(new FreeSpaceEntry(Synclist[i]));
                     Synclist.RemoveAt(i);
@@ -1338,7 +1404,7 @@ namespace NorveTor.GPDPackage
         /// <summary>
         /// Gets the Version of the GPD File
         /// </summary>
-        public uint Version { get { return Headers.version; } }
+        public uint Version { get { return Headers.Version; } }
 
         /// <summary>
         /// Gets the Max Amount of Entries that the XDBF can hold without increasing
@@ -1358,7 +1424,7 @@ namespace NorveTor.GPDPackage
         /// <summary>
         /// Gets the Current Free Space Entry Count in the XDBF
         /// </summary>
-        public uint FreeSpaceEntryCount { get { return Headers.FreeSpaceEntryCount; } }
+        public uint FreeSpaceEntryCount { get { return Headers.FreespaceTableEntryCount; } }
 
         /// <summary>
         /// Trailer of the free-space table: TotalLength is the data-area length and

@@ -39,8 +39,8 @@ namespace NorveTor.GPDPackage
         public Image ExtractImage()
         {
             long position = gpd.IO.StreamPosition();
-            gpd.IO.Seek(base.CodePosition);
-            byte[] tBitIMG = gpd.IO.ReadByte((int)base.CodeLength);
+            gpd.IO.Seek(base.Offset);
+            byte[] tBitIMG = gpd.IO.ReadByte((int)base.Length);
             gpd.IO.Seek(position);
             // The position is restored before decoding, so a decode failure leaves the caller's
             // stream cursor where it was.
@@ -78,7 +78,7 @@ namespace NorveTor.GPDPackage
 
             // Header layout: int32 id, two uint16 values, a one-byte type and one byte kept in
             // Null, then the type-specific value.
-            gpd.IO.Seek(base.CodePosition);
+            gpd.IO.Seek(base.Offset);
             vars.SettingID = gpd.IO.ReadInt32();
             vars.Time = gpd.IO.ReadUInt16();
             vars.Unknown = gpd.IO.ReadUInt16();
@@ -115,11 +115,75 @@ namespace NorveTor.GPDPackage
                 case DataTypes.String:
                     tDataLength = gpd.IO.ReadUInt32();
                     vars.Unknown2 = gpd.IO.ReadUInt32();
-                    vars.Data = gpd.IO.ReadCharLastOffset(StringType.UTF16Encoding, (int)tDataLength).TrimNull();
+                    vars.Data = gpd.IO.ReadCharLastOffset(StringType.Unicode, (int)tDataLength).TrimNull();
                     break;
                 case DataTypes.Null:
                     vars.Data = gpd.IO.ReadByte(1);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Writes vars back in place, in the layout and order the constructor reads, then records
+        /// the change in the settings sync list unless xSync is None. Binary and String data
+        /// must still fit the entry's space. Any exception yields false.
+        /// </summary>
+        public bool ChangeSetting(SyncType xSync)
+        {
+            try
+            {
+                gpd.IO.Seek(base.Offset);
+                gpd.IO.WriteInt32(vars.SettingID);
+                gpd.IO.WriteUInt16(vars.Time);
+                gpd.IO.WriteUInt16(vars.Unknown);
+                gpd.IO.WriteByte((byte)vars.DataType);
+                gpd.IO.Write(vars.Null);
+                switch (vars.DataType)
+                {
+                    case DataTypes.Binary:
+                        gpd.IO.WriteUInt32((uint)((byte[])vars.Data).Length);
+                        gpd.IO.WriteUInt32(vars.Unknown2);
+                        gpd.IO.Write((byte[])vars.Data);
+                        break;
+                    case DataTypes.Context:
+                        gpd.IO.WriteUInt32(Convert.ToUInt32(vars.Data));
+                        break;
+                    case DataTypes.DateTime:
+                        gpd.IO.WriteInt64(((DateTime)vars.Data).ToBinary());
+                        break;
+                    case DataTypes.Double:
+                        gpd.IO.WriteDouble(Convert.ToDouble(vars.Data));
+                        break;
+                    case DataTypes.Float:
+                        gpd.IO.WriteSingle(Convert.ToSingle(vars.Data));
+                        break;
+                    case DataTypes.Int32:
+                        gpd.IO.WriteInt32(Convert.ToInt32(vars.Data));
+                        break;
+                    case DataTypes.Int64:
+                        gpd.IO.WriteInt64(Convert.ToInt64(vars.Data));
+                        break;
+                    case DataTypes.String:
+                        // The text is stored with its two-byte terminator, which the reader trims.
+                        string text = Convert.ToString(vars.Data) + "\0";
+                        gpd.IO.WriteUInt32((uint)(text.Length * 2));
+                        gpd.IO.WriteUInt32(vars.Unknown2);
+                        gpd.IO.WriteString(text, StringType.Unicode);
+                        break;
+                    case DataTypes.Null:
+                        gpd.IO.Write((byte[])vars.Data);
+                        break;
+                }
+                gpd.IO.Flush();
+                if (xSync == SyncType.None)
+                {
+                    return true;
+                }
+                return gpd.UpdateSync((ushort)NameSpaces.Settings, (long)ID, xSync);
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
 
@@ -206,9 +270,9 @@ namespace NorveTor.GPDPackage
         public Strings(Entry entry)
             : base(entry)
         {
-            gpd.IO.Seek(base.CodePosition);
+            gpd.IO.Seek(base.Offset);
             // The whole entry is read as UTF-16 and trailing nulls are trimmed.
-            title = gpd.IO.ReadCharLastOffset(StringType.UTF16Encoding, (int)entry.CodeLength).TrimNull();
+            title = gpd.IO.ReadCharLastOffset(StringType.Unicode, (int)entry.Length).TrimNull();
 
         }
 
@@ -234,11 +298,11 @@ namespace NorveTor.GPDPackage
                 // The stream position is restored afterwards, and any exception is reported as
                 // false rather than thrown.
                 long tPosition = gpd.IO.StreamPosition();
-                gpd.IO.Seek(base.CodePosition);
-                gpd.IO.WriteInt32((int)base.CodeLength);
-                gpd.IO.Seek(base.CodePosition);
-                gpd.IO.WriteString(title, StringType.UTF16Encoding);                
-                gpd.IO.DeleteData((int)CodeLength - gpd.IO.StreamPosition() - sizeof(int));
+                gpd.IO.Seek(base.Offset);
+                gpd.IO.WriteInt32((int)base.Length);
+                gpd.IO.Seek(base.Offset);
+                gpd.IO.WriteString(title, StringType.Unicode);                
+                gpd.IO.DeleteData((int)Length - gpd.IO.StreamPosition() - sizeof(int));
                 gpd.IO.WriteInt32(0);
                 gpd.IO.Seek(tPosition);
                 return true;
@@ -275,7 +339,7 @@ namespace NorveTor.GPDPackage
             : base(entry)
         {
             // Layout: next id, last id, then the sync time as a ToBinary value, 8 bytes each.
-            gpd.IO.Seek(base.CodePosition);
+            gpd.IO.Seek(base.Offset);
             _NextSyncID = gpd.IO.ReadUInt64();
             _LastSyncID = gpd.IO.ReadUInt64();
             _LastSyncTime = gpd.IO.ReadInt64();
@@ -339,7 +403,7 @@ namespace NorveTor.GPDPackage
                 long tPosition = gpd.IO.StreamPosition();
                 // A fixed 24-byte record is rewritten in place, in the same order the constructor
                 // reads it, so no resizing or free-space handling is needed.
-                gpd.IO.Seek(base.CodePosition);
+                gpd.IO.Seek(base.Offset);
                 gpd.IO.WriteUInt64(_NextSyncID);
                 gpd.IO.WriteUInt64(_LastSyncID);
                 gpd.IO.WriteInt64(_LastSyncTime);
@@ -379,11 +443,11 @@ namespace NorveTor.GPDPackage
         public SyncList(Entry entry)
             : base(entry)
         {
-            gpd.IO.Seek(base.CodePosition);
+            gpd.IO.Seek(base.Offset);
             Vars returnvars = new Vars();
-            // Integer division: with 16-byte segments, a CodeLength of 40 yields 2 entries and the
-            // last 8 bytes are skipped; a CodeLength of 0 yields none.
-            for (int i = 0; i <= (int)(entry.CodeLength / (uint)Constants.SyncListSegmentLength) - 1; i++)
+            // Integer division: with 16-byte segments, a Length of 40 yields 2 entries and the
+            // last 8 bytes are skipped; a Length of 0 yields none.
+            for (int i = 0; i <= (int)(entry.Length / (uint)Constants.SyncListSegmentLength) - 1; i++)
             {
                 returnvars._EntryID = gpd.IO.ReadInt64();
                 returnvars._SyncID = gpd.IO.ReadInt64();
@@ -409,27 +473,27 @@ namespace NorveTor.GPDPackage
         {
             try
             {
-                // New size in bytes; when it equals CodeLength neither branch runs and the entries
+                // New size in bytes; when it equals Length neither branch runs and the entries
                 // are overwritten in place.
                 int tUpdateDataLength = XSyncList.Count * (int)Constants.SyncListSegmentLength;
-                if (CodeLength > tUpdateDataLength)
+                if (Length > tUpdateDataLength)
                 {
                     // Shrinking: the tail past the new data is recorded as free space. An empty
                     // list frees the whole region.
-                    this.FillSpace(ref gpd.xFreeSpaceEntries, offset + tUpdateDataLength, CodeLength - tUpdateDataLength, ref gpd);
-                    gpd.Update();
+                    this.FillSpace(ref gpd.xFreeSpaceEntries, offset + tUpdateDataLength, Length - tUpdateDataLength, ref gpd);
+                    gpd.UpdateXDBF();
                 }
-                else if (CodeLength < tUpdateDataLength)
+                else if (Length < tUpdateDataLength)
                 {
                     // Growing: a new region is looked for first; if none is found, false is
                     // returned before anything is written or freed.
-                    int tFreespace = FillSpace(CodePosition, tUpdateDataLength);
+                    int tFreespace = gpd.AllocateData(tUpdateDataLength);
                     if (tFreespace != (int)Constants.FreeSpaceErrorCode)
                     {
                         // The old region is released only after the new one is found, then offset
                         // moves to it.
-                        this.FillSpace(ref gpd.xFreeSpaceEntries, offset, CodeLength, ref gpd);
-                        gpd.Update();
+                        this.FillSpace(ref gpd.xFreeSpaceEntries, offset, Length, ref gpd);
+                        gpd.UpdateXDBF();
                         offset = (uint)tFreespace;
                     }
                     else
@@ -437,7 +501,7 @@ namespace NorveTor.GPDPackage
                 }
                 
                 long tPosition = gpd.IO.StreamPosition();
-                gpd.IO.Seek(base.CodePosition);
+                gpd.IO.Seek(base.Offset);
 
                 foreach (Vars item in XSyncList)
                 {
@@ -446,8 +510,8 @@ namespace NorveTor.GPDPackage
                 }
                 gpd.IO.Seek(tPosition);
                 // Surplus bytes are removed only when the list shrank.
-                if (tUpdateDataLength < CodeLength)
-                    gpd.IO.DeleteData(CodeLength - tUpdateDataLength);
+                if (tUpdateDataLength < Length)
+                    gpd.IO.DeleteData(Length - tUpdateDataLength);
                 // length is set last so it still holds the old size during the free-space steps
                 // above.
                 length = (uint)tUpdateDataLength;

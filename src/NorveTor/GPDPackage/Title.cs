@@ -32,7 +32,7 @@ namespace NorveTor.GPDPackage
 			: base(entry)
 		{
 			// Fields are read in the same order and widths that Update writes them.
-			gpd.IO.Position = Position;
+			gpd.IO.Position = Offset;
 			_Info.TitleID = gpd.IO.ReadUInt32();
 			_Info.AchievementCount = gpd.IO.ReadInt32();
 			_Info.AchievementUnlockCount = gpd.IO.ReadInt32();
@@ -62,7 +62,7 @@ namespace NorveTor.GPDPackage
 			try
 			{
 				// Only the fixed-size fields are written back; the name is left as stored.
-				gpd.IO.Position = Position;
+				gpd.IO.Position = Offset;
 				gpd.IO.Write(_Info.TitleID);
 				gpd.IO.Write(_Info.AchievementCount);
 				gpd.IO.Write(_Info.AchievementUnlockCount);
@@ -82,7 +82,7 @@ namespace NorveTor.GPDPackage
 				// round-trips.
 				gpd.IO.Write(_Info.LastPlayed.ToFileTime());
 				gpd.IO.Flush();
-				return gpd.Update((UInt16)ResourceReader.ReadInt32(33704), (int)Length, (SyncType)(byte)ResourceReader.ReadInt32(33708));
+				return gpd.UpdateSync((UInt16)ResourceReader.ReadInt32(33704), (int)Length, (SyncType)(byte)ResourceReader.ReadInt32(33708));
 			}
 			catch (Exception) { return ResourceReader.ReadInt32(33712) != 0; }
 		}

@@ -1,0 +1,17 @@
+namespace NorveTor.GPDPackage
+{
+    /// <summary>
+    /// Setting and string IDs of a GPD. Callers cast hidden longs to it, so it is long-backed.
+    /// The title-specific IDs are the profile's three per-title blobs; GSD (the possible
+    /// gamerscore) and SyncGSData (the unlocked gamerscore) are taken to be the title credit
+    /// settings, which the first commit does not show.
+    /// </summary>
+    public enum IDs : long
+    {
+        GSD = 0x10040038,
+        SyncGSData = 0x10040039,
+        TitleSpecific1 = 0x63E83FFF,
+        TitleSpecific2 = 0x63E83FFE,
+        TitleSpecific3 = 0x63E83FFD
+    }
+}
