@@ -153,12 +153,13 @@ namespace NorveTor.GPDPackage
                 // The free-space table begins right after all entry slots, used or not.
                 IO.Seek(24U + headerStruct.EntryTableLength * 18U, SeekOrigin.Begin);
                 xFreeSpaceEntries = new List<FreeSpaceEntry>();
-                for (int i = 0; i <= (int)headerStruct.FreespaceTableEntryCount - 1; i += 1)
+                // The count includes the totals record that UpdateXDBF writes after the free
+                // blocks, so one record fewer is read as a free block.
+                for (int i = 0; i <= (int)headerStruct.FreespaceTableEntryCount - 2; i += 1)
                 {
                     xFreeSpaceEntries.Add(new FreeSpaceEntry(IO.ReadUInt32(), IO.ReadUInt32(), this));
                 }
-                // The two totals are read from the eight bytes after the last counted free-space
-                // record.
+                // The two totals are read from the eight bytes after the last free block.
                 _FreespaceInfo.TotalLength = IO.ReadUInt32();
                 _FreespaceInfo.NegativeTotalLength = IO.ReadInt32();
                 IO.Seek(60, SeekOrigin.Begin);
@@ -479,7 +480,8 @@ namespace NorveTor.GPDPackage
                 IO.WriteUInt32((uint)ID);
                 IO.Write(new byte[4]);
                 IO.WriteByte(Convert.ToByte(dataTypes));
-                IO.Write(new byte[4]);
+                // One pad byte, as SettingEntry reads it, so the value starts 10 bytes in.
+                IO.Write(new byte[1]);
                 switch (dataTypes)
                 {
                     // Float and Int values are followed by four zero bytes, so every numeric value

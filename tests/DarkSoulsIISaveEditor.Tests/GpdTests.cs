@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net.Sockets;
+using NorveTor.FTP.Proxy;
+using NorveTor.Functions;
+using NorveTor.GPDPackage;
+using NorveTor.IOPackage;
+using Xunit;
+
+namespace DarkSoulsIISaveEditor.Tests
+{
+    public class GpdTests
+    {
+        const ulong StringId = 0x8001;
+
+        // A big-endian GPD with 8 entry slots and 4 free-space slots. The free-space table holds
+        // only the trailer record (data length and its negation), counted as the writer counts it.
+        static byte[] Build(params Tuple<ushort, ulong, byte[]>[] entries)
+        {
+            var io = new StreamIO(new MemoryStream(), true);
+            io.WriteUInt32(1481263876U);
+            io.WriteUInt32(0x10000);
+            io.WriteUInt32(8);
+            io.WriteUInt32((uint)entries.Length);
+            io.WriteUInt32(4);
+            io.WriteUInt32(1);
+            uint offset = 0;
+            foreach (var e in entries)
+            {
+                io.WriteUInt16(e.Item1);
+                io.WriteUInt64(e.Item2);
+                io.WriteUInt32(offset);
+                io.WriteUInt32((uint)e.Item3.Length);
+                offset += (uint)e.Item3.Length;
+            }
+            io.Write(new byte[18 * (8 - entries.Length)]);
+            io.WriteUInt32(offset);
+            io.WriteInt32(-(int)offset);
+            io.Write(new byte[8 * 3]);
+            foreach (var e in entries)
+            {
+                io.Write(e.Item3);
+            }
+            return ((MemoryStream)io.Stream).ToArray();
+        }
+
+        static Tuple<ushort, ulong, byte[]> E(NameSpaces ns, ulong id, byte[] data)
+        {
+            return Tuple.Create((ushort)ns, id, data);
+        }
+
+        // Binary setting as SettingEntry reads it: id, time, unknown, type, one pad byte, length,
+        // unknown2, payload.
+        static byte[] BinarySetting(IDs id, byte[] payload)
+        {
+            var io = new StreamIO(new MemoryStream(), true);
+            io.WriteInt32((int)id);
+            io.WriteUInt32(0);
+            io.WriteByte((byte)DataTypes.Binary);
+            io.WriteByte(0);
+            io.WriteUInt32((uint)payload.Length);
+            io.WriteUInt32(0);
+            io.Write(payload);
+            return ((MemoryStream)io.Stream).ToArray();
+        }
+
+        static byte[] Png(Color color)
+        {
+            using (var bitmap = new Bitmap(2, 2))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.SetPixel(0, 0, color);
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        static int Pixel(Image image)
+        {
+            return ((Bitmap)image).GetPixel(0, 0).ToArgb();
+        }
+
+        static string Sample()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, Build(
+                E(NameSpaces.Settings, (ulong)IDs.TitleSpecific1, BinarySetting(IDs.TitleSpecific1, new byte[] { 1, 2, 3, 4 })),
+                E(NameSpaces.Image, 32768, Png(Color.Red)),
+                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0"))));
+            return path;
+        }
+
+        [Fact]
+        public void OpensListsChangesASettingAndReopensWithTheChange()
+        {
+            string path = Sample();
+            var gpd = new GPD(path, 0x4D5307E6);
+            List<Entry> entries = gpd.GetEntries();
+            Assert.Equal(new ushort[] { 2, 3, 5 }, entries.ConvertAll(e => e.XNameSpace).ToArray());
+            Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            Assert.Equal(Color.Red.ToArgb(), Pixel(gpd.GetTitleImage()));
+            SettingEntry setting = gpd.GetSetting(IDs.TitleSpecific1);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])setting.Data);
+            setting.vars.Data = new byte[] { 9, 8, 7, 6 };
+            Assert.True(setting.ChangeSetting(SyncType.None));
+            gpd.Close();
+
+            gpd = new GPD(new List<byte>(File.ReadAllBytes(path)), 0x4D5307E6);
+            Assert.Equal(new byte[] { 9, 8, 7, 6 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
+            Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void AddedAndReplacedImagesReadBackAfterReopen()
+        {
+            string path = Sample();
+            var gpd = new GPD(path, 1);
+            Assert.True(gpd.AddImage(Image.FromStream(new MemoryStream(Png(Color.Blue))), 7, false));
+            Assert.Equal(Color.Blue.ToArgb(), Pixel(gpd.GetImage(7)));
+            Assert.False(gpd.AddImage(Image.FromStream(new MemoryStream(Png(Color.Lime))), 32768, false));
+            Assert.True(gpd.AddImage(Image.FromStream(new MemoryStream(Png(Color.Lime))), 32768, true));
+            Assert.True(gpd.UpdateXDBF());
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(Color.Blue.ToArgb(), Pixel(gpd.GetImage(7)));
+            Assert.Equal(Color.Lime.ToArgb(), Pixel(gpd.GetTitleImage()));
+            // The replaced image's space is the one free block.
+            Assert.Single(gpd.FreeSpaceEntries);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
+            gpd.Close();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void SetSettingRemovesTheSettingAndFreesItsSpace()
+        {
+            string path = Sample();
+            var gpd = new GPD(path, 1);
+            uint length = gpd.GetSetting(IDs.TitleSpecific1).Length;
+            Assert.False(gpd.SetSetting(IDs.TitleSpecific2));
+            Assert.True(gpd.SetSetting(IDs.TitleSpecific1));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Null(gpd.GetSetting(IDs.TitleSpecific1));
+            Assert.Equal(length, Assert.Single(gpd.FreeSpaceEntries).Length);
+            Assert.Equal(2, gpd.GetEntries().Count);
+            gpd.Close();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void AnIntSettingAddedReadsBackAfterReopen()
+        {
+            string path = Sample();
+            var gpd = new GPD(path, 1);
+            Assert.True(gpd.AddSetting(IDs.GSD, 1234, false, SyncType.None));
+            Assert.False(gpd.AddSetting(IDs.GSD, 99, false, SyncType.None));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(1234, gpd.GetSetting(IDs.GSD, DataTypes.Int32).Data);
+            gpd.Close();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void EraseKeepsOnlyTheTitleImageAndDropsTheSettings()
+        {
+            string path = Sample();
+            var gpd = new GPD(path, 1);
+            Assert.True(gpd.AddImage(Image.FromStream(new MemoryStream(Png(Color.Blue))), 7, false));
+            Assert.True(gpd.EraseGPD());
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(32768UL, Assert.Single(gpd.Images).ID);
+            Assert.Empty(gpd.Settings);
+            Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            gpd.Close();
+            File.Delete(path);
+        }
+
+        static void Stops(int number, Action action)
+        {
+            Assert.Contains(" " + number + " ", Assert.Throws<NotSupportedException>(action).Message);
+        }
+
+        [Fact]
+        public void HiddenValuePathsStopWithTheirNumber()
+        {
+            // Achievement and title records read hidden layout values while the file is parsed.
+            Stops(32112, () => new GPD(new List<byte>(Build(E(NameSpaces.Achievement, 5, new byte[64]))), 1));
+            Stops(33716, () => new GPD(new List<byte>(Build(E(NameSpaces.Title, 5, new byte[64]))), 1));
+            Stops(33556, () => new DashGPD(new MemoryStream(Build())));
+            using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                Stops(29292, () => new Socks5Proxy(socket, "user", "pass").Connect("proxy.invalid", 21));
+            }
+            // BackupFile wraps every failure in a plain Exception carrying the message.
+            Exception backup = Assert.Throws<Exception>(() => FileAndFolder.BackupFile("x.sav"));
+            Assert.Contains(" 25814 ", backup.Message);
+            Stops(25987, () => new WriteBookmark("a", "b").Write("name", 1, 2));
+        }
+    }
+}
