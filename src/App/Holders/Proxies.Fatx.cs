@@ -32,8 +32,6 @@ namespace App.Holders
 
     // FatxEntry's reads and writes of its 0x40-byte record.
 
-    internal static class Jade { internal static void InvokeVirtual(StreamIO io, long offset) { io.Seek(offset); } }
-
     internal static class ProxyHolder1FD { internal static byte[] InvokeVirtual(StreamIO io, int count, bool advance) { return io.ReadBytes(count, advance); } }
 
     internal static class SingletonHolder1305 { internal static void InvokeVirtual(StreamIO io, byte[] data, bool advance) { io.WriteBytes(data, advance); } }

@@ -77,7 +77,7 @@ namespace NorveTor.Fatx
 		{
 			this.Drive = d;
 			this.DataOffset = locationArg;
-			Jade.InvokeVirtual(this.Drive.IO, locationArg);
+			Jade.Invoke(this.Drive.IO, locationArg);
 			StreamIO stream = StreamIOHolder.Stream;
 			try
 			{
@@ -96,7 +96,7 @@ namespace NorveTor.Fatx
 				XFunctions.CleanXUIDString(this.RawName);
 				// Moves to a fixed position past the name field, so FirstBlock is read from the
 				// same place whatever the name length is.
-				Jade.InvokeVirtual(stream, ResourceReader.ReadInt32(25088));
+				Jade.Invoke(stream, ResourceReader.ReadInt32(25088));
 				this.FirstBlock = Eclipse.InvokeVirtual(stream);
 				// A FirstBlock equal to this marker ends the read, and the entry stays unloaded.
 				if ((int)this.FirstBlock == ResourceReader.ReadInt32(25092))
@@ -453,7 +453,7 @@ namespace NorveTor.Fatx
 				// Flushes pending writes before seeking, so they reach the image before this entry
 				// is written at DataOffset.
 				Drive.Flush();
-				Jade.InvokeVirtual(Drive.IO, DataOffset);
+				Jade.Invoke(Drive.IO, DataOffset);
 				SingletonHolder1305.InvokeVirtual(Drive.IO, entrylst, ResourceReader.ReadInt32(25036) != 0);
 				return ResourceReader.ReadInt32(25040) != 0;
 			}

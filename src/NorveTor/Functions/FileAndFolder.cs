@@ -32,7 +32,7 @@ namespace NorveTor.Functions {
                     SingletonHolder1102.Invoke(path, backupPath);
                 }
             } catch (System.Exception ex) {
-                throw DuneNectarStore.Invoke(Gatehouse.Call(ex));
+                throw DuneNectarStore.Apply(Gatehouse.Call(ex));
             }
         }
         public static bool CreateDirectory(string directoryName) {

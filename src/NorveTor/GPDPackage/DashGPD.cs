@@ -56,7 +56,7 @@ namespace NorveTor.GPDPackage
 					Title.GpdInfo info = StaticHolder0512.Invoke(existing);
 					if (currentId == info.TitleID)
 					{
-						throw DuneNectarStore.Call(StringTable.ReadString(26798));
+						throw DuneNectarStore.Apply(StringTable.ReadString(26798));
 					}
 				}
 			}
@@ -71,7 +71,7 @@ namespace NorveTor.GPDPackage
 				string name = ObjectHolder38.Invoke(xTitle, (IDs)(long)ResourceReader.ReadInt32(33352));
 				if (name == null)
 				{
-					throw DuneNectarStore.Call(StringTable.ReadString(26847));
+					throw DuneNectarStore.Apply(StringTable.ReadString(26847));
 				}
 				// Only a source with IsErase set is added. Otherwise nothing is written.
 				if (!xTitle.IsErase)
@@ -147,7 +147,7 @@ namespace NorveTor.GPDPackage
 					Title.GpdInfo info = StaticHolder0512.Invoke(title);
 					if (xTitleID == info.TitleID)
 					{
-						throw DuneNectarStore.Call(StringTable.ReadString(26892));
+						throw DuneNectarStore.Apply(StringTable.ReadString(26892));
 					}
 				}
 			}
@@ -358,7 +358,7 @@ namespace NorveTor.GPDPackage
 
 		public Title GetGPDTitle(string TitleID)
 		{
-			return SingletonHolder1165.Call(this, Holder080.Call(InstanceHolder49.Call(StringTable.ReadString(26947), TitleID)));
+			return SingletonHolder1165.Call(this, Holder080.Call(InstanceHolder49.Invoke(StringTable.ReadString(26947), TitleID)));
 		}
 	}
 }

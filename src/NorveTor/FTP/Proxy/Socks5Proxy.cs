@@ -48,9 +48,9 @@ namespace NorveTor.FTP.Proxy {
             case 2:
                 // The host is length-prefixed: the prefix holds the character count, and the
                 // encoded text follows it.
-                bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Call(host) + ResourceReader.ReadInt32(29220));
-                bytes[ResourceReader.ReadInt32(29224)] = StaticHolder1042.Invoke(SingletonHolder0623.Call(host));
-                Cobalt2.Call(StringEncoder.Call(Holder091.Invoke(), host), bytes, ResourceReader.ReadInt32(29228));
+                bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Invoke(host) + ResourceReader.ReadInt32(29220));
+                bytes[ResourceReader.ReadInt32(29224)] = StaticHolder1042.Invoke(SingletonHolder0623.Invoke(host));
+                Cobalt2.Call(StringEncoder.InvokeVirtual(Holder091.Invoke(), host), bytes, ResourceReader.ReadInt32(29228));
                 return bytes;
             default:
                 return null;
@@ -61,12 +61,12 @@ namespace NorveTor.FTP.Proxy {
             byte[] passwordBytes = GetPasswordBytes();
             // The size comes from the user name and password character counts. It must match the
             // two length-prefixed blocks copied in below.
-            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29232) + SingletonHolder0623.Call(InstanceHolder74.Invoke(this)) + SingletonHolder0623.Call(Password));
+            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29232) + SingletonHolder0623.Invoke(InstanceHolder74.Invoke(this)) + SingletonHolder0623.Invoke(Password));
             request[ResourceReader.ReadInt32(29236)] = (byte)ResourceReader.ReadInt32(29240);
             Cobalt2.Call(userNameBytes, request, ResourceReader.ReadInt32(29244));
             // The password block starts right after the user name block, so its offset moves with
             // the user name length.
-            Cobalt2.Call(passwordBytes, request, SingletonHolder0623.Call(InstanceHolder74.Invoke(this)) + ResourceReader.ReadInt32(29248));
+            Cobalt2.Call(passwordBytes, request, SingletonHolder0623.Invoke(InstanceHolder74.Invoke(this)) + ResourceReader.ReadInt32(29248));
             return request;
         }
         private byte[] BuildConnectRequest(string host, int port) {
@@ -75,7 +75,7 @@ namespace NorveTor.FTP.Proxy {
             byte[] portBytes = Holder01de.Invoke(this, port);
             // The size is computed from the host character count, not from the address bytes used
             // below.
-            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29252) + SingletonHolder0623.Call(host));
+            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29252) + SingletonHolder0623.Invoke(host));
             request[ResourceReader.ReadInt32(29256)] = (byte)ResourceReader.ReadInt32(29260);
             request[ResourceReader.ReadInt32(29264)] = (byte)ResourceReader.ReadInt32(29268);
             request[ResourceReader.ReadInt32(29272)] = (byte)ResourceReader.ReadInt32(29276);
@@ -104,15 +104,15 @@ namespace NorveTor.FTP.Proxy {
             return (byte)ResourceReader.ReadInt32(29308);
         }
         private byte[] GetPasswordBytes() {
-            byte[] bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Call(Password) + ResourceReader.ReadInt32(29312));
-            bytes[ResourceReader.ReadInt32(29316)] = StaticHolder1042.Invoke(SingletonHolder0623.Call(Password));
-            Cobalt2.Call(StringEncoder.Call(Holder091.Invoke(), Password), bytes, ResourceReader.ReadInt32(29320));
+            byte[] bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Invoke(Password) + ResourceReader.ReadInt32(29312));
+            bytes[ResourceReader.ReadInt32(29316)] = StaticHolder1042.Invoke(SingletonHolder0623.Invoke(Password));
+            Cobalt2.Call(StringEncoder.InvokeVirtual(Holder091.Invoke(), Password), bytes, ResourceReader.ReadInt32(29320));
             return bytes;
         }
         private byte[] GetUserNameBytes() {
-            byte[] bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Call(InstanceHolder74.Invoke(this)) + ResourceReader.ReadInt32(29324));
-            bytes[ResourceReader.ReadInt32(29328)] = StaticHolder1042.Invoke(SingletonHolder0623.Call(InstanceHolder74.Invoke(this)));
-            Cobalt2.Call(StringEncoder.Call(Holder091.Invoke(), InstanceHolder74.Invoke(this)), bytes, ResourceReader.ReadInt32(29332));
+            byte[] bytes = ByteArrayHelper.CreateArray(SingletonHolder0623.Invoke(InstanceHolder74.Invoke(this)) + ResourceReader.ReadInt32(29324));
+            bytes[ResourceReader.ReadInt32(29328)] = StaticHolder1042.Invoke(SingletonHolder0623.Invoke(InstanceHolder74.Invoke(this)));
+            Cobalt2.Call(StringEncoder.InvokeVirtual(Holder091.Invoke(), InstanceHolder74.Invoke(this)), bytes, ResourceReader.ReadInt32(29332));
             return bytes;
         }
         private string Password {
