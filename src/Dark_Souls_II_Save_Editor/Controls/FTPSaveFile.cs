@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using NorveTor.STFSPackage;
+using FileEntry = NorveTor.Fatx.FileEntry;
 using System.Drawing;
 using Dark_Souls_II_Save_Editor.SaveStuff;
 using System.ComponentModel;

@@ -699,5 +699,36 @@ namespace NorveTor.Fatx
             }
             return null;
         }
+
+        /// <summary>
+        /// True while the folder's drive is open.
+        /// </summary>
+        public bool IsConnected
+        {
+            get { return this.Drive != null && this.Drive.Connected; }
+        }
+
+        /// <summary>
+        /// A direct child folder by cleaned name; an empty name gives this folder. A miss, or a
+        /// drive that is not connected, returns null and leaves the reason in error.
+        /// </summary>
+        public FolderEntry GetFolder(string name, ref string error, bool connected = true)
+        {
+            if (!connected)
+            {
+                error = "The drive is not connected.";
+                return null;
+            }
+            if (name.Length == 0)
+            {
+                return this;
+            }
+            FolderEntry folder = this.GetDirectory(name, false);
+            if (folder == null)
+            {
+                error = "No folder named " + name + " in " + this.Name + ".";
+            }
+            return folder;
+        }
     }
 }
