@@ -5,8 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Dark_Souls_II_Save_Editor.Controls;
 using Dark_Souls_II_Save_Editor.SaveStuff;
 using NorveTor.FTP;
+using Telerik.WinControls;
+using Telerik.WinControls.UI;
 using Xunit;
 
 namespace DarkSoulsIISaveEditor.Tests
@@ -77,6 +82,16 @@ FTPServer(('127.0.0.1', int(sys.argv[2])), FTPHandler).serve_forever()
         }
     }
 
+    /// <summary>
+    /// Runs alone: the FTP tile test makes the Data files that StartTests expects missing, and
+    /// sets the shared message box handler.
+    /// </summary>
+    [CollectionDefinition("Ftp", DisableParallelization = true)]
+    public class FtpCollection
+    {
+    }
+
+    [Collection("Ftp")]
     public class FtpTests : IClassFixture<FtpServerFixture>
     {
         private readonly FtpServerFixture ftp;
@@ -190,14 +205,94 @@ FTPServer(('127.0.0.1', int(sys.argv[2])), FTPHandler).serve_forever()
             Assert.False(FTPSaveInfo.List(save.Client, "/status")[0].CannotDelete);
         }
 
-        [Fact]
-        public void AClosedPortFailsWithAMessageQuickly()
+        private static IEnumerable<Control> All(Control parent)
         {
-            FtpChannel client = new FtpChannel("127.0.0.1", FtpServerFixture.FreePort(), "", "");
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>
+        /// Calls a button's Click handler, as a click would.
+        /// </summary>
+        private static void Click(object control, string handler)
+        {
+            control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Answers every message box with Yes and returns the texts shown.
+        /// </summary>
+        private static List<string> CatchMessages()
+        {
+            List<string> shown = new List<string>();
+            RadMessageBox.ShowHandler = (text, caption, buttons, icon) => { shown.Add(text); return DialogResult.Yes; };
+            return shown;
+        }
+
+        [Fact]
+        public void RowButtonsExportReplaceAndChangeStatusOfALockedFileSave()
+        {
+            string remote = Path.Combine(ftp.Root, "rows", "SAVEDATA.bin");
+            FTPSaveInfo save = Saves("rows", saves => Process.Start("chmod", "a-w \"" + remote + "\"").WaitForExit())[1];
+            List<string> shown = CatchMessages();
+            FTPSaveFile row = new FTPSaveFile(save);
+            Assert.EndsWith(":" + ftp.Port + "/rows/SAVEDATA.bin (70000 bytes).", All(row).OfType<RadLabel>().Single().Text);
+            save.LocalPath = Path.Combine(ftp.Root, "local-rows", "SAVEDATA");
+            Click(row, "buttonExportToFile_Click");
+            Assert.Equal(Bytes(70000, 3), File.ReadAllBytes(save.LocalPath));
+
+            File.WriteAllBytes(save.LocalPath, Bytes(600, 7));
+            Click(row, "buttonReplace_Click");
+            Assert.Single(shown);
+            Assert.Equal(Bytes(70000, 3), File.ReadAllBytes(remote));
+            Click(row, "ButtonStatusChange_Click");
+            Assert.False(save.CannotDelete);
+            Click(row, "buttonReplace_Click");
+            Assert.Equal(2, shown.Count);
+            Assert.Equal(Bytes(600, 7), File.ReadAllBytes(remote));
+        }
+
+        [Fact]
+        public void TheFtpTileListsARowPerSaveAndLoadGivesTheSaveATempPathThenStopsAtProgressview()
+        {
+            Saves("tile");
+            List<string> shown = CatchMessages();
+            string data = Path.Combine(Application.StartupPath, "Data");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "resource1.dat"), "");
+            File.WriteAllText(Path.Combine(data, "resource2.dat"), "");
+            try
+            {
+                FileMain main = new FileMain();
+                ((RadTileElement)typeof(FileMain).GetField("ftpTile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).PerformClick();
+                main.FTPPage.Host = "127.0.0.1";
+                main.FTPPage.Port = ftp.Port;
+                main.FTPPage.RemoteFolder = "/tile";
+                main.FTPPage.Connect();
+                FTPSaveFile[] rows = All(main.FTPPage).OfType<FTPSaveFile>().OrderBy(r => ((FTPSaveInfo)r.SaveInstance).Name).ToArray();
+                Assert.Equal(2, rows.Length);
+                object loaded = null;
+                main.FTPPage.OnFinish += (sender, isFtp) => loaded = isFtp ? sender : null;
+                Click(rows[1], "button_Click");
+                Assert.Same(rows[1].SaveInstance, loaded);
+                Assert.Equal(Application.StartupPath + "\\Temp\\SAVEDATA", ((FTPSaveInfo)loaded).LocalPath);
+                Assert.Equal(new[] { "Hidden value 45464 is not in this source." }, shown);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        [Fact]
+        public void AClosedPortGivesAMessageQuickly()
+        {
+            FTPControl page = new FTPControl { Host = "127.0.0.1", Port = FtpServerFixture.FreePort() };
             Stopwatch time = Stopwatch.StartNew();
-            FtpException error = Assert.Throws<FtpException>(() => client.Connect());
-            Assert.False(String.IsNullOrEmpty(error.Message));
+            page.Connect();
             Assert.True(time.Elapsed.TotalSeconds < 10, time.Elapsed.ToString());
+            string message = page.Controls.OfType<RadLabel>().Single().Text;
+            Assert.False(message == "" || message.Contains("found"), message);
+            Assert.Empty(All(page).OfType<FTPSaveFile>());
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 dir.OnStatusChanged += new FTPSave.FTPSaveChanged(StatusChange);
                 dir.OnLockChanged += new FTPSave.FTPSaveChanged(LocationLockChange);
                 string text = "Save File Location: ";
-                string format = ((!dir.IsEo) ? "ftp://{0}:{1}/{2}" : "local:/{2}");
+                string format = ((!dir.IsEo) ? "ftp://{0}:{1}{2} ({3} bytes)" : "local:/{2}");
                 string text2 = String.Concat(text, format, ".");
                 labelFileDescription.Text = String.Format(text2, new object[4]
                 {
