@@ -12,6 +12,7 @@ namespace App.Holders
     /// </summary>
     internal sealed class SingletonHolder0310
     {
+        internal static System.Net.Sockets.AddressFamily Call(System.Net.IPAddress address) { return address.AddressFamily; }
 
         /// <summary>
         /// This readonly field has no initializer, and the class has no static constructor. Under
@@ -42,6 +43,8 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder0710 Shared;
+
+        internal static string[] Invoke(string value, char[] separators) { return value.Split(separators); }
     }
 
     internal sealed class SingletonHolder08
@@ -353,6 +356,8 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder842 Instance;
+
+        internal static ushort InvokeVirtual(NorveTor.IOPackage.StreamIO io) { return io.ReadUInt16(); }
     }
 
     internal sealed class SingletonHolder852

@@ -77,11 +77,11 @@ namespace NorveTor.Fatx
 		{
 			this.Drive = d;
 			this.DataOffset = locationArg;
-			Jade.InvokeVirtual(this.Drive.fileStream, locationArg);
+			Jade.Invoke(this.Drive.IO, locationArg);
 			StreamIO stream = StreamIOHolder.Stream;
 			try
 			{
-				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.fileStream, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
+				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.IO, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
 				this.Flags = ObjectHolder60.InvokeVirtual(stream);
 				// Flags equal to either of these values, zero, or above the limit means the slot
 				// holds no usable entry, and it stays unloaded.
@@ -93,10 +93,10 @@ namespace NorveTor.Fatx
 				// The name length is carried in Flags, so Flags must be read before the name.
 				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
 				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
-				XFunctions.convertStreamToString(this.RawName);
+				XFunctions.CleanXUIDString(this.RawName);
 				// Moves to a fixed position past the name field, so FirstBlock is read from the
 				// same place whatever the name length is.
-				Jade.InvokeVirtual(stream, ResourceReader.ReadInt32(25088));
+				Jade.Invoke(stream, ResourceReader.ReadInt32(25088));
 				this.FirstBlock = Eclipse.InvokeVirtual(stream);
 				// A FirstBlock equal to this marker ends the read, and the entry stays unloaded.
 				if ((int)this.FirstBlock == ResourceReader.ReadInt32(25092))
@@ -240,16 +240,16 @@ namespace NorveTor.Fatx
 			}
 			set
 			{
-				if (SingletonHolder0623.InvokeVirtual(value) > ResourceReader.ReadInt32(24904))
+				if (SingletonHolder0623.Invoke(value) > ResourceReader.ReadInt32(24904))
 				{
-					value = InstanceSlot085.InvokeVirtual(value, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
+					value = InstanceSlot085.Invoke(value, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
 				}
 				RawName = value;
 				// Unless Flags holds this value, Flags becomes the bare length, which clears any
 				// other bits it held.
 				if (Flags != ResourceReader.ReadInt32(24916))
 				{
-					Flags = (byte)SingletonHolder0623.InvokeVirtual(value);
+					Flags = (byte)SingletonHolder0623.Invoke(value);
 				}
 			}
 		}
@@ -278,8 +278,8 @@ namespace NorveTor.Fatx
 			}
 			// The length goes into Flags first. The name is then stripped of the given text and
 			// the entry is written back at once.
-			NameLength = SingletonHolder0623.InvokeVirtual(newname);
-			RawName = InstanceSlot074.InvokeVirtual(newname, StringTable.ReadString(18990), "");
+			NameLength = SingletonHolder0623.Invoke(newname);
+			RawName = InstanceSlot074.Invoke(newname, StringTable.ReadString(18990), "");
 			return InstanceHolder492.Invoke(this);
 		}
 
@@ -289,10 +289,10 @@ namespace NorveTor.Fatx
 			{
 				// Flushes first so the block chain is read from the image as last written.
 				Drive.Flush();
-				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetBlockChain(FirstBlock);
+				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetClusterChain(FirstBlock);
 				// If the chain is empty or freeing fails, Flags is not changed and the entry is
 				// not written.
-				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.FreeBlocks(ref blocks))
+				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.WriteChain(ref blocks))
 				{
 					return ResourceReader.ReadInt32(24924) != 0;
 				}
@@ -433,7 +433,7 @@ namespace NorveTor.Fatx
 			InstanceHolder672.InvokeVirtual(ents, StringEncoder.InvokeVirtual(Holder091.Invoke(), RawName));
 			// The name is padded with zero bytes, so the fields after it sit at a fixed offset.
 			// This matches the seek at line 86.
-			InstanceHolder672.InvokeVirtual(ents, ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(25032) - SingletonHolder0623.InvokeVirtual(RawName)));
+			InstanceHolder672.InvokeVirtual(ents, ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(25032) - SingletonHolder0623.Invoke(RawName)));
 			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(Holder034.Invoke(FirstBlock)));
 			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder143.Invoke(FileSize)));
 			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(CreationDosDate)));
@@ -453,8 +453,8 @@ namespace NorveTor.Fatx
 				// Flushes pending writes before seeking, so they reach the image before this entry
 				// is written at DataOffset.
 				Drive.Flush();
-				Jade.InvokeVirtual(Drive.fileStream, DataOffset);
-				SingletonHolder1305.InvokeVirtual(Drive.fileStream, entrylst, ResourceReader.ReadInt32(25036) != 0);
+				Jade.Invoke(Drive.IO, DataOffset);
+				SingletonHolder1305.InvokeVirtual(Drive.IO, entrylst, ResourceReader.ReadInt32(25036) != 0);
 				return ResourceReader.ReadInt32(25040) != 0;
 			}
 			catch
