@@ -1,6 +1,7 @@
 using System;
 using System.IO;
-using PS3FileSystem;
+using Dark_Souls_II_Save_Editor;
+using Dark_Souls_II_Save_Editor.SaveStuff;
 using Xunit;
 
 namespace DarkSoulsIISaveEditor.Tests
@@ -8,7 +9,7 @@ namespace DarkSoulsIISaveEditor.Tests
     public class Ps3Tests
     {
         [Fact]
-        public void OpeningASaveFolderStopsAtTheKeyTableDecryption()
+        public void OpeningASaveFolderThroughMainFileStopsAtTheKeyTableDecryption()
         {
             string folder = Path.Combine(Path.GetTempPath(), "BLUS41045-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -20,7 +21,9 @@ namespace DarkSoulsIISaveEditor.Tests
                 File.WriteAllBytes(Path.Combine(folder, "PARAM.PFD"), pfd);
                 File.WriteAllBytes(Path.Combine(folder, "USER.DAT"), new byte[0x20]);
                 // AesDecrypt sets its cipher mode before reading the key table.
-                Assert.Contains("48080", Assert.Throws<NotSupportedException>(() => Ps3File.ReadSave(folder)).Message);
+                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+                Assert.Contains("48080", Assert.Throws<NotSupportedException>(() => new MainFile(folder,
+                    Path.Combine(data, "resource1.dat"), Path.Combine(data, "resource2.dat"), MainFile.ConsoleType.PS3, new Progressor())).Message);
             }
             finally
             {

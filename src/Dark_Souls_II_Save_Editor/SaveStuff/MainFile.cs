@@ -28,12 +28,9 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
         public MainFile(string path, string resourceFile1, string resourceFile2, ConsoleType type, Progressor progress)
         {
             Progress = progress;
-            if (type == ConsoleType.PS3)
-            {
-                throw new NotSupportedException("PS3 save folders are not supported yet.");
-            }
             savePath = path;
-            Load(File.ReadAllBytes(path), resourceFile1, resourceFile2);
+            // A PS3 save folder's file is decrypted first, then opened like a PC save.
+            Load(type == ConsoleType.PS3 ? PS3FileSystem.Ps3File.ReadSave(path) : File.ReadAllBytes(path), resourceFile1, resourceFile2);
         }
 
         /// <summary>
