@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Windows.Forms;
 using App.Holders;
+using Dark_Souls_II_Save_Editor.Controls;
 using NorveTor.Fatx;
 using NorveTor.IOPackage;
 using NorveTor.STFSPackage;
+using Telerik.WinControls;
+using Telerik.WinControls.UI;
 using FileEntry = NorveTor.Fatx.FileEntry;
 using Xunit;
 
@@ -43,6 +49,31 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Contains("26600", ex.Message);
             drive.Dispose();
             Assert.False(drive.Connected);
+        }
+
+        [Fact]
+        public void UsbTileOpensThePageWhoseSearchStopsAtPartitionHiddenValueWithItsMessage()
+        {
+            // A blank image is no drive; an XTAF image is one, and its scan stops at the header, once.
+            var shown = new List<string>();
+            RadMessageBox.ShowHandler = (text, caption, buttons, icon) => { shown.Add(text); return DialogResult.OK; };
+            var main = new FileMain();
+            var tile = (RadTileElement)typeof(FileMain).GetField("usbTile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            tile.PerformClick();
+            USBManager page = main.UsbPage;
+            Assert.Equal(page.Parent.ClientSize, page.Size);
+            var search = page.Controls.OfType<Button>().Single();
+            Assert.Empty(Scan(new byte[0x4000]));
+            search.PerformClick();
+            Assert.Equal(new[] { "Unable to locate drice!" }, shown);
+
+            foreach (FatxDrive drive in Scan(XtafImage()))
+                drive.Dispose();
+            search.PerformClick();
+            Assert.Contains("26600", shown[1]);
+            Assert.Equal(2, shown.Count);
+            Assert.Equal("Search Again", search.Text);
+            Assert.False(page.IsBussy);
         }
 
         [Theory]

@@ -668,7 +668,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
             UsbPage.Dock = DockStyle.Fill;
             errorContainer.Controls.Add(UsbPage);
-            errorContainer.ResumeLayout(false);
+            // The pending layout is run here, so the page fills the panel at once.
+            errorContainer.ResumeLayout();
             this.PerformLayout();
         }
 

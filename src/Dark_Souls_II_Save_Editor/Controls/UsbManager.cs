@@ -121,12 +121,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 }
                 Drives = drivels.ToArray();
             }
+            catch (NotSupportedException e)
+            {
+                // A hidden value stops the scan; DoList shows its message.
+                stopped = e;
+            }
             catch
             {
 
             }
             return files.ToArray();
         }
+        NotSupportedException stopped;
         void SaveFile_IsBusyChanged(object sender, bool value)
         {
             IsBussy = true;
@@ -177,10 +183,14 @@ namespace Dark_Souls_II_Save_Editor.Controls
             radButton1.Text = "Press to Close";
             IsBussy = true;
             SearchLoad();
+            stopped = null;
             FTPSaveFile[] files = USBSearch();
             radGridView1.SuspendLayout();
             // This also removes the waiting bar added by SearchLoad.
             radGridView1.Controls.Clear();
+            // A scan stopped at a hidden value says so, and lists the saves found before it.
+            if (stopped != null)
+                RadMessageBox.Show(stopped.Message, "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);
             if (files != null)
             {
                 if (files.Length > 0)
@@ -190,7 +200,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 }
                 else
                 {
-                    if (showerror)
+                    if (showerror && stopped == null)
                     {
                         var res = RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);                        
                     }

@@ -60,7 +60,9 @@ namespace NorveTor.Fatx
                 CreationDosTime = DateTime.Now.GetDOSDateTime(true);
                 FirstBlock = allocatedBlocks[0];
                 FileSize = (int)input.Length;
-                return WriteEntry();
+                var written = WriteEntry();
+                ClientProgress(new FtpTransferInfo(FtpTransferType.Upload, written ? input.Length : 0, input.Length, true));
+                return written;
             }
             catch
             {
@@ -99,6 +101,7 @@ namespace NorveTor.Fatx
                     buf = Drive.IO.ReadBytes(Partition.ClusterSize, true);
                     output.Write(buf, 0, buf.Length);
                     buf = null;
+                    ClientProgress(new FtpTransferInfo(FtpTransferType.Download, (i + 1) * (long)Partition.ClusterSize, length, false));
                 }
                 // The last block holds the remainder: 39999 % 16384 + 1 = 7232 bytes for the
                 // example above. For a length of zero this is 0, so only the first block's offset
@@ -109,6 +112,7 @@ namespace NorveTor.Fatx
                 output.Write(buf, 0, buf.Length);
                 output.Flush();
                 FileSize = origLength;
+                ClientProgress(new FtpTransferInfo(FtpTransferType.Download, length, length, true));
                 return true;
             }
             catch { return false; }
@@ -242,6 +246,7 @@ namespace NorveTor.Fatx
         }
 
 
+        /// <summary>Raised as Extract and Replace move the file's data: a Download per block, and each transfer's end.</summary>
         public delegate void OnTransfer(FtpTransferInfo e);
         public event OnTransfer _transfered;
         public void ClientProgress(FtpTransferInfo e)
