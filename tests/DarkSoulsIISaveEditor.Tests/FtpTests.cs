@@ -82,16 +82,6 @@ FTPServer(('127.0.0.1', int(sys.argv[2])), FTPHandler).serve_forever()
         }
     }
 
-    /// <summary>
-    /// Runs alone: the FTP tile test makes the Data files that StartTests expects missing, and
-    /// sets the shared message box handler.
-    /// </summary>
-    [CollectionDefinition("Ftp", DisableParallelization = true)]
-    public class FtpCollection
-    {
-    }
-
-    [Collection("Ftp")]
     public class FtpTests : IClassFixture<FtpServerFixture>
     {
         private readonly FtpServerFixture ftp;
