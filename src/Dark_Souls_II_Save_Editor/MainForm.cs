@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Dark_Souls_II_Save_Editor;
 using Dark_Souls_II_Save_Editor.Controls;
 using Dark_Souls_II_Save_Editor.SaveStuff;
 using Telerik.WinControls;
@@ -36,7 +37,12 @@ public class MainForm : RadForm
         AddPage("Item Parameters", () => new ItemParamProperties());
         AddPage("Spell", () => new SpellProperties());
         AddPage("All Objects", () => new AllObjects());
-        AddPage("Add Item", () => new AddDBItemControl());
+        AddPage("Add Item", () =>
+        {
+            AddDBItemControl add = new AddDBItemControl();
+            add.OnItemAdded += AddToDatabase;
+            return add;
+        });
         AddPage("Help", () => new HelpPage());
         tabs.Selected += (sender, e) => ShowPage(e.TabPage);
         Controls.Add(tabs);
@@ -52,6 +58,23 @@ public class MainForm : RadForm
     /// True while the chosen file or character is being handed to the pages.
     /// </summary>
     public bool ShowingProgress { get; private set; }
+
+    /// <summary>
+    /// The file the pages work on, or null.
+    /// </summary>
+    public MainFile OpenFile
+    {
+        get { return file; }
+    }
+
+    /// <summary>
+    /// The item chosen in the inventory or equipment page goes to the property pages.
+    /// </summary>
+    public void ShowItem(ItemEntry item)
+    {
+        Program.ItemSelect.Item = item;
+        HandOnToPages(page => page is ItemParamProperties || page is SpellProperties);
+    }
 
     private void AddPage(string title, Func<Control> create)
     {
@@ -103,6 +126,11 @@ public class MainForm : RadForm
                 if (page is AllObjects) ((AllObjects)page).ViewBNDS(file.Bnd4, null);
                 if (page is AddDBItemControl) ((AddDBItemControl)page).LoadInstance(file);
             }
+            // The weapon parameters or the spell of the chosen item; a spell page shows only an
+            // item that has a spell.
+            ItemEntry item = Program.ItemSelect.Item;
+            if (page is ItemParamProperties) ((ItemParamProperties)page).SetProperties(item, item == null ? null : item.Parameters);
+            if (page is SpellProperties && item != null && item.SpellParameters != null) ((SpellProperties)page).SetSpellParam(item.SpellParameters, item);
         }
         finally
         {
@@ -110,11 +138,11 @@ public class MainForm : RadForm
         }
     }
 
-    private void HandOnToPages()
+    private void HandOnToPages(Func<Control, bool> which = null)
     {
         foreach (TabPage tab in tabs.TabPages)
         {
-            if (tab.Controls.Count == 0)
+            if (tab.Controls.Count == 0 || (which != null && !which(tab.Controls[0])))
             {
                 continue;
             }
@@ -132,6 +160,7 @@ public class MainForm : RadForm
     private void FileMain_OnSlotChange(object sender, FileMain.FileAction action)
     {
         slot = sender as SaveSlot;
+        if (file != null) file.Character = slot;
         HandOnToPages();
     }
 
@@ -160,6 +189,14 @@ public class MainForm : RadForm
             file = (MainFile)sender;
             HandOnToPages();
         }
+    }
+
+    /// <summary>
+    /// An item made in the Add Item page joins the open file's item database.
+    /// </summary>
+    private void AddToDatabase(ItemEntry item)
+    {
+        file.Database.Items = file.Database.Items.Concat(new[] { item }).ToArray();
     }
 
     private void FileMain_OnResourceCheck()

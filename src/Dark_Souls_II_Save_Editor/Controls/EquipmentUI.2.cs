@@ -108,6 +108,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 if (inventoryItem.Quantity == 0)
                     return;
 
+                // The clicked item is the one the property pages show.
+                if (MainForm.Mainpage != null)
+                    MainForm.Mainpage.ShowItem(inventoryItem);
+
                 // Only these four stackable types open the quantity dialog; a left click on any
                 // other type does nothing.
                 if (itemTypeInstance.TypeOfItemInstance == ItemTypeInstance.InstanceEntryType.Rune ||

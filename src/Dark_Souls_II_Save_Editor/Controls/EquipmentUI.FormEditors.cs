@@ -10,6 +10,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
             /// </summary>
             private enum EquipmentMenuTag { Type, ItemEntry, ItemTypeInstance }
 
+            /// <summary>
+            /// Positions in the weapon panorama: the first right-hand slot is its first tile.
+            /// </summary>
+            private enum RefreshedEquipmentMenu { RightHand1 }
+
             private sealed class ItemFilter
             {
 				public ItemEntry targetItem;

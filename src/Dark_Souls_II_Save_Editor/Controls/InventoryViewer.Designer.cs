@@ -15,6 +15,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 	{
 		private IContainer components;
 		private TableLayoutPanel layout;
+		private RadDropDownList TypeDropDown;
 		private RadLabel CountLabel;
 		private RadListView AvailableItemsList;
 		private RadButton AddItemButton;
@@ -32,15 +33,30 @@ namespace Dark_Souls_II_Save_Editor.Controls
 		/// </summary>
 		private Boolean IsRefreshing;
 
+		private MainFile currentSave;
+
 		public InventoryViewer()
 		{
 			InitializeComponent();
 		}
 
 		/// <summary>
-		/// The open file whose current character this viewer shows.
+		/// The open file whose current character this viewer shows. Setting it lists the file's
+		/// item types and shows the first.
 		/// </summary>
-		public MainFile CurrentSave { get; set; }
+		public MainFile CurrentSave
+		{
+			get { return currentSave; }
+			set
+			{
+				currentSave = value;
+				TypeDropDown.Items.Clear();
+				foreach ( ItemTypeInstance type in value.itemCache )
+					TypeDropDown.Items.Add( new RadListDataItem( type.Type.ToString(), type ) );
+				if ( value.itemCache.Length > 0 )
+					TypeDropDown.SelectedIndex = 0;
+			}
+		}
 
 		/// <summary>
 		/// False for the character's inventory, true for the item box.
@@ -71,9 +87,29 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			DetailsPanel.Refresh();
 		}
 
+		private void OnTypeChosen( Object sender, EventArgs e )
+		{
+			if ( TypeDropDown.SelectedItem != null )
+				PopulateItemLists( (ItemTypeInstance)TypeDropDown.SelectedItem.Value, "", "" );
+		}
+
+		/// <summary>
+		/// A row chosen in either list goes to the details and to the main window's property pages.
+		/// </summary>
+		private void OnItemChosen( Object sender, ListViewItemEventArgs e )
+		{
+			ItemEntry entry = e.Item.Tag as ItemEntry;
+
+			UpdateItemDetails( entry, CurrentSave.Character, sender );
+
+			if ( MainForm.Mainpage != null )
+				MainForm.Mainpage.ShowItem( entry );
+		}
+
 		private void InitializeComponent()
 		{
 			this.layout = new TableLayoutPanel();
+			this.TypeDropDown = new RadDropDownList();
 			this.CountLabel = new RadLabel();
 			this.AvailableItemsList = new RadListView();
 			this.AddItemButton = new RadButton();
@@ -91,7 +127,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			this.layout.ColumnCount = 2;
 			this.layout.ColumnStyles.Add( new ColumnStyle( SizeType.Percent, 50F ) );
 			this.layout.ColumnStyles.Add( new ColumnStyle( SizeType.Percent, 50F ) );
-			this.layout.RowCount = 6;
+			this.layout.RowCount = 7;
+			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 24F ) );
 			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 24F ) );
 			this.layout.RowStyles.Add( new RowStyle( SizeType.Percent, 100F ) );
 			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 30F ) );
@@ -99,18 +136,20 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			this.layout.RowStyles.Add( new RowStyle( SizeType.AutoSize ) );
 			this.layout.RowStyles.Add( new RowStyle( SizeType.Absolute, 30F ) );
 			this.layout.Dock = DockStyle.Fill;
-			this.layout.Controls.Add( this.CountLabel, 0, 0 );
-			this.layout.Controls.Add( this.AvailableItemsList, 0, 1 );
-			this.layout.Controls.Add( this.AddItemButton, 0, 2 );
-			this.layout.Controls.Add( this.FilteredCountLabel, 1, 0 );
-			this.layout.Controls.Add( this.ItemListView, 1, 1 );
-			this.layout.Controls.Add( this.RemoveItemButton, 1, 2 );
-			this.layout.Controls.Add( this.RemoveAllButton, 1, 3 );
-			this.layout.Controls.Add( this.ActionButton, 0, 3 );
-			this.layout.Controls.Add( this.DetailsPanel, 0, 4 );
+			this.layout.Controls.Add( this.TypeDropDown, 0, 0 );
+			this.layout.SetColumnSpan( this.TypeDropDown, 2 );
+			this.layout.Controls.Add( this.CountLabel, 0, 1 );
+			this.layout.Controls.Add( this.AvailableItemsList, 0, 2 );
+			this.layout.Controls.Add( this.AddItemButton, 0, 3 );
+			this.layout.Controls.Add( this.FilteredCountLabel, 1, 1 );
+			this.layout.Controls.Add( this.ItemListView, 1, 2 );
+			this.layout.Controls.Add( this.RemoveItemButton, 1, 3 );
+			this.layout.Controls.Add( this.RemoveAllButton, 1, 4 );
+			this.layout.Controls.Add( this.ActionButton, 0, 4 );
+			this.layout.Controls.Add( this.DetailsPanel, 0, 5 );
 			this.layout.SetColumnSpan( this.DetailsPanel, 2 );
-			this.layout.Controls.Add( this.InfoButton, 0, 5 );
-			this.layout.Controls.Add( this.refreshButton, 1, 5 );
+			this.layout.Controls.Add( this.InfoButton, 0, 6 );
+			this.layout.Controls.Add( this.refreshButton, 1, 6 );
 
 			foreach ( Control control in this.layout.Controls )
 				control.Dock = DockStyle.Fill;
@@ -126,6 +165,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			this.InfoButton.Text = "";
 			this.InfoButton.ImageAlign = ContentAlignment.MiddleCenter;
 
+			this.TypeDropDown.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.TypeDropDown.SelectedIndexChanged += new Telerik.WinControls.UI.Data.PositionChangedEventHandler( this.OnTypeChosen );
+			this.AvailableItemsList.CurrentItemChanged += new ListViewItemEventHandler( this.OnItemChosen );
+			this.ItemListView.CurrentItemChanged += new ListViewItemEventHandler( this.OnItemChosen );
 			this.InfoButton.Click += new EventHandler( this.OnItemButtonClick );
 			this.refreshButton.Click += new EventHandler( this.RestoreCheckedState );
 			this.VisibleChanged += new EventHandler( this.UpdateToggleButton );

@@ -6,7 +6,6 @@ namespace Dark_Souls_II_Save_Editor.Forms {
     using System.Windows.Forms;
     using Dark_Souls_II_Save_Editor;
     using Dark_Souls_II_Save_Editor.SaveStuff;
-    using Dark_Souls_II_Save_Editor.Util;
     using Telerik.WinControls;
     using Telerik.WinControls.Themes;
     using Telerik.WinControls.UI;

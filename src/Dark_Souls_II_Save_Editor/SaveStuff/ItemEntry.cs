@@ -84,6 +84,11 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
 
         public ItemParameter Parameters { get; set; }
 
+        /// <summary>
+        /// A spell's parameters as the spell page shows them; the save model does not read them.
+        /// </summary>
+        public SpellParameter SpellParameters { get; set; }
+
         public bool Equipped { get; set; }
 
         public bool Selected { get; set; }
