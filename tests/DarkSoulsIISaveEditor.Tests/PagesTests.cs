@@ -14,13 +14,6 @@ using Xunit;
 
 namespace DarkSoulsIISaveEditor.Tests
 {
-    /// <summary>Runs alone: it sets the shared message box handler and shows forms.</summary>
-    [CollectionDefinition("Pages", DisableParallelization = true)]
-    public class PagesCollection
-    {
-    }
-
-    [Collection("Pages")]
     public class PagesTests
     {
         static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
