@@ -57,9 +57,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.tblMainTable.Location = new Point(0, 0);
             this.tblMainTable.Name = "tblMainTable";
             this.tblMainTable.RowCount = 3;
-            // A 20-pixel top margin like the other margins. The height written here was 1496, the
-            // number of a hidden value (EquipmentUI's first row reads ReadSingle(1496)), which put
-            // the help text far below the page.
+            // A 20-pixel top margin like the other margins; 1496 put the help text far below the
+            // page.
             this.tblMainTable.RowStyles.Add(new RowStyle(SizeType.Absolute, 20f));
             this.tblMainTable.RowStyles.Add(new RowStyle(SizeType.Absolute, 35f));
             this.tblMainTable.RowStyles.Add(new RowStyle(SizeType.Absolute, 20f));
