@@ -13,12 +13,11 @@ namespace PS3FileSystem
     /// </summary>
     public class Ps3File
     {
-        public Ps3File(string filePath, byte[] key, long size, byte[] hashKey)
+        public Ps3File(string filePath, byte[] key, long size)
         {
             FilePath = filePath;
             Key = key;
             Size = size;
-            HashKey = hashKey;
         }
 
         public string FilePath { get; private set; }
@@ -33,9 +32,6 @@ namespace PS3FileSystem
 
         /// <summary>The file's length before it was padded to whole blocks.</summary>
         public long Size { get; private set; }
-
-        /// <summary>The hash key of the folder's PARAM.PFD signature, which signing the folder again needs.</summary>
-        public byte[] HashKey { get; private set; }
 
         /// <summary>
         /// Reads the save of a PS3 save folder: the file of PARAM.PFD that is not PARAM.SFO,
@@ -64,9 +60,7 @@ namespace PS3FileSystem
             {
                 io.SeekTo(0x10);
                 byte[] headerKey = io.ReadBytes(0x10);
-                byte[] signature = CryptoHelpers.AesDecrypt(headerKey, io.ReadBytes(0x40), 0x40);
-                byte[] hashKey = new byte[0x14];
-                Array.Copy(signature, 0x28, hashKey, 0, 0x14);
+                CryptoHelpers.AesDecrypt(headerKey, io.ReadBytes(0x40), 0x40);
                 long capacity = io.ReadInt64();
                 io.ReadInt64();
                 long used = io.ReadInt64();
@@ -79,7 +73,7 @@ namespace PS3FileSystem
                     io.SeekTo(entry + 0x50);
                     byte[] key = io.ReadBytes(0x40);
                     io.SeekTo(entry + 0x108);
-                    files[i] = new Ps3File(Path.Combine(folder, name), key, io.ReadInt64(), hashKey);
+                    files[i] = new Ps3File(Path.Combine(folder, name), key, io.ReadInt64());
                 }
                 return files;
             }
