@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using NorveTor.FTP.Proxy;
 using NorveTor.Functions;
@@ -154,17 +155,63 @@ namespace DarkSoulsIISaveEditor.Tests
             File.Delete(path);
         }
 
-        [Fact]
-        public void AnIntSettingAddedReadsBackAfterReopen()
+        // Big-endian 64-bit values, as sync lists (entry ID, sync ID) and sync data hold them.
+        static byte[] Longs(params long[] values)
         {
-            string path = Sample();
+            var io = new StreamIO(new MemoryStream(), true);
+            foreach (long value in values)
+            {
+                io.WriteInt64(value);
+            }
+            return ((MemoryStream)io.Stream).ToArray();
+        }
+
+        [Fact]
+        public void AddedSettingsSyncAStringChangeAndAGrownTableReadBackAfterReopen()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, Build(
+                E(NameSpaces.Settings, (ulong)IDs.TitleSpecific1, BinarySetting(IDs.TitleSpecific1, new byte[] { 1, 2, 3, 4 })),
+                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0")),
+                E(NameSpaces.Settings, 20002, Longs((long)IDs.TitleSpecific1, 1)),
+                E(NameSpaces.Settings, 20001, Longs(2, 1, 0))));
+            var when = new DateTime(2022, 5, 6, 7, 8, 9, DateTimeKind.Utc);
             var gpd = new GPD(path, 1);
-            Assert.True(gpd.AddSetting(IDs.GSD, 1234, false, SyncType.None));
-            Assert.False(gpd.AddSetting(IDs.GSD, 99, false, SyncType.None));
+            Assert.True(gpd.AddSetting(IDs.TitleSpecific2, "abc", false, SyncType.None));
+            Assert.True(gpd.AddSetting(IDs.TitleSpecific3, when, false, SyncType.None));
+            Assert.True(gpd.AddSetting((IDs)1, 1234, false, SyncType.None));
+            Assert.True(gpd.AddSetting((IDs)2, 5678, false, SyncType.None));
+            Assert.False(gpd.AddSetting((IDs)2, 99, false, SyncType.None));
+            // The table is full; growing it makes room for the two gamerscore settings.
+            Assert.True(gpd.IncreaseMaxXDBFCount(4));
+            Assert.True(gpd.UpdateGS());
+            Assert.True(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
+            Strings text = gpd.Strings[0];
+            text.Title = "Bye";
+            long size = gpd.IO.Length;
+            Assert.True(text.Update());
+            Assert.Equal(size, gpd.IO.Length);
             gpd.Close();
 
             gpd = new GPD(path, 1);
-            Assert.Equal(1234, gpd.GetSetting(IDs.GSD, DataTypes.Int32).Data);
+            Assert.Equal(12u, gpd.Headers.EntryTableLength);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
+            Assert.Equal("abc", gpd.GetSetting(IDs.TitleSpecific2).Data);
+            Assert.Equal(when, gpd.GetSetting(IDs.TitleSpecific3).Data);
+            Assert.Equal(1234, gpd.GetSetting((IDs)1).Data);
+            Assert.Equal(5678, gpd.GetSetting((IDs)2).Data);
+            // The entry covers the whole record: header, value and its four zero bytes.
+            Assert.Equal(18u, gpd.GetSetting((IDs)2).Length);
+            Assert.Equal(0, gpd.GetSetting(IDs.GSD, DataTypes.Int32).Data);
+            Assert.Equal(0, gpd.GetSetting(IDs.SyncGSData, DataTypes.Int32).Data);
+            Assert.Equal("Bye", gpd.GetStringByID((IDs)StringId));
+            // The sync list moved to a larger place with the new record; only its old place is free.
+            SyncList list = Assert.Single(gpd.xSyncList);
+            Assert.Equal(new long[] { (long)IDs.TitleSpecific1, 1, 1, 2 }, list.XSyncList.ConvertAll(v => new[] { v._EntryID, v._SyncID }).SelectMany(v => v).ToArray());
+            Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
+            FreeSpaceEntry free = Assert.Single(gpd.FreeSpaceEntries);
+            Assert.Equal(16u, free.Length);
+            Assert.NotEqual(list.Offset, free.Offset);
             gpd.Close();
             File.Delete(path);
         }

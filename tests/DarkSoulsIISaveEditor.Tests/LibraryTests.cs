@@ -66,8 +66,17 @@ namespace DarkSoulsIISaveEditor.Tests
         }
 
         [Fact]
-        public void MultiFileIOReadsAndWritesAcrossTheSeam()
+        public void WindowedListStreamAndMultiFileIOReadAndWriteInPlace()
         {
+            var list = Enumerable.Range(0, 10).Select(i => (byte)i).ToList();
+            var window = new IOListStream(list, 4, 6);
+            Assert.Equal(4, window.ReadUInt8());
+            window.Write(new byte[] { 0xAA }, 0, 1);
+            Assert.Equal(new byte[] { 4, 0xAA, 6, 7, 8, 9 }, window.ToArray());
+            var grown = new IOListStream();
+            grown.WriteInt32(1);
+            Assert.Equal(4, grown.ToArray().Length);
+
             string a = Path.GetTempFileName(), b = Path.GetTempFileName();
             File.WriteAllBytes(a, new byte[] { 0, 1, 2, 3, 4, 5 });
             File.WriteAllBytes(b, new byte[] { 6, 7, 8, 9 });
@@ -80,6 +89,11 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(8, io.Position);
             io.Position = 5;
             io.Write(new byte[] { 0xA, 0xB }, 0, 2);
+            io.Close();
+            // Reading to the very end leaves Position at the total length.
+            io = new MultiFileIO(new[] { a, b }, FileMode.Open);
+            Assert.Equal(10, io.Read(new byte[10], 0, 10));
+            Assert.Equal(10, io.Position);
             io.Close();
             Assert.Equal(0xA, File.ReadAllBytes(a)[5]);
             Assert.Equal(0xB, File.ReadAllBytes(b)[0]);
@@ -129,6 +143,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.NotEqual(data, AES.EncryptByte(data, key, iv).Take(data.Length));
             Assert.Equal(data, AES.DecryptByte(AES.EncryptByte(data, key, iv), key, iv));
             Assert.Equal("text", AES.DecryptString(AES.EncryptString("text", key, iv), key, iv));
+            Assert.Equal(0x1122334455667788L, AES.DecryptLong(AES.EncryptLong(0x1122334455667788L, key, iv), key, iv));
         }
 
         [Fact]

@@ -64,12 +64,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
 		public Boolean IsStorageView { get; set; }
 
 		/// <summary>
-		/// An entry belongs to the inventory view when the character carries it, and to the
-		/// storage view when the character does not.
+		/// An entry belongs to the inventory view when the character carries an item with its ID,
+		/// and to the storage view when the character does not.
 		/// </summary>
 		private Boolean BelongsToViewer( ItemEntry entry )
 		{
-			Boolean carried = Array.IndexOf( CurrentSave.Character.Inventory.Items, entry ) >= 0;
+			Boolean carried = Array.Exists( CurrentSave.Character.Inventory.Items, item => item.ID == entry.ID );
 
 			return IsStorageView ? !carried : carried;
 		}

@@ -415,7 +415,7 @@ namespace NorveTor.GPDPackage
             SettingEntry setting = GetSetting(IDs.SyncGSData, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.SyncGSData, a, false, SyncType.None);
+                bool b = AddSetting(IDs.SyncGSData, (int)a, false, SyncType.None);
             }
             else
             {
@@ -430,7 +430,7 @@ namespace NorveTor.GPDPackage
             SettingEntry setting = GetSetting(IDs.GSD, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.GSD, a, false, SyncType.None);
+                bool b = AddSetting(IDs.GSD, (int)a, false, SyncType.None);
             }
             else
             {
@@ -470,7 +470,10 @@ namespace NorveTor.GPDPackage
                 {
                     return false;
                 }
-                int num2 = AllocateData(dataLength);
+                // The record is the 10-byte header, 8 bytes (a value, or a length and 4 zero bytes),
+                // then any text or payload.
+                int recordLength = 18 + (dataTypes == DataTypes.String ? dataLength : dataTypes == DataTypes.Binary ? dataLength - 4 : 0);
+                int num2 = AllocateData(recordLength);
                 if (num2 == -1)
                 {
                     return false;
@@ -501,8 +504,8 @@ namespace NorveTor.GPDPackage
                         IO.WriteInt64((long)Data);
                         break;
                     case DataTypes.DateTime:
-                        // DateTime is stored as a UTC file time.
-                        IO.WriteInt64(((DateTime)Data).ToFileTimeUtc());
+                        // DateTime is stored in ToBinary form, as SettingEntry reads it.
+                        IO.WriteInt64(((DateTime)Data).ToBinary());
                         break;
                     case DataTypes.Binary:
                         {
@@ -515,9 +518,9 @@ namespace NorveTor.GPDPackage
                     case DataTypes.String:
                         {
                             string text = Convert.ToString(Data);
-                            IO.WriteInt32(dataLength - 4);
+                            IO.WriteInt32(dataLength);
                             IO.Write(new byte[4]);
-                            IO.WriteString(text, StringType.Unicode);
+                            IO.WriteString(text + "\0", StringType.Unicode);
                             break;
                         }
                     default:
@@ -526,7 +529,7 @@ namespace NorveTor.GPDPackage
                 // The data is flushed before the record is registered and the tables are
                 // rewritten.
                 IO.Flush();
-                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)num2, (uint)dataLength, this)));
+                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)num2, (uint)recordLength, this)));
                 if (xSync != SyncType.None)
                 {
                     bool a = UpdateSync((ushort)NameSpaces.Settings, (int)ID, xSync);
@@ -1084,10 +1087,10 @@ namespace NorveTor.GPDPackage
                 // before EntryTableLength is raised below, because HeaderSize reads that length.
                 // Entry offsets are relative to the data area, so they need no change. Growing by
                 // 10 slots moves the data 180 bytes.
-                temp.Seek(HeaderSize + 18 * Count, SeekOrigin.Begin);
+                temp.WriteBytes(new byte[HeaderSize + 18 * Count]);
                 IO.Seek(HeaderSize, SeekOrigin.Begin);
                 int num = (int)((IO.Length - HeaderSize));
-                temp.WriteBytes(IO.ReadBytes(num));
+                temp.WriteBytes(IO.ReadBytes(num), IOListStream.EndianType.Little);
                 temp.Seek(0L, SeekOrigin.Begin);
                 temp.WriteUInt32(1481263876U);
                 temp.WriteUInt32(Headers.Version);

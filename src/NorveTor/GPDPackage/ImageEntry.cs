@@ -302,7 +302,7 @@ namespace NorveTor.GPDPackage
                 gpd.IO.WriteInt32((int)base.Length);
                 gpd.IO.Seek(base.Offset);
                 gpd.IO.WriteString(title, StringType.Unicode);                
-                gpd.IO.DeleteData((int)Length - gpd.IO.StreamPosition() - sizeof(int));
+                gpd.IO.DeleteData(base.Offset + Length - gpd.IO.StreamPosition() - sizeof(int));
                 gpd.IO.WriteInt32(0);
                 gpd.IO.Seek(tPosition);
                 return true;
@@ -491,10 +491,11 @@ namespace NorveTor.GPDPackage
                     if (tFreespace != (int)Constants.FreeSpaceErrorCode)
                     {
                         // The old region is released only after the new one is found, then offset
-                        // moves to it.
+                        // and length move to it before the tables are rewritten.
                         this.FillSpace(ref gpd.xFreeSpaceEntries, offset, Length, ref gpd);
-                        gpd.UpdateXDBF();
                         offset = (uint)tFreespace;
+                        length = (uint)tUpdateDataLength;
+                        gpd.UpdateXDBF();
                     }
                     else
                         return false;
@@ -512,8 +513,8 @@ namespace NorveTor.GPDPackage
                 // Surplus bytes are removed only when the list shrank.
                 if (tUpdateDataLength < Length)
                     gpd.IO.DeleteData(Length - tUpdateDataLength);
-                // length is set last so it still holds the old size during the free-space steps
-                // above.
+                // When shrinking, length is set last so it still holds the old size during the
+                // free-space steps above.
                 length = (uint)tUpdateDataLength;
                 return true;
             }

@@ -400,7 +400,7 @@ namespace NorveTor.IOPackage
                 throw new Exception("io is closed");
             }
             #endregion
-            int num = (int)(xData.Count - Position);
+            int num = (int)(xData.Count - Xposition);
             if (num > count)
             {
                 num = count;
@@ -412,7 +412,7 @@ namespace NorveTor.IOPackage
             }
             for (int i = 0; i <= num - 1; i += 1)
             {
-                buffer[Index + i] = xData[(int)(Position + i)];
+                buffer[Index + i] = xData[(int)(Xposition + i)];
             }
             // Advances only by the bytes actually copied.
             Position += num;
@@ -496,7 +496,7 @@ namespace NorveTor.IOPackage
         {
             if (!xisOpen) throw new Exception("io is closed");
             // At the end of the data the list indexer throws, whereas PeekBytes pads with zeros.
-            return xData[(int)this.Position];
+            return xData[(int)this.Xposition];
         }
         #endregion
         #region 8 Bit
@@ -707,23 +707,28 @@ namespace NorveTor.IOPackage
             }
             // A position past the last byte is pulled back to the end, so a write never leaves a
             // gap.
-            if (this.Position > this.xData.Count - 1)
+            if (this.Xposition > this.xData.Count - 1)
             {
-                this.Position = this.xData.Count;
+                this.Position = this.xData.Count - this.xorigin;
             }
             for (int i = 0; i <= count - 1; i += 1)
             {
                 // Writing at the end appends, so writes grow the list. Anywhere else bytes are
                 // overwritten in place, never shifted.
-                if (this.Position == this.xData.Count)
+                if (this.Xposition == this.xData.Count)
                 {
                     this.xData.Add(buffer[Index + i]);
                 }
                 else
                 {
-                    this.xData[(int)(this.Position)] = (buffer[Index + i]);
+                    this.xData[(int)(this.Xposition)] = (buffer[Index + i]);
                 }
                 this.Position += 1;
+            }
+            // A write past the end moves the end, so ToArray and WriteTo include it.
+            if (this.Xposition > this.xlength)
+            {
+                this.xlength = (int)this.Xposition;
             }
         }
 
@@ -768,19 +773,19 @@ namespace NorveTor.IOPackage
             // This indexes the list directly, so unlike Write it can only overwrite. At the end of
             // the data it throws instead of appending, and it does not check whether the stream is
             // open.
-            this.xData[(int)this.Position] = (Convert.ToByte(Value));
+            this.xData[(int)this.Xposition] = (Convert.ToByte(Value));
             this.Position += 1;
         }
 
         public void WriteInt8(SByte value)
         {
-            this.xData[(int)this.Position] = ((Byte)value);
+            this.xData[(int)this.Xposition] = ((Byte)value);
             this.Position += 1;
         }
 
         public void WriteUInt8(Byte value)
         {
-            this.xData[(int)this.Position] = value;
+            this.xData[(int)this.Xposition] = value;
             this.Position += 1;
         }
         #endregion

@@ -110,8 +110,9 @@ namespace NorveTor.IOPackage
                 }
 
                 // A value that lands exactly on a part's end moves to the start of the next part,
-                // which is already at 0. For example, 100 selects part 1.
-                if (tempValue == str[i].Length)
+                // which is already at 0. For example, 100 selects part 1. The last part keeps
+                // the end.
+                if (tempValue == str[i].Length && i < str.Length - 1)
                 {
                     i += 1;
                     return;

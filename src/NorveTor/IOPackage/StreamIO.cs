@@ -180,16 +180,11 @@ namespace NorveTor.IOPackage
             Stream.WriteByte(value);
         }
 
-        /// <summary>Removes count bytes at the position; what follows moves down and the stream shrinks.</summary>
+        /// <summary>Blanks count bytes at the position with zeros and moves past them. Nothing after
+        /// them moves, so a GPD record keeps the place and length its entry table gives.</summary>
         public void DeleteData(long count)
         {
-            long start = Position;
-            Position = start + count;
-            byte[] rest = ReadBytes((int)(Length - Position));
-            Position = start;
-            WriteBytes(rest);
-            Stream.SetLength(start + rest.Length);
-            Position = start;
+            WriteBytes(new byte[count]);
         }
 
         // Numbers
