@@ -207,7 +207,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal("Bye", gpd.GetStringByID((IDs)StringId));
             // The sync list moved to a larger place with the new record; only its old place is free.
             SyncList list = Assert.Single(gpd.xSyncList);
-            Assert.Equal(new long[] { (long)IDs.TitleSpecific1, 1, 1, 2 }, list.XSyncList.ConvertAll(v => new[] { v._EntryID, v._SyncID }).SelectMany(v => v).ToArray());
+            Assert.Equal(new long[] { (long)IDs.TitleSpecific1, 1, 1, 2 }, list.XSyncList.SelectMany(v => new[] { v._EntryID, v._SyncID }).ToArray());
             Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
             FreeSpaceEntry free = Assert.Single(gpd.FreeSpaceEntries);
             Assert.Equal(16u, free.Length);
