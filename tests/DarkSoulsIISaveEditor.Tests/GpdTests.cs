@@ -84,13 +84,13 @@ namespace DarkSoulsIISaveEditor.Tests
             return ((Bitmap)image).GetPixel(0, 0).ToArgb();
         }
 
-        static string Sample()
+        static string Sample(params Tuple<ushort, ulong, byte[]>[] more)
         {
             string path = Path.GetTempFileName();
-            File.WriteAllBytes(path, Build(
+            File.WriteAllBytes(path, Build(new[] {
                 E(NameSpaces.Settings, (ulong)IDs.TitleSpecific1, BinarySetting(IDs.TitleSpecific1, new byte[] { 1, 2, 3, 4 })),
                 E(NameSpaces.Image, 32768, Png(Color.Red)),
-                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0"))));
+                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0")) }.Concat(more).ToArray()));
             return path;
         }
 
@@ -184,6 +184,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.False(gpd.AddSetting((IDs)2, 99, false, SyncType.None));
             // The table is full; growing it makes room for the two gamerscore settings.
             Assert.True(gpd.IncreaseMaxXDBFCount(4));
+            Assert.True(gpd.AddSetting((IDs)3, true, false, SyncType.None));
             Assert.True(gpd.UpdateGS());
             Assert.True(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
             Strings text = gpd.Strings[0];
@@ -202,12 +203,14 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(5678, gpd.GetSetting((IDs)2).Data);
             // The entry covers the whole record: header, value and its four zero bytes.
             Assert.Equal(18u, gpd.GetSetting((IDs)2).Length);
+            Assert.Equal(1u, gpd.GetSetting((IDs)3).Data);
+            Assert.Equal(18u, gpd.GetSetting((IDs)3).Length);
             Assert.Equal(0, gpd.GetSetting(IDs.GSD, DataTypes.Int32).Data);
             Assert.Equal(0, gpd.GetSetting(IDs.SyncGSData, DataTypes.Int32).Data);
             Assert.Equal("Bye", gpd.GetStringByID((IDs)StringId));
             // The sync list moved to a larger place with the new record; only its old place is free.
             SyncList list = Assert.Single(gpd.xSyncList);
-            Assert.Equal(new long[] { (long)IDs.TitleSpecific1, 1, 1, 2 }, list.XSyncList.SelectMany(v => new[] { v._EntryID, v._SyncID }).ToArray());
+            Assert.Equal(new long[] { (long)IDs.TitleSpecific1, 1, 1, 2 }, Records(list));
             Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
             FreeSpaceEntry free = Assert.Single(gpd.FreeSpaceEntries);
             Assert.Equal(16u, free.Length);
@@ -216,10 +219,52 @@ namespace DarkSoulsIISaveEditor.Tests
             File.Delete(path);
         }
 
+        static long[] Records(SyncList list)
+        {
+            return list.XSyncList.SelectMany(v => new[] { v._EntryID, v._SyncID }).ToArray();
+        }
+
+        [Fact]
+        public void FirstSyncOfANamespaceCreatesItsListAndDataAndTheNextSyncAddsToThem()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, Build(E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0"))));
+            var gpd = new GPD(path, 1);
+            Assert.True(gpd.AddSetting((IDs)1, 11, false, SyncType.None));
+            Assert.True(gpd.AddSetting((IDs)2, 22, false, SyncType.None));
+            SettingEntry first = gpd.GetSetting((IDs)1);
+            first.vars.Data = 12;
+            Assert.True(first.ChangeSetting(SyncType.Server));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            SyncList list = Assert.Single(gpd.xSyncList);
+            Assert.Equal(new[] { 20002UL, 16UL }, new ulong[] { list.ID, list.Length });
+            Assert.Equal(new long[] { 1, 1 }, Records(list));
+            SyncData data = Assert.Single(gpd.SyncData);
+            Assert.Equal(new[] { 20001UL, 1UL }, new[] { data.ID, data.LastSyncID });
+            Assert.Equal(12, gpd.GetSetting((IDs)1).Data);
+            Assert.Equal(22, gpd.GetSetting((IDs)2).Data);
+            Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            // The list's surplus 8 bytes are the only free block.
+            FreeSpaceEntry free = Assert.Single(gpd.FreeSpaceEntries);
+            Assert.Equal(new[] { list.Offset + 16, 8u }, new[] { free.Offset, free.Length });
+            Assert.True(gpd.GetSetting((IDs)2).ChangeSetting(SyncType.Server));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(new long[] { 1, 1, 2, 2 }, Records(Assert.Single(gpd.xSyncList)));
+            Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
+            Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            gpd.Close();
+            File.Delete(path);
+        }
+
         [Fact]
         public void EraseKeepsOnlyTheTitleImageAndDropsTheSettings()
         {
-            string path = Sample();
+            // An achievement sync list of two records is emptied in place.
+            string path = Sample(E(NameSpaces.Achievement, 10002, Longs(5, 1, 6, 2)));
             var gpd = new GPD(path, 1);
             Assert.True(gpd.AddImage(Image.FromStream(new MemoryStream(Png(Color.Blue))), 7, false));
             Assert.True(gpd.EraseGPD());

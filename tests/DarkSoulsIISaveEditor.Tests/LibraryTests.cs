@@ -73,6 +73,13 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(4, window.ReadUInt8());
             window.Write(new byte[] { 0xAA }, 0, 1);
             Assert.Equal(new byte[] { 4, 0xAA, 6, 7, 8, 9 }, window.ToArray());
+            // Seeks count from the window's start and end.
+            window.Seek(-1, SeekOrigin.End);
+            Assert.Equal(9, window.ReadUInt8());
+            window.Seek(0, SeekOrigin.Begin);
+            Assert.Equal(4, window.ReadUInt8());
+            window.Seek(-1, SeekOrigin.Current);
+            Assert.Equal(4, window.ReadUInt8());
             var grown = new IOListStream();
             grown.WriteInt32(1);
             Assert.Equal(4, grown.ToArray().Length);
@@ -144,6 +151,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(data, AES.DecryptByte(AES.EncryptByte(data, key, iv), key, iv));
             Assert.Equal("text", AES.DecryptString(AES.EncryptString("text", key, iv), key, iv));
             Assert.Equal(0x1122334455667788L, AES.DecryptLong(AES.EncryptLong(0x1122334455667788L, key, iv), key, iv));
+            Assert.Equal(0x11223344L, AES.DecryptLong(AES.EncryptInt(0x11223344, key, iv), key, iv));
         }
 
         [Fact]

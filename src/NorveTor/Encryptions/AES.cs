@@ -72,7 +72,7 @@ namespace NorveTor.Encryptions
 
         public static byte[] EncryptInt(int plaintext, byte[] key, byte[] iv)
         {
-            var ptbytes = new byte[8];
+            var ptbytes = new byte[4];
             for (var i = 0; i < ptbytes.Length; i += 1)
             {
                 ptbytes[i] = (byte)((plaintext >> (8 * i)) & 0xFF);
@@ -117,10 +117,10 @@ namespace NorveTor.Encryptions
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
             var ciphertext = ms.ToArray();
-            for (var i = 0; i < 8; i += 1)
+            for (var i = 0; i < ciphertext.Length; i += 1)
             {
                 plaintext = plaintext << 8;
-                plaintext |= ciphertext[7 - i];
+                plaintext |= ciphertext[ciphertext.Length - 1 - i];
             }
 
             return plaintext;

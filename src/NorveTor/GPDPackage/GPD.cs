@@ -487,8 +487,8 @@ namespace NorveTor.GPDPackage
                 IO.Write(new byte[1]);
                 switch (dataTypes)
                 {
-                    // Float and Int values are followed by four zero bytes, so every numeric value
-                    // takes eight bytes.
+                    // Float, Int and Context values are followed by four zero bytes, so every
+                    // numeric value takes eight bytes.
                     case DataTypes.Float:
                         IO.WriteSingle((float)Data);
                         IO.WriteUInt32(0);
@@ -498,6 +498,10 @@ namespace NorveTor.GPDPackage
                         break;
                     case DataTypes.Int32:
                         IO.WriteInt32((int)Data);
+                        IO.WriteInt32(0);
+                        break;
+                    case DataTypes.Context:
+                        IO.WriteUInt32(Convert.ToUInt32(Data));
                         IO.WriteInt32(0);
                         break;
                     case DataTypes.Int64:
@@ -910,6 +914,8 @@ namespace NorveTor.GPDPackage
             }
             if (num == -1 || num2 == -1)
             {
+                // Each namespace has its own pair of IDs for its sync data and sync list.
+                ulong syncIDs = NS == (ushort)NameSpaces.Settings ? 20000UL : NS == (ushort)NameSpaces.Title ? 30000UL : 10000UL;
                 SyncList syncList = null;
                 SyncData syncData = null;
                 if (num == -1)
@@ -930,7 +936,10 @@ namespace NorveTor.GPDPackage
                     {
                         return false;
                     }
-                    syncList = new SyncList(new Entry(NS, 10002UL, (uint)num4, (uint)num3, this));
+                    // The list's place is written now, so the sync data is not given it too.
+                    IO.Seek(num4 + HeaderSize, SeekOrigin.Begin);
+                    IO.Write(new byte[num3]);
+                    syncList = new SyncList(new List<SyncList.Vars>(), new Entry(NS, syncIDs + 2UL, (uint)num4, (uint)num3, this));
                     if (NS == (ushort)NameSpaces.Achievement)
                     {
                         // A new achievement sync list gets one record per achievement, numbered
@@ -947,12 +956,12 @@ namespace NorveTor.GPDPackage
                 }
                 if (num2 == -1)
                 {
-                    int num5 = AllocateData(12);
+                    int num5 = AllocateData(24);
                     if (num5 == -1)
                     {
                         return false;
                     }
-                    syncData = new SyncData(new Entry(NS, 10001UL, (uint)num5, 12U, this));
+                    syncData = new SyncData(0UL, 0UL, 0L, new Entry(NS, syncIDs + 1UL, (uint)num5, 24U, this));
                     if (NS == (ushort)NameSpaces.Achievement)
                     {
                         syncData.NextSyncID = 1UL;

@@ -476,11 +476,14 @@ namespace NorveTor.GPDPackage
                 // New size in bytes; when it equals Length neither branch runs and the entries
                 // are overwritten in place.
                 int tUpdateDataLength = XSyncList.Count * (int)Constants.SyncListSegmentLength;
+                long tOldLength = Length;
                 if (Length > tUpdateDataLength)
                 {
-                    // Shrinking: the tail past the new data is recorded as free space. An empty
-                    // list frees the whole region.
+                    // Shrinking: the tail past the new data is recorded as free space, and length
+                    // takes the new size before the tables are rewritten. An empty list frees the
+                    // whole region.
                     this.FillSpace(ref gpd.xFreeSpaceEntries, offset + tUpdateDataLength, Length - tUpdateDataLength, ref gpd);
+                    length = (uint)tUpdateDataLength;
                     gpd.UpdateXDBF();
                 }
                 else if (Length < tUpdateDataLength)
@@ -509,12 +512,10 @@ namespace NorveTor.GPDPackage
                     gpd.IO.WriteInt64(item._EntryID);
                     gpd.IO.WriteInt64(item._SyncID);
                 }
+                // Surplus bytes at the list's tail are blanked only when the list shrank.
+                if (tUpdateDataLength < tOldLength)
+                    gpd.IO.DeleteData(tOldLength - tUpdateDataLength);
                 gpd.IO.Seek(tPosition);
-                // Surplus bytes are removed only when the list shrank.
-                if (tUpdateDataLength < Length)
-                    gpd.IO.DeleteData(Length - tUpdateDataLength);
-                // When shrinking, length is set last so it still holds the old size during the
-                // free-space steps above.
                 length = (uint)tUpdateDataLength;
                 return true;
             }

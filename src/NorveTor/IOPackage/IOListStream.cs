@@ -437,8 +437,9 @@ namespace NorveTor.IOPackage
             switch (origin)
             {
                 case SeekOrigin.Begin:
-                    int num = (this.xorigin + (int)offset);
-                    if (offset < 0L || num < this.xorigin)
+                    // Position counts from the origin and its setter adds the origin itself.
+                    int num = (int)offset;
+                    if (offset < 0L || num < 0)
                     {
                         throw new IOException("invalid offset");
                     }
@@ -446,15 +447,15 @@ namespace NorveTor.IOPackage
                     break;
                 case SeekOrigin.Current:
                     int num2 = (int)(this.Position + offset);
-                    if ((this.Position + offset < (long)(this.xorigin)) || num2 < this.xorigin)
+                    if ((this.Position + offset < 0L) || num2 < 0)
                     {
                         throw new IOException("invalid offset");
                     }
                     this.Position = num2;
                     break;
                 case SeekOrigin.End:
-                    int num3 = (this.xlength + (int)offset);
-                    if ((this.xlength + offset < (long)(this.xorigin)) || num3 < this.xorigin)
+                    int num3 = (this.xlength - this.xorigin + (int)offset);
+                    if ((this.xlength - this.xorigin + offset < 0L) || num3 < 0)
                     {
                         throw new IOException("invalid offset");
                     }
