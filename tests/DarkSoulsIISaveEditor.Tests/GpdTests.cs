@@ -242,7 +242,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(new[] { 20002UL, 16UL }, new ulong[] { list.ID, list.Length });
             Assert.Equal(new long[] { 1, 1 }, Records(list));
             SyncData data = Assert.Single(gpd.SyncData);
-            Assert.Equal(new[] { 20001UL, 1UL }, new[] { data.ID, data.LastSyncID });
+            Assert.Equal(new[] { 20001UL, 24UL, 1UL }, new[] { data.ID, data.Length, data.LastSyncID });
             Assert.Equal(12, gpd.GetSetting((IDs)1).Data);
             Assert.Equal(22, gpd.GetSetting((IDs)2).Data);
             Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
