@@ -84,13 +84,18 @@ namespace DarkSoulsIISaveEditor.Tests
             return ((Bitmap)image).GetPixel(0, 0).ToArgb();
         }
 
+        static Tuple<ushort, ulong, byte[]> Hello()
+        {
+            return E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0"));
+        }
+
         static string Sample(params Tuple<ushort, ulong, byte[]>[] more)
         {
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, Build(new[] {
                 E(NameSpaces.Settings, (ulong)IDs.TitleSpecific1, BinarySetting(IDs.TitleSpecific1, new byte[] { 1, 2, 3, 4 })),
                 E(NameSpaces.Image, 32768, Png(Color.Red)),
-                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0")) }.Concat(more).ToArray()));
+                Hello() }.Concat(more).ToArray()));
             return path;
         }
 
@@ -172,7 +177,7 @@ namespace DarkSoulsIISaveEditor.Tests
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, Build(
                 E(NameSpaces.Settings, (ulong)IDs.TitleSpecific1, BinarySetting(IDs.TitleSpecific1, new byte[] { 1, 2, 3, 4 })),
-                E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0")),
+                Hello(),
                 E(NameSpaces.Settings, 20002, Longs((long)IDs.TitleSpecific1, 1)),
                 E(NameSpaces.Settings, 20001, Longs(2, 1, 0))));
             var when = new DateTime(2022, 5, 6, 7, 8, 9, DateTimeKind.Utc);
@@ -228,7 +233,7 @@ namespace DarkSoulsIISaveEditor.Tests
         public void FirstSyncOfANamespaceCreatesItsListAndDataAndTheNextSyncAddsToThem()
         {
             string path = Path.GetTempFileName();
-            File.WriteAllBytes(path, Build(E(NameSpaces.String, StringId, System.Text.Encoding.BigEndianUnicode.GetBytes("Hello\0"))));
+            File.WriteAllBytes(path, Build(Hello()));
             var gpd = new GPD(path, 1);
             Assert.True(gpd.AddSetting((IDs)1, 11, false, SyncType.None));
             Assert.True(gpd.AddSetting((IDs)2, 22, false, SyncType.None));

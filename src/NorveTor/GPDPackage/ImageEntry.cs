@@ -516,7 +516,6 @@ namespace NorveTor.GPDPackage
                 if (tUpdateDataLength < tOldLength)
                     gpd.IO.DeleteData(tOldLength - tUpdateDataLength);
                 gpd.IO.Seek(tPosition);
-                length = (uint)tUpdateDataLength;
                 return true;
             }
             catch
