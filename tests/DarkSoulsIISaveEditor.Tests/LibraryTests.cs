@@ -41,9 +41,14 @@ namespace DarkSoulsIISaveEditor.Tests
             w.WriteSingle(1.5f);
             w.WriteString("0A1F", IOListStream.StringType.HexString);
             w.WriteString("Hi", IOListStream.StringType.ASCII);
+            w.WriteString("Hi", IOListStream.StringType.Unicode);
+            var time = new DateTime(2024, 5, 6, 7, 8, 9);
+            w.WriteFileTime(time);
             w.WriteNull(5);
             byte[] data = w.Data.ToArray();
             Assert.Equal(Rev(big, 0x12, 0x34).Concat(Rev(big, 1, 2, 3)).Concat(Rev(big, 0xDE, 0xAD, 0xBE, 0xEF)), data.Skip(1).Take(9));
+            // Text and hex keep their stream order in either endian; only Unicode's units follow it.
+            Assert.Equal(Hex("0A1F4869").Concat(Rev(big, 0, 0x48)).Concat(Rev(big, 0, 0x69)), data.Skip(22).Take(8));
 
             var r = new Reader(data, big);
             var l = new IOListStream(new List<byte>(data), endian);
@@ -61,8 +66,25 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(1.5f, l.ReadSingle());
             Assert.Equal("0A1F", r.ReadHexString(2));
             Assert.Equal("0A1F", l.ReadString(IOListStream.StringType.HexString, 2));
+            Assert.Equal("Hi", r.PeekString(StringType.Ascii, 2));
             Assert.Equal("Hi", r.ReadString(StringType.Ascii, 2));
+            Assert.Equal("Hi", l.PeekString(IOListStream.StringType.ASCII, 2));
             Assert.Equal("Hi", l.ReadString(IOListStream.StringType.ASCII, 2));
+            Assert.Equal("Hi", r.ReadString(StringType.Unicode, 4));
+            Assert.Equal("Hi", l.ReadString(IOListStream.StringType.Unicode, 4));
+            Assert.Equal(time.ToFileTime(), r.ReadInt64());
+            Assert.Equal(time, l.ReadFileTime());
+            Assert.Equal(24, r.SearchString("Hi", StringType.Ascii));
+            Assert.Equal(new long[] { 22 }, r.SearchHexString("0A1F", true));
+
+            // A reader opened on a path lets the file go when closed.
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, data);
+            var f = new Reader(path, big);
+            Assert.Equal(-2, f.ReadInt8());
+            f.Close();
+            new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Delete(path);
         }
 
         [Fact]
@@ -80,6 +102,14 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(4, window.ReadUInt8());
             window.Seek(-1, SeekOrigin.Current);
             Assert.Equal(4, window.ReadUInt8());
+            // Jumpback returns to where the last read started.
+            window.ReadBytes(2);
+            window.Jumpback();
+            Assert.Equal(0xAA, window.ReadUInt8());
+            // Read fills the caller's buffer from the given index.
+            var part = new byte[4];
+            Assert.Equal(2, window.Read(part, 1, 2));
+            Assert.Equal(new byte[] { 0, 6, 7, 0 }, part);
             var grown = new IOListStream();
             grown.WriteInt32(1);
             Assert.Equal(4, grown.ToArray().Length);
@@ -101,6 +131,11 @@ namespace DarkSoulsIISaveEditor.Tests
             io = new MultiFileIO(new[] { a, b }, FileMode.Open);
             Assert.Equal(10, io.Read(new byte[10], 0, 10));
             Assert.Equal(10, io.Position);
+            // A read past the end moves by the bytes it read.
+            io.Position = 8;
+            Assert.Equal(2, io.Read(new byte[4], 0, 4));
+            Assert.Equal(10, io.Position);
+            Assert.False(io.CanSeek);
             io.Close();
             Assert.Equal(0xA, File.ReadAllBytes(a)[5]);
             Assert.Equal(0xB, File.ReadAllBytes(b)[0]);
@@ -108,15 +143,27 @@ namespace DarkSoulsIISaveEditor.Tests
             File.Delete(b);
         }
 
+        [Fact]
+        public void ListStreamSearchKeepsWithinItsRange()
+        {
+            var l = new IOListStream(new List<byte> { 1, 2, 3, 1, 2, 3, 1, 2 });
+            Assert.Equal(new long[] { 0, 3, 6 }, l.SearchBytes(new byte[] { 1, 2 }));
+            Assert.Equal(new long[] { 0, 3 }, l.SearchBytes(new byte[] { 1, 2 }, 0, false, 5));
+            // A match must fit before the end; the last 2 alone is no match.
+            Assert.Equal(new long[] { 1, 4 }, l.SearchBytes(new byte[] { 2, 3 }));
+        }
+
         [Theory]
         [InlineData("text")]
         [InlineData("binary")]
         [InlineData("repeated")]
         [InlineData("fullLastByte")]
+        [InlineData("empty")]
         public void HuffmanCompressThenExtractGivesTheInput(string kind)
         {
             byte[] input = kind == "text" ? Encoding.ASCII.GetBytes("this is an example of a huffman tree, abracadabra")
                 : kind == "binary" ? Enumerable.Range(0, 600).Select(i => (byte)(i * i % 251)).ToArray()
+                : kind == "empty" ? new byte[0]
                 : kind == "fullLastByte" ? Encoding.ASCII.GetBytes("abababab") : Enumerable.Repeat((byte)0x41, 37).ToArray();
             var h = new Huffman();
             var output = new MemoryStream();
@@ -132,9 +179,12 @@ namespace DarkSoulsIISaveEditor.Tests
         [Theory]
         [InlineData(100)]
         [InlineData(40000)]
+        [InlineData(-200000)]
         public void GzipDeflateThenInflateGivesTheInput(int size)
         {
-            byte[] input = Enumerable.Range(0, size).Select(i => (byte)(i % 7 * 31 + i / 300)).ToArray();
+            // A negative size asks for scattered bytes, which the inflater hands back over several reads.
+            var random = new Random(7);
+            byte[] input = Enumerable.Range(0, Math.Abs(size)).Select(i => size < 0 ? (byte)random.Next(256) : (byte)(i % 7 * 31 + i / 300)).ToArray();
             var packed = new MemoryStream();
             Assert.True(GZIP.DeflateData(new MemoryStream(input), packed));
             var output = new MemoryStream();

@@ -82,7 +82,7 @@ namespace NorveTor.IOPackage
 			
 			state.FileHandle = OpenHandle(device);
 			
-			if (!state.FileHandle.IsClosed)
+			if (!state.FileHandle.IsClosed && !state.FileHandle.IsInvalid)
 			{
 				Stream str = new FileStream(state.FileHandle, fileacces);
 				state.STR = str;
@@ -159,7 +159,7 @@ namespace NorveTor.IOPackage
 			get
 			{
 				if (state.FileHandle != null)
-					return state.FileHandle.IsClosed == false;
+					return state.FileHandle.IsClosed == false && !state.FileHandle.IsInvalid;
 				else
 					return false;
 			}

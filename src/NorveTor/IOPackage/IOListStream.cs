@@ -259,12 +259,12 @@ namespace NorveTor.IOPackage
         #region Time Structures
         public DateTime ReadFileTime(EndianType Endian)
         {
-            return DateTime.FromFileTime((int)ReadUInt32(Endian));
+            return DateTime.FromFileTime(ReadInt64(Endian));
         }
 
         public DateTime ReadFileTime()
         {
-            return DateTime.FromFileTime((int)ReadUInt32(this.xCurrenEndian));
+            return DateTime.FromFileTime(ReadInt64(this.xCurrenEndian));
         }
         #endregion
 
@@ -286,9 +286,9 @@ namespace NorveTor.IOPackage
         #region String
         public string ReadString(StringType Stringtype, int Length, EndianType Endian)
         {
-            // Text bytes go through the same Big reversal as numbers, so the endian choice also
-            // reverses the byte order of the string.
-            return BytesToString(ReadBytes(Length, Endian), Stringtype);
+            // Text bytes stay in stream order whatever the endian; only Unicode's byte order
+            // follows the current endian, in BytesToString.
+            return BytesToString(ReadBytes(Length), Stringtype);
         }
 
         public string ReadString(StringType Stringtype, int Length)
@@ -307,7 +307,7 @@ namespace NorveTor.IOPackage
             if (!xisOpen) throw new Exception("io is closed");
             int i = xData.IndexOf(criteria[0], startPosition);
             byte[] indexT = new byte[criteria.Length];
-            while (i > -1)
+            while (i > -1 && i + criteria.Length <= endPosition)
             {
                 if (results.Count > 0)
                 {
@@ -383,7 +383,7 @@ namespace NorveTor.IOPackage
             {
                 buffer = new byte[count];
             }
-            else if (buffer.Length != count)
+            else if (buffer.Length < Index + count)
             {
                 Array.Resize<byte>(ref buffer, count);
             }
@@ -612,12 +612,12 @@ namespace NorveTor.IOPackage
 
         public DateTime PeekFileTime(EndianType Endian)
         {
-            return DateTime.FromFileTime((int)PeekUInt32(Endian));
+            return DateTime.FromFileTime(PeekInt64(Endian));
         }
 
         public DateTime PeekFileTime()
         {
-            return DateTime.FromFileTime((int)PeekUInt32(xCurrenEndian));
+            return DateTime.FromFileTime(PeekInt64(xCurrenEndian));
         }
         #endregion
         #region Float
@@ -638,7 +638,7 @@ namespace NorveTor.IOPackage
         #region String
         public string PeekString(StringType Stringtype, int Length, EndianType Endian)
         {
-            return BytesToString(PeekBytes(Length, Endian), Stringtype);
+            return BytesToString(PeekBytes(Length, EndianType.Little), Stringtype);
         }
 
         public string PeekString(StringType Stringtype, int Length)
@@ -882,14 +882,13 @@ namespace NorveTor.IOPackage
         #region Time
         public void WriteFileTime(DateTime time)
         {
-            // The int cast keeps only the low 32 bits of the 64-bit file time, matching the 4
-            // bytes ReadFileTime consumes.
-            this.WriteInt32((int)time.ToFileTime());
+            // The whole 64-bit file time, matching the 8 bytes ReadFileTime consumes.
+            this.WriteInt64(time.ToFileTime());
         }
 
         public void WriteFileTime(DateTime time, EndianType Endian)
         {
-            this.WriteInt32((int)time.ToFileTime(), Endian);
+            this.WriteInt64(time.ToFileTime(), Endian);
         }
         #endregion
 
@@ -908,12 +907,12 @@ namespace NorveTor.IOPackage
         #region String 
         public void WriteString(string value, StringType Type)
         {
-            this.WriteBytes(StringToBytes(value, Type),this.xCurrenEndian);
+            this.WriteBytes(StringToBytes(value, Type), EndianType.Little);
         }
 
         public void WriteString(string value, StringType Type, EndianType Endian)
         {
-            this.WriteBytes(StringToBytes(value, Type), Endian);
+            this.WriteBytes(StringToBytes(value, Type), EndianType.Little);
         }
         #endregion
 
@@ -964,9 +963,8 @@ namespace NorveTor.IOPackage
                 {
                     throw new ArgumentOutOfRangeException("value", "value is more than the max integer");
                 }
-                // Every assignment records XLast. LastPosition and Jumpback() therefore return the
-                // most recently assigned position, including each step Write makes.
-                this.XLast = value;
+                // XLast is left alone: ReadBytes and WriteBytes record it, so Jumpback() returns to
+                // where they started.
                 this.Xposition = (this.xorigin + (int)(value));
             }
         }
@@ -1170,7 +1168,7 @@ namespace NorveTor.IOPackage
                     return indexT;
 
                 case StringType.Unicode:
-                    if (xCurrenEndian == EndianType.Big)
+                    if (xCurrenEndian != EndianType.Big)
                     {
                         return Encoding.Unicode.GetBytes(Value);
                     }
@@ -1196,7 +1194,7 @@ namespace NorveTor.IOPackage
                     return Encoding.ASCII.GetString(buffer);
 
                 case StringType.Unicode:
-                    if (xCurrenEndian == EndianType.Big)
+                    if (xCurrenEndian != EndianType.Big)
                     {
                         return Encoding.Unicode.GetString(buffer);
                     }

@@ -47,7 +47,7 @@ namespace NorveTor.IOPackage
 
         public override bool CanSeek
         {
-            get { throw new NotSupportedException(); }
+            get { return false; }
         }
 
         public override bool CanWrite
@@ -173,7 +173,7 @@ namespace NorveTor.IOPackage
                 }
             }
             // Re-running the setter moves i and every part's position to the new combined offset.
-            this.Position = originalPosition + count;
+            this.Position = originalPosition + bytesRead;
             return bytesRead;
         }
 

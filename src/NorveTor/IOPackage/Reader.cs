@@ -65,7 +65,7 @@ namespace NorveTor.IOPackage
 			this._Stream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
 			this.binaryReader = new BinaryReader(this._Stream);
 			this.isBigEndian = isBigEndian;
-			this.accessed = false;
+			this.accessed = true;
 		}
 
 		public Reader(string path, bool isBigEndian, FileShare fileShare)
@@ -77,7 +77,7 @@ namespace NorveTor.IOPackage
 			this._Stream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, fileShare);
 			this.binaryReader = new BinaryReader(this._Stream);
 			this.isBigEndian = isBigEndian;
-			this.accessed = false;
+			this.accessed = true;
 		}
 
 		/// <summary>
@@ -161,7 +161,7 @@ namespace NorveTor.IOPackage
 		{
 			try
 			{
-				return StreamUtil.ByteArrayToHexString(this.ReadBytes(length, this.isBigEndian));
+				return StreamUtil.ByteArrayToHexString(this.ReadBytes(length, false));
 			}
 			catch (Exception e)
 			{
@@ -416,7 +416,7 @@ namespace NorveTor.IOPackage
 			{
 				return "";
 			}
-			byte[] bytes = this.ReadBytes(length, this.isBigEndian);
+			byte[] bytes = this.ReadBytes(length, false);
 			if (stringType != StringType.Unicode)
 			{
 				return Encoding.ASCII.GetString(bytes);
@@ -645,7 +645,7 @@ namespace NorveTor.IOPackage
 				{
 					return (int) index;
 				}
-				byte[] seekBytes = this.ReadBytes(bytes.Length, this.isBigEndian);
+				byte[] seekBytes = this.ReadBytes(bytes.Length, false);
 				if (Encoding.ASCII.GetString(bytes) == Encoding.ASCII.GetString(seekBytes))
 				{
 					return (int) index;
@@ -667,9 +667,8 @@ namespace NorveTor.IOPackage
 					this.Position = i;
 					// data holds two hex characters per byte, so odd-length data never matches: 5
 					// characters read 2 bytes, whose text has 4. The text compared is what
-					// ReadHexString would return at that offset, so in big-endian mode the bytes
-					// must be listed reversed.
-					byte[] bytes = this.ReadBytes(data.Length / 2, this.isBigEndian);
+					// ReadHexString would return at that offset: the bytes in stream order.
+					byte[] bytes = this.ReadBytes(data.Length / 2, false);
 					if (data == StreamUtil.ByteArrayToHexString(bytes))
 					{
 						ret.Add(i);
@@ -696,7 +695,7 @@ namespace NorveTor.IOPackage
 				while (ret < this.Length)
 				{
 					this.Position = ret;
-					byte[] bytes = this.ReadBytes(data.Length / 2, this.isBigEndian);
+					byte[] bytes = this.ReadBytes(data.Length / 2, false);
 					if (data == StreamUtil.ByteArrayToHexString(bytes))
 					{
 						break;
@@ -867,7 +866,7 @@ namespace NorveTor.IOPackage
 		{
 			try
 			{
-				return StreamUtil.ByteArrayToHexString(this.PeekBytes(length, this.isBigEndian));
+				return StreamUtil.ByteArrayToHexString(this.PeekBytes(length, false));
 			}
 			catch (Exception e)
 			{
@@ -1094,7 +1093,7 @@ namespace NorveTor.IOPackage
 			{
 				return "";
 			}
-			byte[] bytes = this.PeekBytes(length, this.isBigEndian);
+			byte[] bytes = this.PeekBytes(length, false);
 			if (stringType != StringType.Unicode)
 			{
 				return Encoding.ASCII.GetString(bytes);

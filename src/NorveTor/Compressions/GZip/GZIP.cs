@@ -22,7 +22,8 @@ namespace NorveTor.Compressions.GZip
                 input.Seek(0, SeekOrigin.Begin);
                 var gzip = new GZipStream(input, CompressionMode.Decompress);
                 var data = new byte[sizeBytes[0] + (sizeBytes[1] << 8) + (sizeBytes[2] << 16) + (sizeBytes[3] << 24)];
-                gzip.Read(data, 0, data.Length);
+                for (int read = 0, got = 1; read < data.Length && got > 0; read += got)
+                    got = gzip.Read(data, read, data.Length - read);
                 output.Write(data, 0, data.Length);
                 data = null;
                 return true;

@@ -91,6 +91,9 @@ namespace NorveTor.Compressions.huffman
 
 			internal HuffmanTree(FrequencyTable FT)
 			{
+				// Empty data gets one unused symbol, so the tree still has a root with two branches.
+				if (FT.FoundBytes.Length == 0)
+					FT = new FrequencyTable() { FoundBytes = new byte[1], Frequency = new uint[1] };
 				ushort Count = (ushort)FT.FoundBytes.Length;
 				Table = FT;
 				Leaves = new HuffmanNode[Count];

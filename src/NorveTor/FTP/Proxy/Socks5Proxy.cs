@@ -73,9 +73,9 @@ namespace NorveTor.FTP.Proxy {
             byte addressType = GetAddressType(host);
             byte[] addressBytes = GetAddressBytes(addressType, host);
             byte[] portBytes = Holder01de.Invoke(this, port);
-            // The size is computed from the host character count, not from the address bytes used
-            // below.
-            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29252) + SingletonHolder0623.Invoke(host));
+            // The size is where the port goes plus the port bytes, so it follows the address bytes
+            // used below, not the host character count.
+            byte[] request = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(29288) + (int)ByteArrayLength.GetLength(addressBytes) + (int)ByteArrayLength.GetLength(portBytes));
             request[ResourceReader.ReadInt32(29256)] = (byte)ResourceReader.ReadInt32(29260);
             request[ResourceReader.ReadInt32(29264)] = (byte)ResourceReader.ReadInt32(29268);
             request[ResourceReader.ReadInt32(29272)] = (byte)ResourceReader.ReadInt32(29276);
