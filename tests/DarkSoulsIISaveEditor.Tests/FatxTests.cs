@@ -74,6 +74,15 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(2, shown.Count);
             Assert.Equal("Search Again", search.Text);
             Assert.False(page.IsBussy);
+
+            // A listed save's replace (raised with false) and status change leave the page free to search.
+            foreach (string handler in new[] { "SaveFile_IsBusyChanged", "SaveFile_TitleChanged" })
+            {
+                typeof(USBManager).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, handler == "SaveFile_TitleChanged" });
+                search.PerformClick();
+                Assert.Contains("26600", shown.Last());
+            }
+            Assert.Equal(4, shown.Count);
         }
 
         [Theory]

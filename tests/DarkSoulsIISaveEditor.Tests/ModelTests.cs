@@ -124,6 +124,16 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(new[] { "USER_DATA000", "USER_DATA001", "USER_DATA010" }, list.Items.Select(i => i.Text));
             objects.ViewBNDS(file.Bnd4, "data 01");
             Assert.Equal("USER_DATA010", list.Items.Single().Text);
+            // Clearing the search box lists every entry again.
+            var search = Field<RadTextBox>(objects, "radTextBoxControl1");
+            search.Text = "data 01";
+            search.Text = "";
+            Assert.Equal(new[] { "USER_DATA000", "USER_DATA001", "USER_DATA010" }, list.Items.Select(i => i.Text));
+            // A search typed while the list is being filled replaces that listing.
+            objects.CreateControl();
+            objects.BeginInvoke((Action)(() => search.Text = "data 01"));
+            objects.ViewBNDS(file.Bnd4, null);
+            Assert.Equal("USER_DATA010", list.Items.Single().Text);
 
             // Import refuses data of another size; accepted data is what the slot then reads.
             var entries = file.Bnd4.Files;

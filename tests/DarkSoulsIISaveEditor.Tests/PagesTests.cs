@@ -36,12 +36,12 @@ namespace DarkSoulsIISaveEditor.Tests
             return shown;
         }
 
-        /// <summary>The save ModelTests builds, opened with the Data files.</summary>
-        static MainFile Open()
+        /// <summary>The save ModelTests builds, opened with the Data files (or other item types).</summary>
+        static MainFile Open(string resource2 = null)
         {
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, (byte[])typeof(ModelTests).GetMethod("BuildSave", Any).Invoke(null, new object[1]));
-            return new MainFile(path, Path.Combine(Data, "resource1.dat"), Path.Combine(Data, "resource2.dat"), MainFile.ConsoleType.PC, new Progressor());
+            return new MainFile(path, Path.Combine(Data, "resource1.dat"), resource2 ?? Path.Combine(Data, "resource2.dat"), MainFile.ConsoleType.PC, new Progressor());
         }
 
         /// <summary>A shown main window given the file as FileMain hands on a loaded one.</summary>
@@ -99,6 +99,9 @@ namespace DarkSoulsIISaveEditor.Tests
                     Field<RadTextBox>(equiper, "TextBox_Search").Text = "Divine)";
                     Assert.Equal(new[] { "[No Item]", "Divine Blessing" }, list.Items.Select(i => i.Text));
                     Field<RadTextBox>(equiper, "TextBox_Search").Text = "(Search)";
+                    // A click on the placeholder clears it.
+                    typeof(Control).GetMethod("OnClick", Any).Invoke(Field<RadTextBox>(equiper, "TextBox_Search"), new object[] { EventArgs.Empty });
+                    Assert.Equal("", Field<RadTextBox>(equiper, "TextBox_Search").Text);
 
                     // Cancelled: the default quantity is taken back and the chooser stays open.
                     Choose(list, "Lifegem");
@@ -129,6 +132,8 @@ namespace DarkSoulsIISaveEditor.Tests
             using (MainForm form = Loaded(file))
             {
                 var add = (AddDBItemControl)Tab(form, "Add Item").Controls[0];
+                // An item whose ID equals the quantity chosen below is no reason to refuse.
+                file.Database.Items = file.Database.Items.Concat(new[] { Item(5, "Pebble", 1) }).ToArray();
                 int count = file.Database.Items.Length;
                 Field<RadTextBox>(add, "txtItemName").Text = "";
                 Field<RadSpinEditor>(add, "numQuantity").Value = 5;
@@ -147,6 +152,32 @@ namespace DarkSoulsIISaveEditor.Tests
                 Assert.Equal(new object[] { count + 1, "Estus Flask", "Heals over time.", 5, (uint)count, 7u },
                     new object[] { file.Database.Items.Length, added.Name, added.ItemDescription, added.MaxCount, added.Index, added.Category });
                 Assert.NotNull(added.ItemImage);
+
+                // The quantity may be 1 or the maximum.
+                foreach (decimal quantity in new[] { 1m, Field<RadSpinEditor>(add, "numQuantity").Maximum })
+                {
+                    Field<RadSpinEditor>(add, "numQuantity").Value = quantity;
+                    button.PerformClick();
+                    Assert.Equal((int)quantity, file.Database.Items.Last().MaxCount);
+                }
+                Assert.Single(shown);
+                Assert.Equal(count + 3, file.Database.Items.Length);
+            }
+
+            // A type whose only ID the Lifegem takes is full.
+            string types = Path.GetTempFileName();
+            File.WriteAllLines(types, File.ReadAllLines(Path.Combine(Data, "resource2.dat")).Select(l => l.StartsWith("Item\t") ? "Item\t50010000\t50010000\t3\tNone" : l));
+            file = Open(types);
+            using (MainForm form = Loaded(file))
+            {
+                var add = (AddDBItemControl)Tab(form, "Add Item").Controls[0];
+                int count = file.Database.Items.Length;
+                Field<RadTextBox>(add, "txtItemName").Text = "Estus Flask";
+                Field<RadDropDownList>(add, "cboItemType").SelectedIndex = 3;
+                Field<RadTextBox>(add, "txtItemDesc").Text = "Heals over time.";
+                Field<RadButton>(add, "butAddItem").PerformClick();
+                Assert.Equal("Can't add this item because that particular subsection is at its max size.", shown.Last());
+                Assert.Equal(count, file.Database.Items.Length);
             }
         }
 

@@ -52,6 +52,12 @@ namespace DarkSoulsIISaveEditor.Tests
                 tabs.SelectedTab = help;
                 Assert.StartsWith("Open a save", help.Controls[0].Controls[0].Controls[0].Text);
                 Assert.Single(shown);
+                // The help page lays out its text again each time it is resized.
+                foreach (int width in new[] { 700, 800, 1000 })
+                {
+                    form.ClientSize = new System.Drawing.Size(width, 600);
+                    Assert.Equal(help.Controls[0].ClientSize, help.Controls[0].Controls[0].Size);
+                }
             }
         }
 

@@ -126,7 +126,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 if (string.Equals(this.txtItemName.Text, "name") ||
                     string.IsNullOrEmpty(this.txtItemName.Text))
                     throw new Exception("You must enter a name.");
-                if ((numQuantity.Value == 1 || numQuantity.Value == numQuantity.Maximum))
+                if ((numQuantity.Value < 1 || numQuantity.Value > numQuantity.Maximum))
                     throw new Exception("The quantity must be between 1 and " + numQuantity.Maximum + ".");
                 if (cboItemType.SelectedIndex == -1)
                     throw new Exception("You must select an item type.");
@@ -136,10 +136,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     string.IsNullOrEmpty(this.txtItemDesc.Text))
                     throw new Exception("Can't leave the name field blank.");
 
-                var sect = MainInstance.Database.Items.Where(t => t.ID == numQuantity.Value)
-                    .FirstOrDefault();
+                ItemTypeInstance type = cboItemType.SelectedItem.Value as ItemTypeInstance;
+                var sect = MainInstance.Database.Items.Where(t => t.ID >= type.StartID && t.ID <= type.EndID)
+                    .Count();
+                // The subsection is full when its items take every ID of the type's range.
                 if (sect
-                    != null)
+                    > type.EndID - type.StartID)
                     throw new Exception("Can't add this item because that particular subsection is at its max size.");
                 // With no subscriber the item is never built, so a click that passes validation
                 // has no effect.

@@ -81,15 +81,20 @@ namespace Dark_Souls_II_Save_Editor.Controls
             ThemeResolutionService.ApplyThemeToControlTree(this, Themes.VisualStudio2012DarkTheme.ThemeName);
         }
         public MainBnd4 MainInstance { get; private set; }
+        private int listing;
         public void ViewBNDS(MainBnd4 bnd, string filter)
         {
+            int call = ++listing;
             radListView1.Items.Clear();
             MainInstance = bnd;
             radListView1.BeginUpdate();
             foreach (BndEntry item in MainInstance.Files)
             {
-                // Keeps the message loop running while long archives are listed.
+                // Keeps the message loop running while long archives are listed; a listing
+                // started meanwhile (the search box changed) replaces this one.
                 Application.DoEvents();
+                if (call != listing)
+                    break;
                 // Matching ignores case and spaces on both sides, so the filter "ab c" matches the
                 // path "A BC.dat".
                 if (string.IsNullOrEmpty(filter) || item.Path.ToLower().Replace(" ", "").Contains(filter.ToLower().Replace(" ", "")))
@@ -107,10 +112,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private void RadTextBoxControl1_TextChanged(object sender, EventArgs e)
         {
             Application.DoEvents();
-            // Empty or whitespace-only text returns without refiltering, so the list keeps
-            // whatever the last filter showed.
+            // Empty or whitespace-only text lists every entry again.
             if (radTextBoxControl1.Text.Replace(" ", "").Length == 0)
             {
+                ViewBNDS(MainInstance, null);
                 return;
             }
             ViewBNDS(MainInstance, radTextBoxControl1.Text);

@@ -231,6 +231,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                             Utils.GetHeaderData(fileEo).ProfileID = Utils.GetHeaderData(fileXbox).ProfileID;
                             Utils.GetHeaderData(fileEo).DeviceID = Utils.GetHeaderData(fileXbox).DeviceID;
                             Utils.GetHeaderData(fileEo).ConsoleID = Utils.GetHeaderData(fileXbox).ConsoleID;
+                            Utils.CloseStfsPackage(fileXbox);
                         }
 
                         // Metadata is stripped before the package is closed. ReplaceFile then

@@ -23,6 +23,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private void HelpPage_Resize(object sender, EventArgs e)
         {
             this.SuspendLayout();
+            this.ResumeLayout(false);
         }
 
         private void HelpPage_Load(object sender, EventArgs e)

@@ -54,7 +54,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     {
                         foreach (ItemEntry t in actualItems)
                         {
-                            if (string.IsNullOrEmpty(filter) || filter != StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
+                            if (string.IsNullOrEmpty(filter) || filter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
                             {
                                 ListViewDataItem casteditem = new ListViewDataItem();
                                 casteditem.Text = t.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
@@ -101,7 +101,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 {
                     foreach (ItemEntry t in actualList)
                     {
-                        if (string.IsNullOrEmpty(listFilter) || listFilter != StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
+                        if (string.IsNullOrEmpty(listFilter) || listFilter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
                         {
                             ListViewDataItem casteditem = new ListViewDataItem();
                             casteditem.Text = t.DisplayName;

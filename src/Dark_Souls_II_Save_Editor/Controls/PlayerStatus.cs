@@ -109,6 +109,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         {
             try
             {
+                this.UsedSlot = null;
                 // Built before any editor is set, and handed this control.
                 this.Legit = new LegitStats(slot, this);
 
@@ -165,7 +166,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 this.SetValue(this.LevelSpinEditor, Convert.ToDecimal(slot.MultiplayMax));
 
                 // Stored last. While UsedSlot is null, the handlers below return early, so filling
-                // the editors for the first slot neither pins them to their maximum nor writes
+                // the editors for any slot neither pins them to their maximum nor writes
                 // back.
                 this.UsedSlot = slot;
             }
@@ -176,7 +177,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         }
 
         /// <summary>
-        /// Once a slot is loaded, any change to this editor pins it to its Maximum.
+        /// Once a slot is loaded, this editor's Max button pins it to its Maximum.
         /// </summary>
         private void OnStatSpinEditor1ValueChanged(object sender, EventArgs e)
         {

@@ -135,7 +135,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         NotSupportedException stopped;
         void SaveFile_IsBusyChanged(object sender, bool value)
         {
-            IsBussy = true;
+            IsBussy = value;
         }
         void SaveFile_DataChanged(object sender, bool value)
         {
@@ -153,7 +153,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         }
         void SaveFile_TitleChanged(object sender, bool value)
         {
-            IsBussy = true;
+            IsBussy = false;
         }
         void CleanBeforeNextDriveLoad()
         {

@@ -100,7 +100,7 @@ namespace Dark_Souls_II_Save_Editor.Forms {
         private void TextBox_Search_MouseClick(object sender, EventArgs e) {
             RadTextBox box = sender as RadTextBox;
             if (sender != null) {
-                if (box.Text.Trim().Replace(")", "") == "(Search)") {
+                if (box.Text.Trim().Replace(")", "") == "(Search") {
                     box.Text = "";
                 }
             }
