@@ -119,8 +119,12 @@ namespace DarkSoulsIISaveEditor.Tests
             MainFile file = Open(path);
 
             var objects = new AllObjects();
-            objects.ViewBNDS(file.Bnd4, null);
             var list = Field<RadListView>(objects, "radListView1");
+            // Typed before a file is loaded, a search finds nothing.
+            Field<RadTextBox>(objects, "radTextBoxControl1").Text = "data";
+            Assert.Empty(list.Items);
+            Field<RadTextBox>(objects, "radTextBoxControl1").Text = "";
+            objects.ViewBNDS(file.Bnd4, null);
             Assert.Equal(new[] { "USER_DATA000", "USER_DATA001", "USER_DATA010" }, list.Items.Select(i => i.Text));
             objects.ViewBNDS(file.Bnd4, "data 01");
             Assert.Equal("USER_DATA010", list.Items.Single().Text);

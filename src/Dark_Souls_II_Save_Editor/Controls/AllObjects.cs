@@ -112,6 +112,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private void RadTextBoxControl1_TextChanged(object sender, EventArgs e)
         {
             Application.DoEvents();
+            // Before a file is loaded there is nothing to list.
+            if (MainInstance == null)
+                return;
             // Empty or whitespace-only text lists every entry again.
             if (radTextBoxControl1.Text.Replace(" ", "").Length == 0)
             {
