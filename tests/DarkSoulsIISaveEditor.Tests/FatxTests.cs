@@ -135,6 +135,52 @@ namespace DarkSoulsIISaveEditor.Tests
             drive.Dispose();
         }
 
+        // An entry of type T starting at cluster 2, whose chain is 2 -> 7, on a partition of 16384-byte clusters.
+        private static T ChainedEntry<T>(out FatxDrive drive) where T : FatxEntry
+        {
+            byte[] image = XtafImage();
+            image[0x200 + 2 * 2 + 1] = 7;
+            image[0x200 + 7 * 2] = 0xFF;
+            image[0x200 + 7 * 2 + 1] = 0xFF;
+            drive = Scan(image)[0];
+            var part = (Partition)FormatterServices.GetUninitializedObject(typeof(Partition));
+            part.Drive = drive;
+            part.SectorsPerCluster = 32;
+            part.Fat = new FatTable(drive, 0x200, 0x1000, 16, FlagKind.Option2);
+            var entry = (T)FormatterServices.GetUninitializedObject(typeof(T));
+            entry.Drive = drive;
+            entry.PartitionRef = part;
+            entry.FirstBlock = 2;
+            entry.IsLoaded = true;
+            return entry;
+        }
+
+        [Fact]
+        public void FileEntryExtractKeepsTheEntrySizeWhenItStops()
+        {
+            FileEntry entry = ChainedEntry<FileEntry>(out FatxDrive drive);
+            entry.FileSize = 100000;
+            // 50000 bytes need four clusters and the chain has two; 100 bytes stop at the cluster offset's hidden value.
+            Assert.Empty(entry.Extract(50000L));
+            Assert.Equal(100000, entry.Size);
+            Assert.Empty(entry.Extract(100L));
+            Assert.Equal(100000, entry.Size);
+            drive.Dispose();
+        }
+
+        [Fact]
+        public void FolderAddFileClosesTheHostFile()
+        {
+            var folder = ChainedEntry<NorveTor.Fatx.FolderEntry>(out FatxDrive drive);
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
+            // The folder's listing stops at the cluster offset's hidden value, so the add is refused.
+            Assert.False(folder.AddFile(path, false));
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.Delete(path);
+            drive.Dispose();
+        }
+
         [Fact]
         public void StfsHelpersReadAndChangeTheHeaderFields()
         {

@@ -276,10 +276,15 @@ namespace NorveTor.Fatx
 			{
 				return ResourceReader.ReadInt32(24920) != 0;
 			}
-			// The length goes into Flags first. The name is then stripped of the given text and
-			// the entry is written back at once.
+			// The name is stripped of the given text and cut to the name field as Name does. Its
+			// length then goes into Flags and the entry is written back at once.
+			newname = InstanceSlot074.Invoke(newname, StringTable.ReadString(18990), "");
+			if (SingletonHolder0623.Invoke(newname) > ResourceReader.ReadInt32(24904))
+			{
+				newname = InstanceSlot085.Invoke(newname, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
+			}
 			NameLength = SingletonHolder0623.Invoke(newname);
-			RawName = InstanceSlot074.Invoke(newname, StringTable.ReadString(18990), "");
+			RawName = newname;
 			return InstanceHolder492.Invoke(this);
 		}
 

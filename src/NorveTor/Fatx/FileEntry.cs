@@ -77,12 +77,12 @@ namespace NorveTor.Fatx
 
         public bool Extract(ref Stream output, long length)
         {
+            var origLength = FileSize;
             try
             {
                 if (length > FileSize) throw new ArgumentOutOfRangeException(Resources.ABufferAsLargeAsTheFile);
-                var origLength = FileSize;
                 // The block arithmetic below reads FileSize, so it is set to the requested length
-                // and put back before returning true.
+                // and put back on every return.
                 FileSize = (int)length;
                 output.Position = 0;
                 var offsets = Partition.Fat.GetClusterChain(FirstBlock);
@@ -116,6 +116,7 @@ namespace NorveTor.Fatx
                 return true;
             }
             catch { return false; }
+            finally { FileSize = origLength; }
         }
 
 

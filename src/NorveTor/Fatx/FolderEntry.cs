@@ -332,8 +332,9 @@ namespace NorveTor.Fatx
             {
                 return false;
             }
-            // The opened host file is handed to the stream overload.
-            return this.AddFile(File.Open(FilePath, FileMode.Open), info.Name, overwrite);
+            // The opened host file is handed to the stream overload and closed whatever it returns.
+            using (Stream stream = File.Open(FilePath, FileMode.Open))
+                return this.AddFile(stream, info.Name, overwrite);
         }
 
         public bool AddFile(FileEntry file)
@@ -466,7 +467,7 @@ namespace NorveTor.Fatx
         /// </summary>
         public bool Delete()
         {
-            bool returnok = false;
+            bool returnok = true;
             FileEntry[] files = this.GetFiles(false);
             if (files != null)
             {
@@ -474,7 +475,7 @@ namespace NorveTor.Fatx
                 {
                     foreach (FileEntry file in files)
                     {
-                        returnok = file.MarkDeleted();
+                        returnok &= file.MarkDeleted();
                     }
                 }
             }
@@ -486,12 +487,12 @@ namespace NorveTor.Fatx
                 {
                     foreach (FolderEntry folder in folders)
                     {
-                        returnok = folder.MarkDeleted();
+                        returnok &= folder.MarkDeleted();
                     }
                 }
             }
 
-            return returnok & this.MarkDeleted();
+            return returnok & files != null & this.MarkDeleted();
         }
 
         /// <summary>
@@ -559,7 +560,7 @@ namespace NorveTor.Fatx
                     {
                         continue;
                     }
-                    folder.Extract(String.Concat(xOutPath, @"\", folder.Name), IncludeSubFolders);
+                    folder.Extract(xOutPath, IncludeSubFolders);
                 }
             }
 

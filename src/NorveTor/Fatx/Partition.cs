@@ -72,7 +72,7 @@ namespace NorveTor.Fatx
 
       this.Drive.IO.Seek(RootDirectoryOffset);
 
-      for (byte i = (byte)ResourceReader.ReadInt32(26636); i < this.MaximumEntriesPerCluster; i = (byte)(i + ResourceReader.ReadInt32(26648)))
+      for (int i = ResourceReader.ReadInt32(26636); i < this.MaximumEntriesPerCluster; i += ResourceReader.ReadInt32(26648))
       {
         FatxEntry tFatxEntry = new FatxEntry(RootDirectoryOffset + (ResourceReader.ReadInt32(26640) * i), ref this.Drive, (FolderEntry)null, this);
 
