@@ -169,13 +169,21 @@ namespace DarkSoulsIISaveEditor.Tests
         }
 
         [Fact]
-        public void FolderAddFileClosesTheHostFile()
+        public void AddFileAndReplaceCloseTheHostFile()
         {
             var folder = ChainedEntry<NorveTor.Fatx.FolderEntry>(out FatxDrive drive);
             string path = Path.GetTempFileName();
             File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
-            // The folder's listing stops at the cluster offset's hidden value, so the add is refused.
+            // The folder's listing and the file's cluster writes stop at the cluster offset's hidden value.
             Assert.False(folder.AddFile(path, false));
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            drive.Dispose();
+            FileEntry file = ChainedEntry<FileEntry>(out drive);
+            file.FileSize = 100;
+            Assert.False(file.Replace(path));
+            File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+            File.WriteAllBytes(path, new byte[0]);
+            Assert.False(file.Replace(path));
             File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             File.Delete(path);
             drive.Dispose();

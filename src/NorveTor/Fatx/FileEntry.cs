@@ -30,9 +30,11 @@ namespace NorveTor.Fatx
             }
             if (fileStream == null || fileStream.Length <= 0)
             {
+                fileStream?.Close();
                 return false;
             }
-            return Replace(fileStream);
+            using (fileStream)
+                return Replace(fileStream);
         }
 
 
