@@ -138,6 +138,16 @@ namespace DarkSoulsIISaveEditor.Tests
             // The replaced image's space is the one free block.
             Assert.Single(gpd.FreeSpaceEntries);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
+            // Only the encoded PNG is stored, so its end chunk is the last thing in the entry.
+            byte[] stored = gpd.ExtractEntryData(gpd.Images[gpd.GetImageIndex(7)]);
+            Assert.Equal("IEND", System.Text.Encoding.ASCII.GetString(stored, stored.Length - 8, 4));
+            // With both gamerscore settings present, an added image is still written to the table.
+            var large = new Bitmap(Image.FromStream(new MemoryStream(Png(Color.Green))), 16, 16);
+            Assert.True(gpd.AddImage(large, 9, false));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(Pixel(large), Pixel(gpd.GetImage(9)));
             gpd.Close();
             File.Delete(path);
         }
@@ -187,6 +197,10 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.True(gpd.AddSetting((IDs)1, 1234, false, SyncType.None));
             Assert.True(gpd.AddSetting((IDs)2, 5678, false, SyncType.None));
             Assert.False(gpd.AddSetting((IDs)2, 99, false, SyncType.None));
+            // A value of no setting type leaves the setting it would overwrite as it was.
+            Assert.False(gpd.AddSetting((IDs)2, 99u, true, SyncType.None));
+            // No room for the gamerscore settings is reported.
+            Assert.False(gpd.UpdateGS());
             // The table is full; growing it makes room for the two gamerscore settings.
             Assert.True(gpd.IncreaseMaxXDBFCount(4));
             Assert.True(gpd.AddSetting((IDs)3, true, false, SyncType.None));

@@ -81,7 +81,7 @@ namespace NorveTor.GPDPackage
         #region Public Function
         /// <summary>
         /// Writes only the fixed fields; the three texts are never written back. Returns false if
-        /// any write or Close throws.
+        /// any write or Flush throws.
         /// </summary>
         public bool Update()
         {
@@ -89,13 +89,13 @@ namespace NorveTor.GPDPackage
             {
                 gpd.IO.Seek(Offset);
                 gpd.IO.Int = (uint)Info.StructSize;
-                gpd.IO.ByteArray(32, Info.ID.ToByteArray());
+                gpd.IO.ByteArray(16, Info.ID.ToByteArray());
                 gpd.IO.Int = Info.ImageID;
                 gpd.IO.Int = Info.Flags;
                 gpd.IO.Date = Info.UnlockTime;
                 gpd.IO.Int = (uint)Info.SubCategory;
                 gpd.IO.Int = Info.Unknown;
-                gpd.IO.Close();
+                gpd.IO.Flush();
                 return true;
             }
             catch (Exception)

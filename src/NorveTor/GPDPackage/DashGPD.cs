@@ -316,7 +316,7 @@ namespace NorveTor.GPDPackage
 				SettingEntry setting = InstanceHolder144.Call(this, (IDs)(long)ResourceReader.ReadInt32(33512), (DataTypes)(byte)ResourceReader.ReadInt32(33516));
 				if (setting == null)
 				{
-					SingletonHolder1194.Call(this, (IDs)(long)ResourceReader.ReadInt32(33520), (object)gamerscore, ResourceReader.ReadInt32(33524) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33528));
+					SingletonHolder1194.Call(this, (IDs)(long)ResourceReader.ReadInt32(33520), (object)(int)gamerscore, ResourceReader.ReadInt32(33524) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33528));
 				}
 				else
 				{

@@ -155,7 +155,8 @@ namespace NorveTor.GPDPackage {
                 }
                 if ((value != XVars.Type)) {
                     XVars.Flags = (XVars.Flags ^ ((uint)(ResourceReader.ReadInt32(32000))));
-                    XVars.Flags = (XVars.Flags ^ Convert.ToUInt32(XVars.Type));
+                    XVars.Flags = (XVars.Flags ^ Convert.ToUInt32(XVars.Type ^ value));
+                    XVars.Type = value;
                 }
             }
         }

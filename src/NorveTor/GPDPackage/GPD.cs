@@ -245,6 +245,7 @@ namespace NorveTor.GPDPackage
                 }
             }
             list.AddRange(Sort_AchievementLists(Strings));
+            list.AddRange(Sort_AchievementLists(AvatarAwards));
             return list;
         }
 
@@ -415,7 +416,7 @@ namespace NorveTor.GPDPackage
             SettingEntry setting = GetSetting(IDs.SyncGSData, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.SyncGSData, (int)a, false, SyncType.None);
+                return AddSetting(IDs.SyncGSData, (int)a, false, SyncType.None);
             }
             else
             {
@@ -430,7 +431,7 @@ namespace NorveTor.GPDPackage
             SettingEntry setting = GetSetting(IDs.GSD, DataTypes.Int32);
             if (setting == null)
             {
-                bool b = AddSetting(IDs.GSD, (int)a, false, SyncType.None);
+                return AddSetting(IDs.GSD, (int)a, false, SyncType.None);
             }
             else
             {
@@ -456,6 +457,12 @@ namespace NorveTor.GPDPackage
                 {
                     return false;
                 }
+                DataTypes dataTypes = DataTypes.Null;
+                int dataLength = GetDataLength(Data, ref dataTypes);
+                if (dataTypes == DataTypes.Null)
+                {
+                    return false;
+                }
                 // When overwriting, the old setting's space is freed first, so the new value may
                 // be allocated into it.
                 if (num != -1)
@@ -463,12 +470,6 @@ namespace NorveTor.GPDPackage
                     xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[num]));
                     bool freed = FreeSort();
                     xSettings.RemoveAt(num);
-                }
-                DataTypes dataTypes = DataTypes.Null;
-                int dataLength = GetDataLength(Data, ref dataTypes);
-                if (dataTypes == DataTypes.Null)
-                {
-                    return false;
                 }
                 // The record is the 10-byte header, 8 bytes (a value, or a length and 4 zero bytes),
                 // then any text or payload.
@@ -584,7 +585,7 @@ namespace NorveTor.GPDPackage
                 MemoryStream memoryStream = new MemoryStream();
                 // Images are always stored as PNG, whatever their source format.
                 ximage.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Png);
-                byte[] buffer = memoryStream.GetBuffer();
+                byte[] buffer = memoryStream.ToArray();
                 memoryStream.Close();
                 // Encoded images over 16384 bytes are rejected before any space is allocated.
                 if (buffer.Length > 16384)
@@ -615,7 +616,9 @@ namespace NorveTor.GPDPackage
                     return false;
                 }
                 ImageList.Add(Image_Entry);
-                return UpdateGS();
+                // The table is written here, as UpdateGS rewrites it only when it adds a setting or
+                // resizes a sync list.
+                return UpdateXDBF(IsErase) && UpdateGS();
             }
             catch
             {
