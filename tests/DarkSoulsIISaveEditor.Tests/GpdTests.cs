@@ -276,6 +276,21 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
             Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
             gpd.Close();
+
+            // With one entry slot left there is no room for both, so the first sync fails and the
+            // table keeps within its slots.
+            File.WriteAllBytes(path, Build(Hello()));
+            gpd = new GPD(path, 1);
+            for (int i = 1; i <= 6; i++)
+            {
+                Assert.True(gpd.AddSetting((IDs)i, i, false, SyncType.None));
+            }
+            Assert.False(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(6, gpd.Settings.Length);
+            gpd.Close();
             File.Delete(path);
         }
 

@@ -957,6 +957,16 @@ namespace NorveTor.GPDPackage
                         }
                     }
                 }
+                // The new list is registered before the sync data is allocated, so that allocation
+                // counts the list's table slot.
+                if (syncList != null)
+                {
+                    Synclist.Add(syncList);
+                    // Sorting by namespace can move the new element, so its index is looked up
+                    // again after the sort.
+                    Synclist.Sort(new Comparison<SyncList>(EntryTypeSort));
+                    num = Synclist.IndexOf(syncList);
+                }
                 if (num2 == -1)
                 {
                     int num5 = AllocateData(24);
@@ -970,14 +980,6 @@ namespace NorveTor.GPDPackage
                         syncData.NextSyncID = 1UL;
                         syncData.LastSyncID = (ulong)((long)(xAchievements.Count + 1));
                     }
-                }
-                if (syncList != null)
-                {
-                    Synclist.Add(syncList);
-                    // Sorting by namespace can move the new element, so its index is looked up
-                    // again after the sort.
-                    Synclist.Sort(new Comparison<SyncList>(EntryTypeSort));
-                    num = Synclist.IndexOf(syncList);
                 }
                 if (syncData != null)
                 {
