@@ -207,6 +207,11 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.True(gpd.UpdateGS());
             Assert.True(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
             Strings text = gpd.Strings[0];
+            // A title longer than its entry is refused; one that fills it is written.
+            text.Title = "Hello, world";
+            Assert.False(text.Update());
+            text.Title = "Howdy";
+            Assert.True(text.Update());
             text.Title = "Bye";
             long size = gpd.IO.Length;
             Assert.True(text.Update());

@@ -298,12 +298,16 @@ namespace NorveTor.GPDPackage
                 // The stream position is restored afterwards, and any exception is reported as
                 // false rather than thrown.
                 long tPosition = gpd.IO.StreamPosition();
+                // A title that does not fit the entry with its two-byte terminator is refused
+                // before anything is written.
+                if ((title.Length + 1) * 2 > Length)
+                    return false;
                 gpd.IO.Seek(base.Offset);
                 gpd.IO.WriteInt32((int)base.Length);
                 gpd.IO.Seek(base.Offset);
                 gpd.IO.WriteString(title, StringType.Unicode);                
-                gpd.IO.DeleteData(base.Offset + Length - gpd.IO.StreamPosition() - sizeof(int));
-                gpd.IO.WriteInt32(0);
+                gpd.IO.DeleteData(base.Offset + Length - gpd.IO.StreamPosition() - sizeof(short));
+                gpd.IO.WriteInt16(0);
                 gpd.IO.Seek(tPosition);
                 return true;
             }

@@ -82,7 +82,7 @@ namespace NorveTor.GPDPackage
 				// round-trips.
 				gpd.IO.Write(_Info.LastPlayed.ToFileTime());
 				gpd.IO.Flush();
-				return gpd.UpdateSync((UInt16)ResourceReader.ReadInt32(33704), (int)Length, (SyncType)(byte)ResourceReader.ReadInt32(33708));
+				return gpd.UpdateSync((UInt16)ResourceReader.ReadInt32(33704), (long)ID, (SyncType)(byte)ResourceReader.ReadInt32(33708));
 			}
 			catch (Exception) { return ResourceReader.ReadInt32(33712) != 0; }
 		}
