@@ -208,7 +208,7 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.True(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
             Strings text = gpd.Strings[0];
             // A title longer than its entry is refused; one that fills it is written.
-            text.Title = "Hello, world";
+            text.Title = "A title far longer than its entry";
             Assert.False(text.Update());
             text.Title = "Howdy";
             Assert.True(text.Update());
