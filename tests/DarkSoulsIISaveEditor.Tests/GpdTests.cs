@@ -110,6 +110,9 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(Color.Red.ToArgb(), Pixel(gpd.GetTitleImage()));
             SettingEntry setting = gpd.GetSetting(IDs.TitleSpecific1);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])setting.Data);
+            // Data longer than the setting's entry is refused, so the image after it stays whole.
+            setting.vars.Data = new byte[] { 9, 8, 7, 6, 5 };
+            Assert.False(setting.ChangeSetting(SyncType.None));
             setting.vars.Data = new byte[] { 9, 8, 7, 6 };
             Assert.True(setting.ChangeSetting(SyncType.None));
             gpd.Close();
@@ -117,6 +120,7 @@ namespace DarkSoulsIISaveEditor.Tests
             gpd = new GPD(new List<byte>(File.ReadAllBytes(path)), 0x4D5307E6);
             Assert.Equal(new byte[] { 9, 8, 7, 6 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
             Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            Assert.Equal(Color.Red.ToArgb(), Pixel(gpd.GetTitleImage()));
             File.Delete(path);
         }
 
@@ -194,6 +198,9 @@ namespace DarkSoulsIISaveEditor.Tests
             var gpd = new GPD(path, 1);
             Assert.True(gpd.AddSetting(IDs.TitleSpecific2, "abc", false, SyncType.None));
             Assert.True(gpd.AddSetting(IDs.TitleSpecific3, when, false, SyncType.None));
+            // A longer text than the setting's entry holds is refused.
+            gpd.GetSetting(IDs.TitleSpecific2).vars.Data = "abcd";
+            Assert.False(gpd.GetSetting(IDs.TitleSpecific2).ChangeSetting(SyncType.None));
             Assert.True(gpd.AddSetting((IDs)1, 1234, false, SyncType.None));
             Assert.True(gpd.AddSetting((IDs)2, 5678, false, SyncType.None));
             Assert.False(gpd.AddSetting((IDs)2, 99, false, SyncType.None));

@@ -126,12 +126,18 @@ namespace NorveTor.GPDPackage
         /// <summary>
         /// Writes vars back in place, in the layout and order the constructor reads, then records
         /// the change in the settings sync list unless xSync is None. Binary and String data
-        /// must still fit the entry's space. Any exception yields false.
+        /// that no longer fit the entry's space yield false before anything is written. Any
+        /// exception yields false.
         /// </summary>
         public bool ChangeSetting(SyncType xSync)
         {
             try
             {
+                // The payload follows 18 bytes of header and length fields, as the constructor reads them.
+                int tNeeded = vars.DataType == DataTypes.Binary ? 18 + ((byte[])vars.Data).Length
+                    : vars.DataType == DataTypes.String ? 18 + (Convert.ToString(vars.Data).Length + 1) * 2 : 0;
+                if (tNeeded > Length)
+                    return false;
                 gpd.IO.Seek(base.Offset);
                 gpd.IO.WriteInt32(vars.SettingID);
                 gpd.IO.WriteUInt16(vars.Time);
