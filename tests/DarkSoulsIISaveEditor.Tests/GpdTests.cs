@@ -110,6 +110,9 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(Color.Red.ToArgb(), Pixel(gpd.GetTitleImage()));
             SettingEntry setting = gpd.GetSetting(IDs.TitleSpecific1);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])setting.Data);
+            // Data longer than the setting's entry is refused, so the image after it stays whole.
+            setting.vars.Data = new byte[] { 9, 8, 7, 6, 5 };
+            Assert.False(setting.ChangeSetting(SyncType.None));
             setting.vars.Data = new byte[] { 9, 8, 7, 6 };
             Assert.True(setting.ChangeSetting(SyncType.None));
             gpd.Close();
@@ -117,6 +120,7 @@ namespace DarkSoulsIISaveEditor.Tests
             gpd = new GPD(new List<byte>(File.ReadAllBytes(path)), 0x4D5307E6);
             Assert.Equal(new byte[] { 9, 8, 7, 6 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
             Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            Assert.Equal(Color.Red.ToArgb(), Pixel(gpd.GetTitleImage()));
             File.Delete(path);
         }
 
@@ -138,6 +142,16 @@ namespace DarkSoulsIISaveEditor.Tests
             // The replaced image's space is the one free block.
             Assert.Single(gpd.FreeSpaceEntries);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])gpd.GetSetting(IDs.TitleSpecific1).Data);
+            // Only the encoded PNG is stored, so its end chunk is the last thing in the entry.
+            byte[] stored = gpd.ExtractEntryData(gpd.Images[gpd.GetImageIndex(7)]);
+            Assert.Equal("IEND", System.Text.Encoding.ASCII.GetString(stored, stored.Length - 8, 4));
+            // With both gamerscore settings present, an added image is still written to the table.
+            var large = new Bitmap(Image.FromStream(new MemoryStream(Png(Color.Green))), 16, 16);
+            Assert.True(gpd.AddImage(large, 9, false));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(Pixel(large), Pixel(gpd.GetImage(9)));
             gpd.Close();
             File.Delete(path);
         }
@@ -184,15 +198,27 @@ namespace DarkSoulsIISaveEditor.Tests
             var gpd = new GPD(path, 1);
             Assert.True(gpd.AddSetting(IDs.TitleSpecific2, "abc", false, SyncType.None));
             Assert.True(gpd.AddSetting(IDs.TitleSpecific3, when, false, SyncType.None));
+            // A longer text than the setting's entry holds is refused.
+            gpd.GetSetting(IDs.TitleSpecific2).vars.Data = "abcd";
+            Assert.False(gpd.GetSetting(IDs.TitleSpecific2).ChangeSetting(SyncType.None));
             Assert.True(gpd.AddSetting((IDs)1, 1234, false, SyncType.None));
             Assert.True(gpd.AddSetting((IDs)2, 5678, false, SyncType.None));
             Assert.False(gpd.AddSetting((IDs)2, 99, false, SyncType.None));
+            // A value of no setting type leaves the setting it would overwrite as it was.
+            Assert.False(gpd.AddSetting((IDs)2, 99u, true, SyncType.None));
+            // No room for the gamerscore settings is reported.
+            Assert.False(gpd.UpdateGS());
             // The table is full; growing it makes room for the two gamerscore settings.
             Assert.True(gpd.IncreaseMaxXDBFCount(4));
             Assert.True(gpd.AddSetting((IDs)3, true, false, SyncType.None));
             Assert.True(gpd.UpdateGS());
             Assert.True(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
             Strings text = gpd.Strings[0];
+            // A title longer than its entry is refused; one that fills it is written.
+            text.Title = "A title far longer than its entry";
+            Assert.False(text.Update());
+            text.Title = "Howdy";
+            Assert.True(text.Update());
             text.Title = "Bye";
             long size = gpd.IO.Length;
             Assert.True(text.Update());
@@ -261,6 +287,21 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Equal(new long[] { 1, 1, 2, 2 }, Records(Assert.Single(gpd.xSyncList)));
             Assert.Equal(2UL, Assert.Single(gpd.SyncData).LastSyncID);
             Assert.Equal("Hello", gpd.GetStringByID((IDs)StringId));
+            gpd.Close();
+
+            // With one entry slot left there is no room for both, so the first sync fails and the
+            // table keeps within its slots.
+            File.WriteAllBytes(path, Build(Hello()));
+            gpd = new GPD(path, 1);
+            for (int i = 1; i <= 6; i++)
+            {
+                Assert.True(gpd.AddSetting((IDs)i, i, false, SyncType.None));
+            }
+            Assert.False(gpd.GetSetting((IDs)1).ChangeSetting(SyncType.Server));
+            gpd.Close();
+
+            gpd = new GPD(path, 1);
+            Assert.Equal(6, gpd.Settings.Length);
             gpd.Close();
             File.Delete(path);
         }
