@@ -113,6 +113,11 @@ namespace DarkSoulsIISaveEditor.Tests
         public void FileEntryStreamFollowsItsChainAndStopsAtClusterOffsetHiddenValues()
         {
             byte[] image = XtafImage();
+            // Cluster 0 is reserved, cluster 1 is a one-cluster root, and the file's chain is 2 -> 7.
+            image[0x200] = 0xFF;
+            image[0x201] = 0xF8;
+            image[0x202] = 0xFF;
+            image[0x203] = 0xFF;
             image[0x200 + 2 * 2 + 1] = 7;
             image[0x200 + 7 * 2] = 0xFF;
             image[0x200 + 7 * 2 + 1] = 0xFF;
@@ -128,10 +133,35 @@ namespace DarkSoulsIISaveEditor.Tests
             entry.FileSize = 100;
             entry.IsLoaded = true;
 
+            // Opening the file moves the drive to its first byte, which stops at the cluster offset.
+            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => new FatxFileStream(entry)).Message);
+            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => Utils.StfsFatxDecompressed(entry)).Message);
+
+            // The same file emptied but still holding its chain: its end (0, a whole number of
+            // clusters) maps to no cluster, reads there give the end of the stream, and seeks and
+            // writes outside it are refused without touching the drive.
+            entry.FileSize = 0;
             var stream = new FatxFileStream(entry);
             Assert.Equal(new uint[] { 2, 7 }, stream.ClusterChain);
-            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => stream.ReadByte()).Message);
-            Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => Utils.StfsFatxDecompressed(entry)).Message);
+            Assert.Equal(0, stream.Seek(0, SeekOrigin.End));
+            Assert.Equal(-1, stream.ReadByte());
+            byte[] buffer = { 9, 9, 9, 9 };
+            Assert.Equal(0, stream.Read(buffer, 0, 4));
+            Assert.Equal(new byte[] { 9, 9, 9, 9 }, buffer);
+            Assert.Throws<IOException>(() => stream.Seek(-1, SeekOrigin.Begin));
+            Assert.Throws<IOException>(() => stream.Seek(1, SeekOrigin.End));
+            long at = drive.drive.Position;
+            Assert.Throws<IOException>(() => stream.WriteByte(0x5A));
+            drive.IO.Position = at;
+            Assert.Equal(image[at], drive.IO.ReadBytes(1)[0]);
+
+            // A new length whose entry can't be written (its fields stop at hidden values) is
+            // reported, and the entry and both chains are as they were.
+            Assert.Throws<IOException>(() => stream.SetLength(100));
+            Assert.Equal(2u, entry.FirstBlock);
+            Assert.Equal(0, entry.FileSize);
+            Assert.Equal(new uint[] { 2, 7 }, part.Fat.GetClusterChain(2));
+            Assert.Equal(new uint[] { 3 }, part.Fat.FindFreeClusters(1, 0));
             drive.Dispose();
         }
 

@@ -18,8 +18,12 @@ namespace NorveTor.IOPackage
         public FatxFileStream(FileEntry entry)
         {
             this.Entry = entry;
-            // The chain is read once here, and Position indexes into it by cluster number.
+            // The chain is read here (SetLength replaces it), and Position indexes into it by
+            // cluster number.
             this.ClusterChain = entry.Partition.Fat.GetClusterChain(entry.StartBlock);
+            // The drive is moved to the file's first byte, so a read or write right after opening
+            // lands in the file.
+            this.Position = 0;
         }
 
         internal Stream drivedrive
@@ -81,16 +85,20 @@ namespace NorveTor.IOPackage
             }
             set
             {
-                // Seeking exactly to FileSize is allowed; any offset past it throws.
-                if (value > this.Entry.FileSize)
+                // Seeking exactly to FileSize is allowed; any offset before 0 or past it throws.
+                if (value < 0 || value > this.Entry.FileSize)
                 {
                     throw new IOException("Attempted to seek outside of the bounds of the filestream.");
                 }
                 // Splits the file offset into an index into ClusterChain and an offset inside that
                 // cluster. With a cluster size of 16384, position 20000 uses chain entry 1 and
-                // lands 3616 bytes into that cluster.
-                this.CurrentBlockOffset = this.ParentPartition.ClusterToOffset(this.ClusterChain[value / this.ParentPartition.ClusterSize]);
-                this.drivedrive.Position = this.CurrentBlockOffset + (value % this.ParentPartition.ClusterSize);
+                // lands 3616 bytes into that cluster. FileSize has no byte to map (at a whole number
+                // of clusters it is past the chain), and nothing is read or written there.
+                if (value < this.Entry.FileSize)
+                {
+                    this.CurrentBlockOffset = this.ParentPartition.ClusterToOffset(this.ClusterChain[value / this.ParentPartition.ClusterSize]);
+                    this.drivedrive.Position = this.CurrentBlockOffset + (value % this.ParentPartition.ClusterSize);
+                }
                 this.CurrentPosition = (int)value;
             }
         }
@@ -110,8 +118,8 @@ namespace NorveTor.IOPackage
             }
             int length = 0;
             // Goes byte by byte through ReadByte so every byte is mapped through the cluster
-            // chain.
-            for (int i = offset; i < offset + count; i += 1)
+            // chain, and stops at the end of the file.
+            for (int i = offset; i < offset + count && this.Position < this.Length; i += 1)
             {
                 buffer[i] = (byte)this.ReadByte();
                 length += 1;
@@ -125,7 +133,7 @@ namespace NorveTor.IOPackage
         public override long Seek(long offset, SeekOrigin origin)
         {
             // Every origin goes through the Position setter, so each target is checked against
-            // FileSize and the drive is re-seeked.
+            // FileSize and the drive is re-seeked to any byte of the file.
             switch (origin)
             {
                 case SeekOrigin.Begin:
@@ -135,7 +143,7 @@ namespace NorveTor.IOPackage
                     this.Position = this.Position + offset;
                     break;
                 case SeekOrigin.End:
-                    this.Position = this.Length - offset;
+                    this.Position = this.Length + offset;
                     break;
             }
             return this.Position;
@@ -146,15 +154,17 @@ namespace NorveTor.IOPackage
         /// </summary>
         public override void SetLength(long value)
         {
-            // The old start cluster and size are kept so the catch can put the entry back. The new
-            // chain is written before the old one is freed, so a failed allocation leaves the old
-            // chain untouched.
+            // The old start cluster, size and both chains are kept so the catch can put the entry
+            // back, free the new chain and link the old one again. The new chain is written before
+            // the old one is freed, so a failed allocation leaves the old chain untouched.
             uint oldCluster = Entry.StartBlock;
             int oldLength = Entry.FileSize;
+            uint[] clusterChain = new uint[0];
+            uint[] newClusterChain = new uint[0];
             try
             {
-                uint[] clusterChain = ParentPartition.Fat.GetClusterChain(oldCluster);
-                uint[] newClusterChain = ParentPartition.Fat.FindFreeClusters(NorveTor.Functions.XFunctions.GetClusterCount(value, ParentPartition), 0);
+                clusterChain = ParentPartition.Fat.GetClusterChain(oldCluster);
+                newClusterChain = ParentPartition.Fat.FindFreeClusters(NorveTor.Functions.XFunctions.GetClusterCount(value, ParentPartition), 0);
                 // Each failed step becomes an exception so it reaches the catch.
                 if (newClusterChain.Length == 0)
                 {
@@ -164,20 +174,38 @@ namespace NorveTor.IOPackage
                 {
                     throw new IOException();
                 }
+                // The bytes the new length keeps are copied from the old chain into the new one.
+                long kept = System.Math.Min(value, oldLength);
+                Stream data = new MemoryStream(new byte[newClusterChain.Length * ParentPartition.ClusterSize]);
+                StreamIO dataIO = StreamIO.OpenStream(data, false);
+                if (kept > 0 && (!Entry.Extract(ref data, kept) || !ParentPartition.WriteChain(newClusterChain, ref dataIO)))
+                {
+                    throw new IOException();
+                }
                 if (!ParentPartition.Fat.WriteChain(ref clusterChain))
                 {
                     throw new IOException();
                 }
                 Entry.FirstBlock = newClusterChain[0];
                 Entry.FileSize = (int)value;
-                bool success = this.Entry.WriteEntry();
+                if (!this.Entry.WriteEntry())
+                {
+                    throw new IOException();
+                }
             }
             catch
             {
-                // Restores the entry fields in memory only and does not rethrow.
+                // Frees the new chain, links the old one again and restores the entry fields, then
+                // passes the failure on.
+                ParentPartition.Fat.WriteChain(ref newClusterChain);
+                ParentPartition.Fat.WriteClusterData(ref clusterChain);
                 this.Entry.FirstBlock = oldCluster;
                 this.Entry.FileSize = oldLength;
+                throw;
             }
+            // Reads and writes now follow the new chain, from the same position or the new end.
+            this.ClusterChain = newClusterChain;
+            this.Position = System.Math.Min(this.CurrentPosition, value);
         }
 
         /// <summary>
@@ -215,6 +243,10 @@ namespace NorveTor.IOPackage
         /// </summary>
         public override int ReadByte()
         {
+            if (this.Position == this.Length)
+            {
+                return -1;
+            }
             // Reads at the drive's current position first, then re-seeks through Position. This
             // makes the next byte follow the cluster chain instead of running into whatever
             // cluster sits next on disk.
@@ -229,6 +261,11 @@ namespace NorveTor.IOPackage
         /// </summary>
         public override void WriteByte(byte value)
         {
+            // The file does not grow here, so a byte at its end would land past the chain.
+            if (this.Position == this.Length)
+            {
+                throw new IOException("Attempted to write past the end of the filestream.");
+            }
             // Same order as ReadByte: write, then re-seek, so a write that crosses a cluster
             // boundary continues in the next cluster of the chain.
             this.drivedrive.WriteByte(value);

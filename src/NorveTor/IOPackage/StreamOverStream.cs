@@ -164,7 +164,7 @@ namespace NorveTor.IOPackage
 			}
 			else
 			{
-				if (offset + count > SingletonHolder092.Call(this))
+				if (buffer != null && offset + count > ByteArrayLength.GetLength(buffer))
 				{
 					throw DuneNectarStore.Apply(StringTable.ReadString(29269));
 				}
@@ -172,7 +172,7 @@ namespace NorveTor.IOPackage
 				{
 					buffer = ByteArrayHelper.CreateArray(count);
 				}
-				Array.Resize<byte>(ref buffer, count);
+				Array.Resize<byte>(ref buffer, Math.Max(ByteArrayLength.GetLength(buffer), offset + count));
 				int num = ResourceReader.ReadInt32(35880);
 				for (int i = ResourceReader.ReadInt32(35884); i < count; i += ResourceReader.ReadInt32(35900))
 				{
@@ -180,7 +180,7 @@ namespace NorveTor.IOPackage
 					{
 						break;
 					}
-					Nutmeg.Call(this.baseStream, buffer, i, ResourceReader.ReadInt32(35888));
+					Nutmeg.Call(this.baseStream, buffer, offset + i, ResourceReader.ReadInt32(35888));
 					InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35892));
 					num += ResourceReader.ReadInt32(35896);
 				}
@@ -221,8 +221,8 @@ namespace NorveTor.IOPackage
 		}
 		/// <summary>
 		/// Turns a logical offset into a block and an offset inside it, reducing a by the running
-		/// total num. Both bounds are inclusive, so an offset exactly at a block's end resolves to
-		/// that block, not the next.
+		/// total num. An offset exactly at a block's end resolves to the next block; only the end of
+		/// the last block resolves to that block, so the end of the stream can be reached.
 		/// </summary>
 		internal BlockInfo FindBlockAt(ref long a)
 		{
@@ -242,7 +242,7 @@ namespace NorveTor.IOPackage
 				for (int i = ResourceReader.ReadInt32(35940); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(35944))
 				{
 					BlockInfo blockInfo = array[i];
-					if (a >= num && a <= num + BlockLength.Call(blockInfo))
+					if (a >= num && (a < num + BlockLength.Call(blockInfo) || a == num + BlockLength.Call(blockInfo) && i == BlockInfoArrayLength.GetLength(array) - 1))
 					{
 						a -= (long)num;
 						return blockInfo;
@@ -267,12 +267,17 @@ namespace NorveTor.IOPackage
 			return array;
 		}
 		/// <summary>
-		/// InstanceHolder16 is given the whole buffer, not just the index..count slice.
+		/// InstanceHolder16 is given a copy of the index..count slice, so the caller's buffer is
+		/// left as it was.
 		/// </summary>
 		public void WriteBytes(byte[] buffer, int index, int count, bool isBigEndian)
 		{
 			if (isBigEndian)
 			{
+				byte[] slice = ByteArrayHelper.CreateArray(count);
+				InstanceHolder0852.Apply(buffer, index, slice, 0, count);
+				buffer = slice;
+				index = 0;
 				InstanceHolder16.Apply(buffer);
 			}
 			StreamWriter2.Call(this, buffer, index, count);
@@ -288,6 +293,10 @@ namespace NorveTor.IOPackage
 		}
 		public override int ReadByte()
 		{
+			if (InstanceHolder382.Call(this) == SingletonHolder092.Call(this))
+			{
+				return -1;
+			}
 			int result = CedarMeadowStore.Call(this.baseStream);
 			InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35956));
 			return result;
@@ -386,16 +395,18 @@ namespace NorveTor.IOPackage
 		public Stream GetBlockStream(string blockname)
 		{
 			BlockInfo[] array = this.blocks;
+			long start = 0;
 			for (int i = ResourceReader.ReadInt32(35972); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(35984))
 			{
 				BlockInfo blockInfo = array[i];
 				if (InstanceSlot091.Apply(ObjectHolder08.Call(blockname), ObjectHolder08.Call(Tabernacle.Call(blockInfo))))
 				{
 					BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(35976));
-					selected[ResourceReader.ReadInt32(35980)] = blockInfo;
+					selected[ResourceReader.ReadInt32(35980)] = Holder030.Apply(blockInfo.blockName, start, BlockLength.Call(blockInfo), SingletonHolder152.Call(blockInfo));
 					Stream result = Holder112.Apply(this, selected);
 					return result;
 				}
+				start += BlockLength.Call(blockInfo);
 			}
 			throw DuneNectarStore.Apply(StringTable.ReadString(29534));
 		}
@@ -405,22 +416,24 @@ namespace NorveTor.IOPackage
 		public StreamOverStream GetBlockStream(int blockid)
 		{
 			BlockInfo[] array = this.blocks;
+			long start = 0;
 			for (int i = ResourceReader.ReadInt32(35988); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(36000))
 			{
 				BlockInfo blockInfo = array[i];
 				if (blockid == SingletonHolder152.Call(blockInfo))
 				{
 					BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(35992));
-					selected[ResourceReader.ReadInt32(35996)] = blockInfo;
+					selected[ResourceReader.ReadInt32(35996)] = Holder030.Apply(blockInfo.blockName, start, BlockLength.Call(blockInfo), SingletonHolder152.Call(blockInfo));
 					StreamOverStream result = Holder112.Apply(this, selected);
 					return result;
 				}
+				start += BlockLength.Call(blockInfo);
 			}
 			throw DuneNectarStore.Apply(StringTable.ReadString(29637));
 		}
 		/// <summary>
-		/// The range must fit within Length. FindBlockAt rewrites offset to be block-local, so the
-		/// new block is described relative to the block where the range starts.
+		/// The range must fit within Length. FindBlockAt is given a copy to rewrite, so the new block
+		/// keeps the logical offset on this stream, which the result is layered on.
 		/// </summary>
 		public StreamOverStream GetStream(long offset, long length)
 		{
@@ -429,12 +442,13 @@ namespace NorveTor.IOPackage
 				throw DuneNectarStore.Apply(StringTable.ReadString(29736));
 			}
 			BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(36004));
-			selected[ResourceReader.ReadInt32(36008)] = Holder030.Apply(this.FindBlockAt(ref offset).blockName, offset, length, ResourceReader.ReadInt32(36012));
+			long local = offset;
+			selected[ResourceReader.ReadInt32(36008)] = Holder030.Apply(this.FindBlockAt(ref local).blockName, offset, length, ResourceReader.ReadInt32(36012));
 			return Holder112.Apply(this, selected);
 		}
 		/// <summary>
-		/// With End, offset is subtracted from Length, so offset 10 on a 100-byte stream lands at
-		/// 90. Other origins leave the position unchanged.
+		/// With End, offset is added to Length, so offset -10 on a 100-byte stream lands at 90.
+		/// Other origins leave the position unchanged.
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
 		{
@@ -447,7 +461,7 @@ namespace NorveTor.IOPackage
 				}
 				else if (seekOrigin == SeekOrigin.End)
 				{
-					InstanceHolder070.Call(this, SingletonHolder092.Call(this) - offset);
+					InstanceHolder070.Call(this, SingletonHolder092.Call(this) + offset);
 				}
 			}
 			else
