@@ -122,6 +122,8 @@ namespace DarkSoulsIISaveEditor.Tests
             image[0x200 + 7 * 2] = 0xFF;
             image[0x200 + 7 * 2 + 1] = 0xFF;
             FatxDrive drive = Scan(image)[0];
+            // Opened for writing, as reading the partition does.
+            drive.Open();
             var part = (Partition)FormatterServices.GetUninitializedObject(typeof(Partition));
             part.Drive = drive;
             part.SectorsPerCluster = 32;
@@ -155,9 +157,9 @@ namespace DarkSoulsIISaveEditor.Tests
             drive.IO.Position = at;
             Assert.Equal(image[at], drive.IO.ReadBytes(1)[0]);
 
-            // A new length whose entry can't be written (its fields stop at hidden values) is
-            // reported, and the entry and both chains are as they were.
-            Assert.Throws<IOException>(() => stream.SetLength(100));
+            // A new length stops where the entry is written (hidden value 25044); the stop is passed
+            // on, and the entry and both chains are as they were.
+            Assert.Contains("25044", Assert.Throws<NotSupportedException>(() => stream.SetLength(100)).Message);
             Assert.Equal(2u, entry.FirstBlock);
             Assert.Equal(0, entry.FileSize);
             Assert.Equal(new uint[] { 2, 7 }, part.Fat.GetClusterChain(2));
