@@ -113,6 +113,12 @@ namespace DarkSoulsIISaveEditor.Tests
             var grown = new IOListStream();
             grown.WriteInt32(1);
             Assert.Equal(4, grown.ToArray().Length);
+            // Inserting, deleting and setting the length move the end ToArray stops at.
+            grown.InsertBytes(new byte[] { 7, 8 }, 4);
+            grown.DeleteBytes(0, 3);
+            Assert.Equal(new byte[] { 1, 7, 8 }, grown.ToArray());
+            grown.SetLength(2);
+            Assert.Equal(new byte[] { 1, 7 }, grown.ToArray());
 
             string a = Path.GetTempFileName(), b = Path.GetTempFileName();
             File.WriteAllBytes(a, new byte[] { 0, 1, 2, 3, 4, 5 });

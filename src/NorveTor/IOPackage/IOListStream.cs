@@ -1111,6 +1111,9 @@ namespace NorveTor.IOPackage
                 // bytes, so offsets found earlier become stale.
                 xData.Insert((int)DestinationIndex + i, SourceIndex + i > Source.Length - 1 ? (byte)0 : Source[(int)SourceIndex + i]);
             }
+            // Bytes inserted up to the stream's end move that end with them.
+            if (DestinationIndex <= this.xlength)
+                this.xlength += (int)Length;
         }
 
         public void InsertBytes(byte[] Source, uint DestinationIndex)
@@ -1145,6 +1148,9 @@ namespace NorveTor.IOPackage
                 // Removing at the same index each time works because later bytes shift down.
                 this.xData.RemoveAt((int)(Index));
             }
+            // Bytes removed before the stream's end move that end back with them.
+            if (Index < this.xlength)
+                this.xlength -= Math.Min(index, this.xlength - (int)Index);
         }
 
         public byte[] StringToBytes(string Value, StringType stringtype)
@@ -1288,6 +1294,8 @@ namespace NorveTor.IOPackage
             {
                 this.xData.Resize((int)(value));
             }
+            // The stream's end follows the new length, as Length does.
+            this.xlength = (int)value;
             // Keeps Position inside the data after shrinking.
             if (this.Position > this.Length)
             {
