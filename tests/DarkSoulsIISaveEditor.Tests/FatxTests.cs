@@ -121,28 +121,10 @@ namespace DarkSoulsIISaveEditor.Tests
         [Fact]
         public void FileEntryStreamFollowsItsChainAndStopsAtClusterOffsetHiddenValues()
         {
-            byte[] image = XtafImage();
-            // Cluster 0 is reserved, cluster 1 is a one-cluster root, and the file's chain is 2 -> 7.
-            image[0x200] = 0xFF;
-            image[0x201] = 0xF8;
-            image[0x202] = 0xFF;
-            image[0x203] = 0xFF;
-            image[0x200 + 2 * 2 + 1] = 7;
-            image[0x200 + 7 * 2] = 0xFF;
-            image[0x200 + 7 * 2 + 1] = 0xFF;
-            FatxDrive drive = Scan(image)[0];
+            FileEntry entry = ChainedEntry<FileEntry>(out FatxDrive drive);
             // Opened for writing, as reading the partition does.
             drive.Open();
-            var part = (Partition)FormatterServices.GetUninitializedObject(typeof(Partition));
-            part.Drive = drive;
-            part.SectorsPerCluster = 32;
-            part.Fat = new FatTable(drive, 0x200, 0x1000, 16, FlagKind.Option2);
-            var entry = (FileEntry)FormatterServices.GetUninitializedObject(typeof(FileEntry));
-            entry.Drive = drive;
-            entry.PartitionRef = part;
-            entry.FirstBlock = 2;
             entry.FileSize = 100;
-            entry.IsLoaded = true;
 
             // Opening the file moves the drive to its first byte, which stops at the cluster offset.
             Assert.Contains("26524", Assert.Throws<NotSupportedException>(() => new FatxFileStream(entry)).Message);
@@ -162,24 +144,31 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Throws<IOException>(() => stream.Seek(-1, SeekOrigin.Begin));
             Assert.Throws<IOException>(() => stream.Seek(1, SeekOrigin.End));
             long at = drive.drive.Position;
+            byte kept = drive.IO.ReadBytes(1)[0];
+            drive.IO.Position = at;
             Assert.Throws<IOException>(() => stream.WriteByte(0x5A));
             drive.IO.Position = at;
-            Assert.Equal(image[at], drive.IO.ReadBytes(1)[0]);
+            Assert.Equal(kept, drive.IO.ReadBytes(1)[0]);
 
             // A new length stops where the entry is written (hidden value 25044); the stop is passed
             // on, and the entry and both chains are as they were.
             Assert.Contains("25044", Assert.Throws<NotSupportedException>(() => stream.SetLength(100)).Message);
             Assert.Equal(2u, entry.FirstBlock);
             Assert.Equal(0, entry.FileSize);
-            Assert.Equal(new uint[] { 2, 7 }, part.Fat.GetClusterChain(2));
-            Assert.Equal(new uint[] { 3 }, part.Fat.FindFreeClusters(1, 0));
+            Assert.Equal(new uint[] { 2, 7 }, entry.Partition.Fat.GetClusterChain(2));
+            Assert.Equal(new uint[] { 3 }, entry.Partition.Fat.FindFreeClusters(1, 0));
             drive.Dispose();
         }
 
-        // An entry of type T starting at cluster 2, whose chain is 2 -> 7, on a partition of 16384-byte clusters.
+        // An entry of type T starting at cluster 2, whose chain is 2 -> 7, on a partition of 16384-byte clusters
+        // where cluster 0 is reserved and cluster 1 is a one-cluster root.
         private static T ChainedEntry<T>(out FatxDrive drive) where T : FatxEntry
         {
             byte[] image = XtafImage();
+            image[0x200] = 0xFF;
+            image[0x201] = 0xF8;
+            image[0x202] = 0xFF;
+            image[0x203] = 0xFF;
             image[0x200 + 2 * 2 + 1] = 7;
             image[0x200 + 7 * 2] = 0xFF;
             image[0x200 + 7 * 2 + 1] = 0xFF;
