@@ -30,7 +30,7 @@ namespace NorveTor.Functions {
                 throw new Exception(StringTable.ReadString(26468));
             }
             byte[] off, col;
-            byte[] stri = Cobalt.Payload;
+            byte[] stri = null;
             off = General.UIntToByteArray(offset);
             col = General.UIntToByteArray(length);
             stri = General.UIntToByteArray(count);
@@ -44,9 +44,9 @@ namespace NorveTor.Functions {
             byte[] entries = GenerateEntry(name, BitConverter.ToString(off).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31916), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(col).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31920), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(stri).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31924), Convert.ToChar(StringTable.ReadString(26000))));
             EntryData.Write(entries, ResourceReader.ReadInt32(31928), entries.Length);
             Offset = (Offset + ((uint)(ResourceReader.ReadInt32(31932))));
-            off = Cobalt.Payload;
-            col = Cobalt.Payload;
-            stri = Cobalt.Payload;
+            off = null;
+            col = null;
+            stri = null;
         }
         
         public void Close() {
