@@ -29,40 +29,40 @@ namespace NorveTor.Functions {
             if ((Disposed == true)) {
                 throw new Exception(StringTable.ReadString(26468));
             }
-            byte[] off, col;
-            byte[] stri = null;
-            off = General.UIntToByteArray(offset);
-            col = General.UIntToByteArray(length);
-            stri = General.UIntToByteArray(count);
+            byte[] offsetBytes, lengthBytes;
+            byte[] countBytes = null;
+            offsetBytes = General.UIntToByteArray(offset);
+            lengthBytes = General.UIntToByteArray(length);
+            countBytes = General.UIntToByteArray(count);
             // The byte order from UIntToByteArray is flipped before formatting so the hex text
             // comes out in the reversed order.
-            Array.Reverse(off);
-            Array.Reverse(col);
-            Array.Reverse(stri);
+            Array.Reverse(offsetBytes);
+            Array.Reverse(lengthBytes);
+            Array.Reverse(countBytes);
             // Each value becomes hex text with its separators removed and is left-padded to a
             // fixed width, so every record has the same layout.
-            byte[] entries = GenerateEntry(name, BitConverter.ToString(off).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31916), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(col).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31920), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(stri).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31924), Convert.ToChar(StringTable.ReadString(26000))));
-            EntryData.Write(entries, ResourceReader.ReadInt32(31928), entries.Length);
+            byte[] entry = GenerateEntry(name, BitConverter.ToString(offsetBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31916), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(lengthBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31920), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(countBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31924), Convert.ToChar(StringTable.ReadString(26000))));
+            EntryData.Write(entry, ResourceReader.ReadInt32(31928), entry.Length);
             Offset = (Offset + ((uint)(ResourceReader.ReadInt32(31932))));
-            off = null;
-            col = null;
-            stri = null;
+            offsetBytes = null;
+            lengthBytes = null;
+            countBytes = null;
         }
         
         public void Close() {
             if ((Disposed == true)) {
                 return;
             }
-            string p = string.Concat(HeaderLoc, StringTable.ReadString(31), HCLocation, StringTable.ReadString(26515));
+            string path = string.Concat(HeaderLoc, StringTable.ReadString(31), HCLocation, StringTable.ReadString(26515));
             byte[] Data = EntryData.ToArray();
             // The body is written first, and the file is then reopened to patch the total size
             // into the header. Doing it the other way round would lose the header value, because
             // WriteAllBytes replaces the whole file.
-            File.WriteAllBytes(p, Data);
+            File.WriteAllBytes(path, Data);
             EntryData.Close();
             // EntryData is closed from here on, so a Write after Close fails on the closed stream.
             EntryData.Dispose();
-            BinaryWriter writer = new BinaryWriter(File.Open(p, (FileMode)ResourceReader.ReadInt32(31936)));
+            BinaryWriter writer = new BinaryWriter(File.Open(path, (FileMode)ResourceReader.ReadInt32(31936)));
             try {
                 writer.BaseStream.Position = ResourceReader.ReadInt32(31940);
                 writer.Write(General.UIntToByteArray(Offset));
