@@ -20,40 +20,40 @@ namespace NorveTor.Algorithms
         {
             table = new ushort[0x100];
             initialCrc = (ushort)initialValue;
-            for (int num = 0x00, n = (int)table.Length; num < n; ++num)
+            for (int index = 0x00, size = table.Length; index < size; ++index)
             {
-                ushort num2 = 0x0000;
-                ushort num3 = (ushort)(num << 8);
+                ushort crc = 0x0000;
+                ushort data = (ushort)(index << 8);
                 for (int i = 0x00; i < 0x08; ++i)
                 {
-                    if (((num2 ^ num3) & 32768) != 0)
+                    if (((crc ^ data) & 32768) != 0)
                     {
-                        num2 = (ushort)(num2 << 1 ^ 4129);
+                        crc = (ushort)(crc << 1 ^ 4129);
                     }
                     else
                     {
-                        num2 = (ushort)(num2 << 1);
+                        crc = (ushort)(crc << 1);
                     }
-                    num3 = (ushort)(num3 << 1);
+                    data = (ushort)(data << 1);
                 }
                 // Each entry is the CRC of that byte alone from a zero register; table[1] is
                 // 0x1021.
-                table[num] = num2;
+                table[index] = crc;
             }
         }
         private readonly UInt16[] table;
         private readonly UInt16 initialCrc;
         private ushort ComputeCrc(byte[] bytes)
         {
-            ushort num = initialCrc;
-            for (int num2 = 0x00, num3 = (int)bytes.Length; num2 < num3; ++num2)
+            ushort crc = initialCrc;
+            for (int i = 0x00, length = bytes.Length; i < length; ++i)
             {
                 // & binds tighter than ^, so the index is the high byte XOR the input byte, always
                 // 0 to 255.
-                num = (ushort)(num << 8 ^
-                    table[num >> 8 ^ 255 & bytes[num2]]);
+                crc = (ushort)(crc << 8 ^
+                    table[crc >> 8 ^ 255 & bytes[i]]);
             }
-            return num;
+            return crc;
         }
 
         public Byte[] Compute(Byte[] bytes)
