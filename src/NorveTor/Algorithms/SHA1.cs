@@ -8,22 +8,22 @@ namespace NorveTor.Algorithms
     {
         public static byte[] Compute(byte[] buffer)
         {
-            SHA1 s = new SHA1CryptoServiceProvider();
-            return s.ComputeHash(buffer);
+            SHA1 sha1 = new SHA1CryptoServiceProvider();
+            return sha1.ComputeHash(buffer);
         }
 
         public static byte[] Compute(byte[] buffer, int offset, int count)
         {
-            SHA1 s = new SHA1CryptoServiceProvider();
-            return s.ComputeHash(buffer, offset, count);
+            SHA1 sha1 = new SHA1CryptoServiceProvider();
+            return sha1.ComputeHash(buffer, offset, count);
         }
 
         public static byte[] Compute(Stream stream, long offset, int count)
         {
-            var r = new BinaryReader(stream);
-            r.BaseStream.Seek(offset, SeekOrigin.Begin);
-            var buffer = r.ReadBytes(count);
-            r.Close();
+            var reader = new BinaryReader(stream);
+            reader.BaseStream.Seek(offset, SeekOrigin.Begin);
+            var buffer = reader.ReadBytes(count);
+            reader.Close();
             return Compute(buffer);
         }
 

@@ -41,8 +41,8 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext;
+            var decrypted = ms.ToArray();
+            return decrypted;
         }
 
         public static byte[] EncryptByte(byte[] content, byte[] key, byte[] iv)
@@ -66,8 +66,8 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(content, 0, content.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext; ;
+            var decrypted = ms.ToArray();
+            return decrypted; ;
         }
 
         public static byte[] EncryptInt(int plaintext, byte[] key, byte[] iv)
@@ -116,11 +116,11 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            for (var i = 0; i < ciphertext.Length; i += 1)
+            var decrypted = ms.ToArray();
+            for (var i = 0; i < decrypted.Length; i += 1)
             {
                 plaintext = plaintext << 8;
-                plaintext |= ciphertext[ciphertext.Length - 1 - i];
+                plaintext |= decrypted[decrypted.Length - 1 - i];
             }
 
             return plaintext;
@@ -137,8 +137,8 @@ namespace NorveTor.Encryptions
                 var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
                 cs.Write(ptbytes, 0, ptbytes.Length);
                 cs.Close();
-                var ciphertext = ms.ToArray();
-                return Encoding.Unicode.GetString(ciphertext);
+                var decrypted = ms.ToArray();
+                return Encoding.Unicode.GetString(decrypted);
             }
             catch
             {

@@ -28,12 +28,12 @@ namespace NorveTor.Encryptions
         public static byte[] GeneratePks1Signature(RSAParameters param, byte[] hash)
         {
             byte[] SignedHashValue;
-            RSACryptoServiceProvider new_provider = new RSACryptoServiceProvider();
+            RSACryptoServiceProvider provider = new RSACryptoServiceProvider();
 
             try
             {
                 // Import key parameters into RSA.
-                new_provider.ImportParameters(param);
+                provider.ImportParameters(param);
             }
             catch (Exception e)
             {
@@ -46,7 +46,7 @@ namespace NorveTor.Encryptions
             // Set the hash algorithm to SHA1.
             rsaFormatter.SetHashAlgorithm("SHA1");
             // Set the key for the signature.
-            rsaFormatter.SetKey(new_provider);
+            rsaFormatter.SetKey(provider);
 
 
             try
@@ -67,13 +67,13 @@ namespace NorveTor.Encryptions
         /// </summary>
         public static bool SignatureVerify(RSAParameters param, byte[] hash, byte[] signature)
         {
-            RSACryptoServiceProvider RSA = new RSACryptoServiceProvider();
-            RSAPKCS1SignatureDeformatter RSAD = new RSAPKCS1SignatureDeformatter();
+            RSACryptoServiceProvider provider = new RSACryptoServiceProvider();
+            RSAPKCS1SignatureDeformatter deformatter = new RSAPKCS1SignatureDeformatter();
 
             try
             {
                 // Import key parameters into RSA.
-                RSA.ImportParameters(param);
+                provider.ImportParameters(param);
             }
             catch (Exception e)
             {
@@ -81,11 +81,11 @@ namespace NorveTor.Encryptions
             }
 
             // Set the key for the signature.
-            RSAD.SetHashAlgorithm("SHA1");
-            RSAD.SetKey(RSA);
+            deformatter.SetHashAlgorithm("SHA1");
+            deformatter.SetKey(provider);
             try
             {
-                return RSAD.VerifySignature(hash, signature);
+                return deformatter.VerifySignature(hash, signature);
             }
             catch
             {
