@@ -676,15 +676,15 @@ namespace NorveTor.Compressions.huffman
 			if (Header.ComplementsBits == 8)
 				SizeOfGFData++;
 
-			HuffmanNode Crush = null;
+			HuffmanNode Node = null;
 			long Current = SizeOfGFData;
 			float ratio = 0f;
 			bool Finished = false;
 
 			while (!Finished)
 			{
-				Crush = FT_TREE.Root;
-				while (Crush.Left != null && Crush.Right != null)
+				Node = FT_TREE.Root;
+				while (Node.Left != null && Node.Right != null)
 				{
 					if (BR.IsEmpty())
 					{
@@ -696,13 +696,13 @@ namespace NorveTor.Compressions.huffman
 						}
 					}
 
-					Crush = BR.ReadBit() ? Crush.Left : Crush.Right;
+					Node = BR.ReadBit() ? Node.Left : Node.Right;
 				}
 
 				if (Finished)
 					break;
 
-				FOS.WriteByte(Crush.Symbol);
+				FOS.WriteByte(Node.Symbol);
 
 
 				if (((float)(Current - SizeOfGFData) / (float)Current) - ratio > 0.1f)
@@ -719,18 +719,18 @@ namespace NorveTor.Compressions.huffman
 			short Bits = (byte)(BR.GetBitCount() - Header.ComplementsBits);
 			if (Bits != 0)
 			{
-				bool Restart = (Crush.Left != null ? false : Crush.Right == null);
+				bool Restart = (Node.Left != null ? false : Node.Right == null);
 				while (Bits > 0)
 				{
 					if (Restart)
-						Crush = FT_TREE.Root;
+						Node = FT_TREE.Root;
 
-					while (Crush.Left != null && Crush.Right != null)
+					while (Node.Left != null && Node.Right != null)
 					{
-						Crush = BR.ReadBit() ? Crush.Left : Crush.Right;
+						Node = BR.ReadBit() ? Node.Left : Node.Right;
 						Bits--;
 					}
-					FOS.WriteByte(Crush.Symbol);
+					FOS.WriteByte(Node.Symbol);
 					Restart = true;
 				}
 			}
@@ -778,15 +778,15 @@ namespace NorveTor.Compressions.huffman
 			if (Header.ComplementsBits == 8)
 				SizeOfGFData++;
 
-			HuffmanNode Crush = null;
+			HuffmanNode Node = null;
 			long Current = SizeOfGFData;
 			float ratio = 0f;
 			bool Finished = false;
 
 			while (!Finished)
 			{
-				Crush = FT_TREE.Root;
-				while (Crush.Left != null && Crush.Right != null)
+				Node = FT_TREE.Root;
+				while (Node.Left != null && Node.Right != null)
 				{
 					if (BR.IsEmpty())
 					{
@@ -798,13 +798,13 @@ namespace NorveTor.Compressions.huffman
 						}
 					}
 
-					Crush = BR.ReadBit() ? Crush.Left : Crush.Right;
+					Node = BR.ReadBit() ? Node.Left : Node.Right;
 				}
 
 				if (Finished)
 					break;
 
-				FOS.WriteByte(Crush.Symbol);
+				FOS.WriteByte(Node.Symbol);
 
 
 				if (((float)(Current - SizeOfGFData) / (float)Current) - ratio > 0.1f)
@@ -821,18 +821,18 @@ namespace NorveTor.Compressions.huffman
 			short Bits = (byte)(BR.GetBitCount() - Header.ComplementsBits);
 			if (Bits != 0)
 			{
-				bool Restart = (Crush.Left != null ? false : Crush.Right == null);
+				bool Restart = (Node.Left != null ? false : Node.Right == null);
 				while (Bits > 0)
 				{
 					if (Restart)
-						Crush = FT_TREE.Root;
+						Node = FT_TREE.Root;
 
-					while (Crush.Left != null && Crush.Right != null)
+					while (Node.Left != null && Node.Right != null)
 					{
-						Crush = BR.ReadBit() ? Crush.Left : Crush.Right;
+						Node = BR.ReadBit() ? Node.Left : Node.Right;
 						Bits--;
 					}
-					FOS.WriteByte(Crush.Symbol);
+					FOS.WriteByte(Node.Symbol);
 					Restart = true;
 				}
 			}
