@@ -32,7 +32,7 @@ namespace NorveTor.Algorithms
         {
             MemoryStream stream = new MemoryStream(value);
             BinaryReader reader = new BinaryReader(stream);
-            reader.BaseStream.Seek(offset, 0x00);
+            reader.BaseStream.Seek(offset, SeekOrigin.Begin);
             // Near the end of the data this returns fewer than count bytes, and only those are
             // summed.
             byte[] readerResults = reader.ReadBytes(count);
@@ -47,7 +47,7 @@ namespace NorveTor.Algorithms
             try
             {
                 // Closing the reader also closes the caller's stream.
-                reader.BaseStream.Seek(offset, 0x00);
+                reader.BaseStream.Seek(offset, SeekOrigin.Begin);
                 byte[] readerResults = reader.ReadBytes(count);
                 reader.Close();
                 return Compute(readerResults);
