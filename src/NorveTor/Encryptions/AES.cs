@@ -27,8 +27,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(plaintextBytes, 0, plaintextBytes.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext;
+            return ms.ToArray();
         }
 
         public static byte[] DecryptString(string plaintext, byte[] key, byte[] iv)
@@ -41,8 +40,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
-            var decrypted = ms.ToArray();
-            return decrypted;
+            return ms.ToArray();
         }
 
         public static byte[] EncryptByte(byte[] content, byte[] key, byte[] iv)
@@ -53,8 +51,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(content, 0, content.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext;
+            return ms.ToArray();
         }
 
         public static byte[] DecryptByte(byte[] content, byte[] key, byte[] iv)
@@ -66,8 +63,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(content, 0, content.Length);
             cs.Close();
-            var decrypted = ms.ToArray();
-            return decrypted; ;
+            return ms.ToArray();
         }
 
         public static byte[] EncryptInt(int plaintext, byte[] key, byte[] iv)
@@ -84,8 +80,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext;
+            return ms.ToArray();
         }
 
         public static byte[] EncryptLong(long plaintext, byte[] key, byte[] iv)
@@ -102,8 +97,7 @@ namespace NorveTor.Encryptions
             var cs = new CryptoStream(ms, rijndael.CreateEncryptor(), CryptoStreamMode.Write);
             cs.Write(ptbytes, 0, ptbytes.Length);
             cs.Close();
-            var ciphertext = ms.ToArray();
-            return ciphertext;
+            return ms.ToArray();
         }
 
         public static long DecryptLong(byte[] ptbytes, byte[] key, byte[] iv)
@@ -137,8 +131,7 @@ namespace NorveTor.Encryptions
                 var cs = new CryptoStream(ms, rijndael.CreateDecryptor(), CryptoStreamMode.Write);
                 cs.Write(ptbytes, 0, ptbytes.Length);
                 cs.Close();
-                var decrypted = ms.ToArray();
-                return Encoding.Unicode.GetString(decrypted);
+                return Encoding.Unicode.GetString(ms.ToArray());
             }
             catch
             {
