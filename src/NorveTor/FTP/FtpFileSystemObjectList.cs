@@ -48,7 +48,7 @@ namespace NorveTor.FTP
         public void Remove(FtpFileSystemObject fso)
         {
             // Only the first equal entry goes; an absent one is silently ignored.
-            bool removed = this._fsoList.Remove(fso);
+            this._fsoList.Remove(fso);
         }
 
         public FtpFileSystemObject[] ToArray()

@@ -40,8 +40,7 @@ namespace NorveTor.Functions {
             try {
                 // The name is taken relative to the application's startup path, not to the current
                 // directory.
-                string fullPath = string.Concat(System.Windows.Forms.Application.StartupPath, directoryName);
-                Directory.CreateDirectory(fullPath);
+                Directory.CreateDirectory(string.Concat(System.Windows.Forms.Application.StartupPath, directoryName));
                 return ResourceReader.ReadInt32(29344) != 0;
             } catch (System.Exception) {
                 return ResourceReader.ReadInt32(29348) != 0;

@@ -53,7 +53,7 @@ namespace NorveTor.Compressions.GZip
                 for (var block = 0; block <= lastBlock; block += 1)
                 {
                     input.Seek(block*16384, SeekOrigin.Begin);
-                    var read = input.Read(buffer, 0, 16384);
+                    input.Read(buffer, 0, 16384);
                     gzip.Write(buffer, 0, 16384);
                 }
                 if (remainder != 0)

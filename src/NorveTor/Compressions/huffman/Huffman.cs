@@ -518,7 +518,7 @@ namespace NorveTor.Compressions.huffman
 				BW.Clear();
 			}
 
-			long bla = FOS.Seek(0, SeekOrigin.Begin);
+			FOS.Seek(0, SeekOrigin.Begin);
 			return FOS;
 		}
 
@@ -594,7 +594,7 @@ namespace NorveTor.Compressions.huffman
 				BW.Clear();
 			}
 
-			long bla = FOS.Seek(0, SeekOrigin.Begin);
+			FOS.Seek(0, SeekOrigin.Begin);
 			FOS.Close();
 		}
 
@@ -735,7 +735,7 @@ namespace NorveTor.Compressions.huffman
 				}
 			}
 
-			long dasd = FOS.Seek(0, SeekOrigin.Begin);
+			FOS.Seek(0, SeekOrigin.Begin);
 			return FOS;
 		}
 

@@ -34,8 +34,7 @@ namespace NorveTor.FTP.Proxy {
             }
         }
         public override void Connect(string host, int port) {
-            byte[] request = BuildConnectRequest(host, port);
-            SendConnectRequest(request);
+            SendConnectRequest(BuildConnectRequest(host, port));
         }
         private byte[] GetAddressBytes(byte addressType, string host) {
             byte[] bytes;
