@@ -117,9 +117,7 @@ namespace App.Holders
               IntPtr.Zero,
               (uint)ResourceReader.ReadInt32(24900),
               ref geometry,
-              (uint)UIntConverter.Invoke(
-                InstanceHolder140.Invoke(
-                  DiskGeometryTypeHandle.GetTypeHandle())),
+              (uint)Marshal.SizeOf(typeof(NorveTor.Fatx.DiskGeometry)),
               out bytesReturned,
               IntPtr.Zero);
              return result;
