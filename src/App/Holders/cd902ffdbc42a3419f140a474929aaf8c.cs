@@ -10,18 +10,6 @@ namespace App.Holders
     /// the holder itself. No constructor is declared, so the compiler supplies a public one, and
     /// nothing here stops more than one instance from being created inside the assembly.
     /// </summary>
-    internal sealed class SingletonHolder0310
-    {
-        internal static System.Net.Sockets.AddressFamily Call(System.Net.IPAddress address) { return address.AddressFamily; }
-
-        /// <summary>
-        /// This readonly field has no initializer, and the class has no static constructor. Under
-        /// C# rules nothing else can assign it, so it keeps its default and reads as null for the
-        /// whole process. A null check is the only way a reader can tell the slot is empty.
-        /// </summary>
-        protected internal static readonly SingletonHolder0310 Shared;
-    }
-
     internal sealed class SingletonHolder0410
     {
 
@@ -37,14 +25,6 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder0510 Shared;
-    }
-
-    internal sealed class SingletonHolder0710
-    {
-
-        protected internal static readonly SingletonHolder0710 Shared;
-
-        internal static string[] Invoke(string value, char[] separators) { return value.Split(separators); }
     }
 
     internal sealed class SingletonHolder08

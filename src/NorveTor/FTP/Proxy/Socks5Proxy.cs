@@ -92,7 +92,7 @@ namespace NorveTor.FTP.Proxy {
             if (!SingletonHolder0473.Invoke(host, ref address)) {
                 return (byte)ResourceReader.ReadInt32(29292);
             }
-            System.Net.Sockets.AddressFamily family = SingletonHolder0310.Call(address);
+            System.Net.Sockets.AddressFamily family = address.AddressFamily;
             if ((int)family != ResourceReader.ReadInt32(29296)) {
                 if ((int)family != ResourceReader.ReadInt32(29300)) {
                     // Address families other than the two handled here throw instead of sending an
