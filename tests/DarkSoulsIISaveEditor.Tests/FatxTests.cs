@@ -90,7 +90,7 @@ namespace DarkSoulsIISaveEditor.Tests
         [InlineData(4)]
         public void FatTableReadsAllocatesWritesAndFreesChains(int width)
         {
-            var kind = (FlagKind)width;
+            var kind = (FatType)width;
             byte[] image = XtafImage();
             // Cluster 0 is reserved; the chain 1 -> 3 -> 2 ends with all ones.
             uint[] entries = { 0xFFF8, 3, 0xFFFFFFFF, 2 };
@@ -176,7 +176,7 @@ namespace DarkSoulsIISaveEditor.Tests
             var part = (Partition)FormatterServices.GetUninitializedObject(typeof(Partition));
             part.Drive = drive;
             part.SectorsPerCluster = 32;
-            part.Fat = new FatTable(drive, 0x200, 0x1000, 16, FlagKind.Option2);
+            part.Fat = new FatTable(drive, 0x200, 0x1000, 16, FatType.Fat16);
             var entry = (T)FormatterServices.GetUninitializedObject(typeof(T));
             entry.Drive = drive;
             entry.PartitionRef = part;

@@ -7,23 +7,23 @@ using NorveTor.Helpers;
 namespace App.Holders
 {
     /// <summary>
-    /// Each FAT entry is (byte)flagKind bytes wide, and cluster n sits at fatOffset + n * width.
+    /// Each FAT entry is (byte)fatType bytes wide, and cluster n sits at fatOffset + n * width.
     /// With width 4, cluster 10 is at fatOffset + 40.
     /// </summary>
     sealed class FatTable
     {
         public FatxDrive Drive;
         public uint ClusterCount;
-        private FlagKind flagKind;
+        private FatType fatType;
         internal long dataOffset;
         internal long fatOffset;
 
         public FatTable(FatxDrive drive, long fatStart, long dataStart, uint clusterCount,
-                        FlagKind kind)
+                        FatType type)
         {
             Drive = drive;
             ClusterCount = clusterCount;
-            flagKind = kind;
+            fatType = type;
             dataOffset = dataStart;
             fatOffset = fatStart;
         }
@@ -34,7 +34,7 @@ namespace App.Holders
         /// </summary>
         internal bool WriteChain(ref uint[] chain)
         {
-            if (flagKind == 0)
+            if (fatType == 0)
             {
                 return 0 != 0;
             }
@@ -45,8 +45,8 @@ namespace App.Holders
                     if (chain[index] < ClusterCount &&
                         chain[index] != 0u)
                     {
-                        Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) flagKind));
-                        Drive.IO.WriteBytes(new byte[(byte) flagKind]);
+                        Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) fatType));
+                        Drive.IO.WriteBytes(new byte[(byte) fatType]);
                     }
                 }
                 return 1 != 0;
@@ -63,13 +63,13 @@ namespace App.Holders
         /// </summary>
         private uint ReadEntry(uint cluster)
         {
-            if (flagKind == 0)
+            if (fatType == 0)
             {
                 return (uint) 0;
             }
-            Drive.IO.SetAddress(fatOffset + (cluster*(byte) flagKind));
-            List<byte> bytes = Drive.IO.ReadBytes((byte) flagKind, 0 == 0).ToList();
-            for (int count = (byte) flagKind; count < 4; count += 1)
+            Drive.IO.SetAddress(fatOffset + (cluster*(byte) fatType));
+            List<byte> bytes = Drive.IO.ReadBytes((byte) fatType, 0 == 0).ToList();
+            for (int count = (byte) fatType; count < 4; count += 1)
             {
                 bytes.Insert(0, 0);
             }
@@ -84,7 +84,7 @@ namespace App.Holders
             // repeats.
             for (; cluster < ClusterCount && cluster != 0u; cluster = next)
             {
-                FlagKind kind = flagKind;
+                FatType kind = fatType;
                 // Only flag values 2 and 4 (the entry widths) keep following. Any other value
                 // returns what has been collected so far.
                 switch ((byte) kind - 2)
@@ -123,7 +123,7 @@ namespace App.Holders
         /// </summary>
         internal bool WriteClusterData(ref uint[] chain)
         {
-            if (flagKind == 0)
+            if (fatType == 0)
             {
                 return 0 != 0;
             }
@@ -134,11 +134,11 @@ namespace App.Holders
             {
                 for (index = 0; index < chain.Length; index += 1)
                 {
-                    Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) flagKind));
+                    Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) fatType));
                     // The last cluster gets the end mark, not 0, which would read as free; past
                     // ClusterCount, GetClusterChain treats it as the end of the chain.
                     next = (uint) (index < chain.Length - 1 ? chain[index + 1] : 0xFFFFFFFF);
-                    FlagKind kind = flagKind;
+                    FatType kind = fatType;
                     // Flag 2 writes a 16-bit entry and flag 4 writes a 32-bit entry. Other nonzero
                     // flags write nothing yet still return true.
                     switch ((byte) kind - 2)
@@ -177,9 +177,9 @@ namespace App.Holders
                 {
                     return found.ToArray();
                 }
-                Drive.IO.SetAddress(fatOffset + (byte) flagKind*cluster);
+                Drive.IO.SetAddress(fatOffset + (byte) fatType*cluster);
                 uint entry = 0u;
-                FlagKind kind = flagKind;
+                FatType kind = fatType;
                 switch ((byte) kind - 2)
                 {
                     case 0:

@@ -16,7 +16,7 @@ namespace NorveTor.Fatx
     internal uint SectorsPerCluster;
     internal List<FolderEntry> FolderList;
     internal List<FileEntry> FileList;
-    internal FlagKind fatType;
+    internal FatType fatType;
     internal FatxDrive Drive;
     internal FatTable Fat;
     internal List<Partition> SubPartitionList;
@@ -46,12 +46,12 @@ namespace NorveTor.Fatx
       // this division throw.
       UInt32 ClusterCount = (UInt32)(EndingOffset / this.ClusterSize);
       if (ClusterCount < (UInt32)ResourceReader.ReadInt32(26612))
-        this.fatType = (FlagKind)(byte)ResourceReader.ReadInt32(26616);
+        this.fatType = (FatType)(byte)ResourceReader.ReadInt32(26616);
       else
-        this.fatType = (FlagKind)(byte)ResourceReader.ReadInt32(26620);
+        this.fatType = (FatType)(byte)ResourceReader.ReadInt32(26620);
       this.FirstCluster = this.Drive.IO.ReadUInt32();
 
-      // The FlagKind value chosen above is also used as the width of one table entry when sizing
+      // The FatType value chosen above is also used as the width of one table entry when sizing
       // the table.
       this.DirectoryOffset = (int)ClusterCount * (byte)this.fatType;
 
@@ -297,7 +297,7 @@ namespace NorveTor.Fatx
 
     internal long ClusterToOffset(uint cluster)
     {
-      // Only two FlagKind values map to offsets. Any other value gets the fallback result.
+      // Only two FatType values map to offsets. Any other value gets the fallback result.
       switch ((byte)this.fatType - ResourceReader.ReadInt32(26524))
       {
         case 0:

@@ -3,10 +3,10 @@ namespace App.Holders
     /// <summary>
     /// Stored as a byte with only 0, 2 and 4 named, so any other cast byte gives an unnamed value.
     /// </summary>
-    internal enum FlagKind : byte
+    internal enum FatType : byte
     {
-        Option0 = 0,
-        Option2 = 2,
-        Option4 = 4,
+        None = 0,
+        Fat16 = 2,
+        Fat32 = 4,
     }
 }
