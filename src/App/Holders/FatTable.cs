@@ -65,7 +65,7 @@ namespace App.Holders
         {
             if (fatType == 0)
             {
-                return (uint) 0;
+                return 0;
             }
             Drive.IO.SetAddress(fatOffset + (cluster*(byte) fatType));
             List<byte> bytes = Drive.IO.ReadBytes((byte) fatType, 0 == 0).ToList();
@@ -84,10 +84,9 @@ namespace App.Holders
             // repeats.
             for (; cluster < ClusterCount && cluster != 0u; cluster = next)
             {
-                FatType kind = fatType;
                 // Only flag values 2 and 4 (the entry widths) keep following. Any other value
                 // returns what has been collected so far.
-                switch ((byte) kind - 2)
+                switch ((byte) fatType - 2)
                 {
                     case 0:
                         if ((int) cluster == -1)
@@ -137,11 +136,10 @@ namespace App.Holders
                     Drive.IO.SetAddress(fatOffset + (chain[index]*(byte) fatType));
                     // The last cluster gets the end mark, not 0, which would read as free; past
                     // ClusterCount, GetClusterChain treats it as the end of the chain.
-                    next = (uint) (index < chain.Length - 1 ? chain[index + 1] : 0xFFFFFFFF);
-                    FatType kind = fatType;
+                    next = index < chain.Length - 1 ? chain[index + 1] : 0xFFFFFFFF;
                     // Flag 2 writes a 16-bit entry and flag 4 writes a 32-bit entry. Other nonzero
                     // flags write nothing yet still return true.
-                    switch ((byte) kind - 2)
+                    switch ((byte) fatType - 2)
                     {
                         case 0:
                             Drive.IO.WriteFatxNodeEntry((ushort) next);
@@ -179,8 +177,7 @@ namespace App.Holders
                 }
                 Drive.IO.SetAddress(fatOffset + (byte) fatType*cluster);
                 uint entry = 0u;
-                FatType kind = fatType;
-                switch ((byte) kind - 2)
+                switch ((byte) fatType - 2)
                 {
                     case 0:
                         entry = Drive.IO.ReadFatxNodeEntry();
