@@ -6,13 +6,13 @@ namespace PS3FileSystem
     /// </summary>
     public class SecureFileInfo
     {
-        public SecureFileInfo(string name, string id, string securefileid, string dischashkey, bool isprotected)
+        public SecureFileInfo(string name, string id, string secureFileId, string discHashKey, bool isProtected)
         {
             Name = name;
             Id = id;
-            SecureFileID = securefileid;
-            DiscHashKey = dischashkey;
-            Protected = isprotected;
+            SecureFileID = secureFileId;
+            DiscHashKey = discHashKey;
+            Protected = isProtected;
         }
 
         public string Name { get; private set; }
