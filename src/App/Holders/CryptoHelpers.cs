@@ -123,7 +123,7 @@ namespace App.Holders
 
 		public static byte[] ResolveKeyBytes(string name)
 		{
-			// Each entry is split on one separator: one field is the name compared with name, another
+			// Each entry is split on one separator: one field is the entry name compared with name, another
 			// is the hex key. The first match wins and later duplicates are never reached. A split
 			// with too few parts makes the indexing throw.
 			string[] table = CryptoHelpers.KeyTable;
@@ -131,15 +131,15 @@ namespace App.Holders
 			{
 				string entry = table[i];
 				string value = entry;
-				char[] separators = new char[ResourceReader.ReadInt32(48140)];
-				separators[ResourceReader.ReadInt32(48144)] = (char)ResourceReader.ReadInt32(48148);
-				string entryName = value.Split(separators)[ResourceReader.ReadInt32(48152)];
+				char[] nameSeparators = new char[ResourceReader.ReadInt32(48140)];
+				nameSeparators[ResourceReader.ReadInt32(48144)] = (char)ResourceReader.ReadInt32(48148);
+				string entryName = value.Split(nameSeparators)[ResourceReader.ReadInt32(48152)];
 				if (entryName.ToLower() == name.ToLower())
 				{
 					string value2 = entry;
-					char[] separators2 = new char[ResourceReader.ReadInt32(48156)];
-					separators2[ResourceReader.ReadInt32(48160)] = (char)ResourceReader.ReadInt32(48164);
-					string keyHex = value2.Split(separators2)[ResourceReader.ReadInt32(48168)];
+					char[] keySeparators = new char[ResourceReader.ReadInt32(48156)];
+					keySeparators[ResourceReader.ReadInt32(48160)] = (char)ResourceReader.ReadInt32(48164);
+					string keyHex = value2.Split(keySeparators)[ResourceReader.ReadInt32(48168)];
 					return keyHex.HexStringToBytes();
 				}
 			}
@@ -210,14 +210,14 @@ namespace App.Holders
 						if ((line = stringReader.ReadLine()).StartsWith(StringTable.ReadString(8765)))
 						{
 							id = line;
-							string line4 = stringReader.ReadLine();
-							char[] separators4 = new char[ResourceReader.ReadInt32(48200)];
-							separators4[ResourceReader.ReadInt32(48204)] = (char)ResourceReader.ReadInt32(48208);
-							discHashKey = line4.Split(separators4)[ResourceReader.ReadInt32(48212)];
-							string line5 = stringReader.ReadLine();
-							char[] separators5 = new char[ResourceReader.ReadInt32(48216)];
-							separators5[ResourceReader.ReadInt32(48220)] = (char)ResourceReader.ReadInt32(48224);
-							secureFileId = line5.Split(separators5)[ResourceReader.ReadInt32(48228)];
+							string discHashKeyLine = stringReader.ReadLine();
+							char[] discHashKeySeparators = new char[ResourceReader.ReadInt32(48200)];
+							discHashKeySeparators[ResourceReader.ReadInt32(48204)] = (char)ResourceReader.ReadInt32(48208);
+							discHashKey = discHashKeyLine.Split(discHashKeySeparators)[ResourceReader.ReadInt32(48212)];
+							string secureFileIdLine = stringReader.ReadLine();
+							char[] secureFileIdSeparators = new char[ResourceReader.ReadInt32(48216)];
+							secureFileIdSeparators[ResourceReader.ReadInt32(48220)] = (char)ResourceReader.ReadInt32(48224);
+							secureFileId = secureFileIdLine.Split(secureFileIdSeparators)[ResourceReader.ReadInt32(48228)];
 							stringReader.ReadLine();
 							// The flag takes a fixed value when secureFileId is null or empty.
 							// Otherwise it is true only when secureFileId has the expected length.
