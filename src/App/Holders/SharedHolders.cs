@@ -1,10 +1,5 @@
 namespace App.Holders
 {
-    #region Using Directives
-
-
-    #endregion
-
     /// <summary>
     /// Each holder in this file has no instance members. Its only member is a static field typed as
     /// the holder itself. No constructor is declared, so the compiler supplies a public one, and
