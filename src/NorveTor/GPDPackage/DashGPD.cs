@@ -1,3 +1,4 @@
+using System;
 using App.Holders;
 using NorveTor.IOPackage;
 namespace NorveTor.GPDPackage
@@ -12,7 +13,7 @@ namespace NorveTor.GPDPackage
 		{
 			get
 			{
-				return SharedHolder132.Invoke(GPDStorage);
+				return GPDStorage.ToArray();
 			}
 		}
 
@@ -38,7 +39,7 @@ namespace NorveTor.GPDPackage
 
 		public bool AddGameViaGPD(GPD xTitle)
 		{
-			uint titleId = SingletonHolder042.Invoke(xTitle);
+			uint titleId = xTitle.TitleID;
 			// Zero and two reserved title IDs are rejected before any lookup or write.
 			if (titleId == 0 || (int)titleId == ResourceReader.ReadInt32(33340) || (int)titleId == ResourceReader.ReadInt32(33344))
 			{
@@ -46,17 +47,17 @@ namespace NorveTor.GPDPackage
 			}
 			// The duplicate check runs outside any catch, so a title ID that already exists throws
 			// to the caller instead of producing a result flag.
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title existing = Holder053.Call(ref titles);
-					uint currentId = SingletonHolder042.Invoke(xTitle);
-					Title.GpdInfo info = StaticHolder0512.Invoke(existing);
+					Title existing = titles.Current;
+					uint currentId = xTitle.TitleID;
+					Title.GpdInfo info = existing.TitleInfo;
 					if (currentId == info.TitleID)
 					{
-						throw DuneNectarStore.Apply(StringTable.ReadString(26798));
+						throw new Exception(StringTable.ReadString(26798));
 					}
 				}
 			}
@@ -68,10 +69,10 @@ namespace NorveTor.GPDPackage
 			try
 			{
 				// The name is required because the entry length below depends on it.
-				string name = ObjectHolder38.Invoke(xTitle, (IDs)(long)ResourceReader.ReadInt32(33352));
+				string name = xTitle.GetStringByID((IDs)(long)ResourceReader.ReadInt32(33352));
 				if (name == null)
 				{
-					throw DuneNectarStore.Apply(StringTable.ReadString(26847));
+					throw new Exception(StringTable.ReadString(26847));
 				}
 				// Only a source with IsErase set is added. Otherwise nothing is written.
 				if (!xTitle.IsErase)
@@ -80,47 +81,47 @@ namespace NorveTor.GPDPackage
 				}
 				// The entry length is a fixed part plus a per-character amount, so it grows
 				// linearly with the name length.
-				int entryLength = ResourceReader.ReadInt32(33360) + (SingletonHolder0623.Invoke(name) + ResourceReader.ReadInt32(33364)) * ResourceReader.ReadInt32(33368);
+				int entryLength = ResourceReader.ReadInt32(33360) + (name.Length + ResourceReader.ReadInt32(33364)) * ResourceReader.ReadInt32(33368);
 				// The sentinel offset means no free block of this length was found, and nothing is
 				// written.
-				int entryOffset = ObjectHolder126.Call(this, entryLength);
+				int entryOffset = AllocateData(entryLength);
 				if (entryOffset == ResourceReader.ReadInt32(33372))
 				{
 					return ResourceReader.ReadInt32(33376) != 0;
 				}
-				Entry entry = EntryFactory.Call((ushort)ResourceReader.ReadInt32(33380), SingletonHolder042.Invoke(xTitle), (uint)entryOffset, (uint)entryLength, this);
-				// Seeks to the entry offset plus the base from Holder072. The writes below form
+				Entry entry = new Entry((ushort)ResourceReader.ReadInt32(33380), xTitle.TitleID, (uint)entryOffset, (uint)entryLength, this);
+				// Seeks to the entry offset plus HeaderSize. The writes below form
 				// the record, so their order must not change: title ID, a value from
 				// xAchievements, unlocked count, score total, unlocked score, a byte block, name,
 				// then a trailing value.
-				Jade.Invoke(IO, entryOffset + Holder072.Call(this));
-				SingletonHolder0782.Invoke(IO, SingletonHolder042.Invoke(xTitle));
-				SingletonHolder0782.Invoke(IO, Mosaic.Call(Holder078.Invoke(xTitle.xAchievements)));
-				SingletonHolder0782.Invoke(IO, InstanceHolder903.Invoke(xTitle));
-				SingletonHolder0782.Invoke(IO, SingletonHolder0932.Invoke(xTitle));
-				SingletonHolder0782.Invoke(IO, InstanceSlot040.Invoke(xTitle));
-				SingletonHolder0303.Invoke(IO, ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(33384)));
-				Raven.Invoke(IO, name, (StringType)(byte)ResourceReader.ReadInt32(33388));
-				SharedHolder107.Invoke(IO, (ushort)ResourceReader.ReadInt32(33392));
-				StaticHolder119.Invoke(IO);
+				IO.Seek(entryOffset + HeaderSize);
+				IO.WriteUInt32(xTitle.TitleID);
+				IO.WriteUInt32(Convert.ToUInt32(xTitle.xAchievements.Count));
+				IO.WriteUInt32(xTitle.TotalUnlockedAchievements());
+				IO.WriteUInt32(xTitle.TotalGS());
+				IO.WriteUInt32(xTitle.TotalUnlockedGS());
+				IO.Write(new byte[ResourceReader.ReadInt32(33384)]);
+				IO.WriteString(name, (StringType)(byte)ResourceReader.ReadInt32(33388));
+				IO.WriteUInt16((ushort)ResourceReader.ReadInt32(33392));
+				IO.Flush();
 				// The entry is added to GPDStorage only after its bytes are written.
-				SingletonHolder146.Invoke(GPDStorage, SingletonHolder117.Call(entry));
+				GPDStorage.Add(new Title(entry));
 				// If the title-count setting is missing, it is created from the storage count.
 				// Otherwise it is incremented and synced.
-				SettingEntry titleCount = InstanceHolder144.Call(this, (IDs)(long)ResourceReader.ReadInt32(33396), (DataTypes)(byte)ResourceReader.ReadInt32(33400));
+				SettingEntry titleCount = GetSetting((IDs)(long)ResourceReader.ReadInt32(33396), (DataTypes)(byte)ResourceReader.ReadInt32(33400));
 				if (titleCount == null)
 				{
-					SingletonHolder1194.Call(this, (IDs)(long)ResourceReader.ReadInt32(33404), (object)InstanceHolder0210.Invoke(GPDStorage), ResourceReader.ReadInt32(33408) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33412));
+					AddSetting((IDs)(long)ResourceReader.ReadInt32(33404), GPDStorage.Count, ResourceReader.ReadInt32(33408) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33412));
 				}
 				else
 				{
-					uint count = GladeNectarStore.Call(titleCount.vars.Data);
+					uint count = Convert.ToUInt32(titleCount.vars.Data);
 					count = count + (uint)ResourceReader.ReadInt32(33416);
 					titleCount.vars.Data = (object)count;
-					SingletonHolder0752.Invoke(titleCount, (SyncType)(byte)ResourceReader.ReadInt32(33420));
+					titleCount.ChangeSetting((SyncType)(byte)ResourceReader.ReadInt32(33420));
 				}
-				SingletonHolder0612.Call(this, (ushort)ResourceReader.ReadInt32(33424), SingletonHolder042.Invoke(xTitle), (SyncType)(byte)ResourceReader.ReadInt32(33428));
-				return InstanceHolder1172.Call(this);
+				UpdateSync((ushort)ResourceReader.ReadInt32(33424), xTitle.TitleID, (SyncType)(byte)ResourceReader.ReadInt32(33428));
+				return UpdateXDBF();
 			}
 			catch
 			{
@@ -138,16 +139,16 @@ namespace NorveTor.GPDPackage
 			{
 				return ResourceReader.ReadInt32(33444) != 0;
 			}
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title title = Holder053.Call(ref titles);
-					Title.GpdInfo info = StaticHolder0512.Invoke(title);
+					Title title = titles.Current;
+					Title.GpdInfo info = title.TitleInfo;
 					if (xTitleID == info.TitleID)
 					{
-						throw DuneNectarStore.Apply(StringTable.ReadString(26892));
+						throw new Exception(StringTable.ReadString(26892));
 					}
 				}
 			}
@@ -159,12 +160,12 @@ namespace NorveTor.GPDPackage
 			{
 				// The non-short-circuit | evaluates both tests. An index equal to the count passes
 				// here, and any exception from the lookup becomes the return flag.
-				if (InstanceHolder0210.Invoke(GPDStorage) == ResourceReader.ReadInt32(33448) | TitleIndex > InstanceHolder0210.Invoke(GPDStorage))
+				if (GPDStorage.Count == ResourceReader.ReadInt32(33448) | TitleIndex > GPDStorage.Count)
 				{
 					return ResourceReader.ReadInt32(33452) != 0;
 				}
-				SharedHolder99.Invoke(GPDStorage, TitleIndex).entryId = xTitleID;
-				return SingletonHolder029.Invoke(SharedHolder99.Invoke(GPDStorage, TitleIndex));
+				GPDStorage[TitleIndex].entryId = xTitleID;
+				return GPDStorage[TitleIndex].Update();
 			}
 			catch
 			{
@@ -175,13 +176,13 @@ namespace NorveTor.GPDPackage
 		public uint TotalUnlockedGSCount()
 		{
 			uint total = (uint)ResourceReader.ReadInt32(33460);
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title title = Holder053.Call(ref titles);
-					Title.GpdInfo info = StaticHolder0512.Invoke(title);
+					Title title = titles.Current;
+					Title.GpdInfo info = title.TitleInfo;
 					// The long sum is cast back to uint, so the total wraps modulo 2^32.
 					total = (uint)((long)total + info.AchievementUnlockCount);
 				}
@@ -196,14 +197,14 @@ namespace NorveTor.GPDPackage
 		public uint TotalGamerScore()
 		{
 			uint total = (uint)ResourceReader.ReadInt32(33464);
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title title = Holder053.Call(ref titles);
-					Title.GpdInfo info = StaticHolder0512.Invoke(title);
-					total = StaticHolder0802.Call((long)total + info.GameScoreTotal);
+					Title title = titles.Current;
+					Title.GpdInfo info = title.TitleInfo;
+					total = Convert.ToUInt32((long)total + info.GameScoreTotal);
 				}
 			}
 			finally
@@ -216,14 +217,14 @@ namespace NorveTor.GPDPackage
 		public uint TotalUnlockedGamerScore()
 		{
 			uint total = (uint)ResourceReader.ReadInt32(33468);
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title title = Holder053.Call(ref titles);
-					Title.GpdInfo info = StaticHolder0512.Invoke(title);
-					total = StaticHolder0802.Call((long)total + info.GameScoreUnlocked);
+					Title title = titles.Current;
+					Title.GpdInfo info = title.TitleInfo;
+					total = Convert.ToUInt32((long)total + info.GameScoreUnlocked);
 				}
 			}
 			finally
@@ -239,17 +240,17 @@ namespace NorveTor.GPDPackage
 		/// </summary>
 		public uint GetGamerscore()
 		{
-			SettingEntry setting = InstanceHolder144.Call(this, (IDs)(long)ResourceReader.ReadInt32(33472), (DataTypes)(byte)ResourceReader.ReadInt32(33476));
+			SettingEntry setting = GetSetting((IDs)(long)ResourceReader.ReadInt32(33472), (DataTypes)(byte)ResourceReader.ReadInt32(33476));
 			if (setting != null)
 			{
-				return GladeNectarStore.Call(setting.vars.Data);
+				return Convert.ToUInt32(setting.vars.Data);
 			}
 			return (uint)ResourceReader.ReadInt32(33480);
 		}
 
 		public bool UpdateGamerScore()
 		{
-			return SetGamerscore(SingletonHolder1144.Call(this));
+			return SetGamerscore(TotalUnlockedGamerScore());
 		}
 
 		public bool UpdateGamerScore(uint NewGS)
@@ -263,27 +264,27 @@ namespace NorveTor.GPDPackage
 		/// </summary>
 		public bool UpdateTitle(GPD xTitle)
 		{
-			if (SingletonHolder042.Invoke(xTitle) == 0 || (int)SingletonHolder042.Invoke(xTitle) == ResourceReader.ReadInt32(33484) || (int)SingletonHolder042.Invoke(xTitle) == ResourceReader.ReadInt32(33488))
+			if (xTitle.TitleID == 0 || (int)xTitle.TitleID == ResourceReader.ReadInt32(33484) || (int)xTitle.TitleID == ResourceReader.ReadInt32(33488))
 			{
 				return ResourceReader.ReadInt32(33492) != 0;
 			}
 			try
 			{
-				ObjectHolder125.Invoke(xTitle);
+				xTitle.UpdateGS();
 				bool found = (byte)ResourceReader.ReadInt32(33496) != 0;
-				global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+				global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 				try
 				{
-					while (EmberTimberStore.Call(ref titles))
+					while (titles.MoveNext())
 					{
-						Title title = Holder053.Call(ref titles);
-						Title.GpdInfo info = StaticHolder0512.Invoke(title);
-						if (info.TitleID == SingletonHolder042.Invoke(xTitle))
+						Title title = titles.Current;
+						Title.GpdInfo info = title.TitleInfo;
+						if (info.TitleID == xTitle.TitleID)
 						{
-							title._Info.AchievementUnlockCount = (int)InstanceHolder903.Invoke(xTitle);
-							title._Info.GameScoreTotal = (int)SingletonHolder0932.Invoke(xTitle);
-							title._Info.GameScoreUnlocked = (int)InstanceSlot040.Invoke(xTitle);
-							SingletonHolder029.Invoke(title);
+							title._Info.AchievementUnlockCount = (int)xTitle.TotalUnlockedAchievements();
+							title._Info.GameScoreTotal = (int)xTitle.TotalGS();
+							title._Info.GameScoreUnlocked = (int)xTitle.TotalUnlockedGS();
+							title.Update();
 							found = (byte)ResourceReader.ReadInt32(33500) != 0;
 							break;
 						}
@@ -297,7 +298,7 @@ namespace NorveTor.GPDPackage
 				{
 					return ResourceReader.ReadInt32(33504) != 0;
 				}
-				return SetGamerscore(SingletonHolder1144.Call(this));
+				return SetGamerscore(TotalUnlockedGamerScore());
 			}
 			catch
 			{
@@ -313,15 +314,15 @@ namespace NorveTor.GPDPackage
 		{
 			try
 			{
-				SettingEntry setting = InstanceHolder144.Call(this, (IDs)(long)ResourceReader.ReadInt32(33512), (DataTypes)(byte)ResourceReader.ReadInt32(33516));
+				SettingEntry setting = GetSetting((IDs)(long)ResourceReader.ReadInt32(33512), (DataTypes)(byte)ResourceReader.ReadInt32(33516));
 				if (setting == null)
 				{
-					SingletonHolder1194.Call(this, (IDs)(long)ResourceReader.ReadInt32(33520), (object)(int)gamerscore, ResourceReader.ReadInt32(33524) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33528));
+					AddSetting((IDs)(long)ResourceReader.ReadInt32(33520), (int)gamerscore, ResourceReader.ReadInt32(33524) != 0, (SyncType)(byte)ResourceReader.ReadInt32(33528));
 				}
 				else
 				{
 					setting.vars.Data = (object)gamerscore;
-					SingletonHolder0752.Invoke(setting, (SyncType)(byte)ResourceReader.ReadInt32(33532));
+					setting.ChangeSetting((SyncType)(byte)ResourceReader.ReadInt32(33532));
 				}
 				return ResourceReader.ReadInt32(33536) != 0;
 			}
@@ -336,13 +337,13 @@ namespace NorveTor.GPDPackage
 		/// </summary>
 		public Title GetGPDTitle(uint TitleID)
 		{
-			global::System.Collections.Generic.List<Title>.Enumerator titles = IrisWillowStore.Invoke(GPDStorage);
+			global::System.Collections.Generic.List<Title>.Enumerator titles = GPDStorage.GetEnumerator();
 			try
 			{
-				while (EmberTimberStore.Call(ref titles))
+				while (titles.MoveNext())
 				{
-					Title title = Holder053.Call(ref titles);
-					Title.GpdInfo info = StaticHolder0512.Invoke(title);
+					Title title = titles.Current;
+					Title.GpdInfo info = title.TitleInfo;
 					if (info.TitleID == TitleID)
 					{
 						return title;
@@ -358,7 +359,7 @@ namespace NorveTor.GPDPackage
 
 		public Title GetGPDTitle(string TitleID)
 		{
-			return SingletonHolder1165.Call(this, Holder080.Call(InstanceHolder49.Invoke(StringTable.ReadString(26947), TitleID)));
+			return GetGPDTitle(Microsoft.VisualBasic.CompilerServices.Conversions.ToUInteger(StringTable.ReadString(26947) + TitleID));
 		}
 	}
 }
