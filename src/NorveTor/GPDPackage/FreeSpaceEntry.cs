@@ -1,8 +1,9 @@
+using System;
 using App.Holders;
 namespace NorveTor.GPDPackage
 {
 	/// <summary>
-	/// Free block in a GPD. Its start is kept relative to the base given by Holder072.
+	/// Free block in a GPD. Its start is kept relative to the GPD's HeaderSize.
 	/// </summary>
 	public class FreeSpaceEntry
 	{
@@ -21,7 +22,7 @@ namespace NorveTor.GPDPackage
 			get
 			{
 				ulong start = startOffset;
-				int dataStart = Holder072.Invoke(gpdFile);
+				int dataStart = gpdFile.HeaderSize;
 				return (uint)((long)start + dataStart);
 			}
 		}
@@ -56,10 +57,10 @@ namespace NorveTor.GPDPackage
 		{
 			try
 			{
-				if (Size <= (long)(ulong)StaticHolder080.Call(this))
+				if (Size <= Length)
 				{
-					availableLength = StaticHolder0802.Call(availableLength - Size);
-					startOffset = StaticHolder0802.Call(startOffset + Size);
+					availableLength = Convert.ToUInt32(availableLength - Size);
+					startOffset = Convert.ToUInt32(startOffset + Size);
 					return ResourceReader.ReadInt32(33560) != 0;
 				}
 				return ResourceReader.ReadInt32(33564) != 0;
