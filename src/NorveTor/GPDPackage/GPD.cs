@@ -177,17 +177,17 @@ namespace NorveTor.GPDPackage
         public bool IsErase = false;
         /// <summary>
         /// Builds the entries in the order the entry table is written. Each group is sorted by ID,
-        /// and only the first sync list and first sync data of each namespace are included. When a
+        /// and only the first sync list and first sync data of each namespace are included. When eraseMode
         /// is true, achievements come before the achievement sync list and sync data; otherwise
         /// they come after them. UpdateXDBF and IncreaseMaxXDBFCount write only what is in this
         /// list, and AllocateData counts only these entries against the table size.
         /// </summary>
-        List<Entry> Sort_Data(bool a)
+        List<Entry> Sort_Data(bool eraseMode)
         {
             List<Entry> list = new List<Entry>();
-            if (a)
+            if (eraseMode)
             {
-                list.AddRange(Sort_AchievementLists(Achievements));
+                list.AddRange(SortById(Achievements));
             }
             foreach (SyncList t in Synclist)
             {
@@ -205,12 +205,12 @@ namespace NorveTor.GPDPackage
                     break;
                 }
             }
-            if(!a)
+            if(!eraseMode)
             {
-                list.AddRange(Sort_AchievementLists(Achievements));
+                list.AddRange(SortById(Achievements));
             }
-            list.AddRange(Sort_AchievementLists(Images));
-            list.AddRange(Sort_AchievementLists(Settings));
+            list.AddRange(SortById(Images));
+            list.AddRange(SortById(Settings));
             foreach (SyncList t in Synclist)
             {
                 if (t.XNameSpace == (ushort)NameSpaces.Settings)
@@ -227,7 +227,7 @@ namespace NorveTor.GPDPackage
                     break;
                 }
             }
-            list.AddRange(Sort_AchievementLists(GPDStorage.ToArray()));
+            list.AddRange(SortById(GPDStorage.ToArray()));
             foreach (SyncList t in Synclist)
             {
                 if (t.XNameSpace == (ushort)NameSpaces.Title)
@@ -244,60 +244,60 @@ namespace NorveTor.GPDPackage
                     break;
                 }
             }
-            list.AddRange(Sort_AchievementLists(Strings));
-            list.AddRange(Sort_AchievementLists(AvatarAwards));
+            list.AddRange(SortById(Strings));
+            list.AddRange(SortById(AvatarAwards));
             return list;
         }
 
-        void AddEntry(Entry Ent)
+        void AddEntry(Entry entry)
         {
             try
             {
                 // Zero-length entries are never added to a list, so the next table rewrite drops
                 // them. Namespaces not handled below are dropped the same way.
-                if (Ent.Length == 0U) return;
-                switch ((NameSpaces)Ent.XNameSpace)
+                if (entry.Length == 0U) return;
+                switch ((NameSpaces)entry.XNameSpace)
                 {
                     // Achievements
                     case NameSpaces.Achievement:
                         // Within each namespace, two fixed IDs mark the sync data and the sync
                         // list. Every other ID is a regular record of that namespace.
-                        if (Ent.ID == 10001UL)
+                        if (entry.ID == 10001UL)
                         {
-                            SyncDataList.Add(new SyncData(Ent));
+                            SyncDataList.Add(new SyncData(entry));
                             if (Achievements.Length == 0) IsErase = false;
                         }
-                        else if (Ent.ID == 10002UL)
-                            Synclist.Add(new SyncList(Ent));
-                        else xAchievements.Add(new Achievement(Ent));
+                        else if (entry.ID == 10002UL)
+                            Synclist.Add(new SyncList(entry));
+                        else xAchievements.Add(new Achievement(entry));
                         break;
                     // Images
                     case NameSpaces.Image:
-                        ImageList.Add(new ImageEntry(Ent));
+                        ImageList.Add(new ImageEntry(entry));
                         break;
                     // Settings
                     case NameSpaces.Settings:
-                        if (Ent.ID == 20001UL)
-                            SyncDataList.Add(new SyncData(Ent));
-                        else if (Ent.ID == 20002UL)
-                            Synclist.Add(new SyncList(Ent));
-                        else xSettings.Add(new SettingEntry(Ent));
+                        if (entry.ID == 20001UL)
+                            SyncDataList.Add(new SyncData(entry));
+                        else if (entry.ID == 20002UL)
+                            Synclist.Add(new SyncList(entry));
+                        else xSettings.Add(new SettingEntry(entry));
                         break;
                     // GPD Storage
                     case NameSpaces.Title:
-                        if (Ent.ID == 30001UL)
-                            SyncDataList.Add(new SyncData(Ent));
-                        else if (Ent.ID == 30002UL)
-                            Synclist.Add(new SyncList(Ent));
-                        else GPDStorage.Add(new Title(Ent));
+                        if (entry.ID == 30001UL)
+                            SyncDataList.Add(new SyncData(entry));
+                        else if (entry.ID == 30002UL)
+                            Synclist.Add(new SyncList(entry));
+                        else GPDStorage.Add(new Title(entry));
                         break;
                     // Strings
                     case NameSpaces.String:
-                        xStrings.Add(new Strings(Ent));
+                        xStrings.Add(new Strings(entry));
                         break;
                     // Avatar Awards
                     case NameSpaces.AvatarAward:
-                        xavatarAwards.Add(new AvatarAward(Ent));
+                        xavatarAwards.Add(new AvatarAward(entry));
                         break;
                 }
             }
@@ -307,7 +307,7 @@ namespace NorveTor.GPDPackage
             }
         }
 
-        int EntryFreeSort(Entry temp1, Entry temp2)
+        int EntryIdCompare(Entry temp1, Entry temp2)
         {
             ulong temp = temp1.ID;
             return temp.CompareTo(temp2.ID);
@@ -331,12 +331,12 @@ namespace NorveTor.GPDPackage
         /// Sorts any entry array by ID, not only achievements. It returns a new array, so the
         /// caller's list keeps its order.
         /// </summary>
-        Entry[] Sort_AchievementLists(Entry[] a)
+        Entry[] SortById(Entry[] entries)
         {
-            List<Entry> temp = new List<Entry>();
-            temp.AddRange(a);
-            temp.Sort(new Comparison<Entry>(EntryFreeSort));
-            return temp.ToArray();
+            List<Entry> sorted = new List<Entry>();
+            sorted.AddRange(entries);
+            sorted.Sort(new Comparison<Entry>(EntryIdCompare));
+            return sorted.ToArray();
         }
 
         int AchievementIdSort(Achievement temp1, Achievement temp2)
@@ -345,7 +345,7 @@ namespace NorveTor.GPDPackage
             return temp.CompareTo(temp2.ID);
         }
 
-        int EntryTypeSort(Entry temp1, Entry temp2)
+        int NameSpaceCompare(Entry temp1, Entry temp2)
         {
             // Convert.ToByte throws for a namespace above 255.
             byte temp = Convert.ToByte(temp1.XNameSpace);
@@ -357,10 +357,10 @@ namespace NorveTor.GPDPackage
         {
             // Chooses the setting type from the runtime type name. A type not listed maps to Null
             // with length 0, which AddSetting rejects. A null value throws at GetType.
-            string text = value.GetType().Name;
-            if (text != null)
+            string typeName = value.GetType().Name;
+            if (typeName != null)
             {
-                switch (text)
+                switch (typeName)
                 {
                     case "Int32":
                         type = DataTypes.Int32;
@@ -409,33 +409,33 @@ namespace NorveTor.GPDPackage
             return false;
         }
 
-        private bool UpdateTotalUnlockedGS(uint a)
+        private bool UpdateTotalUnlockedGS(uint total)
         {
             // An existing setting is changed in place and marked for partial sync. A missing one
             // is added without sync.
             SettingEntry setting = GetSetting(IDs.SyncGSData, DataTypes.Int32);
             if (setting == null)
             {
-                return AddSetting(IDs.SyncGSData, (int)a, false, SyncType.None);
+                return AddSetting(IDs.SyncGSData, (int)total, false, SyncType.None);
             }
             else
             {
-                setting.vars.Data = (int)a;
+                setting.vars.Data = (int)total;
                 bool c = setting.ChangeSetting(SyncType.Locale);
             }
             return true;
         }
 
-        private bool UpdateTotalGS(uint a)
+        private bool UpdateTotalGS(uint total)
         {
             SettingEntry setting = GetSetting(IDs.GSD, DataTypes.Int32);
             if (setting == null)
             {
-                return AddSetting(IDs.GSD, (int)a, false, SyncType.None);
+                return AddSetting(IDs.GSD, (int)total, false, SyncType.None);
             }
             else
             {
-                setting.vars.Data = (int)a;
+                setting.vars.Data = (int)total;
                 bool c = setting.ChangeSetting(SyncType.Locale);
             }
             return true;
@@ -452,8 +452,8 @@ namespace NorveTor.GPDPackage
         {
             try
             {
-                int num = ContainsSetting(ID);
-                if (num != -1 && !AutomaticOverwrite)
+                int existingIndex = ContainsSetting(ID);
+                if (existingIndex != -1 && !AutomaticOverwrite)
                 {
                     return false;
                 }
@@ -465,22 +465,22 @@ namespace NorveTor.GPDPackage
                 }
                 // When overwriting, the old setting's space is freed first, so the new value may
                 // be allocated into it.
-                if (num != -1)
+                if (existingIndex != -1)
                 {
-                    xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[num]));
+                    xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[existingIndex]));
                     bool freed = FreeSort();
-                    xSettings.RemoveAt(num);
+                    xSettings.RemoveAt(existingIndex);
                 }
                 // The record is the 10-byte header, 8 bytes (a value, or a length and 4 zero bytes),
                 // then any text or payload.
                 int recordLength = 18 + (dataTypes == DataTypes.String ? dataLength : dataTypes == DataTypes.Binary ? dataLength - 4 : 0);
-                int num2 = AllocateData(recordLength);
-                if (num2 == -1)
+                int dataOffset = AllocateData(recordLength);
+                if (dataOffset == -1)
                 {
                     return false;
                 }
                 // Seek and write the data to size
-                IO.Seek(num2 + HeaderSize, SeekOrigin.Begin);
+                IO.Seek(dataOffset + HeaderSize, SeekOrigin.Begin);
                 IO.WriteUInt32((uint)ID);
                 IO.Write(new byte[4]);
                 IO.WriteByte(Convert.ToByte(dataTypes));
@@ -534,7 +534,7 @@ namespace NorveTor.GPDPackage
                 // The data is flushed before the record is registered and the tables are
                 // rewritten.
                 IO.Flush();
-                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)num2, (uint)recordLength, this)));
+                xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)dataOffset, (uint)recordLength, this)));
                 if (xSync != SyncType.None)
                 {
                     bool a = UpdateSync((ushort)NameSpaces.Settings, (int)ID, xSync);
@@ -561,24 +561,24 @@ namespace NorveTor.GPDPackage
         /// <param name="AutomaticOverWrite">Tells if it should overwrite the image if one already exists</param>
         public bool AddImage(System.Drawing.Image ximage, uint ID, bool AutomaticOverWrite)
         {
-            int num = -1;
+            int existingIndex = -1;
             try
             {
-                int num2 = 0;
-                while (num2 <= ImageList.Count - 1)
+                int index = 0;
+                while (index <= ImageList.Count - 1)
                 {
-                    if (ID == ImageList[num2].ID)
+                    if (ID == ImageList[index].ID)
                     {
                         if (!AutomaticOverWrite)
                         {
                             return false;
                         }
-                        num = num2;
+                        existingIndex = index;
                         break;
                     }
                     else
                     {
-                        num2 += 1;
+                        index += 1;
                     }
                 }
                 // Makes a stream from the image
@@ -592,30 +592,30 @@ namespace NorveTor.GPDPackage
                 {
                     return false;
                 }
-                int num3 = AllocateData(buffer.Length);
-                if (num3 == -1)
+                int dataOffset = AllocateData(buffer.Length);
+                if (dataOffset == -1)
                 {
                     return false;
                 }
                 // The old image's space is freed only after the new allocation has succeeded. The
                 // new image therefore never reuses it, and a failed allocation leaves the old
                 // image in place.
-                if (num != -1)
+                if (existingIndex != -1)
                 {
-                    xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[num]));
+                    xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[existingIndex]));
                     bool freed = FreeSort();
-                    ImageList.RemoveAt(num);
+                    ImageList.RemoveAt(existingIndex);
                 }
                 // Writes data
-                IO.Seek(num3 + HeaderSize, SeekOrigin.Begin);
+                IO.Seek(dataOffset + HeaderSize, SeekOrigin.Begin);
                 IO.Write(buffer);
                 IO.Flush();
-                ImageEntry Image_Entry = new ImageEntry(new Entry((ushort)NameSpaces.Image, ID, (uint)num3, (uint)buffer.Length, this));
-                if (Image_Entry == null)
+                ImageEntry imageEntry = new ImageEntry(new Entry((ushort)NameSpaces.Image, ID, (uint)dataOffset, (uint)buffer.Length, this));
+                if (imageEntry == null)
                 {
                     return false;
                 }
-                ImageList.Add(Image_Entry);
+                ImageList.Add(imageEntry);
                 // The table is written here, as UpdateGS rewrites it only when it adds a setting or
                 // resizes a sync list.
                 return UpdateXDBF(IsErase) && UpdateGS();
@@ -648,14 +648,14 @@ namespace NorveTor.GPDPackage
         /// <param name="ID">ID of Setting to Remove</param>
         public bool SetSetting(IDs ID)
         {
-            int num = ContainsSetting(ID);
-            if (num == -1)
+            int index = ContainsSetting(ID);
+            if (index == -1)
             {
                 return false;
             }
-            xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[num]));
+            xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[index]));
             bool freed = FreeSort();
-            xSettings.RemoveAt(num);
+            xSettings.RemoveAt(index);
             return UpdateXDBF(IsErase);
         }
 
@@ -784,14 +784,14 @@ namespace NorveTor.GPDPackage
         public bool DeleteAchievementImage(ulong ID)
         {
             Achievement ach = GetAchievement(ID);
-            int num = ach == null ? -1 : GetImageIndex(ach.ImageID);
-            if (num == -1)
+            int index = ach == null ? -1 : GetImageIndex(ach.ImageID);
+            if (index == -1)
             {
                 return false;
             }
-            xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[num]));
+            xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[index]));
             bool freed = FreeSort();
-            ImageList.RemoveAt(num);
+            ImageList.RemoveAt(index);
             return UpdateXDBF(IsErase);
         }
 
@@ -862,23 +862,23 @@ namespace NorveTor.GPDPackage
             // [100, 50] and [150, 30] become [100, 80]. The list shrinks while it is walked, so
             // the index steps back after each merge.
             xFreeSpaceEntries.Sort(new Comparison<FreeSpaceEntry>(FreeSpaceCompare));
-            int num = 0;
-            while (num <= xFreeSpaceEntries.Count - 1)
+            int i = 0;
+            while (i <= xFreeSpaceEntries.Count - 1)
             {
-                if (num > FreeSpaceEntries.Length - 1)
+                if (i > FreeSpaceEntries.Length - 1)
                 {
                     break;
                 }
-                if (num != 0)
+                if (i != 0)
                 {
-                    if ((xFreeSpaceEntries[num - 1]).Offset + xFreeSpaceEntries[num - 1].Length >= xFreeSpaceEntries[num].Offset)
+                    if ((xFreeSpaceEntries[i - 1]).Offset + xFreeSpaceEntries[i - 1].Length >= xFreeSpaceEntries[i].Offset)
                     {
-                        xFreeSpaceEntries[num - 1].availableLength = xFreeSpaceEntries[num].Offset + xFreeSpaceEntries[num].Length - xFreeSpaceEntries[num - 1].Offset;
-                        xFreeSpaceEntries.RemoveAt(num);
-                        num -= 1;
+                        xFreeSpaceEntries[i - 1].availableLength = xFreeSpaceEntries[i].Offset + xFreeSpaceEntries[i].Length - xFreeSpaceEntries[i - 1].Offset;
+                        xFreeSpaceEntries.RemoveAt(i);
+                        i -= 1;
                     }
                 }
-                num += 1;
+                i += 1;
             }
             return true;
         }
@@ -896,14 +896,14 @@ namespace NorveTor.GPDPackage
             {
                 return false;
             }
-            int num = -1;
-            int num2 = -1;
+            int listIndex = -1;
+            int dataIndex = -1;
             // Find
             for (int i = 0; i <= Synclist.Count - 1; i += 1)
             {
                 if (Synclist[i].nameSpace == NS)
                 {
-                    num = i;
+                    listIndex = i;
                     break;
                 }
             }
@@ -911,38 +911,38 @@ namespace NorveTor.GPDPackage
             {
                 if (SyncDataList[i].nameSpace == NS)
                 {
-                    num2 = i;
+                    dataIndex = i;
                     break;
                 }
             }
-            if (num == -1 || num2 == -1)
+            if (listIndex == -1 || dataIndex == -1)
             {
                 // Each namespace has its own pair of IDs for its sync data and sync list.
                 ulong syncIDs = NS == (ushort)NameSpaces.Settings ? 20000UL : NS == (ushort)NameSpaces.Title ? 30000UL : 10000UL;
                 SyncList syncList = null;
                 SyncData syncData = null;
-                if (num == -1)
+                if (listIndex == -1)
                 {
-                    int num3;
+                    int listLength;
                     if (NS != (ushort)NameSpaces.Achievement)
                     {
-                        num3 = 24;
+                        listLength = 24;
                     }
                     else
                     {
                         // A new achievement sync list takes 12 bytes per achievement, so 40
                         // achievements need 480 bytes. Any other namespace gets 24 bytes.
-                        num3 = 12 * xAchievements.Count;
+                        listLength = 12 * xAchievements.Count;
                     }
-                    int num4 = this.AllocateData(num3);
-                    if (num4 == -1)
+                    int listOffset = this.AllocateData(listLength);
+                    if (listOffset == -1)
                     {
                         return false;
                     }
                     // The list's place is written now, so the sync data is not given it too.
-                    IO.Seek(num4 + HeaderSize, SeekOrigin.Begin);
-                    IO.Write(new byte[num3]);
-                    syncList = new SyncList(new List<SyncList.Vars>(), new Entry(NS, syncIDs + 2UL, (uint)num4, (uint)num3, this));
+                    IO.Seek(listOffset + HeaderSize, SeekOrigin.Begin);
+                    IO.Write(new byte[listLength]);
+                    syncList = new SyncList(new List<SyncList.Vars>(), new Entry(NS, syncIDs + 2UL, (uint)listOffset, (uint)listLength, this));
                     if (NS == (ushort)NameSpaces.Achievement)
                     {
                         // A new achievement sync list gets one record per achievement, numbered
@@ -964,17 +964,17 @@ namespace NorveTor.GPDPackage
                     Synclist.Add(syncList);
                     // Sorting by namespace can move the new element, so its index is looked up
                     // again after the sort.
-                    Synclist.Sort(new Comparison<SyncList>(EntryTypeSort));
-                    num = Synclist.IndexOf(syncList);
+                    Synclist.Sort(new Comparison<SyncList>(NameSpaceCompare));
+                    listIndex = Synclist.IndexOf(syncList);
                 }
-                if (num2 == -1)
+                if (dataIndex == -1)
                 {
-                    int num5 = AllocateData(24);
-                    if (num5 == -1)
+                    int dataOffset = AllocateData(24);
+                    if (dataOffset == -1)
                     {
                         return false;
                     }
-                    syncData = new SyncData(0UL, 0UL, 0L, new Entry(NS, syncIDs + 1UL, (uint)num5, 24U, this));
+                    syncData = new SyncData(0UL, 0UL, 0L, new Entry(NS, syncIDs + 1UL, (uint)dataOffset, 24U, this));
                     if (NS == (ushort)NameSpaces.Achievement)
                     {
                         syncData.NextSyncID = 1UL;
@@ -984,17 +984,17 @@ namespace NorveTor.GPDPackage
                 if (syncData != null)
                 {
                     SyncDataList.Add(syncData);
-                    SyncDataList.Sort(new Comparison<SyncData>(EntryTypeSort));
-                    num2 = SyncDataList.IndexOf(syncData);
+                    SyncDataList.Sort(new Comparison<SyncData>(NameSpaceCompare));
+                    dataIndex = SyncDataList.IndexOf(syncData);
                 }
             }
-            ulong num7 = SyncDataList[num2].LastSyncID;
-            SyncList.Vars value2;
-            for (int i = 0; i <= Synclist[num].XSyncList.Count - 1; i += 1)
+            ulong lastSyncID = SyncDataList[dataIndex].LastSyncID;
+            SyncList.Vars record;
+            for (int i = 0; i <= Synclist[listIndex].XSyncList.Count - 1; i += 1)
             {
-                if (Synclist[num].XSyncList[i]._EntryID == ID)
+                if (Synclist[listIndex].XSyncList[i]._EntryID == ID)
                 {
-                    Synclist[num].XSyncList.RemoveAt(i);
+                    Synclist[listIndex].XSyncList.RemoveAt(i);
                 }
             }
             // A full sync gives the entry the next sync ID after LastSyncID; a partial sync
@@ -1002,21 +1002,21 @@ namespace NorveTor.GPDPackage
             // Changed() returns true.
             if (xType == SyncType.Server)
             {
-                num7 += 1UL;
-                value2._EntryID = (int)ID;
-                value2._SyncID = (int)num7;
-                Synclist[num].XSyncList.Add(value2);
+                lastSyncID += 1UL;
+                record._EntryID = (int)ID;
+                record._SyncID = (int)lastSyncID;
+                Synclist[listIndex].XSyncList.Add(record);
             }
             else
             {
-                value2._EntryID = (int)ID;
-                value2._SyncID = 0;
-                Synclist[num].XSyncList.Add(value2);
+                record._EntryID = (int)ID;
+                record._SyncID = 0;
+                Synclist[listIndex].XSyncList.Add(record);
             }
-            if (Synclist[num].Update())
+            if (Synclist[listIndex].Update())
             {
-                SyncDataList[num2].LastSyncID = num7;
-                return SyncDataList[num2].Update();
+                SyncDataList[dataIndex].LastSyncID = lastSyncID;
+                return SyncDataList[dataIndex].Update();
             }
             return false;
         }
@@ -1044,12 +1044,12 @@ namespace NorveTor.GPDPackage
                 // free blocks.
                 Headers._Info.FreespaceTableEntryCount = (uint)(xFreeSpaceEntries.Count + 1);
                 IO.WriteUInt32(Headers._Info.FreespaceTableEntryCount);
-                foreach (Entry Na in entries)
+                foreach (Entry entry in entries)
                 {
-                    IO.WriteUInt16(Na.nameSpace);
-                    IO.WriteUInt64(Na.entryId);
-                    IO.WriteUInt32(Na.offset);
-                    IO.WriteUInt32(Na.length);
+                    IO.WriteUInt16(entry.nameSpace);
+                    IO.WriteUInt64(entry.entryId);
+                    IO.WriteUInt32(entry.offset);
+                    IO.WriteUInt32(entry.length);
                 }
                 // Unused entry slots are zero-filled up to EntryTableLength. More entries than
                 // slots gives a negative array size, which throws and makes this method return
@@ -1057,21 +1057,21 @@ namespace NorveTor.GPDPackage
                 IO.Write(new byte[18 * ((int)Headers.EntryTableLength - entries.Count)]);
 
                 // Updates the Freespace Table
-                foreach (FreeSpaceEntry FreeSpaceEn in xFreeSpaceEntries)
+                foreach (FreeSpaceEntry freeSpace in xFreeSpaceEntries)
                 {
-                    if ((FreeSpaceEn.Length != 0))
+                    if ((freeSpace.Length != 0))
                     {
-                        IO.WriteUInt32(FreeSpaceEn.startOffset);
-                        IO.WriteUInt32(FreeSpaceEn.availableLength);
+                        IO.WriteUInt32(freeSpace.startOffset);
+                        IO.WriteUInt32(freeSpace.availableLength);
                     }
                 }
                 // The trailer holds the data-area length and its negation. A 20000-byte file with
                 // HeaderSize 13336 stores 6664 and -6664.
-                uint num = (uint)(IO.Length - HeaderSize);
-                _FreespaceInfo.TotalLength = num;
-                _FreespaceInfo.NegativeTotalLength = (int)(0 - (long)num);
-                IO.WriteUInt32(num);
-                IO.WriteInt32((int)(0 - (long)num));
+                uint dataLength = (uint)(IO.Length - HeaderSize);
+                _FreespaceInfo.TotalLength = dataLength;
+                _FreespaceInfo.NegativeTotalLength = (int)(0 - (long)dataLength);
+                IO.WriteUInt32(dataLength);
+                IO.WriteInt32((int)(0 - (long)dataLength));
                 // The remaining free-space slots are zero-filled, so every slot of the table is
                 // overwritten.
                 IO.Write(new byte[8 * ((int)Headers.FreeSpaceTableLength - (xFreeSpaceEntries.Count + 1))]);
@@ -1093,7 +1093,7 @@ namespace NorveTor.GPDPackage
         /// <param name="Count">The amount of Entries to Add</param>
         public bool IncreaseMaxXDBFCount(ushort Count)
         {
-            IOListStream temp = new IOListStream(IOListStream.EndianType.Big);
+            IOListStream rebuilt = new IOListStream(IOListStream.EndianType.Big);
             try
             {
                 // The data area is copied to where it will sit once the entry table has grown by
@@ -1101,52 +1101,52 @@ namespace NorveTor.GPDPackage
                 // before EntryTableLength is raised below, because HeaderSize reads that length.
                 // Entry offsets are relative to the data area, so they need no change. Growing by
                 // 10 slots moves the data 180 bytes.
-                temp.WriteBytes(new byte[HeaderSize + 18 * Count]);
+                rebuilt.WriteBytes(new byte[HeaderSize + 18 * Count]);
                 IO.Seek(HeaderSize, SeekOrigin.Begin);
-                int num = (int)((IO.Length - HeaderSize));
-                temp.WriteBytes(IO.ReadBytes(num), IOListStream.EndianType.Little);
-                temp.Seek(0L, SeekOrigin.Begin);
-                temp.WriteUInt32(1481263876U);
-                temp.WriteUInt32(Headers.Version);
+                int dataLength = (int)((IO.Length - HeaderSize));
+                rebuilt.WriteBytes(IO.ReadBytes(dataLength), IOListStream.EndianType.Little);
+                rebuilt.Seek(0L, SeekOrigin.Begin);
+                rebuilt.WriteUInt32(1481263876U);
+                rebuilt.WriteUInt32(Headers.Version);
                 Headers._Info.EntryTableLength = EntryTableLength + Count;
-                temp.WriteUInt32(EntryTableLength);
-                temp.WriteUInt32(EntryCount);
-                temp.WriteUInt32(FreespaceTableLength);
-                temp.WriteUInt32(FreeSpaceEntryCount);
+                rebuilt.WriteUInt32(EntryTableLength);
+                rebuilt.WriteUInt32(EntryCount);
+                rebuilt.WriteUInt32(FreespaceTableLength);
+                rebuilt.WriteUInt32(FreeSpaceEntryCount);
                 List<Entry> list = GetEntries();
-                foreach (Entry Na in list)
+                foreach (Entry entry in list)
                 {
-                    temp.WriteUInt16(Na.XNameSpace);
-                    temp.WriteUInt64(Na.ID);
-                    temp.WriteUInt32(Na.offset);
-                    temp.WriteUInt32(Na.Length);
+                    rebuilt.WriteUInt16(entry.XNameSpace);
+                    rebuilt.WriteUInt64(entry.ID);
+                    rebuilt.WriteUInt32(entry.offset);
+                    rebuilt.WriteUInt32(entry.Length);
                 }
-                temp.WriteBytes(new byte[18 * ((int)EntryTableLength - list.Count)]);
-                foreach (FreeSpaceEntry FreeSpaceEn in xFreeSpaceEntries)
+                rebuilt.WriteBytes(new byte[18 * ((int)EntryTableLength - list.Count)]);
+                foreach (FreeSpaceEntry freeSpace in xFreeSpaceEntries)
                 {
-                    if (FreeSpaceEn.Length != 0)
+                    if (freeSpace.Length != 0)
                     {
-                        temp.WriteUInt32(FreeSpaceEn.startOffset);
-                        temp.WriteUInt32(FreeSpaceEn.Length);
+                        rebuilt.WriteUInt32(freeSpace.startOffset);
+                        rebuilt.WriteUInt32(freeSpace.Length);
                     }
                 }
-                num = (int)((temp.Length - HeaderSize));
-                temp.WriteUInt32((uint)num);
-                temp.WriteInt32(0 - num);
-                temp.WriteBytes(new byte[8 * ((int)FreespaceTableLength - (xFreeSpaceEntries.Count + 1))]);
-                temp.Flush();
+                dataLength = (int)((rebuilt.Length - HeaderSize));
+                rebuilt.WriteUInt32((uint)dataLength);
+                rebuilt.WriteInt32(0 - dataLength);
+                rebuilt.WriteBytes(new byte[8 * ((int)FreespaceTableLength - (xFreeSpaceEntries.Count + 1))]);
+                rebuilt.Flush();
                 IO.Seek(0L, SeekOrigin.Begin);
                 // The rebuilt image replaces the stream content from offset 0 and is 18 * Count
                 // bytes longer than before.
-                IO.WriteBytes(temp.ToArray());
-                temp.Close();
-                temp.Dispose();
+                IO.WriteBytes(rebuilt.ToArray());
+                rebuilt.Close();
+                rebuilt.Dispose();
                 return true;
             }
             catch
             {
-                temp.Close();
-                temp.Dispose();
+                rebuilt.Close();
+                rebuilt.Dispose();
                 return false;
             }
         }
@@ -1156,16 +1156,16 @@ namespace NorveTor.GPDPackage
         /// </summary>
         public uint TotalUnlockedGS()
         {
-            uint num = 0;
-            foreach (Achievement Ach in Achievements)
+            uint total = 0;
+            foreach (Achievement achievement in Achievements)
             {
                 // Synced achievements count as unlocked here, as in TotalUnlockedAchievements.
-                if ((Ach.UnlockedOffline || Ach.UnlockedOnline))
+                if ((achievement.UnlockedOffline || achievement.UnlockedOnline))
                 {
-                    num += (uint)Ach.GamerScore;
+                    total += (uint)achievement.GamerScore;
                 }
             }
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -1173,12 +1173,12 @@ namespace NorveTor.GPDPackage
         /// </summary>
         public uint TotalGS()
         {
-            uint num = 0;
-            foreach (Achievement Ach in Achievements)
+            uint total = 0;
+            foreach (Achievement achievement in Achievements)
             {
-                num += (uint)Ach.GamerScore;
+                total += (uint)achievement.GamerScore;
             }
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -1186,15 +1186,15 @@ namespace NorveTor.GPDPackage
         /// </summary>
         public uint TotalUnlockedAchievements()
         {
-            uint num = 0;
-            foreach (Achievement Ach in Achievements)
+            uint count = 0;
+            foreach (Achievement achievement in Achievements)
             {
-                if ((Ach.UnlockedOffline || Ach.UnlockedOnline))
+                if ((achievement.UnlockedOffline || achievement.UnlockedOnline))
                 {
-                    num += 1;
+                    count += 1;
                 }
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -1229,14 +1229,14 @@ namespace NorveTor.GPDPackage
                     bool b = SyncDataList[i].Update();
                 }
             }
-            foreach (Achievement Ach in xAchievements)
+            foreach (Achievement achievement in xAchievements)
             {
                 // Only achievements that are unlocked or synced are rewritten.
-                if (Ach.UnlockedOffline || Ach.UnlockedOnline)
+                if (achievement.UnlockedOffline || achievement.UnlockedOnline)
                 {
-                    Ach.UnlockedOnline = false;
-                    Ach.UnlockedOffline = false;
-                    bool b = (Ach.Update());
+                    achievement.UnlockedOnline = false;
+                    achievement.UnlockedOffline = false;
+                    bool b = (achievement.Update());
                 }
             }
             for (int i = 0; i <= Settings.Length - 1; i += 1)
