@@ -39,37 +39,37 @@ namespace NorveTor.GPDPackage
             XInfo.UnlockTime = gpd.IO.Date;
             XInfo.SubCategory = (int)gpd.IO.Int;
             XInfo.Unknown = gpd.IO.Int;
-            int ptr = 0x7DC;
-            long off = gpd.IO.Position;
-            // Each nonzero 16-bit unit before the terminator adds 4 to ptr; three units give 0x7DC
+            int textLength = 0x7DC;
+            long textStart = gpd.IO.Position;
+            // Each nonzero 16-bit unit before the terminator adds 4 to textLength; three units give 0x7DC
             // + 12.
             while(gpd.IO.ReadShort() != 0)
             {
-                ptr += 4;
+                textLength += 4;
             }
             // Rewind so the string read starts at the first character rather than past the
             // terminator.
-            gpd.IO.Seek(off);
-            XInfo.Name = gpd.IO.String(StringType.Unicode, ptr).Replace(StringTable.ReadString(18990), "");
-            ptr = 0x7E0;
+            gpd.IO.Seek(textStart);
+            XInfo.Name = gpd.IO.String(StringType.Unicode, textLength).Replace(StringTable.ReadString(18990), "");
+            textLength = 0x7E0;
             // Skip 4 bytes from the end of the previous text before counting the next one.
             gpd.IO.Seek(gpd.IO.Position + 4);
-            off = gpd.IO.Position;
+            textStart = gpd.IO.Position;
             while (gpd.IO.ReadShort() != 0)
             {
-                ptr += 4;
+                textLength += 4;
             }
-            gpd.IO.Seek(off);
-            XInfo.UnlockedDescription = gpd.IO.String(StringType.Unicode, ptr).Replace(StringTable.ReadString(18990), "");
-            ptr = 0x7E4;
+            gpd.IO.Seek(textStart);
+            XInfo.UnlockedDescription = gpd.IO.String(StringType.Unicode, textLength).Replace(StringTable.ReadString(18990), "");
+            textLength = 0x7E4;
             gpd.IO.Seek(gpd.IO.Position + 4);
-            off = gpd.IO.Position;
+            textStart = gpd.IO.Position;
             while (gpd.IO.ReadShort() != 0)
             {
-                ptr += 4;
+                textLength += 4;
             }
-            gpd.IO.Seek(off);
-            XInfo.LockedDescription = gpd.IO.String(StringType.Unicode, ptr).Replace(StringTable.ReadString(18990), "");
+            gpd.IO.Seek(textStart);
+            XInfo.LockedDescription = gpd.IO.String(StringType.Unicode, textLength).Replace(StringTable.ReadString(18990), "");
         }
 
         public Variables Info

@@ -63,10 +63,10 @@ namespace NorveTor.GPDPackage {
         /// </summary>
         public uint Offset {
             get {
-                ulong TableOffset = offset;
-                int DataOffset = gpd.HeaderSize;
-                return ((uint)(((long)(TableOffset) 
-                                + DataOffset)));
+                ulong storedOffset = offset;
+                int dataStart = gpd.HeaderSize;
+                return ((uint)(((long)(storedOffset) 
+                                + dataStart)));
             }
         }
         

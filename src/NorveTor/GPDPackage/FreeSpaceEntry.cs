@@ -35,11 +35,11 @@ namespace NorveTor.GPDPackage
 			}
 		}
 
-		public FreeSpaceEntry(uint xOffset, uint xlength, GPD xIO)
+		public FreeSpaceEntry(uint xOffset, uint xlength, GPD xgpd)
 		{
 			startOffset = xOffset;
 			availableLength = xlength;
-			gpdFile = xIO;
+			gpdFile = xgpd;
 		}
 
 		public FreeSpaceEntry(Entry entry)

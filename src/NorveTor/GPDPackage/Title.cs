@@ -50,12 +50,12 @@ namespace NorveTor.GPDPackage
 			_Info.LastPlayed = DateTime.FromFileTime(gpd.IO.ReadInt64());
 			// Counts 16-bit units up to the terminating zero to size the name, then rewinds so the
 			// name read starts at its first unit.
-			int a = ResourceReader.ReadInt32(33716);
-			Int64 s = gpd.IO.Position;
+			int nameLength = ResourceReader.ReadInt32(33716);
+			Int64 nameStart = gpd.IO.Position;
 			while (gpd.IO.ReadInt16() != 0)
-				a += ResourceReader.ReadInt32(33720);
-			gpd.IO.Position = s;
-			_Info.TitleName = gpd.IO.ReadString((StringType)(byte)ResourceReader.ReadInt32(33724), a).Replace(StringTable.ReadString(18990), "");
+				nameLength += ResourceReader.ReadInt32(33720);
+			gpd.IO.Position = nameStart;
+			_Info.TitleName = gpd.IO.ReadString((StringType)(byte)ResourceReader.ReadInt32(33724), nameLength).Replace(StringTable.ReadString(18990), "");
 		}
 		public bool	Update()
 		{
