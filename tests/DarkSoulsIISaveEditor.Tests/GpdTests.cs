@@ -157,13 +157,13 @@ namespace DarkSoulsIISaveEditor.Tests
         }
 
         [Fact]
-        public void SetSettingRemovesTheSettingAndFreesItsSpace()
+        public void RemoveSettingRemovesTheSettingAndFreesItsSpace()
         {
             string path = Sample();
             var gpd = new GPD(path, 1);
             uint length = gpd.GetSetting(IDs.TitleSpecific1).Length;
-            Assert.False(gpd.SetSetting(IDs.TitleSpecific2));
-            Assert.True(gpd.SetSetting(IDs.TitleSpecific1));
+            Assert.False(gpd.RemoveSetting(IDs.TitleSpecific2));
+            Assert.True(gpd.RemoveSetting(IDs.TitleSpecific1));
             gpd.Close();
 
             gpd = new GPD(path, 1);

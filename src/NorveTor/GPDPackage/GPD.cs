@@ -646,7 +646,7 @@ namespace NorveTor.GPDPackage
         /// Removes a Setting from the XDBF and frees its space
         /// </summary>
         /// <param name="ID">ID of Setting to Remove</param>
-        public bool SetSetting(IDs ID)
+        public bool RemoveSetting(IDs ID)
         {
             int index = ContainsSetting(ID);
             if (index == -1)
@@ -1245,7 +1245,7 @@ namespace NorveTor.GPDPackage
                 {
                     break;
                 }
-                bool b = (SetSetting((IDs)Settings[i].ID));
+                bool b = (RemoveSetting((IDs)Settings[i].ID));
                 i -= 1;
             }
             for (int i = 0; i <= Synclist.Count - 1; i += 1)
