@@ -421,7 +421,7 @@ namespace NorveTor.GPDPackage
             else
             {
                 setting.vars.Data = (int)total;
-                bool c = setting.ChangeSetting(SyncType.Locale);
+                setting.ChangeSetting(SyncType.Locale);
             }
             return true;
         }
@@ -436,7 +436,7 @@ namespace NorveTor.GPDPackage
             else
             {
                 setting.vars.Data = (int)total;
-                bool c = setting.ChangeSetting(SyncType.Locale);
+                setting.ChangeSetting(SyncType.Locale);
             }
             return true;
         }
@@ -468,7 +468,7 @@ namespace NorveTor.GPDPackage
                 if (existingIndex != -1)
                 {
                     xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[existingIndex]));
-                    bool freed = FreeSort();
+                    FreeSort();
                     xSettings.RemoveAt(existingIndex);
                 }
                 // The record is the 10-byte header, 8 bytes (a value, or a length and 4 zero bytes),
@@ -537,11 +537,10 @@ namespace NorveTor.GPDPackage
                 xSettings.Add(new SettingEntry(new Entry((ushort)NameSpaces.Settings, (ulong)ID, (uint)dataOffset, (uint)recordLength, this)));
                 if (xSync != SyncType.None)
                 {
-                    bool a = UpdateSync((ushort)NameSpaces.Settings, (int)ID, xSync);
+                    UpdateSync((ushort)NameSpaces.Settings, (int)ID, xSync);
                 }
                 // The tables are rewritten in the current IsErase order.
-                bool flag = UpdateXDBF(IsErase);
-                if (flag)
+                if (UpdateXDBF(IsErase))
                 {
                     return true;
                 }
@@ -603,7 +602,7 @@ namespace NorveTor.GPDPackage
                 if (existingIndex != -1)
                 {
                     xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[existingIndex]));
-                    bool freed = FreeSort();
+                    FreeSort();
                     ImageList.RemoveAt(existingIndex);
                 }
                 // Writes data
@@ -654,7 +653,7 @@ namespace NorveTor.GPDPackage
                 return false;
             }
             xFreeSpaceEntries.Add(new FreeSpaceEntry(xSettings[index]));
-            bool freed = FreeSort();
+            FreeSort();
             xSettings.RemoveAt(index);
             return UpdateXDBF(IsErase);
         }
@@ -790,7 +789,7 @@ namespace NorveTor.GPDPackage
                 return false;
             }
             xFreeSpaceEntries.Add(new FreeSpaceEntry(ImageList[index]));
-            bool freed = FreeSort();
+            FreeSort();
             ImageList.RemoveAt(index);
             return UpdateXDBF(IsErase);
         }
@@ -827,7 +826,7 @@ namespace NorveTor.GPDPackage
                 if ((long)((long)xFreeSpaceEntries[i].Length) >= (long)((long)Size))
                 {
                     result = (int)xFreeSpaceEntries[i].startOffset;
-                    bool a = (xFreeSpaceEntries[i].Allocate(Size));
+                    xFreeSpaceEntries[i].Allocate(Size);
                     if ((long)((long)xFreeSpaceEntries[i].Length) == 0L)
                     {
                         xFreeSpaceEntries.RemoveAt(i);
@@ -1226,7 +1225,7 @@ namespace NorveTor.GPDPackage
                     SyncDataList[i].NextSyncID = 0UL;
                     SyncDataList[i].LastSyncID = 0UL;
                     SyncDataList[i].LastSyncTime = new DateTime(0L);
-                    bool b = SyncDataList[i].Update();
+                    SyncDataList[i].Update();
                 }
             }
             foreach (Achievement achievement in xAchievements)
@@ -1236,7 +1235,7 @@ namespace NorveTor.GPDPackage
                 {
                     achievement.UnlockedOnline = false;
                     achievement.UnlockedOffline = false;
-                    bool b = (achievement.Update());
+                    achievement.Update();
                 }
             }
             for (int i = 0; i <= Settings.Length - 1; i += 1)
@@ -1245,7 +1244,7 @@ namespace NorveTor.GPDPackage
                 {
                     break;
                 }
-                bool b = (RemoveSetting((IDs)Settings[i].ID));
+                RemoveSetting((IDs)Settings[i].ID);
                 i -= 1;
             }
             for (int i = 0; i <= Synclist.Count - 1; i += 1)
@@ -1259,7 +1258,7 @@ namespace NorveTor.GPDPackage
                 if (Synclist[i].XNameSpace == (ushort)NameSpaces.Achievement)
                 {
                     Synclist[i].XSyncList.Clear();
-                    bool b = (Synclist[i].Update());
+                    Synclist[i].Update();
                 }
                 else if (Synclist[i].nameSpace == (ushort)NameSpaces.Settings)
                 {

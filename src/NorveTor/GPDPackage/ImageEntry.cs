@@ -23,7 +23,7 @@ namespace NorveTor.GPDPackage
             // counts as invalid, and the decoded image is discarded.
             try
             {
-                Image tImage = ExtractImage();
+                ExtractImage();
                 return true;
             }
             catch (Exception)

@@ -26,7 +26,7 @@ namespace NorveTor.GPDPackage
 			set { _Info = value;
 				// Assigning writes the record straight back into the package, and Update's success
 				// flag is discarded.
-				bool pack = Update(); }
+				Update(); }
 		}
 		public Title(Entry entry)
 			: base(entry)
