@@ -117,7 +117,7 @@ namespace NorveTor.GPDPackage
 				{
 					uint count = Convert.ToUInt32(titleCount.vars.Data);
 					count = count + (uint)ResourceReader.ReadInt32(33416);
-					titleCount.vars.Data = (object)count;
+					titleCount.vars.Data = count;
 					titleCount.ChangeSetting((SyncType)(byte)ResourceReader.ReadInt32(33420));
 				}
 				UpdateSync((ushort)ResourceReader.ReadInt32(33424), xTitle.TitleID, (SyncType)(byte)ResourceReader.ReadInt32(33428));
@@ -321,7 +321,7 @@ namespace NorveTor.GPDPackage
 				}
 				else
 				{
-					setting.vars.Data = (object)gamerscore;
+					setting.vars.Data = gamerscore;
 					setting.ChangeSetting((SyncType)(byte)ResourceReader.ReadInt32(33532));
 				}
 				return ResourceReader.ReadInt32(33536) != 0;

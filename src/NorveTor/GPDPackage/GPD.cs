@@ -123,11 +123,11 @@ namespace NorveTor.GPDPackage
                 // Entry offsets count from the end of the tables, which take a 24-byte header, 18
                 // bytes per entry slot and 8 bytes per free-space slot. With 512 slots in each
                 // table the data area starts at 24 + 9216 + 4096 = 13336.
-                long dataStart = 24L + (long)headerStruct.EntryTableLength * 18L + (long)headerStruct.FreeSpaceTableLength * 8L;
+                long dataStart = 24L + headerStruct.EntryTableLength * 18L + headerStruct.FreeSpaceTableLength * 8L;
                 // Counts may not exceed their table sizes, and both tables must fit in the file.
                 if (headerStruct.EntryCount > headerStruct.EntryTableLength ||
                     headerStruct.FreespaceTableEntryCount > headerStruct.FreeSpaceTableLength ||
-                    dataStart > (long)IO.Length)
+                    dataStart > IO.Length)
                 {
                     throw new Exception("Error: GPD tables do not fit in the file.\n");
                 }
@@ -144,7 +144,7 @@ namespace NorveTor.GPDPackage
                     // Offset and Length are added as long, so two large uint values cannot wrap
                     // past the check. Each entry must end inside the data area: with dataStart
                     // 13336 and a 20000-byte file, Offset + Length may be at most 6664.
-                    if ((long)Offset + (long)Length > (long)IO.Length - dataStart)
+                    if ((long)Offset + (long)Length > IO.Length - dataStart)
                     {
                         throw new Exception("Error: GPD entry lies outside the file.\n");
                     }
@@ -633,7 +633,7 @@ namespace NorveTor.GPDPackage
         {
             for (int i = 0; i <= xSettings.Count - 1; i += 1)
             {
-                if ((ulong)xSettings[i].ID == (ulong)ID)
+                if (xSettings[i].ID == (ulong)ID)
                 {
                     return i;
                 }
@@ -666,7 +666,7 @@ namespace NorveTor.GPDPackage
         {
             foreach (SettingEntry t in xSettings)
             {
-                if ((ulong)t.ID == (ulong)xIDType)
+                if (t.ID == (ulong)xIDType)
                 {
                     return t;
                 }
@@ -711,7 +711,7 @@ namespace NorveTor.GPDPackage
         {
             foreach (ImageEntry t in ImageList)
             {
-                if (ImageID == (ulong)t.ID)
+                if (ImageID == t.ID)
                 {
                     return t.ExtractImage();
                 }
@@ -728,7 +728,7 @@ namespace NorveTor.GPDPackage
         {
             for (int i = 0; i <= ImageList.Count - 1; i += 1)
             {
-                if ((ulong)ImageList[i].ID == (ulong)ImageID)
+                if (ImageList[i].ID == ImageID)
                 {
                     return i;
                 }
@@ -802,7 +802,7 @@ namespace NorveTor.GPDPackage
         {
             foreach (Strings t in xStrings)
             {
-                if ((ulong)((Entry)t).ID == (ulong)xID)
+                if (t.ID == (ulong)xID)
                 {
                     return t.Title;
                 }
@@ -823,11 +823,11 @@ namespace NorveTor.GPDPackage
             // length reaches zero after Allocate is removed from the list.
             for (int i = 0; i <= xFreeSpaceEntries.Count - 1; i += 1)
             {
-                if ((long)((long)xFreeSpaceEntries[i].Length) >= (long)((long)Size))
+                if (xFreeSpaceEntries[i].Length >= Size)
                 {
                     result = (int)xFreeSpaceEntries[i].startOffset;
                     xFreeSpaceEntries[i].Allocate(Size);
-                    if ((long)((long)xFreeSpaceEntries[i].Length) == 0L)
+                    if (xFreeSpaceEntries[i].Length == 0L)
                     {
                         xFreeSpaceEntries.RemoveAt(i);
                     }
@@ -836,7 +836,7 @@ namespace NorveTor.GPDPackage
             }
             // Appending also needs a free entry slot, so -1 comes back only when no free block
             // fits and the entry table is full.
-            if (GetEntries().Count < (long)Headers.EntryTableLength)
+            if (GetEntries().Count < Headers.EntryTableLength)
             {
                 return result;
             }
@@ -977,7 +977,7 @@ namespace NorveTor.GPDPackage
                     if (NS == (ushort)NameSpaces.Achievement)
                     {
                         syncData.NextSyncID = 1UL;
-                        syncData.LastSyncID = (ulong)((long)(xAchievements.Count + 1));
+                        syncData.LastSyncID = (ulong)(xAchievements.Count + 1);
                     }
                 }
                 if (syncData != null)
@@ -1320,7 +1320,7 @@ namespace NorveTor.GPDPackage
                     // Each setting goes to a file named after its ID, replacing any existing file.
                     // A setting whose data is not a byte array throws, and the method returns
                     // false after writing the earlier files.
-                    File.WriteAllBytes(Outpath + "\\" + ((object)(IDs)setting.ID).ToString(), (byte[])setting.vars.Data);
+                    File.WriteAllBytes(Outpath + "\\" + ((IDs)setting.ID).ToString(), (byte[])setting.vars.Data);
                 }
                 return true;
             }

@@ -82,7 +82,7 @@ namespace NorveTor.GPDPackage
             vars.SettingID = gpd.IO.ReadInt32();
             vars.Time = gpd.IO.ReadUInt16();
             vars.Unknown = gpd.IO.ReadUInt16();
-            vars.DataType = (DataTypes)(byte)gpd.IO.ReadByte();
+            vars.DataType = (DataTypes)gpd.IO.ReadByte();
             vars.Null = gpd.IO.ReadByte(1);
             // Binary and String put a uint32 length and a uint32 kept as Unknown2 before the
             // payload; the other types have a fixed size. A type with no case leaves Data null.
