@@ -53,9 +53,7 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title existing = titles.Current;
-					uint currentId = xTitle.TitleID;
-					Title.GpdInfo info = existing.TitleInfo;
-					if (currentId == info.TitleID)
+					if (xTitle.TitleID == existing.TitleInfo.TitleID)
 					{
 						throw new Exception(StringTable.ReadString(26798));
 					}
@@ -145,8 +143,7 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title title = titles.Current;
-					Title.GpdInfo info = title.TitleInfo;
-					if (xTitleID == info.TitleID)
+					if (xTitleID == title.TitleInfo.TitleID)
 					{
 						throw new Exception(StringTable.ReadString(26892));
 					}
@@ -182,9 +179,8 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title title = titles.Current;
-					Title.GpdInfo info = title.TitleInfo;
 					// The long sum is cast back to uint, so the total wraps modulo 2^32.
-					total = (uint)((long)total + info.AchievementUnlockCount);
+					total = (uint)((long)total + title.TitleInfo.AchievementUnlockCount);
 				}
 			}
 			finally
@@ -203,8 +199,7 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title title = titles.Current;
-					Title.GpdInfo info = title.TitleInfo;
-					total = Convert.ToUInt32((long)total + info.GameScoreTotal);
+					total = Convert.ToUInt32((long)total + title.TitleInfo.GameScoreTotal);
 				}
 			}
 			finally
@@ -223,8 +218,7 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title title = titles.Current;
-					Title.GpdInfo info = title.TitleInfo;
-					total = Convert.ToUInt32((long)total + info.GameScoreUnlocked);
+					total = Convert.ToUInt32((long)total + title.TitleInfo.GameScoreUnlocked);
 				}
 			}
 			finally
@@ -278,8 +272,7 @@ namespace NorveTor.GPDPackage
 					while (titles.MoveNext())
 					{
 						Title title = titles.Current;
-						Title.GpdInfo info = title.TitleInfo;
-						if (info.TitleID == xTitle.TitleID)
+						if (title.TitleInfo.TitleID == xTitle.TitleID)
 						{
 							title._Info.AchievementUnlockCount = (int)xTitle.TotalUnlockedAchievements();
 							title._Info.GameScoreTotal = (int)xTitle.TotalGS();
@@ -343,8 +336,7 @@ namespace NorveTor.GPDPackage
 				while (titles.MoveNext())
 				{
 					Title title = titles.Current;
-					Title.GpdInfo info = title.TitleInfo;
-					if (info.TitleID == TitleID)
+					if (title.TitleInfo.TitleID == TitleID)
 					{
 						return title;
 					}

@@ -124,9 +124,8 @@ namespace NorveTor.GPDPackage {
             gpd.IO.Seek(Pos);
             XVars.Name = gpd.IO.Read(((StringType)((byte)(ResourceReader.ReadInt32(32124)))), sLength).Replace(StringTable.ReadString(18990), "");
             sLength = ResourceReader.ReadInt32(32128);
-            StreamIO seed1 = gpd.IO;
             // Steps past the previous string's terminator before measuring the next string.
-            seed1.Seek((seed1.Position + ResourceReader.ReadInt32(32132)));
+            gpd.IO.Seek((gpd.IO.Position + ResourceReader.ReadInt32(32132)));
             Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32136));
@@ -134,8 +133,7 @@ namespace NorveTor.GPDPackage {
             gpd.IO.Seek(Pos);
             XVars.UnlockedDescription = gpd.IO.Read(((StringType)((byte)(ResourceReader.ReadInt32(32140)))), sLength).Replace(StringTable.ReadString(18990), "");
             sLength = ResourceReader.ReadInt32(32144);
-            StreamIO seed = gpd.IO;
-            seed.Seek((seed.Position + ResourceReader.ReadInt32(32148)));
+            gpd.IO.Seek((gpd.IO.Position + ResourceReader.ReadInt32(32148)));
             Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32152));

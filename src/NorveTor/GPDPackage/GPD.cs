@@ -307,24 +307,19 @@ namespace NorveTor.GPDPackage
             }
         }
 
-        int EntryIdCompare(Entry temp1, Entry temp2)
+        int EntryIdCompare(Entry x, Entry y)
         {
-            ulong temp = temp1.ID;
-            return temp.CompareTo(temp2.ID);
+            return x.ID.CompareTo(y.ID);
         }
 
-        int FreeSpaceCompare(FreeSpaceEntry temp1, FreeSpaceEntry temp2)
+        int FreeSpaceCompare(FreeSpaceEntry x, FreeSpaceEntry y)
         {
-            uint temp = temp1.Offset;
-            return temp.CompareTo(temp2.Offset);
+            return x.Offset.CompareTo(y.Offset);
         }
 
-        int AchievementSort(Achievement temp1, Achievement temp2)
+        int AchievementSort(Achievement x, Achievement y)
         {
-            Achievement.Variables Ach1Vars = temp1.XVars;
-            DateTime temp = Ach1Vars.UnlockTime;
-            Achievement.Variables Ach2Vars = temp2.XVars;
-            return temp.CompareTo(Ach2Vars.UnlockTime);
+            return x.XVars.UnlockTime.CompareTo(y.XVars.UnlockTime);
         }
 
         /// <summary>
@@ -339,17 +334,15 @@ namespace NorveTor.GPDPackage
             return sorted.ToArray();
         }
 
-        int AchievementIdSort(Achievement temp1, Achievement temp2)
+        int AchievementIdSort(Achievement x, Achievement y)
         {
-            ulong temp = temp1.ID;
-            return temp.CompareTo(temp2.ID);
+            return x.ID.CompareTo(y.ID);
         }
 
-        int NameSpaceCompare(Entry temp1, Entry temp2)
+        int NameSpaceCompare(Entry x, Entry y)
         {
             // Convert.ToByte throws for a namespace above 255.
-            byte temp = Convert.ToByte(temp1.XNameSpace);
-            return temp.CompareTo(Convert.ToByte(temp2.XNameSpace));
+            return Convert.ToByte(x.XNameSpace).CompareTo(Convert.ToByte(y.XNameSpace));
         }
 
         // Gets the data type id of value and returns the length.
