@@ -468,7 +468,7 @@ namespace NorveTor.GPDPackage
                 // then any text or payload.
                 int recordLength = 18 + (dataTypes == DataTypes.String ? dataLength : dataTypes == DataTypes.Binary ? dataLength - 4 : 0);
                 int dataOffset = AllocateData(recordLength);
-                if (dataOffset == -1)
+                if (dataOffset == (int)Constants.FreeSpaceErrorCode)
                 {
                     return false;
                 }
@@ -585,7 +585,7 @@ namespace NorveTor.GPDPackage
                     return false;
                 }
                 int dataOffset = AllocateData(buffer.Length);
-                if (dataOffset == -1)
+                if (dataOffset == (int)Constants.FreeSpaceErrorCode)
                 {
                     return false;
                 }
@@ -827,13 +827,13 @@ namespace NorveTor.GPDPackage
                     return result;
                 }
             }
-            // Appending also needs a free entry slot, so -1 comes back only when no free block
+            // Appending also needs a free entry slot, so FreeSpaceErrorCode comes back only when no free block
             // fits and the entry table is full.
             if (GetEntries().Count < Headers.EntryTableLength)
             {
                 return result;
             }
-            return -1;
+            return (int)Constants.FreeSpaceErrorCode;
         }
 
         /// <summary>
@@ -927,7 +927,7 @@ namespace NorveTor.GPDPackage
                         listLength = 12 * xAchievements.Count;
                     }
                     int listOffset = this.AllocateData(listLength);
-                    if (listOffset == -1)
+                    if (listOffset == (int)Constants.FreeSpaceErrorCode)
                     {
                         return false;
                     }
@@ -962,7 +962,7 @@ namespace NorveTor.GPDPackage
                 if (dataIndex == -1)
                 {
                     int dataOffset = AllocateData(24);
-                    if (dataOffset == -1)
+                    if (dataOffset == (int)Constants.FreeSpaceErrorCode)
                     {
                         return false;
                     }
