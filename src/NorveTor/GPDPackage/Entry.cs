@@ -294,7 +294,7 @@ namespace NorveTor.GPDPackage {
                 gpd.IO.Write(XVars.Gamerscore);
                 gpd.IO.Write(XVars.Flags);
                 gpd.IO.Write(XVars.UnlockTime.ToFileTime());
-                // Flush comes before SignEntry so the new bytes have reached the stream when the
+                // Flush comes before UpdateSync so the new bytes have reached the stream when the
                 // entry is signed.
                 gpd.IO.Flush();
                 return gpd.UpdateSync(((ushort)(ResourceReader.ReadInt32(32100))), ((uint)(ID)), ((SyncType)((byte)(ResourceReader.ReadInt32(32104)))));

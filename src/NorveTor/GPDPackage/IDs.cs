@@ -1,10 +1,10 @@
 namespace NorveTor.GPDPackage
 {
     /// <summary>
-    /// Setting and string IDs of a GPD. Callers cast hidden longs to it, so it is long-backed.
+    /// Setting and string IDs of a GPD. Callers cast longs to it, so it is long-backed.
     /// The title-specific IDs are the profile's three per-title blobs. GSD (the possible
     /// gamerscore) and SyncGSData (the unlocked gamerscore) are assumed to be the two per-title
-    /// gamercard settings; the first commit does not show their values.
+    /// gamercard settings.
     /// </summary>
     public enum IDs : long
     {
