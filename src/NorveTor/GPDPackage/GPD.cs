@@ -189,19 +189,19 @@ namespace NorveTor.GPDPackage
             {
                 list.AddRange(SortById(Achievements));
             }
-            foreach (SyncList t in Synclist)
+            foreach (SyncList syncList in Synclist)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Achievement)
+                if (syncList.XNameSpace == (ushort)NameSpaces.Achievement)
                 {
-                    list.Add(t);
+                    list.Add(syncList);
                     break;
                 }
             }
-            foreach (SyncData t in SyncDataList)
+            foreach (SyncData syncData in SyncDataList)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Achievement)
+                if (syncData.XNameSpace == (ushort)NameSpaces.Achievement)
                 {
-                    list.Add(t);
+                    list.Add(syncData);
                     break;
                 }
             }
@@ -211,36 +211,36 @@ namespace NorveTor.GPDPackage
             }
             list.AddRange(SortById(Images));
             list.AddRange(SortById(Settings));
-            foreach (SyncList t in Synclist)
+            foreach (SyncList syncList in Synclist)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Settings)
+                if (syncList.XNameSpace == (ushort)NameSpaces.Settings)
                 {
-                    list.Add(t);
+                    list.Add(syncList);
                     break;
                 }
             }
-            foreach (SyncData t in SyncDataList)
+            foreach (SyncData syncData in SyncDataList)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Settings)
+                if (syncData.XNameSpace == (ushort)NameSpaces.Settings)
                 {
-                    list.Add(t);
+                    list.Add(syncData);
                     break;
                 }
             }
             list.AddRange(SortById(GPDStorage.ToArray()));
-            foreach (SyncList t in Synclist)
+            foreach (SyncList syncList in Synclist)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Title)
+                if (syncList.XNameSpace == (ushort)NameSpaces.Title)
                 {
-                    list.Add(t);
+                    list.Add(syncList);
                     break;
                 }
             }
-            foreach (SyncData t in SyncDataList)
+            foreach (SyncData syncData in SyncDataList)
             {
-                if (t.XNameSpace == (ushort)NameSpaces.Title)
+                if (syncData.XNameSpace == (ushort)NameSpaces.Title)
                 {
-                    list.Add(t);
+                    list.Add(syncData);
                     break;
                 }
             }
@@ -657,11 +657,11 @@ namespace NorveTor.GPDPackage
         /// <param name="xIDType">The ID Type of Setting to Find</param>
         public SettingEntry GetSetting(IDs xIDType)
         {
-            foreach (SettingEntry t in xSettings)
+            foreach (SettingEntry setting in xSettings)
             {
-                if (t.ID == (ulong)xIDType)
+                if (setting.ID == (ulong)xIDType)
                 {
-                    return t;
+                    return setting;
                 }
             }
             return null;
@@ -677,11 +677,11 @@ namespace NorveTor.GPDPackage
             // An undefined DataTypes value always returns null.
             if (Enum.IsDefined(typeof(DataTypes), Type))
             {
-                foreach (SettingEntry t in xSettings)
+                foreach (SettingEntry setting in xSettings)
                 {
-                    if (t.entryId == (ulong)xIDType && t.SettingType == Type)
+                    if (setting.entryId == (ulong)xIDType && setting.SettingType == Type)
                     {
-                        return t;
+                        return setting;
                     }
                 }
             }
@@ -702,11 +702,11 @@ namespace NorveTor.GPDPackage
         /// <param name="ImageID">The ImageID to Locate</param>
         public System.Drawing.Image GetImage(ulong ImageID)
         {
-            foreach (ImageEntry t in ImageList)
+            foreach (ImageEntry image in ImageList)
             {
-                if (ImageID == t.ID)
+                if (ImageID == image.ID)
                 {
-                    return t.ExtractImage();
+                    return image.ExtractImage();
                 }
             }
             // Never returns null; a missing ID yields the default icon.
@@ -741,11 +741,11 @@ namespace NorveTor.GPDPackage
         // The achievement with this ID, or null.
         Achievement GetAchievement(ulong ID)
         {
-            foreach (Achievement t in xAchievements)
+            foreach (Achievement achievement in xAchievements)
             {
-                if (t.ID == ID)
+                if (achievement.ID == ID)
                 {
-                    return t;
+                    return achievement;
                 }
             }
             return null;
@@ -793,11 +793,11 @@ namespace NorveTor.GPDPackage
         /// <param name="xID">ID of the String to Find</param>
         public string GetStringByID(IDs xID)
         {
-            foreach (Strings t in xStrings)
+            foreach (Strings stringEntry in xStrings)
             {
-                if (t.ID == (ulong)xID)
+                if (stringEntry.ID == (ulong)xID)
                 {
-                    return t.Title;
+                    return stringEntry.Title;
                 }
             }
             return null;

@@ -454,16 +454,16 @@ namespace NorveTor.GPDPackage
             : base(entry)
         {
             gpd.IO.Seek(base.Offset);
-            Vars returnvars = new Vars();
+            Vars record = new Vars();
             // Integer division: with 16-byte segments, a Length of 40 yields 2 entries and the
             // last 8 bytes are skipped; a Length of 0 yields none.
             for (int i = 0; i <= (int)(entry.Length / (uint)Constants.SyncListSegmentLength) - 1; i++)
             {
-                returnvars._EntryID = gpd.IO.ReadInt64();
-                returnvars._SyncID = gpd.IO.ReadInt64();
-                // Vars is a struct, so Add stores a copy and reusing returnvars leaves the earlier
+                record._EntryID = gpd.IO.ReadInt64();
+                record._SyncID = gpd.IO.ReadInt64();
+                // Vars is a struct, so Add stores a copy and reusing record leaves the earlier
                 // items unchanged.
-                XSyncList.Add(returnvars);
+                XSyncList.Add(record);
             }
         }
 
