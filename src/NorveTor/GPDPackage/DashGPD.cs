@@ -52,8 +52,7 @@ namespace NorveTor.GPDPackage
 			{
 				while (titles.MoveNext())
 				{
-					Title existing = titles.Current;
-					if (xTitle.TitleID == existing.TitleInfo.TitleID)
+					if (xTitle.TitleID == titles.Current.TitleInfo.TitleID)
 					{
 						throw new Exception(StringTable.ReadString(26798));
 					}
@@ -142,8 +141,7 @@ namespace NorveTor.GPDPackage
 			{
 				while (titles.MoveNext())
 				{
-					Title title = titles.Current;
-					if (xTitleID == title.TitleInfo.TitleID)
+					if (xTitleID == titles.Current.TitleInfo.TitleID)
 					{
 						throw new Exception(StringTable.ReadString(26892));
 					}
@@ -178,9 +176,8 @@ namespace NorveTor.GPDPackage
 			{
 				while (titles.MoveNext())
 				{
-					Title title = titles.Current;
 					// The long sum is cast back to uint, so the total wraps modulo 2^32.
-					total = (uint)((long)total + title.TitleInfo.AchievementUnlockCount);
+					total = (uint)((long)total + titles.Current.TitleInfo.AchievementUnlockCount);
 				}
 			}
 			finally
@@ -198,8 +195,7 @@ namespace NorveTor.GPDPackage
 			{
 				while (titles.MoveNext())
 				{
-					Title title = titles.Current;
-					total = Convert.ToUInt32((long)total + title.TitleInfo.GameScoreTotal);
+					total = Convert.ToUInt32((long)total + titles.Current.TitleInfo.GameScoreTotal);
 				}
 			}
 			finally
@@ -217,8 +213,7 @@ namespace NorveTor.GPDPackage
 			{
 				while (titles.MoveNext())
 				{
-					Title title = titles.Current;
-					total = Convert.ToUInt32((long)total + title.TitleInfo.GameScoreUnlocked);
+					total = Convert.ToUInt32((long)total + titles.Current.TitleInfo.GameScoreUnlocked);
 				}
 			}
 			finally
