@@ -63,10 +63,10 @@ namespace NorveTor.GPDPackage {
         /// </summary>
         public uint Offset {
             get {
-                ulong TableOffset = offset;
-                int DataOffset = gpd.HeaderSize;
-                return ((uint)(((long)(TableOffset) 
-                                + DataOffset)));
+                ulong storedOffset = offset;
+                int dataStart = gpd.HeaderSize;
+                return ((uint)(((long)(storedOffset) 
+                                + dataStart)));
             }
         }
         
@@ -124,9 +124,8 @@ namespace NorveTor.GPDPackage {
             gpd.IO.Seek(Pos);
             XVars.Name = gpd.IO.Read(((StringType)((byte)(ResourceReader.ReadInt32(32124)))), sLength).Replace(StringTable.ReadString(18990), "");
             sLength = ResourceReader.ReadInt32(32128);
-            StreamIO seed1 = gpd.IO;
             // Steps past the previous string's terminator before measuring the next string.
-            seed1.Seek((seed1.Position + ResourceReader.ReadInt32(32132)));
+            gpd.IO.Seek((gpd.IO.Position + ResourceReader.ReadInt32(32132)));
             Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32136));
@@ -134,8 +133,7 @@ namespace NorveTor.GPDPackage {
             gpd.IO.Seek(Pos);
             XVars.UnlockedDescription = gpd.IO.Read(((StringType)((byte)(ResourceReader.ReadInt32(32140)))), sLength).Replace(StringTable.ReadString(18990), "");
             sLength = ResourceReader.ReadInt32(32144);
-            StreamIO seed = gpd.IO;
-            seed.Seek((seed.Position + ResourceReader.ReadInt32(32148)));
+            gpd.IO.Seek((gpd.IO.Position + ResourceReader.ReadInt32(32148)));
             Pos = gpd.IO.Position;
             while ((gpd.IO.ReadShort() != 0)) {
                 sLength = (sLength + ResourceReader.ReadInt32(32152));
@@ -296,7 +294,7 @@ namespace NorveTor.GPDPackage {
                 gpd.IO.Write(XVars.Gamerscore);
                 gpd.IO.Write(XVars.Flags);
                 gpd.IO.Write(XVars.UnlockTime.ToFileTime());
-                // Flush comes before SignEntry so the new bytes have reached the stream when the
+                // Flush comes before UpdateSync so the new bytes have reached the stream when the
                 // entry is signed.
                 gpd.IO.Flush();
                 return gpd.UpdateSync(((ushort)(ResourceReader.ReadInt32(32100))), ((uint)(ID)), ((SyncType)((byte)(ResourceReader.ReadInt32(32104)))));
