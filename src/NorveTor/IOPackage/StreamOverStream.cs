@@ -29,17 +29,17 @@ namespace NorveTor.IOPackage
 			{
 				throw new ArgumentNullException();
 			}
-			if (!SharedHolder76.Call(inputstream) || !Ginger.Call(inputstream))
+			if (!inputstream.CanRead || !inputstream.CanWrite)
 			{
 				throw new NotSupportedException();
 			}
 			if (blocks != null)
 			{
 				BlockInfo[] array = blocks;
-				for (int i = ResourceReader.ReadInt32(36016); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(36020))
+				for (int i = ResourceReader.ReadInt32(36016); i < array.Length; i += ResourceReader.ReadInt32(36020))
 				{
 					BlockInfo blockInfo = array[i];
-					if (InstanceHolder058.Call(blockInfo) + BlockLength.Call(blockInfo) > SingletonHolder092.Call(inputstream))
+					if (blockInfo.Offset + blockInfo.Length > inputstream.Length)
 					{
 						throw new Exception(StringTable.ReadString(29894));
 					}
@@ -49,17 +49,17 @@ namespace NorveTor.IOPackage
 			else
 			{
 				// Without blocks, the whole input is wrapped as a single block.
-				this.blocks = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(36024));
-				this.blocks[ResourceReader.ReadInt32(36028)] = new BlockInfo(Holder104.Call(inputstream), ResourceReader.ReadInt32(36032), SingletonHolder092.Call(inputstream), ResourceReader.ReadInt32(36036));
+				this.blocks = new BlockInfo[ResourceReader.ReadInt32(36024)];
+				this.blocks[ResourceReader.ReadInt32(36028)] = new BlockInfo(inputstream.ToString(), ResourceReader.ReadInt32(36032), inputstream.Length, ResourceReader.ReadInt32(36036));
 			}
 			// The base stream is aligned with the chosen current block, while position keeps its
 			// default of 0.
 			this.currentBlock = this.blocks[ResourceReader.ReadInt32(36040)];
 			this.baseStream = inputstream;
-			InstanceHolder070.Call(this.baseStream, InstanceHolder058.Call(this.currentBlock));
+			this.baseStream.Position = this.currentBlock.Offset;
 		}
 		/// <summary>
-		/// Same rules as the Stream overload, but reads and writes go to StreamIOBaseStream's
+		/// Same rules as the Stream overload, but reads and writes go to the StreamIO's
 		/// stream rather than through the StreamIO wrapper.
 		/// </summary>
 		public StreamOverStream(StreamIO inputstream, BlockInfo[] blocks)
@@ -68,17 +68,17 @@ namespace NorveTor.IOPackage
 			{
 				throw new ArgumentNullException();
 			}
-			if (!Inlet.Call(inputstream))
+			if (!inputstream.Valid)
 			{
 				throw new NotSupportedException();
 			}
 			if (blocks != null)
 			{
 				BlockInfo[] array = blocks;
-				for (int i = ResourceReader.ReadInt32(36044); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(36048))
+				for (int i = ResourceReader.ReadInt32(36044); i < array.Length; i += ResourceReader.ReadInt32(36048))
 				{
 					BlockInfo blockInfo = array[i];
-					if (InstanceHolder058.Call(blockInfo) + BlockLength.Call(blockInfo) > StreamIOLength.Call(inputstream))
+					if (blockInfo.Offset + blockInfo.Length > inputstream.Length)
 					{
 						throw new Exception(StringTable.ReadString(29894));
 					}
@@ -87,18 +87,18 @@ namespace NorveTor.IOPackage
 			}
 			else
 			{
-				this.blocks = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(36052));
-				this.blocks[ResourceReader.ReadInt32(36056)] = new BlockInfo(SharedHolder12.Call(inputstream), ResourceReader.ReadInt32(36060), StreamIOLength.Call(inputstream), ResourceReader.ReadInt32(36064));
+				this.blocks = new BlockInfo[ResourceReader.ReadInt32(36052)];
+				this.blocks[ResourceReader.ReadInt32(36056)] = new BlockInfo(inputstream.ToString(), ResourceReader.ReadInt32(36060), inputstream.Length, ResourceReader.ReadInt32(36064));
 			}
 			this.currentBlock = this.blocks[ResourceReader.ReadInt32(36068)];
-			this.baseStream = StreamIOBaseStream.Call(inputstream);
-			InstanceHolder070.Call(this.baseStream, InstanceHolder058.Call(this.currentBlock));
+			this.baseStream = inputstream.Stream;
+			this.baseStream.Position = this.currentBlock.Offset;
 		}
 		public override void Flush()
 		{
 			if (this.baseStream != null)
 			{
-				SingletonHolder0263.Call(this.baseStream);
+				this.baseStream.Flush();
 			}
 		}
 		/// <summary>
@@ -113,18 +113,18 @@ namespace NorveTor.IOPackage
 				{
 					if (this.baseStream != null)
 					{
-						return SingletonHolder092.Call(this.baseStream);
+						return this.baseStream.Length;
 					}
-					throw DuneNectarStore.Apply(StringTable.ReadString(29220));
+					throw new Exception(StringTable.ReadString(29220));
 				}
 				else
 				{
 					long num = ResourceReader.ReadInt32(35864);
 					BlockInfo[] array = this.blocks;
-					for (int i = ResourceReader.ReadInt32(35868); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(35872))
+					for (int i = ResourceReader.ReadInt32(35868); i < array.Length; i += ResourceReader.ReadInt32(35872))
 					{
 						BlockInfo blockInfo = array[i];
-						num += BlockLength.Call(blockInfo);
+						num += blockInfo.Length;
 					}
 					return num;
 				}
@@ -144,9 +144,9 @@ namespace NorveTor.IOPackage
 				BlockInfo blockInfo = this.FindBlockAt(ref num);
 				if (blockInfo == null)
 				{
-					throw DuneNectarStore.Apply(StringTable.ReadString(27155));
+					throw new Exception(StringTable.ReadString(27155));
 				}
-				InstanceHolder070.Call(this.baseStream, num + InstanceHolder058.Call(blockInfo));
+				this.baseStream.Position = num + blockInfo.Offset;
 				this.position = value;
 				this.currentBlock = blockInfo;
 			}
@@ -158,30 +158,30 @@ namespace NorveTor.IOPackage
 		public override int Read(byte[] buffer, int offset, int count)
 		{
 			int result;
-			if (InstanceHolder382.Call(this) == SingletonHolder092.Call(this))
+			if (this.Position == this.Length)
 			{
 				result = ResourceReader.ReadInt32(35876);
 			}
 			else
 			{
-				if (buffer != null && offset + count > ByteArrayLength.GetLength(buffer))
+				if (buffer != null && offset + count > buffer.Length)
 				{
-					throw DuneNectarStore.Apply(StringTable.ReadString(29269));
+					throw new Exception(StringTable.ReadString(29269));
 				}
 				if (buffer == null)
 				{
-					buffer = ByteArrayHelper.CreateArray(count);
+					buffer = new byte[count];
 				}
-				Array.Resize<byte>(ref buffer, Math.Max(ByteArrayLength.GetLength(buffer), offset + count));
+				Array.Resize<byte>(ref buffer, Math.Max(buffer.Length, offset + count));
 				int num = ResourceReader.ReadInt32(35880);
 				for (int i = ResourceReader.ReadInt32(35884); i < count; i += ResourceReader.ReadInt32(35900))
 				{
-					if (InstanceHolder382.Call(this) >= SingletonHolder092.Call(this))
+					if (this.Position >= this.Length)
 					{
 						break;
 					}
-					Nutmeg.Call(this.baseStream, buffer, offset + i, ResourceReader.ReadInt32(35888));
-					InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35892));
+					this.baseStream.Read(buffer, offset + i, ResourceReader.ReadInt32(35888));
+					this.Position = this.Position + ResourceReader.ReadInt32(35892);
 					num += ResourceReader.ReadInt32(35896);
 				}
 				result = num;
@@ -196,27 +196,27 @@ namespace NorveTor.IOPackage
 		{
 			if (this.baseStream == null)
 			{
-				throw DuneNectarStore.Apply(StringTable.ReadString(29376));
+				throw new Exception(StringTable.ReadString(29376));
 			}
 			if (buffer == null)
 			{
-				throw GladeOrchardStore.Apply();
+				throw new ArgumentNullException();
 			}
-			if (ByteArrayLength.GetLength(buffer) < offset + count)
+			if (buffer.Length < offset + count)
 			{
-				throw DuneNectarStore.Apply(StringTable.ReadString(29425));
+				throw new Exception(StringTable.ReadString(29425));
 			}
-			byte[] array = ByteArrayHelper.CreateArray(count);
-			InstanceHolder0852.Apply(buffer, offset, array, ResourceReader.ReadInt32(35904), count);
+			byte[] array = new byte[count];
+			Array.Copy(buffer, offset, array, ResourceReader.ReadInt32(35904), count);
 			byte[] array2 = array;
-			for (int i = ResourceReader.ReadInt32(35908); i < ByteArrayLength.GetLength(array2); i += ResourceReader.ReadInt32(35932))
+			for (int i = ResourceReader.ReadInt32(35908); i < array2.Length; i += ResourceReader.ReadInt32(35932))
 			{
 				byte b = array2[i];
 				Stream target = this.baseStream;
-				byte[] array3 = ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(35912));
+				byte[] array3 = new byte[ResourceReader.ReadInt32(35912)];
 				array3[ResourceReader.ReadInt32(35916)] = b;
-				StreamWriter2.Call(target, array3, ResourceReader.ReadInt32(35920), ResourceReader.ReadInt32(35924));
-				InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35928));
+				target.Write(array3, ResourceReader.ReadInt32(35920), ResourceReader.ReadInt32(35924));
+				this.Position = this.Position + ResourceReader.ReadInt32(35928);
 			}
 		}
 		/// <summary>
@@ -239,48 +239,48 @@ namespace NorveTor.IOPackage
 			{
 				int num = ResourceReader.ReadInt32(35936);
 				BlockInfo[] array = this.blocks;
-				for (int i = ResourceReader.ReadInt32(35940); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(35944))
+				for (int i = ResourceReader.ReadInt32(35940); i < array.Length; i += ResourceReader.ReadInt32(35944))
 				{
 					BlockInfo blockInfo = array[i];
-					if (a >= num && (a < num + BlockLength.Call(blockInfo) || a == num + BlockLength.Call(blockInfo) && i == BlockInfoArrayLength.GetLength(array) - 1))
+					if (a >= num && (a < num + blockInfo.Length || a == num + blockInfo.Length && i == array.Length - 1))
 					{
 						a -= (long)num;
 						return blockInfo;
 					}
-					num += (int)BlockLength.Call(blockInfo);
+					num += (int)blockInfo.Length;
 				}
 				result = null;
 			}
 			return result;
 		}
 		/// <summary>
-		/// The InstanceHolder16 step runs only when isbigendian is set.
+		/// The reversal step runs only when isbigendian is set.
 		/// </summary>
 		public byte[] ReadBytes(int length, bool isbigendian)
 		{
-			byte[] array = ByteArrayHelper.CreateArray(length);
-			Nutmeg.Call(this, array, ResourceReader.ReadInt32(35948), length);
+			byte[] array = new byte[length];
+			this.Read(array, ResourceReader.ReadInt32(35948), length);
 			if (isbigendian)
 			{
-				InstanceHolder16.Apply(array);
+				Array.Reverse(array);
 			}
 			return array;
 		}
 		/// <summary>
-		/// InstanceHolder16 is given a copy of the index..count slice, so the caller's buffer is
+		/// Reverse is given a copy of the index..count slice, so the caller's buffer is
 		/// left as it was.
 		/// </summary>
 		public void WriteBytes(byte[] buffer, int index, int count, bool isBigEndian)
 		{
 			if (isBigEndian)
 			{
-				byte[] slice = ByteArrayHelper.CreateArray(count);
-				InstanceHolder0852.Apply(buffer, index, slice, 0, count);
+				byte[] slice = new byte[count];
+				Array.Copy(buffer, index, slice, 0, count);
 				buffer = slice;
 				index = 0;
-				InstanceHolder16.Apply(buffer);
+				Array.Reverse(buffer);
 			}
-			StreamWriter2.Call(this, buffer, index, count);
+			this.Write(buffer, index, count);
 		}
 		/// <summary>
 		/// Goes straight to the base stream, then re-seats the position so the next byte is mapped
@@ -288,17 +288,17 @@ namespace NorveTor.IOPackage
 		/// </summary>
 		public override void WriteByte(byte value)
 		{
-			Holder125.Call(this.baseStream, value);
-			InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35952));
+			this.baseStream.WriteByte(value);
+			this.Position = this.Position + ResourceReader.ReadInt32(35952);
 		}
 		public override int ReadByte()
 		{
-			if (InstanceHolder382.Call(this) == SingletonHolder092.Call(this))
+			if (this.Position == this.Length)
 			{
 				return -1;
 			}
-			int result = CedarMeadowStore.Call(this.baseStream);
-			InstanceHolder070.Call(this, InstanceHolder382.Call(this) + ResourceReader.ReadInt32(35956));
+			int result = this.baseStream.ReadByte();
+			this.Position = this.Position + ResourceReader.ReadInt32(35956);
 			return result;
 		}
 		/// <summary>
@@ -307,7 +307,7 @@ namespace NorveTor.IOPackage
 		/// </summary>
 		public override void Close()
 		{
-			this.blocks = BlockInfoArrayHolder.Items;
+			this.blocks = null;
 			this.position = ResourceReader.ReadInt32(35960);
 		}
 		/// <summary>
@@ -323,7 +323,7 @@ namespace NorveTor.IOPackage
 				do
 				{
 					maxLengthReachedArg2 = maxLengthReachedArg;
-					MaxLengthReachedArg handler = (MaxLengthReachedArg)InstanceHolder109.Apply(maxLengthReachedArg2, value);
+					MaxLengthReachedArg handler = (MaxLengthReachedArg)Delegate.Combine(maxLengthReachedArg2, value);
 					maxLengthReachedArg = Interlocked.CompareExchange<MaxLengthReachedArg>(ref this.maxlengthReachedHandler, handler, maxLengthReachedArg2);
 				}
 				while (!object.ReferenceEquals(maxLengthReachedArg, maxLengthReachedArg2));
@@ -335,7 +335,7 @@ namespace NorveTor.IOPackage
 				do
 				{
 					maxLengthReachedArg2 = maxLengthReachedArg;
-					MaxLengthReachedArg handler = (MaxLengthReachedArg)DelegateRemoveHolder.Apply(maxLengthReachedArg2, value);
+					MaxLengthReachedArg handler = (MaxLengthReachedArg)Delegate.Remove(maxLengthReachedArg2, value);
 					maxLengthReachedArg = Interlocked.CompareExchange<MaxLengthReachedArg>(ref this.maxlengthReachedHandler, handler, maxLengthReachedArg2);
 				}
 				while (!object.ReferenceEquals(maxLengthReachedArg, maxLengthReachedArg2));
@@ -355,15 +355,15 @@ namespace NorveTor.IOPackage
 		{
 			if (this.blocks == null)
 			{
-				this.blocks = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(35964));
+				this.blocks = new BlockInfo[ResourceReader.ReadInt32(35964)];
 				this.blocks[ResourceReader.ReadInt32(35968)] = Block;
 			}
 			else
 			{
-				List<BlockInfo> list = SingletonHolder582.Apply();
-				SingletonHolder089.Call(list, this.blocks);
-				SharedHolder57.Call(list, Block);
-				this.blocks = InstanceHolder018.Call(list);
+				List<BlockInfo> list = new List<BlockInfo>();
+				list.AddRange(this.blocks);
+				list.Add(Block);
+				this.blocks = list.ToArray();
 			}
 		}
 		public override bool CanRead
@@ -371,21 +371,21 @@ namespace NorveTor.IOPackage
 			get
 			{
 				// Capabilities are taken from the base stream as it is now.
-				return SharedHolder76.Call(this.baseStream);
+				return this.baseStream.CanRead;
 			}
 		}
 		public override bool CanSeek
 		{
 			get
 			{
-				return StreamSeekability.Call(this.baseStream);
+				return this.baseStream.CanSeek;
 			}
 		}
 		public override bool CanWrite
 		{
 			get
 			{
-				return Ginger.Call(this.baseStream);
+				return this.baseStream.CanWrite;
 			}
 		}
 		/// <summary>
@@ -396,19 +396,19 @@ namespace NorveTor.IOPackage
 		{
 			BlockInfo[] array = this.blocks;
 			long start = 0;
-			for (int i = ResourceReader.ReadInt32(35972); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(35984))
+			for (int i = ResourceReader.ReadInt32(35972); i < array.Length; i += ResourceReader.ReadInt32(35984))
 			{
 				BlockInfo blockInfo = array[i];
-				if (InstanceSlot091.Apply(ObjectHolder08.Call(blockname), ObjectHolder08.Call(Tabernacle.Call(blockInfo))))
+				if (blockname.ToLower() == blockInfo.Name.ToLower())
 				{
-					BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(35976));
-					selected[ResourceReader.ReadInt32(35980)] = Holder030.Apply(blockInfo.blockName, start, BlockLength.Call(blockInfo), SingletonHolder152.Call(blockInfo));
-					Stream result = Holder112.Apply(this, selected);
+					BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(35976)];
+					selected[ResourceReader.ReadInt32(35980)] = new BlockInfo(blockInfo.blockName, start, blockInfo.Length, blockInfo.ID);
+					Stream result = new StreamOverStream(this, selected);
 					return result;
 				}
-				start += BlockLength.Call(blockInfo);
+				start += blockInfo.Length;
 			}
-			throw DuneNectarStore.Apply(StringTable.ReadString(29534));
+			throw new Exception(StringTable.ReadString(29534));
 		}
 		/// <summary>
 		/// The first block with this id wins, and no match throws.
@@ -417,19 +417,19 @@ namespace NorveTor.IOPackage
 		{
 			BlockInfo[] array = this.blocks;
 			long start = 0;
-			for (int i = ResourceReader.ReadInt32(35988); i < BlockInfoArrayLength.GetLength(array); i += ResourceReader.ReadInt32(36000))
+			for (int i = ResourceReader.ReadInt32(35988); i < array.Length; i += ResourceReader.ReadInt32(36000))
 			{
 				BlockInfo blockInfo = array[i];
-				if (blockid == SingletonHolder152.Call(blockInfo))
+				if (blockid == blockInfo.ID)
 				{
-					BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(35992));
-					selected[ResourceReader.ReadInt32(35996)] = Holder030.Apply(blockInfo.blockName, start, BlockLength.Call(blockInfo), SingletonHolder152.Call(blockInfo));
-					StreamOverStream result = Holder112.Apply(this, selected);
+					BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(35992)];
+					selected[ResourceReader.ReadInt32(35996)] = new BlockInfo(blockInfo.blockName, start, blockInfo.Length, blockInfo.ID);
+					StreamOverStream result = new StreamOverStream(this, selected);
 					return result;
 				}
-				start += BlockLength.Call(blockInfo);
+				start += blockInfo.Length;
 			}
-			throw DuneNectarStore.Apply(StringTable.ReadString(29637));
+			throw new Exception(StringTable.ReadString(29637));
 		}
 		/// <summary>
 		/// The range must fit within Length. FindBlockAt is given a copy to rewrite, so the new block
@@ -437,14 +437,14 @@ namespace NorveTor.IOPackage
 		/// </summary>
 		public StreamOverStream GetStream(long offset, long length)
 		{
-			if (offset + length > SingletonHolder092.Call(this))
+			if (offset + length > this.Length)
 			{
-				throw DuneNectarStore.Apply(StringTable.ReadString(29736));
+				throw new Exception(StringTable.ReadString(29736));
 			}
-			BlockInfo[] selected = BlockInfoArrayFactory.Create(ResourceReader.ReadInt32(36004));
+			BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(36004)];
 			long local = offset;
-			selected[ResourceReader.ReadInt32(36008)] = Holder030.Apply(this.FindBlockAt(ref local).blockName, offset, length, ResourceReader.ReadInt32(36012));
-			return Holder112.Apply(this, selected);
+			selected[ResourceReader.ReadInt32(36008)] = new BlockInfo(this.FindBlockAt(ref local).blockName, offset, length, ResourceReader.ReadInt32(36012));
+			return new StreamOverStream(this, selected);
 		}
 		/// <summary>
 		/// With End, offset is added to Length, so offset -10 on a 100-byte stream lands at 90.
@@ -457,25 +457,25 @@ namespace NorveTor.IOPackage
 			{
 				if (seekOrigin == SeekOrigin.Current)
 				{
-					InstanceHolder070.Call(this, InstanceHolder382.Call(this) + offset);
+					this.Position = this.Position + offset;
 				}
 				else if (seekOrigin == SeekOrigin.End)
 				{
-					InstanceHolder070.Call(this, SingletonHolder092.Call(this) + offset);
+					this.Position = this.Length + offset;
 				}
 			}
 			else
 			{
-				InstanceHolder070.Call(this, offset);
+				this.Position = offset;
 			}
-			return InstanceHolder382.Call(this);
+			return this.Position;
 		}
 		/// <summary>
 		/// Length comes only from the blocks, so it cannot be set directly.
 		/// </summary>
 		public override void SetLength(long value)
 		{
-			throw SingletonHolder392.Apply();
+			throw new NotSupportedException();
 		}
 		public delegate void MaxLengthReachedArg(StreamOverStream stream);
 	}
