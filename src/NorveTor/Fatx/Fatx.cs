@@ -26,7 +26,7 @@ namespace NorveTor.Fatx
         {
             get
             {
-                return FileEntryArrays.Convert(fileEntries);
+                return fileEntries.ToArray();
             }
         }
 
@@ -34,7 +34,7 @@ namespace NorveTor.Fatx
         {
             get
             {
-                return SingletonHolder63.Convert(folderEntries);
+                return folderEntries.ToArray();
             }
         }
 
@@ -42,7 +42,7 @@ namespace NorveTor.Fatx
         {
             get
             {
-                return KestrelWillowStore.Convert(partitions);
+                return partitions.ToArray();
             }
         }
     }
@@ -84,12 +84,12 @@ namespace NorveTor.Fatx
                 // Physical disks are named from their type plus the numeric index. Any other type
                 // casts index to a character, so 69 becomes 'E'.
                 if (deviceType == DeviceType.PhysicalDrive)
-                    return InstanceHolder49.Invoke(Holder104.Call((object)deviceType), StaticHolder0082.Invoke(ref index));
+                    return string.Concat(deviceType.ToString(), index.ToString());
                 else
                 {
                     char c = (char)index;
-                    return InstanceHolder49.Invoke(
-                       InstanceHolder222.Invoke(ref c),
+                    return string.Concat(
+                       c.ToString(),
                         StringTable.ReadString(18987));
                 }
             }

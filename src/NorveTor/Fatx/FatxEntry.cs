@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text;
 using App.Holders;
 using NorveTor.Functions;
+using NorveTor.iExtensions;
 using NorveTor.IOPackage;
 namespace NorveTor.Fatx
 {
@@ -62,11 +66,11 @@ namespace NorveTor.Fatx
 			this.ModifiedDosDate = copy.ModifiedDosDate;
 			this.ModifiedDosTime = copy.ModifiedDosTime;
 			this.IsLoaded = copy.IsLoaded;
-			this.FolderFlag = SingletonHolder0923.InvokeVirtual(copy);
+			this.FolderFlag = copy.IsFolder;
 			this.PartitionRef = copy.PartitionRef;
 			this.Drive = copy.Drive;
-			this.FullPath = Hawthorn.InvokeVirtual(copy);
-			SingletonHolder0352.Invoke(this, SingletonHolder1202.InvokeVirtual(copy));
+			this.FullPath = copy.Path;
+			this.ParentFolder = copy.ParentFolder;
 		}
 
 		/// <summary>
@@ -77,41 +81,41 @@ namespace NorveTor.Fatx
 		{
 			this.Drive = d;
 			this.DataOffset = locationArg;
-			Jade.Invoke(this.Drive.IO, locationArg);
+			this.Drive.IO.Seek(locationArg);
 			StreamIO stream = StreamIOHolder.Stream;
 			try
 			{
-				stream = new StreamIO(ProxyHolder1FD.InvokeVirtual(this.Drive.IO, ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
-				this.Flags = ObjectHolder60.InvokeVirtual(stream);
+				stream = new StreamIO(this.Drive.IO.ReadBytes(ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
+				this.Flags = stream.ReadByte();
 				// Flags equal to either of these values, zero, or above the limit means the slot
 				// holds no usable entry, and it stays unloaded.
 				if (this.Flags == ResourceReader.ReadInt32(25056) || this.Flags == ResourceReader.ReadInt32(25060) || this.Flags == 0 || this.Flags > ResourceReader.ReadInt32(25064))
 				{
 					return;
 				}
-				byte val = (byte)(ObjectHolder60.InvokeVirtual(stream) >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
+				byte val = (byte)(stream.ReadByte() >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
 				// The name length is carried in Flags, so Flags must be read before the name.
 				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
 				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
 				XFunctions.CleanXUIDString(this.RawName);
 				// Moves to a fixed position past the name field, so FirstBlock is read from the
 				// same place whatever the name length is.
-				Jade.Invoke(stream, ResourceReader.ReadInt32(25088));
-				this.FirstBlock = Eclipse.InvokeVirtual(stream);
+				stream.Seek(ResourceReader.ReadInt32(25088));
+				this.FirstBlock = stream.ReadUInt32();
 				// A FirstBlock equal to this marker ends the read, and the entry stays unloaded.
 				if ((int)this.FirstBlock == ResourceReader.ReadInt32(25092))
 				{
 					return;
 				}
-				this.FileSize = StaticHolder127.InvokeVirtual(stream);
-				this.CreationDosDate = SingletonHolder842.InvokeVirtual(stream);
-				this.CreationDosTime = SingletonHolder842.InvokeVirtual(stream);
-				this.AccessDosDate = SingletonHolder842.InvokeVirtual(stream);
-				this.AccessDosTime = SingletonHolder842.InvokeVirtual(stream);
-				this.ModifiedDosDate = SingletonHolder842.InvokeVirtual(stream);
-				this.ModifiedDosTime = SingletonHolder842.InvokeVirtual(stream);
+				this.FileSize = stream.ReadInt32();
+				this.CreationDosDate = stream.ReadUInt16();
+				this.CreationDosTime = stream.ReadUInt16();
+				this.AccessDosDate = stream.ReadUInt16();
+				this.AccessDosTime = stream.ReadUInt16();
+				this.ModifiedDosDate = stream.ReadUInt16();
+				this.ModifiedDosTime = stream.ReadUInt16();
 				this.PartitionRef = parentPart;
-				InstanceSlot020.InvokeVirtual(stream);
+				stream.Close();
 				// Only a folder may have FileSize 0. A file with size 0 is left unloaded.
 				if (val == ResourceReader.ReadInt32(25096))
 				{
@@ -129,9 +133,9 @@ namespace NorveTor.Fatx
 				}
 				else
 				{
-					this.FullPath = SingletonHolder0152.Invoke(Hawthorn.InvokeVirtual(parentFolder), StringTable.ReadString(31), this.RawName);
+					this.FullPath = string.Concat(parentFolder.Path, StringTable.ReadString(31), this.RawName);
 				}
-				SingletonHolder0352.Invoke(this, parentFolder);
+				this.ParentFolder = parentFolder;
 				this.IsLoaded = ResourceReader.ReadInt32(25104) != 0;
 			}
 			catch
@@ -140,7 +144,7 @@ namespace NorveTor.Fatx
 				// constant below.
 				if (stream != null)
 				{
-					InstanceSlot020.InvokeVirtual(stream);
+					stream.Close();
 				}
 				this.IsLoaded = ResourceReader.ReadInt32(25108) != 0;
 			}
@@ -159,15 +163,15 @@ namespace NorveTor.Fatx
 		{
 			// The same helper returns the DOS time or the DOS date depending on the flag. All
 			// three timestamp pairs start out equal.
-			ushort time = StaticHolder0432.Invoke(ProxyHolder028.Invoke(), ResourceReader.ReadInt32(25112) != 0);
-			ushort date = StaticHolder0432.Invoke(ProxyHolder028.Invoke(), ResourceReader.ReadInt32(25116) != 0);
+			ushort time = DateTime.Now.GetDOSDateTime(ResourceReader.ReadInt32(25112) != 0);
+			ushort date = DateTime.Now.GetDOSDateTime(ResourceReader.ReadInt32(25116) != 0);
 			this.CreationDosDate = date;
 			this.CreationDosTime = time;
 			this.ModifiedDosDate = date;
 			this.ModifiedDosTime = time;
 			this.AccessDosDate = date;
 			this.AccessDosTime = time;
-			ProxyHolder988.Invoke(this, name);
+			this.Name = name;
 			this.FirstBlock = startingBlock;
 			// Folders store a fixed size rather than the given length.
 			this.FileSize = (isFolder ? ResourceReader.ReadInt32(25120) : length);
@@ -176,7 +180,7 @@ namespace NorveTor.Fatx
 			this.IsLoaded = ResourceReader.ReadInt32(25124) != 0;
 			this.Drive = drive;
 			this.PartitionRef = part;
-			SingletonHolder0352.Invoke(this, new FolderEntry(this, ref this.Drive));
+			this.ParentFolder = new FolderEntry(this, ref this.Drive);
 		}
 
 		/// <summary>
@@ -189,7 +193,7 @@ namespace NorveTor.Fatx
 				// Entries that did not finish loading throw rather than return partial data.
 				if (!IsLoaded)
 				{
-					throw InstanceHolder62.Invoke();
+					throw FatxExceptsions.ValidExcept;
 				}
 				return FileSize;
 			}
@@ -204,7 +208,7 @@ namespace NorveTor.Fatx
 			{
 				if (!IsLoaded)
 				{
-					throw InstanceHolder62.Invoke();
+					throw FatxExceptsions.ValidExcept;
 				}
 				return FirstBlock;
 			}
@@ -219,7 +223,7 @@ namespace NorveTor.Fatx
 			{
 				if (!IsLoaded)
 				{
-					throw InstanceHolder62.Invoke();
+					throw FatxExceptsions.ValidExcept;
 				}
 				return FolderFlag;
 			}
@@ -234,22 +238,22 @@ namespace NorveTor.Fatx
 			{
 				if (!IsLoaded)
 				{
-					throw InstanceHolder62.Invoke();
+					throw FatxExceptsions.ValidExcept;
 				}
 				return RawName;
 			}
 			set
 			{
-				if (SingletonHolder0623.Invoke(value) > ResourceReader.ReadInt32(24904))
+				if (value.Length > ResourceReader.ReadInt32(24904))
 				{
-					value = InstanceSlot085.Invoke(value, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
+					value = value.Substring(ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
 				}
 				RawName = value;
 				// Unless Flags holds this value, Flags becomes the bare length, which clears any
 				// other bits it held.
 				if (Flags != ResourceReader.ReadInt32(24916))
 				{
-					Flags = (byte)SingletonHolder0623.Invoke(value);
+					Flags = (byte)value.Length;
 				}
 			}
 		}
@@ -278,14 +282,14 @@ namespace NorveTor.Fatx
 			}
 			// The name is stripped of the given text and cut to the name field as Name does. Its
 			// length then goes into Flags and the entry is written back at once.
-			newname = InstanceSlot074.Invoke(newname, StringTable.ReadString(18990), "");
-			if (SingletonHolder0623.Invoke(newname) > ResourceReader.ReadInt32(24904))
+			newname = newname.Replace(StringTable.ReadString(18990), "");
+			if (newname.Length > ResourceReader.ReadInt32(24904))
 			{
-				newname = InstanceSlot085.Invoke(newname, ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
+				newname = newname.Substring(ResourceReader.ReadInt32(24908), ResourceReader.ReadInt32(24912));
 			}
-			NameLength = SingletonHolder0623.Invoke(newname);
+			NameLength = newname.Length;
 			RawName = newname;
-			return InstanceHolder492.Invoke(this);
+			return this.WriteEntry();
 		}
 
 		internal bool MarkDeleted()
@@ -294,17 +298,17 @@ namespace NorveTor.Fatx
 			{
 				// Flushes first so the block chain is read from the image as last written.
 				Drive.Flush();
-				uint[] blocks = StaticHolder0052.Invoke(this).Fat.GetClusterChain(FirstBlock);
+				uint[] blocks = this.Partition.Fat.GetClusterChain(FirstBlock);
 				// If the chain is empty or freeing fails, Flags is not changed and the entry is
 				// not written.
-				if ((int)UIntArrayLength.GetLength(blocks) == 0 || !StaticHolder0052.Invoke(this).Fat.WriteChain(ref blocks))
+				if (blocks.Length == 0 || !this.Partition.Fat.WriteChain(ref blocks))
 				{
 					return ResourceReader.ReadInt32(24924) != 0;
 				}
 				// Replaces the whole Flags byte, name length included, with the deleted value
 				// before the entry is written.
 				Flags = (byte)ResourceReader.ReadInt32(24928);
-				return InstanceHolder492.Invoke(this);
+				return this.WriteEntry();
 			}
 			catch
 			{
@@ -319,7 +323,7 @@ namespace NorveTor.Fatx
 		{
 			get
 			{
-				return Alder2.Invoke(CreationDosDate, CreationDosTime);
+				return DosDateTime.FromDOSDateTime(CreationDosDate, CreationDosTime);
 			}
 		}
 
@@ -330,7 +334,7 @@ namespace NorveTor.Fatx
 		{
 			get
 			{
-				return Alder2.Invoke(ModifiedDosDate, ModifiedDosTime);
+				return DosDateTime.FromDOSDateTime(ModifiedDosDate, ModifiedDosTime);
 			}
 		}
 
@@ -341,7 +345,7 @@ namespace NorveTor.Fatx
 		{
 			get
 			{
-				return Alder2.Invoke(AccessDosDate, AccessDosTime);
+				return DosDateTime.FromDOSDateTime(AccessDosDate, AccessDosTime);
 			}
 		}
 
@@ -393,11 +397,11 @@ namespace NorveTor.Fatx
 			{
 				if (value)
 				{
-					Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(24952) : ResourceReader.ReadInt32(24948)) << ResourceReader.ReadInt32(24956) | ResourceReader.ReadInt32(24960) | NameLength);
+					Flags = (byte)((this.IsFolder ? ResourceReader.ReadInt32(24952) : ResourceReader.ReadInt32(24948)) << ResourceReader.ReadInt32(24956) | ResourceReader.ReadInt32(24960) | NameLength);
 				}
 				else
 				{
-					Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(24968) : ResourceReader.ReadInt32(24964)) << ResourceReader.ReadInt32(24972) | NameLength);
+					Flags = (byte)((this.IsFolder ? ResourceReader.ReadInt32(24968) : ResourceReader.ReadInt32(24964)) << ResourceReader.ReadInt32(24972) | NameLength);
 				}
 			}
 		}
@@ -421,7 +425,7 @@ namespace NorveTor.Fatx
 				}
 				// Both flag bits are read from the current Flags before it is replaced, so they
 				// survive a length change.
-				Flags = (byte)((SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(25000) : ResourceReader.ReadInt32(24996)) << ResourceReader.ReadInt32(25004) | (StaticHolder086.Invoke(this) ? ResourceReader.ReadInt32(25012) : ResourceReader.ReadInt32(25008)) << ResourceReader.ReadInt32(25016) | value);
+				Flags = (byte)((this.IsFolder ? ResourceReader.ReadInt32(25000) : ResourceReader.ReadInt32(24996)) << ResourceReader.ReadInt32(25004) | (this.UnknownFlag ? ResourceReader.ReadInt32(25012) : ResourceReader.ReadInt32(25008)) << ResourceReader.ReadInt32(25016) | value);
 			}
 		}
 
@@ -431,23 +435,23 @@ namespace NorveTor.Fatx
 		/// </summary>
 		internal byte[] ToBytes()
 		{
-			List<byte> ents = InstanceHolder003.Invoke();
-			Mango.InvokeVirtual(ents, Flags);
-			int attributes = SingletonHolder0923.Invoke(this) ? ResourceReader.ReadInt32(25024) : ResourceReader.ReadInt32(25020);
-			Mango.InvokeVirtual(ents, (byte)(attributes << ResourceReader.ReadInt32(25028)));
-			InstanceHolder672.InvokeVirtual(ents, StringEncoder.InvokeVirtual(Holder091.Invoke(), RawName));
+			List<byte> ents = new List<byte>();
+			ents.Add(Flags);
+			int attributes = this.IsFolder ? ResourceReader.ReadInt32(25024) : ResourceReader.ReadInt32(25020);
+			ents.Add((byte)(attributes << ResourceReader.ReadInt32(25028)));
+			ents.AddRange(Encoding.ASCII.GetBytes(RawName));
 			// The name is padded with zero bytes, so the fields after it sit at a fixed offset.
 			// This matches the seek at line 86.
-			InstanceHolder672.InvokeVirtual(ents, ByteArrayHelper.CreateArray(ResourceReader.ReadInt32(25032) - SingletonHolder0623.Invoke(RawName)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(Holder034.Invoke(FirstBlock)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder143.Invoke(FileSize)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(CreationDosDate)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(CreationDosTime)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(AccessDosDate)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(AccessDosTime)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(ModifiedDosDate)));
-			InstanceHolder672.InvokeVirtual(ents, InstanceHolder182.Invoke(InstanceHolder031.Invoke(ModifiedDosTime)));
-			return InstanceHolder172.InvokeVirtual(ents);
+			ents.AddRange(new byte[ResourceReader.ReadInt32(25032) - RawName.Length]);
+			ents.AddRange(BitConverter.GetBytes(FirstBlock).Reverse());
+			ents.AddRange(BitConverter.GetBytes(FileSize).Reverse());
+			ents.AddRange(BitConverter.GetBytes(CreationDosDate).Reverse());
+			ents.AddRange(BitConverter.GetBytes(CreationDosTime).Reverse());
+			ents.AddRange(BitConverter.GetBytes(AccessDosDate).Reverse());
+			ents.AddRange(BitConverter.GetBytes(AccessDosTime).Reverse());
+			ents.AddRange(BitConverter.GetBytes(ModifiedDosDate).Reverse());
+			ents.AddRange(BitConverter.GetBytes(ModifiedDosTime).Reverse());
+			return ents.ToArray();
 		}
 
 		public bool WriteEntry()
@@ -458,8 +462,8 @@ namespace NorveTor.Fatx
 				// Flushes pending writes before seeking, so they reach the image before this entry
 				// is written at DataOffset.
 				Drive.Flush();
-				Jade.Invoke(Drive.IO, DataOffset);
-				SingletonHolder1305.InvokeVirtual(Drive.IO, entrylst, ResourceReader.ReadInt32(25036) != 0);
+				Drive.IO.Seek(DataOffset);
+				Drive.IO.WriteBytes(entrylst, ResourceReader.ReadInt32(25036) != 0);
 				return ResourceReader.ReadInt32(25040) != 0;
 			}
 			catch
