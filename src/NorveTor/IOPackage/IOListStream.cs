@@ -400,23 +400,23 @@ namespace NorveTor.IOPackage
                 throw new Exception("io is closed");
             }
             #endregion
-            int num = (int)(xData.Count - Xposition);
-            if (num > count)
+            int copied = (int)(xData.Count - Xposition);
+            if (copied > count)
             {
-                num = count;
+                copied = count;
             }
-            if (num <= 0)
+            if (copied <= 0)
             {
                 // At or past the end nothing is copied, and 0 is returned.
                 return 0;
             }
-            for (int i = 0; i <= num - 1; i += 1)
+            for (int i = 0; i <= copied - 1; i += 1)
             {
                 buffer[Index + i] = xData[(int)(Xposition + i)];
             }
             // Advances only by the bytes actually copied.
-            Position += num;
-            return num;
+            Position += copied;
+            return copied;
         }
         /// <summary>
         /// Sets Position to allow seek
@@ -438,28 +438,28 @@ namespace NorveTor.IOPackage
             {
                 case SeekOrigin.Begin:
                     // Position counts from the origin and its setter adds the origin itself.
-                    int num = (int)offset;
-                    if (offset < 0L || num < 0)
+                    int fromBegin = (int)offset;
+                    if (offset < 0L || fromBegin < 0)
                     {
                         throw new IOException("invalid offset");
                     }
-                    this.Position = num;
+                    this.Position = fromBegin;
                     break;
                 case SeekOrigin.Current:
-                    int num2 = (int)(this.Position + offset);
-                    if ((this.Position + offset < 0L) || num2 < 0)
+                    int fromCurrent = (int)(this.Position + offset);
+                    if ((this.Position + offset < 0L) || fromCurrent < 0)
                     {
                         throw new IOException("invalid offset");
                     }
-                    this.Position = num2;
+                    this.Position = fromCurrent;
                     break;
                 case SeekOrigin.End:
-                    int num3 = (this.xlength - this.xorigin + (int)offset);
-                    if ((this.xlength - this.xorigin + offset < 0L) || num3 < 0)
+                    int fromEnd = (this.xlength - this.xorigin + (int)offset);
+                    if ((this.xlength - this.xorigin + offset < 0L) || fromEnd < 0)
                     {
                         throw new IOException("invalid offset");
                     }
-                    this.Position = num3;
+                    this.Position = fromEnd;
                     break;
                 default:
                     throw new ArgumentException("invalid SeekOrigin");

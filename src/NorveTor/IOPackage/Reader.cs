@@ -117,7 +117,7 @@ namespace NorveTor.IOPackage
 				byte[] buffer = new byte[length];
 				// Near the end Read can return fewer than length bytes; the rest of buffer then
 				// stays zero and the position stops at Length.
-				int num = this._Stream.Read(buffer, 0, length);
+				int read = this._Stream.Read(buffer, 0, length);
 				// The whole buffer is reversed so that BitConverter, which reads in host byte
 				// order, sees big-endian data as little-endian. Example: file bytes 12 34 become
 				// 34 12, and ReadInt16 gives 0x1234 = 4660 on a little-endian host.

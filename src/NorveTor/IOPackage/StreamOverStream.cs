@@ -119,14 +119,14 @@ namespace NorveTor.IOPackage
 				}
 				else
 				{
-					long num = ResourceReader.ReadInt32(35864);
+					long total = ResourceReader.ReadInt32(35864);
 					BlockInfo[] array = this.blocks;
 					for (int i = ResourceReader.ReadInt32(35868); i < array.Length; i += ResourceReader.ReadInt32(35872))
 					{
 						BlockInfo blockInfo = array[i];
-						num += blockInfo.Length;
+						total += blockInfo.Length;
 					}
-					return num;
+					return total;
 				}
 			}
 		}
@@ -140,13 +140,13 @@ namespace NorveTor.IOPackage
 			// move leaves both unchanged. An offset outside every block throws.
 			set
 			{
-				long num = value;
-				BlockInfo blockInfo = this.FindBlockAt(ref num);
+				long offsetInBlock = value;
+				BlockInfo blockInfo = this.FindBlockAt(ref offsetInBlock);
 				if (blockInfo == null)
 				{
 					throw new Exception(StringTable.ReadString(27155));
 				}
-				this.baseStream.Position = num + blockInfo.Offset;
+				this.baseStream.Position = offsetInBlock + blockInfo.Offset;
 				this.position = value;
 				this.currentBlock = blockInfo;
 			}
@@ -173,7 +173,7 @@ namespace NorveTor.IOPackage
 					buffer = new byte[count];
 				}
 				Array.Resize<byte>(ref buffer, Math.Max(buffer.Length, offset + count));
-				int num = ResourceReader.ReadInt32(35880);
+				int bytesRead = ResourceReader.ReadInt32(35880);
 				for (int i = ResourceReader.ReadInt32(35884); i < count; i += ResourceReader.ReadInt32(35900))
 				{
 					if (this.Position >= this.Length)
@@ -182,9 +182,9 @@ namespace NorveTor.IOPackage
 					}
 					this.baseStream.Read(buffer, offset + i, ResourceReader.ReadInt32(35888));
 					this.Position = this.Position + ResourceReader.ReadInt32(35892);
-					num += ResourceReader.ReadInt32(35896);
+					bytesRead += ResourceReader.ReadInt32(35896);
 				}
-				result = num;
+				result = bytesRead;
 			}
 			return result;
 		}
@@ -206,25 +206,25 @@ namespace NorveTor.IOPackage
 			{
 				throw new Exception(StringTable.ReadString(29425));
 			}
-			byte[] array = new byte[count];
-			Array.Copy(buffer, offset, array, ResourceReader.ReadInt32(35904), count);
-			byte[] array2 = array;
-			for (int i = ResourceReader.ReadInt32(35908); i < array2.Length; i += ResourceReader.ReadInt32(35932))
+			byte[] copy = new byte[count];
+			Array.Copy(buffer, offset, copy, ResourceReader.ReadInt32(35904), count);
+			byte[] bytes = copy;
+			for (int i = ResourceReader.ReadInt32(35908); i < bytes.Length; i += ResourceReader.ReadInt32(35932))
 			{
-				byte b = array2[i];
+				byte b = bytes[i];
 				Stream target = this.baseStream;
-				byte[] array3 = new byte[ResourceReader.ReadInt32(35912)];
-				array3[ResourceReader.ReadInt32(35916)] = b;
-				target.Write(array3, ResourceReader.ReadInt32(35920), ResourceReader.ReadInt32(35924));
+				byte[] single = new byte[ResourceReader.ReadInt32(35912)];
+				single[ResourceReader.ReadInt32(35916)] = b;
+				target.Write(single, ResourceReader.ReadInt32(35920), ResourceReader.ReadInt32(35924));
 				this.Position = this.Position + ResourceReader.ReadInt32(35928);
 			}
 		}
 		/// <summary>
-		/// Turns a logical offset into a block and an offset inside it, reducing a by the running
-		/// total num. An offset exactly at a block's end resolves to the next block; only the end of
+		/// Turns a logical offset into a block and an offset inside it, reducing offset by the running
+		/// total blockStart. An offset exactly at a block's end resolves to the next block; only the end of
 		/// the last block resolves to that block, so the end of the stream can be reached.
 		/// </summary>
-		internal BlockInfo FindBlockAt(ref long a)
+		internal BlockInfo FindBlockAt(ref long offset)
 		{
 			BlockInfo result;
 			if (this.baseStream == null)
@@ -237,17 +237,17 @@ namespace NorveTor.IOPackage
 			}
 			else
 			{
-				int num = ResourceReader.ReadInt32(35936);
+				int blockStart = ResourceReader.ReadInt32(35936);
 				BlockInfo[] array = this.blocks;
 				for (int i = ResourceReader.ReadInt32(35940); i < array.Length; i += ResourceReader.ReadInt32(35944))
 				{
 					BlockInfo blockInfo = array[i];
-					if (a >= num && (a < num + blockInfo.Length || a == num + blockInfo.Length && i == array.Length - 1))
+					if (offset >= blockStart && (offset < blockStart + blockInfo.Length || offset == blockStart + blockInfo.Length && i == array.Length - 1))
 					{
-						a -= (long)num;
+						offset -= (long)blockStart;
 						return blockInfo;
 					}
-					num += (int)blockInfo.Length;
+					blockStart += (int)blockInfo.Length;
 				}
 				result = null;
 			}
