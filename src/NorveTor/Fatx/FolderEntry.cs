@@ -29,11 +29,11 @@ namespace NorveTor.Fatx
                 this.Drive.Open();
 
                 List<FatxEntry> entries = new List<FatxEntry>();
-                uint[] _Clusters = this.PartitionRef.Fat.GetClusterChain(this.FirstBlock);
+                uint[] clusters = this.PartitionRef.Fat.GetClusterChain(this.FirstBlock);
                 int i = 0x0;
-                while (i < _Clusters.Length)
+                while (i < clusters.Length)
                 {
-                    long nextPos = this.PartitionRef.ClusterToOffset(_Clusters[i]);
+                    long nextPos = this.PartitionRef.ClusterToOffset(clusters[i]);
                     // An offset of -1 ends the whole listing, so clusters after it are never read.
                     if (nextPos == -1)
                     {
@@ -115,9 +115,9 @@ namespace NorveTor.Fatx
             List<uint> _ClusterSequence = new List<uint>(this.PartitionRef.Fat.GetClusterChain(this.FirstBlock));
             for (int i = 0x0; i < _ClusterSequence.Count; i++)
             {
-                long c_offset = this.PartitionRef.ClusterToOffset(_ClusterSequence[i]);
+                long clusterOffset = this.PartitionRef.ClusterToOffset(_ClusterSequence[i]);
                 long length = 0x40 * this.PartitionRef.MaximumEntriesPerCluster;
-                this.Drive.IO.Position = c_offset;
+                this.Drive.IO.Position = clusterOffset;
                 byte[] clusterdata = this.Drive.IO.ReadBytes((int)length);
                 for (int c = 0x0; c < this.PartitionRef.MaximumEntriesPerCluster; c += 0x1)
                 {
@@ -126,7 +126,7 @@ namespace NorveTor.Fatx
                     // counts as free.
                     if (status == 0x0 || (status > 0x2A || status == 0xE5))
                     {
-                        return c_offset + 0x40 * c;
+                        return clusterOffset + 0x40 * c;
                     }
                 }
                 clusterdata = null;
@@ -544,11 +544,11 @@ namespace NorveTor.Fatx
                 {
                     continue;
                 }
-                Stream DirectoryStream = File.Open(String.Concat(xOutPath, @"\", file.Name), FileMode.Create, FileAccess.Write, FileShare.None);
-                if (DirectoryStream.CanWrite)
+                Stream fileStream = File.Open(String.Concat(xOutPath, @"\", file.Name), FileMode.Create, FileAccess.Write, FileShare.None);
+                if (fileStream.CanWrite)
                 {
-                    file.Extract(ref DirectoryStream);
-                    DirectoryStream.Close();
+                    file.Extract(ref fileStream);
+                    fileStream.Close();
                 }
             }
 

@@ -102,11 +102,11 @@ namespace NorveTor.Fatx
         {
           // The constructor recurses here: each candidate file is parsed as a partition that
           // starts at its first cluster.
-          Partition p = new Partition(this.ClusterToOffset(this.FileList[i].StartBlock), this.FileList[i].FileSize, this.Drive, this.FileList[i].Name);
+          Partition subPartition = new Partition(this.ClusterToOffset(this.FileList[i].StartBlock), this.FileList[i].FileSize, this.Drive, this.FileList[i].Name);
 
-          if (p.IsValid)
+          if (subPartition.IsValid)
           {
-            this.SubPartitionList.Add(p);
+            this.SubPartitionList.Add(subPartition);
             this.FileList.RemoveAt(i);
             // Stepping back is needed because RemoveAt shifts the next file into slot i.
             i -= ResourceReader.ReadInt32(26656);
@@ -185,23 +185,23 @@ namespace NorveTor.Fatx
             break;
           }
 
-        UInt32 calcOffset;
-        long TestOffset = FindFreeFileAddress(out calcOffset);
+        UInt32 newRootCluster;
+        long entryOffset = FindFreeFileAddress(out newRootCluster);
 
-        if (TestOffset == ResourceReader.ReadInt32(26400))
+        if (entryOffset == ResourceReader.ReadInt32(26400))
           return ResourceReader.ReadInt32(26404) != 0;
 
-        UInt32[] FAT = Fat.FindFreeClusters(XFunctions.GetClusterCount(this.ClusterSize, this), calcOffset + (UInt32)ResourceReader.ReadInt32(26408));
+        UInt32[] folderClusters = Fat.FindFreeClusters(XFunctions.GetClusterCount(this.ClusterSize, this), newRootCluster + (UInt32)ResourceReader.ReadInt32(26408));
 
-        if (FAT.Length == 0)
+        if (folderClusters.Length == 0)
           return ResourceReader.ReadInt32(26412) != 0;
 
         // The new clusters are zeroed before the entry is written, so the folder never points at
         // stale data.
-        if (!ZeroClusters(FAT))
+        if (!ZeroClusters(folderClusters))
           return ResourceReader.ReadInt32(26416) != 0;
 
-        FatxEntry feFolder = new FatxEntry(FolderName, FAT[ResourceReader.ReadInt32(26420)], this.ClusterSize, TestOffset, ResourceReader.ReadInt32(26424) != 0, this, ref this.Drive);
+        FatxEntry feFolder = new FatxEntry(FolderName, folderClusters[ResourceReader.ReadInt32(26420)], this.ClusterSize, entryOffset, ResourceReader.ReadInt32(26424) != 0, this, ref this.Drive);
 
         if (!feFolder.WriteEntry())
           return ResourceReader.ReadInt32(26428) != 0;
@@ -209,19 +209,19 @@ namespace NorveTor.Fatx
         // A cluster number set by FindFreeFileAddress means the root directory grew. That new
         // cluster is linked onto the root chain here, because FindFreeFileAddress only updated its
         // own local copy of the chain.
-        if (calcOffset > (UInt32)ResourceReader.ReadInt32(26432))
+        if (newRootCluster > (UInt32)ResourceReader.ReadInt32(26432))
         {
-          List<UInt32> t1 = Fat.GetClusterChain(this.FirstCluster).ToList();
+          List<UInt32> rootChain = Fat.GetClusterChain(this.FirstCluster).ToList();
 
-          t1.Add(calcOffset);
+          rootChain.Add(newRootCluster);
 
-          UInt32[] ChainFAT = t1.ToArray();
+          UInt32[] rootChainArray = rootChain.ToArray();
 
-          if (!Fat.WriteClusterData(ref ChainFAT))
+          if (!Fat.WriteClusterData(ref rootChainArray))
             return ResourceReader.ReadInt32(26436) != 0;
         }
 
-        if (!Fat.WriteClusterData(ref FAT))
+        if (!Fat.WriteClusterData(ref folderClusters))
           return ResourceReader.ReadInt32(26440) != 0;
 
         newfolder = new FolderEntry(feFolder, ref this.Drive);
@@ -249,22 +249,22 @@ namespace NorveTor.Fatx
       {
         long AbsoluteClusterOffset = this.ClusterToOffset(RootFatTable[RootFatIndex]);
 
-        long address = ResourceReader.ReadInt32(26460) * this.MaximumEntriesPerCluster;
+        long clusterBytes = ResourceReader.ReadInt32(26460) * this.MaximumEntriesPerCluster;
 
         this.Drive.IO.Seek(AbsoluteClusterOffset);
 
-        byte[] bytes = this.Drive.IO.ReadBytes((int)address);
+        byte[] bytes = this.Drive.IO.ReadBytes((int)clusterBytes);
 
         int i = ResourceReader.ReadInt32(26464);
 
         while (i < MaximumEntriesPerCluster)
         {
-          byte ClustorFolderLoader = bytes[ResourceReader.ReadInt32(26468) * i];
+          byte entryFlags = bytes[ResourceReader.ReadInt32(26468) * i];
 
           // Only the first byte of each entry decides whether its slot can be reused.
-          if (ClustorFolderLoader == 0 ||
-             ClustorFolderLoader > ResourceReader.ReadInt32(26472) ||
-             ClustorFolderLoader == ResourceReader.ReadInt32(26476))
+          if (entryFlags == 0 ||
+             entryFlags > ResourceReader.ReadInt32(26472) ||
+             entryFlags == ResourceReader.ReadInt32(26476))
           {
             return AbsoluteClusterOffset + (ResourceReader.ReadInt32(26480) * i);
           }
