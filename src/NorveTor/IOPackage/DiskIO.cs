@@ -178,7 +178,7 @@ namespace NorveTor.IOPackage
 				return;
 			}
 			
-			bool write = NativeMethods.GetDiskGeometry(ref hddGeometry, driveindex, state.FileHandle);
+			bool loaded = NativeMethods.GetDiskGeometry(ref hddGeometry, driveindex, state.FileHandle);
 		}
 		
 		internal SafeFileHandle OpenHandle(string device)

@@ -26,7 +26,7 @@ namespace NorveTor.IOPackage
             this.Position = 0;
         }
 
-        internal Stream drivedrive
+        internal Stream DriveStream
         {
             get
             {
@@ -38,7 +38,7 @@ namespace NorveTor.IOPackage
         {
             get
             {
-                return drivedrive.CanRead;
+                return DriveStream.CanRead;
             }
         }
 
@@ -46,7 +46,7 @@ namespace NorveTor.IOPackage
         {
             get
             {
-                return drivedrive.CanSeek;
+                return DriveStream.CanSeek;
             }
         }
 
@@ -54,13 +54,13 @@ namespace NorveTor.IOPackage
         {
             get
             {
-                return drivedrive.CanWrite;
+                return DriveStream.CanWrite;
             }
         }
 
         public override void Flush()
         {
-            drivedrive.Flush();
+            DriveStream.Flush();
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace NorveTor.IOPackage
                 if (value < this.Entry.FileSize)
                 {
                     this.CurrentBlockOffset = this.ParentPartition.ClusterToOffset(this.ClusterChain[value / this.ParentPartition.ClusterSize]);
-                    this.drivedrive.Position = this.CurrentBlockOffset + (value % this.ParentPartition.ClusterSize);
+                    this.DriveStream.Position = this.CurrentBlockOffset + (value % this.ParentPartition.ClusterSize);
                 }
                 this.CurrentPosition = (int)value;
             }
@@ -250,7 +250,7 @@ namespace NorveTor.IOPackage
             // Reads at the drive's current position first, then re-seeks through Position. This
             // makes the next byte follow the cluster chain instead of running into whatever
             // cluster sits next on disk.
-            int value = this.drivedrive.ReadByte();
+            int value = this.DriveStream.ReadByte();
             this.Position = this.Position + 1;
             return value;
         }
@@ -268,7 +268,7 @@ namespace NorveTor.IOPackage
             }
             // Same order as ReadByte: write, then re-seek, so a write that crosses a cluster
             // boundary continues in the next cluster of the chain.
-            this.drivedrive.WriteByte(value);
+            this.DriveStream.WriteByte(value);
             this.Position = this.Position + 1;
         }
 

@@ -4,17 +4,17 @@ using System.IO;
 namespace NorveTor.IOPackage
 {
     /// <summary>
-    /// Joins the parts end to end in array order. i is the index of the current part, and Length is
+    /// Joins the parts end to end in array order. current is the index of the current part, and Length is
     /// the sum of the part lengths.
     /// </summary>
     public class MultiFileIO : Stream
     {
         /// <summary>
-        /// Position and Read/Write keep i and the current part's Position together, so their order
+        /// Position and Read/Write keep current and the current part's Position together, so their order
         /// must stay in step.
         /// </summary>
-        int i;
-        Stream[] str;
+        int current;
+        Stream[] parts;
 
         /// <summary>
         /// Opens one FileStream per path in the given order. That order fixes where each file's
@@ -22,10 +22,10 @@ namespace NorveTor.IOPackage
         /// </summary>
         public MultiFileIO(string[] filePaths, FileMode mode)
         {
-            str = new Stream[filePaths.Length];
-            for (int Num = 0; Num < filePaths.Length; Num++)
+            parts = new Stream[filePaths.Length];
+            for (int index = 0; index < filePaths.Length; index++)
             {
-                str[Num] = new FileStream(filePaths[Num], mode);
+                parts[index] = new FileStream(filePaths[index], mode);
             }
         }
 
@@ -34,7 +34,7 @@ namespace NorveTor.IOPackage
         /// </summary>
         public MultiFileIO(Stream[] Streams)
         {
-            str = Streams;
+            parts = Streams;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace NorveTor.IOPackage
         /// </summary>
         public override bool CanRead
         {
-            get { return str[i].CanRead; }
+            get { return parts[current].CanRead; }
         }
 
         public override bool CanSeek
@@ -52,12 +52,12 @@ namespace NorveTor.IOPackage
 
         public override bool CanWrite
         {
-            get { return str[i].CanWrite; }
+            get { return parts[current].CanWrite; }
         }
 
         public override void Flush()
         {
-            str[i].Flush();
+            parts[current].Flush();
         }
 
         public override long Length
@@ -65,9 +65,9 @@ namespace NorveTor.IOPackage
             get
             {
                 long len = 0;
-                for (int stream = 0; stream < str.Length; stream++)
+                for (int part = 0; part < parts.Length; part++)
                 {
-                    len += str[stream].Length;
+                    len += parts[part].Length;
                 }
                 return len;
             }
@@ -75,36 +75,36 @@ namespace NorveTor.IOPackage
 
         public override long Position
         {
-            // Example: with parts of 100 and 50 bytes, i = 1 and an inner position of 20 give 120.
+            // Example: with parts of 100 and 50 bytes, current = 1 and an inner position of 20 give 120.
             get
             {
                 long len = 0;
-                for (int stream = 0; stream < i; stream++)
+                for (int part = 0; part < current; part++)
                 {
-                    len += str[stream].Length;
+                    len += parts[part].Length;
                 }
-                return len + str[i].Position;
+                return len + parts[current].Position;
             }
             set
             {
                 // Every part is rewound first, so parts after the target are read or written from
                 // their start.
-                for (int stream = 0; stream < str.Length; stream++)
+                for (int part = 0; part < parts.Length; part++)
                 {
-                    str[stream].Position = 0;
+                    parts[part].Position = 0;
                 }
                 long tempValue = value;
-                for (int stream = 0; stream < str.Length; stream++)
+                for (int part = 0; part < parts.Length; part++)
                 {
-                    if (str[stream].Length < tempValue)
+                    if (parts[part].Length < tempValue)
                     {
-                        tempValue -= str[stream].Length;
+                        tempValue -= parts[part].Length;
                     }
                     else
                     {
                         // Example: with parts of 100 and 50 bytes, value 130 selects part 1 with
                         // offset 30.
-                        i = stream;
+                        current = part;
                         break;
                     }
                 }
@@ -112,12 +112,12 @@ namespace NorveTor.IOPackage
                 // A value that lands exactly on a part's end moves to the start of the next part,
                 // which is already at 0. For example, 100 selects part 1. The last part keeps
                 // the end.
-                if (tempValue == str[i].Length && i < str.Length - 1)
+                if (tempValue == parts[current].Length && current < parts.Length - 1)
                 {
-                    i += 1;
+                    current += 1;
                     return;
                 }
-                str[i].Position = tempValue;
+                parts[current].Position = tempValue;
             }
         }
 
@@ -126,53 +126,53 @@ namespace NorveTor.IOPackage
             int bytesRead = 0;
             long originalPosition = this.Position;
 
-            if (str[i].Length - str[i].Position >= count)
+            if (parts[current].Length - parts[current].Position >= count)
             {
-                bytesRead += str[i].Read(buffer, offset, count);
+                bytesRead += parts[current].Read(buffer, offset, count);
             }
             else
             {
                 long totalCount = count;
                 long fileCount = 0;
-                long thisFileBytes = str[i].Length - str[i].Position;
-                long file = i + 1;
+                long thisFileBytes = parts[current].Length - parts[current].Position;
+                long lastPart = current + 1;
                 long toFile = totalCount - thisFileBytes;
                 // Counts how many later parts the request reaches. It stops at the first part long
                 // enough to hold the remainder.
-                while (file < str.Length)
+                while (lastPart < parts.Length)
                 {
                     fileCount++;
-                    if (str[file].Length >= toFile)
+                    if (parts[lastPart].Length >= toFile)
                     {
                         break;
                     }
-                    file++;
+                    lastPart++;
                 }
 
-                bytesRead = str[i].Read(buffer, offset, count);
+                bytesRead = parts[current].Read(buffer, offset, count);
                 totalCount -= bytesRead;
 
-                long File = i + 1;
+                long next = current + 1;
                 byte[] tempBuffer;
-                for (int stream = 0; stream < fileCount; stream++)
+                for (int step = 0; step < fileCount; step++)
                 {
-                    if (stream == fileCount - 1)
+                    if (step == fileCount - 1)
                     {
                         tempBuffer = new byte[(int)totalCount];
                     }
                     else
                     {
-                        tempBuffer = new byte[(int)str[File].Length];
+                        tempBuffer = new byte[(int)parts[next].Length];
                     }
-                    bytesRead += str[File].Read(tempBuffer, 0, tempBuffer.Length);
+                    bytesRead += parts[next].Read(tempBuffer, 0, tempBuffer.Length);
                     // offset + count - totalCount is where the bytes already copied end.
                     Buffer.BlockCopy(tempBuffer, 0, buffer, offset + count - (int)totalCount, tempBuffer.Length);
 
-                    totalCount -= str[File].Length;
-                    File += 1;
+                    totalCount -= parts[next].Length;
+                    next += 1;
                 }
             }
-            // Re-running the setter moves i and every part's position to the new combined offset.
+            // Re-running the setter moves current and every part's position to the new combined offset.
             this.Position = originalPosition + bytesRead;
             return bytesRead;
         }
@@ -190,49 +190,49 @@ namespace NorveTor.IOPackage
         public override void Write(byte[] buffer, int offset, int count)
         {
             long originalPosition = this.Position;
-            if (str[i].Length - str[i].Position >= count)
+            if (parts[current].Length - parts[current].Position >= count)
             {
-                str[i].Write(buffer, offset, count);
+                parts[current].Write(buffer, offset, count);
             }
             else
             {
                 long totalCount = count;
                 long fileCount = 0;
-                long thisFileBytes = str[i].Length - str[i].Position;
-                long file = i + 1;
+                long thisFileBytes = parts[current].Length - parts[current].Position;
+                long lastPart = current + 1;
                 long toFile = totalCount - thisFileBytes;
-                while (file < str.Length)
+                while (lastPart < parts.Length)
                 {
                     fileCount++;
-                    if (str[file].Length >= toFile)
+                    if (parts[lastPart].Length >= toFile)
                     {
                         break;
                     }
-                    file++;
+                    lastPart++;
                 }
 
                 byte[] tempBuffer = new byte[(int)thisFileBytes];
                 Buffer.BlockCopy(buffer, offset, tempBuffer, 0, tempBuffer.Length);
-                str[i].Write(buffer, offset, tempBuffer.Length);
+                parts[current].Write(buffer, offset, tempBuffer.Length);
                 totalCount -= tempBuffer.Length;
-                int stream = 0;
-                long File = i + 1;
-                while (stream < fileCount)
+                int step = 0;
+                long next = current + 1;
+                while (step < fileCount)
                 {
-                    tempBuffer = new byte[(int)str[File].Length];
-                    if (stream == fileCount - 1)
+                    tempBuffer = new byte[(int)parts[next].Length];
+                    if (step == fileCount - 1)
                     {
                         tempBuffer = new byte[(int)totalCount];
                     }
                     else
                     {
-                        tempBuffer = new byte[(int)str[File].Length];
+                        tempBuffer = new byte[(int)parts[next].Length];
                     }
                     Buffer.BlockCopy(buffer, offset + count - (int)totalCount, tempBuffer, 0, tempBuffer.Length);
-                    str[File].Write(tempBuffer, 0, tempBuffer.Length);
-                    totalCount -= str[File].Length;
-                    stream++;
-                    File++;
+                    parts[next].Write(tempBuffer, 0, tempBuffer.Length);
+                    totalCount -= parts[next].Length;
+                    step++;
+                    next++;
                 }
             }
             this.Position = originalPosition + count;
@@ -240,9 +240,9 @@ namespace NorveTor.IOPackage
 
         public override void Close()
         {
-            foreach (Stream File in str)
+            foreach (Stream part in parts)
             {
-                File.Close();
+                part.Close();
             }
         }
     }
