@@ -47,11 +47,11 @@ namespace NorveTor.Fatx
             {
                 // The old chain's offsets are read while FirstBlock still points at them, before
                 // any new blocks are allocated.
-                var dataOffsets = Partition.Fat.GetClusterChain(FirstBlock);
+                var oldChain = Partition.Fat.GetClusterChain(FirstBlock);
                 var allocatedBlocks = Partition.Fat.FindFreeClusters(XFunctions.GetClusterCount(input, Partition), 0);
                 if (allocatedBlocks.Length == 0) throw ErrorFile.OutOfSpace();
                 if (!Partition.Fat.WriteClusterData(ref allocatedBlocks)) throw ErrorFile.Replace();
-                if (!Partition.Fat.WriteChain(ref dataOffsets)) throw ErrorFile.Replace();
+                if (!Partition.Fat.WriteChain(ref oldChain)) throw ErrorFile.Replace();
                 input.Seek(0, SeekOrigin.Begin);
                 if (!Partition.WriteChain(allocatedBlocks, ref input)) throw ErrorFile.Replace();
                 ModifiedDosDate = DateTime.Now.GetDOSDateTime(false);
@@ -165,7 +165,7 @@ namespace NorveTor.Fatx
             Stream output = new MemoryStream();
             // The bool result is not checked, so the array holds whatever was written before any
             // failure.
-            var r = Extract(ref output, length);
+            var extracted = Extract(ref output, length);
             ret = ((MemoryStream)output).ToArray();
             output.Close();
             return ret;
@@ -180,14 +180,14 @@ namespace NorveTor.Fatx
         {
             // The file is added to the destination first. The original is marked deleted only if
             // that succeeds, so a failed add leaves the file where it was.
-            var x = destination.AddFile(this);
-            return x ? Delete() : false;
+            var added = destination.AddFile(this);
+            return added ? Delete() : false;
         }
 
         public StreamOverStream GetStream()
         {
             var blocks = Partition.Fat.GetClusterChain(FirstBlock);
-            List<BlockInfo> bis = new List<BlockInfo>();
+            List<BlockInfo> blockInfos = new List<BlockInfo>();
             int written = 0;
             foreach (var block in blocks)
             {
@@ -198,10 +198,10 @@ namespace NorveTor.Fatx
                     blockLength = FileSize - (blocks.Length - 1) * Partition.ClusterSize;
                 else
                     blockLength = Partition.ClusterSize;
-                bis.Add(new BlockInfo(Name, Partition.ClusterToOffset(block), blockLength, written));
+                blockInfos.Add(new BlockInfo(Name, Partition.ClusterToOffset(block), blockLength, written));
                 written++;
             }
-            return new StreamOverStream(Drive.IO.Stream, bis.ToArray());
+            return new StreamOverStream(Drive.IO.Stream, blockInfos.ToArray());
         }
 
         public bool IsSTFS
@@ -217,15 +217,15 @@ namespace NorveTor.Fatx
 
         public System.Drawing.Image GetImage()
         {
-            System.Drawing.Image i = null;
+            System.Drawing.Image image = null;
             var input = StreamIO.OpenStream(GetStream(), true);
             input.Seek(0, SeekOrigin.Begin);
             // The image bytes are preceded by a 32-bit length.
             int size = input.ReadInt32();
             byte[] buf = input.ReadBytes(size, false);
-            i = (System.Drawing.Image.FromStream(new MemoryStream(buf)));
+            image = (System.Drawing.Image.FromStream(new MemoryStream(buf)));
             buf = null;
-            return i;
+            return image;
         }
 
         public Stfs GetSTFSPackage()
