@@ -84,8 +84,7 @@ namespace NorveTor.IOPackage
 			
 			if (!state.FileHandle.IsClosed && !state.FileHandle.IsInvalid)
 			{
-				Stream str = new FileStream(state.FileHandle, fileacces);
-				state.STR = str;
+				state.STR = new FileStream(state.FileHandle, fileacces);
 				state.isERROR = false;
 				return;
 			}

@@ -70,7 +70,7 @@ namespace NorveTor.IOPackage
         {
             get
             {
-                return (long)this.Entry.FileSize;
+                return this.Entry.FileSize;
             }
         }
 

@@ -429,7 +429,7 @@ namespace NorveTor.IOPackage
                 throw new IOException("io closed");
             }
             // offset must fit in an int; larger values throw.
-            if (offset > (long)int.MaxValue)
+            if (offset > int.MaxValue)
             {
                 throw new ArgumentOutOfRangeException("offset", "offset is more than the max integer");
             }
@@ -959,7 +959,7 @@ namespace NorveTor.IOPackage
                 {
                     throw new Exception("io closed");
                 }
-                if (value > (long)int.MaxValue)
+                if (value > int.MaxValue)
                 {
                     throw new ArgumentOutOfRangeException("value", "value is more than the max integer");
                 }
@@ -1242,14 +1242,14 @@ namespace NorveTor.IOPackage
                     // Source overwrites the bytes that follow or extends the list at the end. A
                     // shorter one leaves the rest of the match in place. The endian reversal
                     // applies to Source as well.
-                    this.WriteBytes(Source, 0, Endian, (int)result[0], (int)Source.Length);
+                    this.WriteBytes(Source, 0, Endian, (int)result[0], Source.Length);
                     return 1;
                 }
                 else
                 {
-                    foreach (var b in result)
+                    foreach (var hit in result)
                     {
-                        this.WriteBytes(Source, 0, Endian, (int)b, (int)Source.Length);
+                        this.WriteBytes(Source, 0, Endian, (int)hit, Source.Length);
                     }
                     // Counts hits, which are non-overlapping as SearchBytesAction finds them.
                     return result.Count;

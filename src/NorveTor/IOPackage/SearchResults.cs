@@ -15,8 +15,7 @@ namespace NorveTor.IOPackage
 			}
 			set
 			{
-				string text = value;
-				this.idText = text;
+				this.idText = value;
 			}
 		}
 		private string offsetText;
@@ -28,8 +27,7 @@ namespace NorveTor.IOPackage
 			}
 			set
 			{
-				string text = value;
-				this.offsetText = text;
+				this.offsetText = value;
 			}
 		}
 		private string valueText;
@@ -41,8 +39,7 @@ namespace NorveTor.IOPackage
 			}
 			set
 			{
-				string text = value;
-				this.valueText = text;
+				this.valueText = value;
 			}
 		}
 	}

@@ -244,7 +244,7 @@ namespace NorveTor.IOPackage
 					BlockInfo blockInfo = array[i];
 					if (offset >= blockStart && (offset < blockStart + blockInfo.Length || offset == blockStart + blockInfo.Length && i == array.Length - 1))
 					{
-						offset -= (long)blockStart;
+						offset -= blockStart;
 						return blockInfo;
 					}
 					blockStart += (int)blockInfo.Length;
@@ -403,8 +403,7 @@ namespace NorveTor.IOPackage
 				{
 					BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(35976)];
 					selected[ResourceReader.ReadInt32(35980)] = new BlockInfo(blockInfo.blockName, start, blockInfo.Length, blockInfo.ID);
-					Stream result = new StreamOverStream(this, selected);
-					return result;
+					return new StreamOverStream(this, selected);
 				}
 				start += blockInfo.Length;
 			}
@@ -424,8 +423,7 @@ namespace NorveTor.IOPackage
 				{
 					BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(35992)];
 					selected[ResourceReader.ReadInt32(35996)] = new BlockInfo(blockInfo.blockName, start, blockInfo.Length, blockInfo.ID);
-					StreamOverStream result = new StreamOverStream(this, selected);
-					return result;
+					return new StreamOverStream(this, selected);
 				}
 				start += blockInfo.Length;
 			}
