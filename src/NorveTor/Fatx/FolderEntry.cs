@@ -587,22 +587,20 @@ namespace NorveTor.Fatx
 
             if (includesubfiles)
             {
-                FolderEntry[] folders = content.Folders;
-                foreach (FolderEntry folder in folders)
+                foreach (FolderEntry folder in content.Folders)
                 {
-                    FolderContent content2 = folder.ReadContent();
-                    if (content2 != null)
+                    FolderContent subcontent = folder.ReadContent();
+                    if (subcontent != null)
                     {
-                        if (content2.Files != null && content2.Files.Length > 0x0)
+                        if (subcontent.Files != null && subcontent.Files.Length > 0x0)
                         {
-                            files.AddRange(content2.Files);
+                            files.AddRange(subcontent.Files);
                         }
-                        if(content2.Folders != null && content2.Folders.Length > 0x0)
+                        if(subcontent.Folders != null && subcontent.Folders.Length > 0x0)
                         {
-                            FolderEntry[] folders2 = content2.Folders;
-                            foreach (FolderEntry folder2 in folders2)
+                            foreach (FolderEntry subfolder in subcontent.Folders)
                             {
-                                FileEntry[] subfolderfiles = folder2.GetFiles(includesubfiles);
+                                FileEntry[] subfolderfiles = subfolder.GetFiles(includesubfiles);
                                 if (subfolderfiles != null && subfolderfiles.Length > 0x0)
                                 {
                                     files.AddRange(subfolderfiles);
@@ -645,8 +643,7 @@ namespace NorveTor.Fatx
 
             if (includesubfolders)
             {
-                FolderEntry[] fldrs = content.Folders;
-                foreach (FolderEntry fldr in fldrs)
+                foreach (FolderEntry fldr in content.Folders)
                 {
                     FolderContent subcontent = fldr.ReadContent();
                     if (subcontent != null)
@@ -654,8 +651,7 @@ namespace NorveTor.Fatx
                         if (subcontent.Folders != null && subcontent.Folders.Length > 0x0)
                         {
                             folders.AddRange(subcontent.Folders);
-                            FolderEntry[] subfldrs = subcontent.Folders;
-                            foreach (FolderEntry subfldr in subfldrs)
+                            foreach (FolderEntry subfldr in subcontent.Folders)
                             {
                                 FolderEntry[] subfolders = subfldr.GetFolders(includesubfolders);
                                 if (subfolders != null && subfolders.Length > 0x0)

@@ -74,7 +74,7 @@ namespace NorveTor.Fatx
 
       for (int i = ResourceReader.ReadInt32(26636); i < this.MaximumEntriesPerCluster; i += ResourceReader.ReadInt32(26648))
       {
-        FatxEntry tFatxEntry = new FatxEntry(RootDirectoryOffset + (ResourceReader.ReadInt32(26640) * i), ref this.Drive, (FolderEntry)null, this);
+        FatxEntry tFatxEntry = new FatxEntry(RootDirectoryOffset + (ResourceReader.ReadInt32(26640) * i), ref this.Drive, null, this);
 
         tFatxEntry.ForceFolder(this);
 
