@@ -105,20 +105,20 @@ namespace NorveTor.IOPackage
         {
             if (!xisOpen) throw new Exception("io is closed");
 
-            byte[] indexT = new byte[Length];
+            byte[] bytes = new byte[Length];
 
             this.XLast = this.Position;
 
-            // Read may return fewer than Length bytes near the end. The unread tail of indexT
+            // Read may return fewer than Length bytes near the end. The unread tail of bytes
             // stays zero, and for Big those zeros end up at the front after the reversal.
-            int s = this.Read(indexT, 0, Length);
+            int read = this.Read(bytes, 0, Length);
 
             // BitConverter decodes in machine byte order. Reversing for Big turns big-endian
             // stream bytes into that order on a little-endian machine. Example: stream bytes 00 01
             // read as Big become 01 00, which ToUInt16 gives as 1.
-            if (Endian == EndianType.Big) Array.Reverse(indexT);
+            if (Endian == EndianType.Big) Array.Reverse(bytes);
 
-            return indexT;
+            return bytes;
         }
         /// <summary>
         /// Uses Little, not the current endian, so the bytes come back in stream order.
@@ -184,16 +184,16 @@ namespace NorveTor.IOPackage
         #region 24 Bit
         public Int32 ReadInt24(EndianType Endian)
         {
-            byte[] index = ReadBytes(3, Endian);
+            byte[] bytes = ReadBytes(3, Endian);
             // As with BitConverter, the last array byte becomes the high byte. The result is at
             // most 16777215, so ReadInt24 never returns a negative value.
-            return (Int32)(((index[2] << 16) | (index[1] << 8) | index[0]));
+            return (Int32)(((bytes[2] << 16) | (bytes[1] << 8) | bytes[0]));
         }
 
         public UInt32 ReadUInt24(EndianType Endian)
         {
-            byte[] index = ReadBytes(3, Endian);
-            return (UInt32)(((index[2] << 16) | (index[1] << 8) | index[0]));
+            byte[] bytes = ReadBytes(3, Endian);
+            return (UInt32)(((bytes[2] << 16) | (bytes[1] << 8) | bytes[0]));
         }
 
 
@@ -306,7 +306,7 @@ namespace NorveTor.IOPackage
         {
             if (!xisOpen) throw new Exception("io is closed");
             int i = xData.IndexOf(criteria[0], startPosition);
-            byte[] indexT = new byte[criteria.Length];
+            byte[] candidate = new byte[criteria.Length];
             while (i > -1 && i + criteria.Length <= endPosition)
             {
                 if (results.Count > 0)
@@ -320,8 +320,8 @@ namespace NorveTor.IOPackage
                 // wherever the last comparison ended. An empty criteria array throws at
                 // criteria[0].
                 Position = i;
-                int u = this.Read(indexT, 0, criteria.Length);
-                if (CompareBytes(indexT, criteria))
+                int read = this.Read(candidate, 0, criteria.Length);
+                if (CompareBytes(candidate, criteria))
                 {
                     results.Add(i);
                     // Scanning resumes after the whole match, so hits never overlap. Example:
@@ -474,13 +474,13 @@ namespace NorveTor.IOPackage
         {
             if (!xisOpen) throw new Exception("io is closed");
 
-            long indexT = this.Position;
+            long start = this.Position;
             byte[] data = new byte[Length - Length + Length];
-            int s = this.Read(data, 0, Length);
+            int read = this.Read(data, 0, Length);
 
             // Restores the saved position after Read advanced it, so peeking never moves the
             // stream.
-            Position = indexT;
+            Position = start;
 
             if (Endian == EndianType.Big) Array.Reverse(data);
 
@@ -539,14 +539,14 @@ namespace NorveTor.IOPackage
 
         public Int32 PeekInt24(EndianType Endian)
         {
-            byte[] index = PeekBytes(3, Endian);
-            return (Int32)(((index[2] << 16) | (index[1] << 8) | index[0]));
+            byte[] bytes = PeekBytes(3, Endian);
+            return (Int32)(((bytes[2] << 16) | (bytes[1] << 8) | bytes[0]));
         }
 
         public UInt32 PeekUInt24(EndianType Endian)
         {
-            byte[] index = PeekBytes(3, Endian);
-            return (UInt32)(((index[2] << 16) | (index[1] << 8) | index[0]));
+            byte[] bytes = PeekBytes(3, Endian);
+            return (UInt32)(((bytes[2] << 16) | (bytes[1] << 8) | bytes[0]));
         }
 
 
@@ -668,15 +668,15 @@ namespace NorveTor.IOPackage
             XLast = this.Position;
             Position = Destinationindex;
             // Copying first means the Big reversal never changes the caller's array.
-            byte[] indexT = new byte[length];
-            Array.Copy(buffer, SourceIndex, indexT, 0, length);
+            byte[] copy = new byte[length];
+            Array.Copy(buffer, SourceIndex, copy, 0, length);
             buffer = null;
             if (endian == EndianType.Big)
             {
-                Array.Reverse(indexT);
+                Array.Reverse(copy);
             }
-            this.Write(indexT, 0, length);
-            indexT = null;
+            this.Write(copy, 0, length);
+            copy = null;
         }
 
         public override void Write(byte[] buffer, int Index, int count)
@@ -1076,13 +1076,13 @@ namespace NorveTor.IOPackage
             {
                 throw new Exception("Input can't be Valid.");
             }
-            byte[] indexT = new byte[3];
+            byte[] bytes = new byte[3];
             // Low byte first. Example: 0x010203 gives 03 02 01, which WriteBytes then reverses for
             // Big.
-            indexT[0] = (byte)(value & 255);
-            indexT[1] = (byte)((value >> 8) & 255);
-            indexT[2] = (byte)((value >> 16) & 255);
-            return indexT;
+            bytes[0] = (byte)(value & 255);
+            bytes[1] = (byte)((value >> 8) & 255);
+            bytes[2] = (byte)((value >> 16) & 255);
+            return bytes;
         }
 
         /// <summary>
@@ -1130,27 +1130,27 @@ namespace NorveTor.IOPackage
             {
                 throw new Exception("io is closed");
             }
-            int index;
+            int removeCount;
             // Clamps the delete to the end of the list. Example: with 10 bytes, Index 8 and Length
             // 5 remove 2. An Index past the end makes the count negative, and nothing is removed.
             if (Index + Length <= this.xData.Count) //Get the finish of the delete index
             {
-                index = (int)(Length);
+                removeCount = (int)(Length);
             }
             else
             {
-                index = (this.xData.Count - (int)Index);
+                removeCount = (this.xData.Count - (int)Index);
             }
 
 
-            for (int i = 0; i <= index - 1; i += 1)
+            for (int i = 0; i <= removeCount - 1; i += 1)
             {
                 // Removing at the same index each time works because later bytes shift down.
                 this.xData.RemoveAt((int)(Index));
             }
             // Bytes removed before the stream's end move that end back with them.
             if (Index < this.xlength)
-                this.xlength -= Math.Min(index, this.xlength - (int)Index);
+                this.xlength -= Math.Min(removeCount, this.xlength - (int)Index);
         }
 
         public byte[] StringToBytes(string Value, StringType stringtype)
@@ -1163,15 +1163,15 @@ namespace NorveTor.IOPackage
                 case StringType.HexString:
                     // Odd-length text makes IsValidHex return false, so it throws here.
                     if (IsValidHex(Value) == false) throw new Exception("value isn't a valid hexstring");
-                    byte[] indexT = new byte[(Value.Length / 2 - 2 + 2)];
+                    byte[] bytes = new byte[(Value.Length / 2 - 2 + 2)];
                     // Two hex digits make one byte. Example: "0A1F" gives 0x0A, 0x1F. The leading
                     // "0" does not change the parsed value.
                     for (int i = 0; i <= (Value.Length / 2 - 1); i += 1)
                     {
-                        indexT[i] = byte.Parse("0" + Value.Substring(i * 2, 2), NumberStyles.HexNumber);
+                        bytes[i] = byte.Parse("0" + Value.Substring(i * 2, 2), NumberStyles.HexNumber);
                     }
 
-                    return indexT;
+                    return bytes;
 
                 case StringType.Unicode:
                     if (xCurrenEndian != EndianType.Big)
@@ -1271,9 +1271,9 @@ namespace NorveTor.IOPackage
         public virtual Byte[] ToArray()
         {
             if (!xisOpen) throw new Exception("io is closed");
-            byte[] indexT = new byte[this.xlength - this.xorigin];
-            Array.Copy(this.xData.ToArray(), this.xorigin, indexT, 0, indexT.Length);
-            return indexT;
+            byte[] bytes = new byte[this.xlength - this.xorigin];
+            Array.Copy(this.xData.ToArray(), this.xorigin, bytes, 0, bytes.Length);
+            return bytes;
         }
 
         public override void SetLength(long value)
