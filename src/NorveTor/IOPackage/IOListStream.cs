@@ -475,7 +475,7 @@ namespace NorveTor.IOPackage
             if (!xisOpen) throw new Exception("io is closed");
 
             long start = this.Position;
-            byte[] data = new byte[Length - Length + Length];
+            byte[] data = new byte[Length];
             int read = this.Read(data, 0, Length);
 
             // Restores the saved position after Read advanced it, so peeking never moves the
@@ -921,7 +921,7 @@ namespace NorveTor.IOPackage
         /// </summary>
         public void WriteNull(int count)
         {
-            byte[] buffer = new byte[count - count + count];
+            byte[] buffer = new byte[count];
             // Writes count zero bytes at Position, growing the list when they run past the end.
             this.WriteBytes(buffer);
         }
@@ -1163,7 +1163,7 @@ namespace NorveTor.IOPackage
                 case StringType.HexString:
                     // Odd-length text makes IsValidHex return false, so it throws here.
                     if (IsValidHex(Value) == false) throw new Exception("value isn't a valid hexstring");
-                    byte[] bytes = new byte[(Value.Length / 2 - 2 + 2)];
+                    byte[] bytes = new byte[Value.Length / 2];
                     // Two hex digits make one byte. Example: "0A1F" gives 0x0A, 0x1F. The leading
                     // "0" does not change the parsed value.
                     for (int i = 0; i <= (Value.Length / 2 - 1); i += 1)
