@@ -82,7 +82,7 @@ namespace NorveTor.Fatx
 			this.Drive = d;
 			this.DataOffset = locationArg;
 			this.Drive.IO.Seek(locationArg);
-			StreamIO stream = StreamIOHolder.Stream;
+			StreamIO stream = null;
 			try
 			{
 				stream = new StreamIO(this.Drive.IO.ReadBytes(ResourceReader.ReadInt32(25048), ResourceReader.ReadInt32(25052) != 0));
