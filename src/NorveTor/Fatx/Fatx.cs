@@ -55,10 +55,10 @@ namespace NorveTor.Fatx
         internal byte index;
         private DeviceType deviceType;
 
-        internal Device(byte a, DeviceType b)
+        internal Device(byte deviceIndex, DeviceType type)
         {
-            index = a;
-            deviceType = b;
+            index = deviceIndex;
+            deviceType = type;
         }
 
         public DeviceType Type

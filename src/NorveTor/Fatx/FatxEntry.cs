@@ -74,14 +74,14 @@ namespace NorveTor.Fatx
 		}
 
 		/// <summary>
-		/// Reads one entry at locationArg. Every early return below leaves IsLoaded at its default
+		/// Reads one entry at location. Every early return below leaves IsLoaded at its default
 		/// false, so Size, StartBlock, IsFolder and Name then throw.
 		/// </summary>
-		internal FatxEntry(long locationArg, ref FatxDrive d, FolderEntry parentFolder, Partition parentPart)
+		internal FatxEntry(long location, ref FatxDrive drive, FolderEntry parentFolder, Partition parentPart)
 		{
-			this.Drive = d;
-			this.DataOffset = locationArg;
-			this.Drive.IO.Seek(locationArg);
+			this.Drive = drive;
+			this.DataOffset = location;
+			this.Drive.IO.Seek(location);
 			StreamIO stream = null;
 			try
 			{
@@ -93,7 +93,7 @@ namespace NorveTor.Fatx
 				{
 					return;
 				}
-				byte val = (byte)(stream.ReadByte() >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
+				byte attributes = (byte)(stream.ReadByte() >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
 				// The name length is carried in Flags, so Flags must be read before the name.
 				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
 				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
@@ -117,7 +117,7 @@ namespace NorveTor.Fatx
 				this.PartitionRef = parentPart;
 				stream.Close();
 				// Only a folder may have FileSize 0. A file with size 0 is left unloaded.
-				if (val == ResourceReader.ReadInt32(25096))
+				if (attributes == ResourceReader.ReadInt32(25096))
 				{
 					this.FolderFlag = ResourceReader.ReadInt32(25100) != 0;
 				}
