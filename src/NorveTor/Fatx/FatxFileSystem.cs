@@ -45,11 +45,10 @@ namespace NorveTor.Fatx
                     ret.Add(IO);
                 }
             }
-            DriveInfo[] drvs = DriveInfo.GetDrives();
-            foreach (DriveInfo drv in drvs)
+            foreach (DriveInfo drv in DriveInfo.GetDrives())
             {
                 // Maps the drive letter to an index by subtracting 'A' (65), so "C:\" gives 2.
-                Device dev = new Device((byte)((char)drv.Name.ToUpper()[0] - 65), DeviceType.LogicalDrive);
+                Device dev = new Device((byte)(drv.Name.ToUpper()[0] - 65), DeviceType.LogicalDrive);
                 DiskIO IO = DiskIO.Get(dev, FileAccess.Read);
                 if (IO != null)
                 {
@@ -110,8 +109,7 @@ namespace NorveTor.Fatx
 
         public static bool IsFATX(Device device, out DriveTypes xType)
         {
-            DiskIO IO = DiskIO.Get(device, FileAccess.Read);
-            return IsFATX(IO, out xType, device);
+            return IsFATX(DiskIO.Get(device, FileAccess.Read), out xType, device);
         }
 
         public static FatxDrive[] GetFATXDrives(byte maxcount)
