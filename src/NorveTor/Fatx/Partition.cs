@@ -22,7 +22,7 @@ namespace NorveTor.Fatx
     internal List<Partition> SubPartitionList;
     internal string label;
 
-    internal Partition(long StartingOffset, long EndingOffset, FatxDrive parent, string Name)
+    internal Partition(long StartingOffset, long PartitionLength, FatxDrive parent, string Name)
     {
       this.Drive = parent;
       this.label = Name;
@@ -41,10 +41,10 @@ namespace NorveTor.Fatx
       this.FatData = this.Drive.IO.ReadBytes(ResourceReader.ReadInt32(26608));
       this.SectorsPerCluster = this.Drive.IO.ReadUInt32();
 
-      // EndingOffset is used as a length here; nested partitions pass their file size.
+      // PartitionLength is used as a length here; nested partitions pass their file size.
       // SectorsPerCluster is read first because ClusterSize depends on it, and a zero value makes
       // this division throw.
-      UInt32 ClusterCount = (UInt32)(EndingOffset / this.ClusterSize);
+      UInt32 ClusterCount = (UInt32)(PartitionLength / this.ClusterSize);
       if (ClusterCount < (UInt32)ResourceReader.ReadInt32(26612))
         this.fatType = (FlagKind)(byte)ResourceReader.ReadInt32(26616);
       else
@@ -60,7 +60,7 @@ namespace NorveTor.Fatx
 
       // ClusterToOffset relies on both DirectoryOffset and Fat.ClusterCount, so it is only called
       // after this line.
-      this.Fat = new FatTable(this.Drive, this.FatOffset, this.DirectoryOffset, (UInt32)((EndingOffset - ResourceReader.ReadInt32(26632) - this.DirectoryOffset) / this.ClusterSize), this.fatType);
+      this.Fat = new FatTable(this.Drive, this.FatOffset, this.DirectoryOffset, (UInt32)((PartitionLength - ResourceReader.ReadInt32(26632) - this.DirectoryOffset) / this.ClusterSize), this.fatType);
       // This local is the root cluster's position. The property of the same name is the start of
       // the data area.
       long RootDirectoryOffset = this.ClusterToOffset(this.FirstCluster);
