@@ -440,8 +440,8 @@ namespace NorveTor.IOPackage
 				throw new Exception(StringTable.ReadString(29736));
 			}
 			BlockInfo[] selected = new BlockInfo[ResourceReader.ReadInt32(36004)];
-			long local = offset;
-			selected[ResourceReader.ReadInt32(36008)] = new BlockInfo(this.FindBlockAt(ref local).blockName, offset, length, ResourceReader.ReadInt32(36012));
+			long offsetInBlock = offset;
+			selected[ResourceReader.ReadInt32(36008)] = new BlockInfo(this.FindBlockAt(ref offsetInBlock).blockName, offset, length, ResourceReader.ReadInt32(36012));
 			return new StreamOverStream(this, selected);
 		}
 		/// <summary>
