@@ -441,7 +441,7 @@ namespace NorveTor.Fatx
 			ents.Add((byte)(attributes << ResourceReader.ReadInt32(25028)));
 			ents.AddRange(Encoding.ASCII.GetBytes(RawName));
 			// The name is padded with zero bytes, so the fields after it sit at a fixed offset.
-			// This matches the seek at line 86.
+			// This matches the seek in the reading constructor.
 			ents.AddRange(new byte[ResourceReader.ReadInt32(25032) - RawName.Length]);
 			ents.AddRange(BitConverter.GetBytes(FirstBlock).Reverse());
 			ents.AddRange(BitConverter.GetBytes(FileSize).Reverse());

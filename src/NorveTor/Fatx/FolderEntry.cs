@@ -173,7 +173,7 @@ namespace NorveTor.Fatx
                 {
                     if (fe.Name == FolderName)
                     {
-                        // A folder with the same name blocks creation only when its _IsEmpty is
+                        // A folder with the same name blocks creation only when its IsEmpty is
                         // false.
                         if (!fe.IsEmpty)
                         {
@@ -297,7 +297,7 @@ namespace NorveTor.Fatx
         }
 
         /// <summary>
-        /// Names are compared after _CleanString on both sides, not as raw strings.
+        /// Names are compared after CleanXUIDString on both sides, not as raw strings.
         /// </summary>
         public bool ContainsFile(string name)
         {
