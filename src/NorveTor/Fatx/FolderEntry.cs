@@ -29,11 +29,11 @@ namespace NorveTor.Fatx
                 this.Drive.Open();
 
                 List<FatxEntry> entries = new List<FatxEntry>();
-                uint[] _Clusters = this.PartitionRef.Fat.GetClusterChain(this.FirstBlock);
+                uint[] clusters = this.PartitionRef.Fat.GetClusterChain(this.FirstBlock);
                 int i = 0x0;
-                while (i < _Clusters.Length)
+                while (i < clusters.Length)
                 {
-                    long nextPos = this.PartitionRef.ClusterToOffset(_Clusters[i]);
+                    long nextPos = this.PartitionRef.ClusterToOffset(clusters[i]);
                     // An offset of -1 ends the whole listing, so clusters after it are never read.
                     if (nextPos == -1)
                     {
@@ -115,9 +115,9 @@ namespace NorveTor.Fatx
             List<uint> _ClusterSequence = new List<uint>(this.PartitionRef.Fat.GetClusterChain(this.FirstBlock));
             for (int i = 0x0; i < _ClusterSequence.Count; i++)
             {
-                long c_offset = this.PartitionRef.ClusterToOffset(_ClusterSequence[i]);
+                long clusterOffset = this.PartitionRef.ClusterToOffset(_ClusterSequence[i]);
                 long length = 0x40 * this.PartitionRef.MaximumEntriesPerCluster;
-                this.Drive.IO.Position = c_offset;
+                this.Drive.IO.Position = clusterOffset;
                 byte[] clusterdata = this.Drive.IO.ReadBytes((int)length);
                 for (int c = 0x0; c < this.PartitionRef.MaximumEntriesPerCluster; c += 0x1)
                 {
@@ -126,7 +126,7 @@ namespace NorveTor.Fatx
                     // counts as free.
                     if (status == 0x0 || (status > 0x2A || status == 0xE5))
                     {
-                        return c_offset + 0x40 * c;
+                        return clusterOffset + 0x40 * c;
                     }
                 }
                 clusterdata = null;
@@ -173,7 +173,7 @@ namespace NorveTor.Fatx
                 {
                     if (fe.Name == FolderName)
                     {
-                        // A folder with the same name blocks creation only when its _IsEmpty is
+                        // A folder with the same name blocks creation only when its IsEmpty is
                         // false.
                         if (!fe.IsEmpty)
                         {
@@ -297,7 +297,7 @@ namespace NorveTor.Fatx
         }
 
         /// <summary>
-        /// Names are compared after _CleanString on both sides, not as raw strings.
+        /// Names are compared after CleanXUIDString on both sides, not as raw strings.
         /// </summary>
         public bool ContainsFile(string name)
         {
@@ -544,11 +544,11 @@ namespace NorveTor.Fatx
                 {
                     continue;
                 }
-                Stream DirectoryStream = File.Open(String.Concat(xOutPath, @"\", file.Name), FileMode.Create, FileAccess.Write, FileShare.None);
-                if (DirectoryStream.CanWrite)
+                Stream fileStream = File.Open(String.Concat(xOutPath, @"\", file.Name), FileMode.Create, FileAccess.Write, FileShare.None);
+                if (fileStream.CanWrite)
                 {
-                    file.Extract(ref DirectoryStream);
-                    DirectoryStream.Close();
+                    file.Extract(ref fileStream);
+                    fileStream.Close();
                 }
             }
 
@@ -587,22 +587,20 @@ namespace NorveTor.Fatx
 
             if (includesubfiles)
             {
-                FolderEntry[] folders = content.Folders;
-                foreach (FolderEntry folder in folders)
+                foreach (FolderEntry folder in content.Folders)
                 {
-                    FolderContent content2 = folder.ReadContent();
-                    if (content2 != null)
+                    FolderContent subcontent = folder.ReadContent();
+                    if (subcontent != null)
                     {
-                        if (content2.Files != null && content2.Files.Length > 0x0)
+                        if (subcontent.Files != null && subcontent.Files.Length > 0x0)
                         {
-                            files.AddRange(content2.Files);
+                            files.AddRange(subcontent.Files);
                         }
-                        if(content2.Folders != null && content2.Folders.Length > 0x0)
+                        if(subcontent.Folders != null && subcontent.Folders.Length > 0x0)
                         {
-                            FolderEntry[] folders2 = content2.Folders;
-                            foreach (FolderEntry folder2 in folders2)
+                            foreach (FolderEntry subfolder in subcontent.Folders)
                             {
-                                FileEntry[] subfolderfiles = folder2.GetFiles(includesubfiles);
+                                FileEntry[] subfolderfiles = subfolder.GetFiles(includesubfiles);
                                 if (subfolderfiles != null && subfolderfiles.Length > 0x0)
                                 {
                                     files.AddRange(subfolderfiles);
@@ -645,8 +643,7 @@ namespace NorveTor.Fatx
 
             if (includesubfolders)
             {
-                FolderEntry[] fldrs = content.Folders;
-                foreach (FolderEntry fldr in fldrs)
+                foreach (FolderEntry fldr in content.Folders)
                 {
                     FolderContent subcontent = fldr.ReadContent();
                     if (subcontent != null)
@@ -654,8 +651,7 @@ namespace NorveTor.Fatx
                         if (subcontent.Folders != null && subcontent.Folders.Length > 0x0)
                         {
                             folders.AddRange(subcontent.Folders);
-                            FolderEntry[] subfldrs = subcontent.Folders;
-                            foreach (FolderEntry subfldr in subfldrs)
+                            foreach (FolderEntry subfldr in subcontent.Folders)
                             {
                                 FolderEntry[] subfolders = subfldr.GetFolders(includesubfolders);
                                 if (subfolders != null && subfolders.Length > 0x0)
