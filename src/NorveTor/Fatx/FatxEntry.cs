@@ -96,7 +96,7 @@ namespace NorveTor.Fatx
 				byte attributes = (byte)(stream.ReadByte() >> ResourceReader.ReadInt32(25068) & ResourceReader.ReadInt32(25072));
 				// The name length is carried in Flags, so Flags must be read before the name.
 				byte FileNameLen = (byte)(this.Flags & ResourceReader.ReadInt32(25076));
-				this.RawName = StaticHolder0553.InvokeVirtual(stream, (StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
+				this.RawName = stream.ReadString((StringType)ResourceReader.ReadInt32(25080), FileNameLen, ResourceReader.ReadInt32(25084) != 0);
 				XFunctions.CleanXUIDString(this.RawName);
 				// Moves to a fixed position past the name field, so FirstBlock is read from the
 				// same place whatever the name length is.

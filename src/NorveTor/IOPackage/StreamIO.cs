@@ -284,6 +284,18 @@ namespace NorveTor.IOPackage
             return GetEncoding(type).GetString(bytes);
         }
 
+        /// <summary>Reads length bytes as text; when advance is false the position is put back.</summary>
+        public string ReadString(StringType type, int length, bool advance)
+        {
+            long start = Position;
+            string text = ReadString(type, length);
+            if (!advance)
+            {
+                Position = start;
+            }
+            return text;
+        }
+
         public string Read(StringType type, int length)
         {
             return ReadString(type, length);
