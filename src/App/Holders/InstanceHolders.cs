@@ -115,8 +115,6 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder392 Instance;
-
-        internal static System.Exception Apply() { return new System.NotSupportedException(); }
     }
 
     internal sealed class SingletonHolder402
@@ -142,7 +140,6 @@ namespace App.Holders
 
     internal sealed class SingletonHolder482
     {
-        internal static bool Invoke(string path) { return System.IO.File.Exists(path); }
 
 
         internal static readonly SingletonHolder482 Instance;
@@ -167,8 +164,6 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder582 Instance;
-
-        internal static List<BlockInfo> Apply() { return new List<BlockInfo>(); }
     }
 
     internal sealed class SingletonHolder592
@@ -353,7 +348,6 @@ namespace App.Holders
 
     internal sealed class SingletonHolder1144
     {
-        internal static uint Call(NorveTor.GPDPackage.DashGPD gpd) { return gpd.TotalUnlockedGamerScore(); }
 
         internal static readonly SingletonHolder1144 Instance;
     }
@@ -392,7 +386,6 @@ namespace App.Holders
 
     internal sealed class SingletonHolder1194
     {
-        internal static bool Call(NorveTor.GPDPackage.GPD gpd, NorveTor.GPDPackage.IDs id, object data, bool overwrite, NorveTor.GPDPackage.SyncType sync) { return gpd.AddSetting(id, data, overwrite, sync); }
 
         internal static readonly SingletonHolder1194 Instance;
     }

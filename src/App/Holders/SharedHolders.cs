@@ -5,6 +5,17 @@ namespace App.Holders
     /// the holder itself. No constructor is declared, so the compiler supplies a public one, and
     /// nothing here stops more than one instance from being created inside the assembly.
     /// </summary>
+    internal sealed class SingletonHolder0310
+    {
+
+        /// <summary>
+        /// This readonly field has no initializer, and the class has no static constructor. Under
+        /// C# rules nothing else can assign it, so it keeps its default and reads as null for the
+        /// whole process. A null check is the only way a reader can tell the slot is empty.
+        /// </summary>
+        protected internal static readonly SingletonHolder0310 Shared;
+    }
+
     internal sealed class SingletonHolder0410
     {
 
@@ -20,6 +31,12 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder0510 Shared;
+    }
+
+    internal sealed class SingletonHolder0710
+    {
+
+        protected internal static readonly SingletonHolder0710 Shared;
     }
 
     internal sealed class SingletonHolder08
@@ -61,8 +78,6 @@ namespace App.Holders
     {
 
         protected internal static readonly SingletonHolder152 Shared;
-
-        internal static int Call(NorveTor.IOPackage.BlockInfo block) { return block.ID; }
     }
 
     internal sealed class SingletonHolder172
@@ -331,8 +346,6 @@ namespace App.Holders
 
 
         internal static readonly SingletonHolder842 Instance;
-
-        internal static ushort InvokeVirtual(NorveTor.IOPackage.StreamIO io) { return io.ReadUInt16(); }
     }
 
     internal sealed class SingletonHolder852
