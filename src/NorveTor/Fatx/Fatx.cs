@@ -6,8 +6,6 @@ namespace NorveTor.Fatx
     using System.Runtime.CompilerServices;
     using App.Holders;
 
-    #region FATX_NEW_CODE
-
     /// <summary>
     /// partitions starts empty, but folderEntries and fileEntries stay null until they are assigned
     /// internally.
@@ -95,6 +93,4 @@ namespace NorveTor.Fatx
             }
         }
     }
-
-    #endregion
 }
