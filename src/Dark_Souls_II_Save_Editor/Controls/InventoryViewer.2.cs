@@ -22,12 +22,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			if ( !Details )
 			{
 				DetailsPanel.Height = ResourceReader.ReadInt32( 4476 );
-				InfoButton.Image = ObjectHolder107.GetValue();
+				InfoButton.Image = Properties.Resources.ChevronDown;
 			}
 			else
 			{
 				DetailsPanel.Height = ResourceReader.ReadInt32( 4480 );
-				InfoButton.Image = InstanceHolder94.GetValue();
+				InfoButton.Image = Properties.Resources.ChevronUp;
 			}
 
 			// Recomputed on every call from the height just set, so IsRefreshing always reflects
