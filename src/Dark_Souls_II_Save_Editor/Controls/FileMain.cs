@@ -65,7 +65,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// </summary>
         public Dark_Souls_II_Save_Editor.SaveStuff.MainFile DarkSoulsFile { get; private set; }
 
-        private void DirectoryButton(object sender, EventArgs e)
+        private void openFileButton_Click(object sender, EventArgs e)
         {
             // Working stays true for the whole load, so repeated clicks on any tile are ignored
             // until it finishes or fails.
@@ -110,16 +110,16 @@ namespace Dark_Souls_II_Save_Editor.Controls
             else
             {
                 // Create an instance of the open file dialog box.
-                OpenFileDialog openFileDialog1 = new OpenFileDialog();
+                OpenFileDialog openFileDialog = new OpenFileDialog();
 
                 // Set filter options and file name.
-                openFileDialog1.Filter = "Save Files|*.*";
+                openFileDialog.Filter = "Save Files|*.*";
                 // The dialog is prefilled with the name SAVEDATA, though the filter accepts any
                 // file.
-                openFileDialog1.FileName = "SAVEDATA";
+                openFileDialog.FileName = "SAVEDATA";
 
                 // Call the ShowDialog method to show the dialog box.
-                if (openFileDialog1.ShowDialog() == DialogResult.OK)
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     // Close() runs before loading. It collapses the save, slot and close tiles,
                     // removes a slot selector if one is shown, and raises Closed for whatever file
@@ -129,11 +129,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                     // Whatever view the panel showed is remembered so the catch block can put it
                     // back if loading throws.
-                    Control pControl = null;
+                    Control previousView = null;
 
                     if (errorContainer.Controls.Count > 0)
                     {
-                        pControl = errorContainer.Controls[0];
+                        previousView = errorContainer.Controls[0];
                     }
 
                     try
@@ -150,13 +150,13 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                         errorContainer.Controls.Clear();
 
-                        Progressview pview = new Progressview { Dock = DockStyle.Fill };
-                        Progressor pr = new Progressor();
-                        pr.OnProgress += pview.DoProgress;
-                        errorContainer.Controls.Add(pview);
-                        // The MainFile constructor does the load and reports through pr, which
+                        Progressview progressView = new Progressview { Dock = DockStyle.Fill };
+                        Progressor progressor = new Progressor();
+                        progressor.OnProgress += progressView.DoProgress;
+                        errorContainer.Controls.Add(progressView);
+                        // The MainFile constructor does the load and reports through progressor, which
                         // drives the progress view added just above.
-                        DarkSoulsFile = new SaveStuff.MainFile(openFileDialog1.FileName, resourceFile1, resourceFile2, SaveStuff.MainFile.ConsoleType.PC, pr);
+                        DarkSoulsFile = new SaveStuff.MainFile(openFileDialog.FileName, resourceFile1, resourceFile2, SaveStuff.MainFile.ConsoleType.PC, progressor);
                         // Assigning the event's delegate hands over the subscribers registered at
                         // this moment. Delegates are immutable, so handlers added to
                         // OnMainFileChange later do not reach FileActionHandler.
@@ -193,9 +193,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
                         Working = false;
                         errorContainer.Controls.Clear();
 
-                        if (pControl != null)
+                        if (previousView != null)
                         {
-                            errorContainer.Controls.Add(pControl);
+                            errorContainer.Controls.Add(previousView);
                         }
                         RadMessageBox.Show(fileException.Message, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
                     }
@@ -214,7 +214,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
         }
 
-        private void currentCharacterButton_Click(object sender, EventArgs e)
+        private void folderButton_Click(object sender, EventArgs e)
         {
             if (Working) return;
 
@@ -251,19 +251,19 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
             else
             {
-                FolderBrowserDialog foldDialog1 = new FolderBrowserDialog();
-                foldDialog1.Description = Program.CurrentProgram.Lang.Title_FindDataFolder;
+                FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+                folderDialog.Description = Program.CurrentProgram.Lang.Title_FindDataFolder;
 
                 // Call the ShowDialog method to show the dialog box.
-                if (foldDialog1.ShowDialog() == DialogResult.OK)
+                if (folderDialog.ShowDialog() == DialogResult.OK)
                 {
                     Close();
 
-                    Control pControl = null;
+                    Control previousView = null;
 
                     if (errorContainer.Controls.Count > 0)
                     {
-                        pControl = errorContainer.Controls[0];
+                        previousView = errorContainer.Controls[0];
                     }
 
                     try
@@ -276,13 +276,13 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                         errorContainer.Controls.Clear();
 
-                        Progressview pview = new Progressview { Dock = DockStyle.Fill };
-                        Progressor pr = new Progressor();
-                        pr.OnProgress += pview.DoProgress;
-                        errorContainer.Controls.Add(pview);
+                        Progressview progressView = new Progressview { Dock = DockStyle.Fill };
+                        Progressor progressor = new Progressor();
+                        progressor.OnProgress += progressView.DoProgress;
+                        errorContainer.Controls.Add(progressView);
                         // A folder chosen here is always opened as a PS3 save; the file dialog
                         // path always uses PC.
-                        DarkSoulsFile = new SaveStuff.MainFile(foldDialog1.SelectedPath, resourceFile1, resourceFile2, SaveStuff.MainFile.ConsoleType.PS3, pr);
+                        DarkSoulsFile = new SaveStuff.MainFile(folderDialog.SelectedPath, resourceFile1, resourceFile2, SaveStuff.MainFile.ConsoleType.PS3, progressor);
                         DarkSoulsFile.FileActionHandler = OnMainFileChange;
                         errorContainer.Controls.Clear();
 
@@ -310,9 +310,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
                         Working = false;
                         errorContainer.Controls.Clear();
 
-                        if (pControl != null)
+                        if (previousView != null)
                         {
-                            errorContainer.Controls.Add(pControl);
+                            errorContainer.Controls.Add(previousView);
                         }
                         RadMessageBox.Show(fileException.Message, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
                     }
@@ -356,15 +356,15 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 // The current view is swapped out for a progress view during the save and put back
                 // afterwards, whether or not the save threw.
-                Control pControl = errorContainer.Controls[0];
+                Control previousView = errorContainer.Controls[0];
                 errorContainer.Controls.Clear();
 
-                Progressview pview2 = new Progressview { Dock = DockStyle.Fill };
-                DarkSoulsFile.Progress.OnProgress -= pview2.DoProgress;
+                Progressview progressView = new Progressview { Dock = DockStyle.Fill };
+                DarkSoulsFile.Progress.OnProgress -= progressView.DoProgress;
                 // Save progress comes through the file's own Progressor, which is reattached to
                 // the new view.
-                DarkSoulsFile.Progress.OnProgress += pview2.DoProgress;
-                errorContainer.Controls.Add(pview2);
+                DarkSoulsFile.Progress.OnProgress += progressView.DoProgress;
+                errorContainer.Controls.Add(progressView);
 
                 try
                 {
@@ -377,7 +377,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 }
 
                 errorContainer.Controls.Clear();
-                errorContainer.Controls.Add(pControl);
+                errorContainer.Controls.Add(previousView);
             }
         }
 
@@ -497,10 +497,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
         }
 
         /// <summary>
-        /// This handler is shared by FTP and USB. When isFtorage is true the sender is read as an
+        /// This handler is shared by FTP and USB. When isFtp is true the sender is read as an
         /// FTPSaveInfo; otherwise it is read as a NorveTor.Fatx.FileEntry.
         /// </summary>
-        private void ftpControl_OnFinish(object sender, bool isFtorage)
+        private void ftpControl_OnFinish(object sender, bool isFtp)
         {
             if (Working) return;
 
@@ -543,12 +543,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 {
                     Working = true;
 
-                    if (isFtorage)
+                    if (isFtp)
                     {
-                        string filename = Application.StartupPath + "\\Temp\\";
-                        var archivesave = sender as SaveStuff.FTPSaveInfo;
+                        string localPath = Application.StartupPath + "\\Temp\\";
+                        var ftpSave = sender as SaveStuff.FTPSaveInfo;
 
-                        if (archivesave == null)
+                        if (ftpSave == null)
                         {
                             return;
                         }
@@ -556,24 +556,24 @@ namespace Dark_Souls_II_Save_Editor.Controls
                         // A folder save is copied into Temp\ and opened as Temp\<Name>. A
                         // single-file save uses Temp\SAVEDATA as both its local path and the path
                         // that is opened.
-                        if (archivesave.IsFolder)
+                        if (ftpSave.IsFolder)
                         {
-                            archivesave.LocalPath = filename;
-                            filename = filename + archivesave.Name;
+                            ftpSave.LocalPath = localPath;
+                            localPath = localPath + ftpSave.Name;
                         }
                         else
                         {
-                            filename = filename + "SAVEDATA";
-                            archivesave.LocalPath = filename;
+                            localPath = localPath + "SAVEDATA";
+                            ftpSave.LocalPath = localPath;
                         }
 
                         errorContainer.Controls.Clear();
-                        Progressview pview = new Progressview { Dock = DockStyle.Fill };
-                        Progressor pr = new Progressor();
-                        pr.OnProgress += pview.DoProgress;
-                        errorContainer.Controls.Add(pview);
+                        Progressview progressView = new Progressview { Dock = DockStyle.Fill };
+                        Progressor progressor = new Progressor();
+                        progressor.OnProgress += progressView.DoProgress;
+                        errorContainer.Controls.Add(progressView);
 
-                        DarkSoulsFile = new SaveStuff.MainFile(archivesave, filename, resourceFile1, resourceFile2, pr);
+                        DarkSoulsFile = new SaveStuff.MainFile(ftpSave, localPath, resourceFile1, resourceFile2, progressor);
                     }
                     else
                     {
@@ -583,12 +583,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
                         }
 
                         errorContainer.Controls.Clear();
-                        Progressview pview = new Progressview { Dock = DockStyle.Fill };
-                        Progressor pr = new Progressor();
-                        pr.OnProgress += pview.DoProgress;
-                        errorContainer.Controls.Add(pview);
+                        Progressview progressView = new Progressview { Dock = DockStyle.Fill };
+                        Progressor progressor = new Progressor();
+                        progressor.OnProgress += progressView.DoProgress;
+                        errorContainer.Controls.Add(progressView);
 
-                        DarkSoulsFile = new SaveStuff.MainFile(sender as NorveTor.Fatx.FileEntry, resourceFile1, resourceFile2, pr);
+                        DarkSoulsFile = new SaveStuff.MainFile(sender as NorveTor.Fatx.FileEntry, resourceFile1, resourceFile2, progressor);
                     }
 
                     errorContainer.Controls.Clear();
@@ -772,7 +772,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.openFileTile.Text = "Open File";
             this.openFileTile.TextAlignment = ContentAlignment.BottomCenter;
             this.openFileTile.Visibility = ElementVisibility.Visible;
-            this.openFileTile.Click += new EventHandler(this.DirectoryButton);
+            this.openFileTile.Click += new EventHandler(this.openFileButton_Click);
             // 
             // ftpTile
             // 
@@ -805,7 +805,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.folderTile.Text = "Open Folder";
             this.folderTile.TextAlignment = ContentAlignment.BottomCenter;
             this.folderTile.Visibility = ElementVisibility.Visible;
-            this.folderTile.Click += new EventHandler(this.currentCharacterButton_Click);
+            this.folderTile.Click += new EventHandler(this.folderButton_Click);
             // 
             // saveTile
             // 
