@@ -684,11 +684,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if (DarkSoulsFile.Progress != null)
                 {
-                    Progressor progress = DarkSoulsFile.Progress;
-                    string status = ((object)info.TransferType).ToString();
-                    string separator = ": ";
-                    int percent = (int)info.Percent;
-                    progress.ReportProgress(status + separator + percent.ToString() + "%", (int)info.Percent, info.TransferredBytes, info.TotalBytes);
+                    DarkSoulsFile.Progress.ReportProgress(info.TransferType.ToString() + ": " + ((int)info.Percent).ToString() + "%", (int)info.Percent, info.TransferredBytes, info.TotalBytes);
                 }
             }
         }
