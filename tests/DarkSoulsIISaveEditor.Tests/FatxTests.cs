@@ -73,12 +73,12 @@ namespace DarkSoulsIISaveEditor.Tests
             Assert.Contains("26600", shown[1]);
             Assert.Equal(2, shown.Count);
             Assert.Equal("Search Again", search.Text);
-            Assert.False(page.IsBussy);
+            Assert.False(page.IsBusy);
 
             // A listed save's replace (raised with false) and status change leave the page free to search.
-            foreach (string handler in new[] { "SaveFile_IsBusyChanged", "SaveFile_TitleChanged" })
+            foreach (string handler in new[] { "SaveFile_Replaced", "SaveFile_Deleted" })
             {
-                typeof(USBManager).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, handler == "SaveFile_TitleChanged" });
+                typeof(USBManager).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, handler == "SaveFile_Deleted" });
                 search.PerformClick();
                 Assert.Contains("26600", shown.Last());
             }

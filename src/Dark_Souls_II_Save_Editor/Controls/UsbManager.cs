@@ -31,95 +31,95 @@ namespace Dark_Souls_II_Save_Editor.Controls
         public event NorveTor.FTP.FtpTransferProgress OnProgress;
         public delegate void SearchComplete(FatxDrive[] drives);
         public FatxDrive[] Drives { get; private set; }
-        public bool IsBussy { get; private set; }
+        public bool IsBusy { get; private set; }
         /// <summary>
         /// The task is already started when it is returned, so the caller must not call Start
         /// again.
         /// </summary>
         public Task<T> BeginInvokeExWithReturnValue<T>(Func<T> actionFunction)
         {
-            Task<T> ts = new Task<T>(actionFunction);
-            ts.Start();
-            return ts;
+            Task<T> task = new Task<T>(actionFunction);
+            task.Start();
+            return task;
         }
         FTPSaveFile[] USBSearch()
         {
             FTPSaveFile[] files = new FTPSaveFile[0];
-            Thread f = new Thread(new ThreadStart(() =>
+            Thread worker = new Thread(new ThreadStart(() =>
                 {
                     files = FileSearcher();
                 }));
-            f.Start();
+            worker.Start();
             // Pump window messages until the worker thread stops, so the panel keeps painting and
             // the waiting bar keeps moving. The call still returns only after the scan has
             // finished.
-            while (f.ThreadState != System.Threading.ThreadState.Stopped)
+            while (worker.ThreadState != System.Threading.ThreadState.Stopped)
             Application.DoEvents();
             return files;
         }
         FTPSaveFile[] FileSearcher()
         {
-            List<FatxDrive> drivels = new List<FatxDrive>();
+            List<FatxDrive> drivesWithSaves = new List<FatxDrive>();
             List<FTPSaveFile> files = new List<FTPSaveFile>();
             try
             {
                 // Drives kept open from the previous scan are disposed before new ones are opened.
                 CleanBeforeNextDriveLoad();
-                FatxDrive[] devs = FatxDrive.GetAllXDrives();
-                string ex = "";
-                foreach (FatxDrive dev in devs.Where((d) => d.Connected))
+                FatxDrive[] allDrives = FatxDrive.GetAllXDrives();
+                string error = "";
+                foreach (FatxDrive drive in allDrives.Where((d) => d.Connected))
                 {
-                    FolderEntry cfolder = dev.RootFolder.GetFolder("", ref ex);
-                    if (cfolder == null)
+                    FolderEntry rootFolder = drive.RootFolder.GetFolder("", ref error);
+                    if (rootFolder == null)
                     {
-                        dev.Dispose();
+                        drive.Dispose();
                         // Any exception ends the scan for every remaining drive. Drives then stays
                         // null, and the saves found so far are still returned.
-                        throw new FatxException(ex);
+                        throw new FatxException(error);
                     }
-                    FolderEntry[] tenant = cfolder.GetFolders();
-                    if (tenant == null || tenant.Length == 0)
+                    FolderEntry[] tenants = rootFolder.GetFolders();
+                    if (tenants == null || tenants.Length == 0)
                     {
-                        dev.Dispose();
-                        throw new FatxException(ex);
+                        drive.Dispose();
+                        throw new FatxException(error);
                     }
                     // Only tenant folders whose names start with this prefix are searched, along
                     // the path profile/data/DRKSII00.
-                    tenant = tenant.Where((t) => t.Name.StartsWith("thatgamecompany.tencu.su")).ToArray();
-                    foreach (FolderEntry tent in tenant)
+                    tenants = tenants.Where((t) => t.Name.StartsWith("thatgamecompany.tencu.su")).ToArray();
+                    foreach (FolderEntry tenant in tenants)
                     {
-                        FolderEntry gamer = tent.GetFolder("profile", ref ex, tent.IsConnected);
-                        if (gamer != null)
+                        FolderEntry folder = tenant.GetFolder("profile", ref error, tenant.IsConnected);
+                        if (folder != null)
                         {
-                            gamer = gamer.GetFolder("data", ref ex, gamer.IsConnected);
-                            if (gamer != null)
+                            folder = folder.GetFolder("data", ref error, folder.IsConnected);
+                            if (folder != null)
                             {
-                                var dfile = gamer.GetFile("DRKSII00");
+                                var saveFile = folder.GetFile("DRKSII00");
                                 // A file is listed only if it is loaded and exactly 0x190010 bytes
                                 // long.
-                                if (dfile != null && dfile.IsLoaded && dfile.Size == 0x190010)
+                                if (saveFile != null && saveFile.IsLoaded && saveFile.Size == 0x190010)
                                 {
                                     // A drive holding several saves is recorded only once.
-                                    if (!drivels.Contains(dev))
-                                        drivels.Add(dev);
-                                    FTPSaveFile ff = new FTPSaveFile(dfile);
-                                    ff.Dock = DockStyle.Left;
-                                    ff.OnSaveLoaded += SaveFile_DataChanged;
-                                    ff.OnSaveDeleted += SaveFile_TitleChanged;
-                                    ff.OnSaveReplaced += SaveFile_IsBusyChanged;
-                                    dfile._transfered += SaveFile_Transfered;
-                                    files.Add(ff);
+                                    if (!drivesWithSaves.Contains(drive))
+                                        drivesWithSaves.Add(drive);
+                                    FTPSaveFile saveControl = new FTPSaveFile(saveFile);
+                                    saveControl.Dock = DockStyle.Left;
+                                    saveControl.OnSaveLoaded += SaveFile_Loaded;
+                                    saveControl.OnSaveDeleted += SaveFile_Deleted;
+                                    saveControl.OnSaveReplaced += SaveFile_Replaced;
+                                    saveFile._transfered += SaveFile_Transferred;
+                                    files.Add(saveControl);
                                 }
                             }
                         }
                     }
                     // Drives with at least one save stay open in Drives until the next scan.
                     // Drives with none are disposed here.
-                    if (!drivels.Contains(dev))                    
-                        dev.Dispose();
+                    if (!drivesWithSaves.Contains(drive))                    
+                        drive.Dispose();
                     
                 }
-                Drives = drivels.ToArray();
+                Drives = drivesWithSaves.ToArray();
             }
             catch (NotSupportedException e)
             {
@@ -133,11 +133,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
             return files.ToArray();
         }
         NotSupportedException stopped;
-        void SaveFile_IsBusyChanged(object sender, bool value)
+        void SaveFile_Replaced(object sender, bool value)
         {
-            IsBussy = value;
+            IsBusy = value;
         }
-        void SaveFile_DataChanged(object sender, bool value)
+        void SaveFile_Loaded(object sender, bool value)
         {
             // The null check covers the case where no host has subscribed.
             if (OnFinish != null)
@@ -146,14 +146,14 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// <summary>
         /// A found save's transfers are reported through OnProgress.
         /// </summary>
-        void SaveFile_Transfered(NorveTor.FTP.FtpTransferInfo info)
+        void SaveFile_Transferred(NorveTor.FTP.FtpTransferInfo info)
         {
             if (OnProgress != null)
                 OnProgress(info);
         }
-        void SaveFile_TitleChanged(object sender, bool value)
+        void SaveFile_Deleted(object sender, bool value)
         {
-            IsBussy = false;
+            IsBusy = false;
         }
         void CleanBeforeNextDriveLoad()
         {
@@ -161,9 +161,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if (Drives.Length > 0)
                 {
-                    foreach (FatxDrive dev in Drives)
+                    foreach (FatxDrive drive in Drives)
                     {
-                        dev.Dispose();
+                        drive.Dispose();
                     }
                 }
             }
@@ -171,17 +171,17 @@ namespace Dark_Souls_II_Save_Editor.Controls
         }
 
         /// <summary>
-        /// showerror decides whether the message box appears when no saves are found. A null result
+        /// showError decides whether the message box appears when no saves are found. A null result
         /// and an empty one are treated the same.
         /// </summary>
-        public void DoList(bool showerror)
+        public void DoList(bool showError)
         {
             // DoEvents during a scan lets this button be clicked again, and this check makes that
             // nested call return at once.
-            if (IsBussy)
+            if (IsBusy)
                 return;
             radButton1.Text = "Press to Close";
-            IsBussy = true;
+            IsBusy = true;
             SearchLoad();
             stopped = null;
             FTPSaveFile[] files = USBSearch();
@@ -195,12 +195,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if (files.Length > 0)
                 {
-                    foreach (FTPSaveFile f in files)
-                        radGridView1.Controls.Add(f);
+                    foreach (FTPSaveFile file in files)
+                        radGridView1.Controls.Add(file);
                 }
                 else
                 {
-                    if (showerror && stopped == null)
+                    if (showError && stopped == null)
                     {
                         var res = RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);                        
                     }
@@ -208,28 +208,28 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
             else
             {
-                if(showerror)
+                if(showError)
                 {
                     var res =  RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);   
                 }
             }
             radGridView1.ResumeLayout();
             radButton1.Text = "Search Again";
-            IsBussy = false;
+            IsBusy = false;
         }
          void SearchLoad()
         {
             radGridView1.SuspendLayout();
             radGridView1.Controls.Clear();
-            RadWaitingBar rw = new Telerik.WinControls.UI.RadWaitingBar();
-            rw.Dock = DockStyle.Fill;
-            rw.IndicatorsCount = 5;
-            rw.Size = new System.Drawing.Size(20, 340);
-            radGridView1.Controls.Add(rw);
+            RadWaitingBar waitingBar = new Telerik.WinControls.UI.RadWaitingBar();
+            waitingBar.Dock = DockStyle.Fill;
+            waitingBar.IndicatorsCount = 5;
+            waitingBar.Size = new System.Drawing.Size(20, 340);
+            radGridView1.Controls.Add(waitingBar);
             radGridView1.ResumeLayout();
             // Let the waiting bar paint before the blocking search begins.
             Application.DoEvents();
-            rw.StartWaiting();
+            waitingBar.StartWaiting();
         }
          #region Boring Stuff
         protected override void Dispose(bool disposing)
