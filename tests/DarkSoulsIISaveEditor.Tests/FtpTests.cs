@@ -262,7 +262,7 @@ FTPServer(('127.0.0.1', int(sys.argv[2])), FTPHandler).serve_forever()
                 Assert.Equal(2, rows.Length);
                 object loaded = null;
                 main.FTPPage.OnFinish += (sender, isFtp) => loaded = isFtp ? sender : null;
-                Click(rows[1], "button_Click");
+                Click(rows[1], "buttonLoadSelectedSave_Click");
                 Assert.Same(rows[1].SaveInstance, loaded);
                 Assert.Equal(Application.StartupPath + "\\Temp\\SAVEDATA", ((FTPSaveInfo)loaded).LocalPath);
                 Assert.Equal(new[] { "Hidden value 45464 is not in this source." }, shown);

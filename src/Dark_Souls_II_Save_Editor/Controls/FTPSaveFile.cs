@@ -26,28 +26,28 @@ namespace Dark_Souls_II_Save_Editor.Controls
             InitializeComponent();
         }
 
-        public FTPSaveFile(FTPSaveInfo dir) {
+        public FTPSaveFile(FTPSaveInfo save) {
             InitializeComponent();
 
             try {
-                SaveInstance = dir;
+                SaveInstance = save;
                 // A finished download and a status change both raise OnSaveDeleted. A finished
                 // upload and a lock change both raise OnSaveReplaced.
-                dir.OnDownloadProgress += new FtpTransferProgress(transferProgress);
-                dir.OnUploadProgress += new FtpTransferProgress(transferProgress);
-                dir.OnDownloaded += new FTPSave.FTPSaveChanged(StatusChange);
-                dir.OnUploaded += new FTPSave.FTPSaveChanged(LocationLockChange);
-                dir.OnStatusChanged += new FTPSave.FTPSaveChanged(StatusChange);
-                dir.OnLockChanged += new FTPSave.FTPSaveChanged(LocationLockChange);
+                save.OnDownloadProgress += new FtpTransferProgress(transferProgress);
+                save.OnUploadProgress += new FtpTransferProgress(transferProgress);
+                save.OnDownloaded += new FTPSave.FTPSaveChanged(StatusChange);
+                save.OnUploaded += new FTPSave.FTPSaveChanged(LocationLockChange);
+                save.OnStatusChanged += new FTPSave.FTPSaveChanged(StatusChange);
+                save.OnLockChanged += new FTPSave.FTPSaveChanged(LocationLockChange);
                 string text = "Save File Location: ";
-                string format = ((!dir.IsEo) ? "ftp://{0}:{1}{2} ({3} bytes)" : "local:/{2}");
+                string format = ((!save.IsLocal) ? "ftp://{0}:{1}{2} ({3} bytes)" : "local:/{2}");
                 string text2 = String.Concat(text, format, ".");
                 labelFileDescription.Text = String.Format(text2, new object[4]
                 {
-                dir.Host,
-                dir.Port,
-                dir.Path,
-                dir.Size.ToString()
+                save.Host,
+                save.Port,
+                save.Path,
+                save.Size.ToString()
                 });
                 IsValid = true;
                 IsFTP = true;
@@ -64,8 +64,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
             try {
                 SaveInstance = file;
-                Stfs x = Utils.StfsFatxDecompressed(file);
-                HeaderData headerData = Utils.GetHeaderData(x);
+                Stfs package = Utils.StfsFatxDecompressed(file);
+                HeaderData headerData = Utils.GetHeaderData(package);
                 // Only {0} appears in the format, so the label shows just the title name. Path,
                 // profile ID and size are passed but never shown.
                 labelFileDescription.Text = String.Format("Save File Location: local:/{0}.", new object[4]
@@ -75,7 +75,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 headerData.ProfileID,
                 file.Size.ToString()
                 });
-                Utils.CloseStfsPackage(x);
+                Utils.CloseStfsPackage(package);
                 IsValid = true;
                 IsFTP = false;
             }
@@ -104,22 +104,22 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 OnSaveDeleted(sender, newValue);
         }
 
-        private void transferProgress(FtpTransferInfo e) {
+        private void transferProgress(FtpTransferInfo info) {
             // The percentage is capped at 100 and truncated toward zero. For example, 100.4
             // becomes 100 and 57.9 becomes 57.
-            int progress = (e.Percent > 100.0) ? 100 : (int)e.Percent;
+            int progress = (info.Percent > 100.0) ? 100 : (int)info.Percent;
 
             // Transfer callbacks may arrive off the UI thread, so each update is marshalled with a
             // synchronous Invoke.
             if (progressBar.InvokeRequired) {
                 // A finished transfer clears the text and sets the bar to 0, so the next transfer
                 // starts empty.
-                if (e.Finished) {
+                if (info.Finished) {
                     progressBar.Invoke(new MethodInvoker(() => progressBar.Text = ""));
                     progressBar.Invoke(new MethodInvoker(() => progressBar.Value1 = 0));
                 }
                 else {
-                    progressBar.Invoke(new MethodInvoker(() => progressBar.Text = String.Format(e.TransferType.ToString() + " {0}%", progress)));
+                    progressBar.Invoke(new MethodInvoker(() => progressBar.Text = String.Format(info.TransferType.ToString() + " {0}%", progress)));
                     progressBar.Invoke(new MethodInvoker(() => progressBar.Value1 = progress));
                 }
 
@@ -127,19 +127,19 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 return;
             }
 
-            if (e.Finished) {
+            if (info.Finished) {
                 progressBar.Text = "";
                 progressBar.Value1 = 0;
             }
             else {
-                progressBar.Text = String.Format(e.TransferType.ToString() + " {0}%", progress);
+                progressBar.Text = String.Format(info.TransferType.ToString() + " {0}%", progress);
                 progressBar.Value1 = progress;
             }
 
             progressBar.Refresh();
         }
 
-        private void button_Click(object sender, EventArgs e) {
+        private void buttonLoadSelectedSave_Click(object sender, EventArgs e) {
             if (OnSaveLoaded != null) {
                 // Local saves always load. FTP saves load only while they are not locked. The
                 // button text is restored once the handler returns.
@@ -211,42 +211,42 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     openFileDialog.FileName = "Save File";
 
                     if (openFileDialog.ShowDialog() == DialogResult.OK) {
-                        Stfs fileEo = Utils.StfsFatxDecompressed(openFileDialog.FileName);
+                        Stfs localPackage = Utils.StfsFatxDecompressed(openFileDialog.FileName);
 
                         // Anything that is not a saved game is rejected. The package is closed
                         // before throwing, and the catch below shows the exception message.
-                        if (Utils.GetHeaderData(fileEo).ContentType != ContentType.SavedGame) {
-                            Utils.CloseStfsPackage(fileEo);
+                        if (Utils.GetHeaderData(localPackage).ContentType != ContentType.SavedGame) {
+                            Utils.CloseStfsPackage(localPackage);
                             throw new Exception("FileType does not belong to HostLocation.");
                         }
 
-                        FileEntry xboxFile = SaveInstance as FileEntry;
+                        FileEntry consoleFile = SaveInstance as FileEntry;
 
-                        if (xboxFile != null) {
-                            Stfs fileXbox = Utils.StfsFatxDecompressed(xboxFile);
+                        if (consoleFile != null) {
+                            Stfs consolePackage = Utils.StfsFatxDecompressed(consoleFile);
 
                             // These lines copy the console file's ProfileID, DeviceID and
                             // ConsoleID into the chosen package's header. This way the replacement
                             // keeps the console's ownership.
-                            Utils.GetHeaderData(fileEo).ProfileID = Utils.GetHeaderData(fileXbox).ProfileID;
-                            Utils.GetHeaderData(fileEo).DeviceID = Utils.GetHeaderData(fileXbox).DeviceID;
-                            Utils.GetHeaderData(fileEo).ConsoleID = Utils.GetHeaderData(fileXbox).ConsoleID;
-                            Utils.CloseStfsPackage(fileXbox);
+                            Utils.GetHeaderData(localPackage).ProfileID = Utils.GetHeaderData(consolePackage).ProfileID;
+                            Utils.GetHeaderData(localPackage).DeviceID = Utils.GetHeaderData(consolePackage).DeviceID;
+                            Utils.GetHeaderData(localPackage).ConsoleID = Utils.GetHeaderData(consolePackage).ConsoleID;
+                            Utils.CloseStfsPackage(consolePackage);
                         }
 
                         // Metadata is stripped before the package is closed. ReplaceFile then
                         // works from the chosen file's path.
-                        Utils.RemoveMetaDataFromPackage(fileEo);
-                        Utils.CloseStfsPackage(fileEo);
+                        Utils.RemoveMetaDataFromPackage(localPackage);
+                        Utils.CloseStfsPackage(localPackage);
 
-                        if (xboxFile != null) {
-                            if (HostLocation.ReplaceFile(xboxFile, openFileDialog.FileName)) {
+                        if (consoleFile != null) {
+                            if (HostLocation.ReplaceFile(consoleFile, openFileDialog.FileName)) {
                                 // Listeners are told about the replacement with false before the
                                 // confirmation box appears.
                                 if (OnSaveReplaced != null)
-                                    OnSaveReplaced(xboxFile, false);
+                                    OnSaveReplaced(consoleFile, false);
 
-                                DialogResult openFolder = RadMessageBox.Show(xboxFile.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
+                                DialogResult openFolder = RadMessageBox.Show(consoleFile.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
                             }
                             else {
                                 DialogResult openFolder = RadMessageBox.Show("Your data could not be extracted correctly, or has a conflict with Ownership Local/FTP", "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
@@ -287,12 +287,12 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     }
                 }
                 else {
-                    FileEntry saveInfo = SaveInstance as FileEntry;
+                    FileEntry file = SaveInstance as FileEntry;
 
-                    if (saveInfo != null) {
+                    if (file != null) {
                         // OnSaveDeleted fires only when FileUnlockReadOnly reports success.
-                        if (Utils.FileUnlockReadOnly(saveInfo) && OnSaveDeleted != null)
-                            OnSaveDeleted(saveInfo, true);
+                        if (Utils.FileUnlockReadOnly(file) && OnSaveDeleted != null)
+                            OnSaveDeleted(file, true);
                     }
                 }
             }
@@ -424,7 +424,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.buttonLoadSelectedSave.Size = new System.Drawing.Size(135, 27);
             this.buttonLoadSelectedSave.TabIndex = 2;
             this.buttonLoadSelectedSave.Text = "Load Selected Save";
-            this.buttonLoadSelectedSave.Click += new System.EventHandler(this.button_Click);
+            this.buttonLoadSelectedSave.Click += new System.EventHandler(this.buttonLoadSelectedSave_Click);
             // 
             // PictureLocked
             // 

@@ -45,7 +45,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
         /// <summary>
         /// A save with no server is a local one.
         /// </summary>
-        public bool IsEo { get { return String.IsNullOrEmpty(Host); } }
+        public bool IsLocal { get { return String.IsNullOrEmpty(Host); } }
 
         public bool IsLocked { get { return (Owner(mode) & FtpPermission.Read) == 0; } }
 
