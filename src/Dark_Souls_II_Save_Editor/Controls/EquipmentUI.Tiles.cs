@@ -220,7 +220,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                             // and changes no tile, while 1 plus 1 fits.
                             if (slotsR1R2L1L2Ammo.Count + weaponParameters.Ammos > 2)
                             {
-                                var dr = RadMessageBox.Show(string.Concat(new object[]{
+                                RadMessageBox.Show(string.Concat(new object[]{
                         new References().GetFullString(905),
                         new Reference().Item_Name(choose.SelectedItem),
                         new References().GetFullString(906),
@@ -256,7 +256,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
             catch (Exception ex)
             {
-                var dr = RadMessageBox.Show(ex.ToString(),
+                RadMessageBox.Show(ex.ToString(),
             new References().GetFullString(910),
                 MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Exclamation);
             }

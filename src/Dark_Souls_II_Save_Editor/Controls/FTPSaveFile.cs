@@ -176,17 +176,17 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                         if (saveFileDialog.ShowDialog() == DialogResult.OK) {
                             if (HostLocation.ExportFile(file, saveFileDialog.FileName)) {
-                                DialogResult openFolder = RadMessageBox.Show(file.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
+                                RadMessageBox.Show(file.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
                             }
                             else {
-                                DialogResult openFolder = RadMessageBox.Show("Your data could not be extracted correctly, or has a conflict with Ownership Local/FTP", "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
+                                RadMessageBox.Show("Your data could not be extracted correctly, or has a conflict with Ownership Local/FTP", "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
                             }
                         }
                     }
                 }
             }
             catch (Exception ex) {
-                DialogResult openFolder = RadMessageBox.Show(ex.Message, "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Info);
+                RadMessageBox.Show(ex.Message, "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Info);
             }
         }
 
@@ -246,17 +246,17 @@ namespace Dark_Souls_II_Save_Editor.Controls
                                 if (OnSaveReplaced != null)
                                     OnSaveReplaced(consoleFile, false);
 
-                                DialogResult openFolder = RadMessageBox.Show(consoleFile.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
+                                RadMessageBox.Show(consoleFile.Name + "\n\nWould you like to open the containing folder?", "Operation", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Question);
                             }
                             else {
-                                DialogResult openFolder = RadMessageBox.Show("Your data could not be extracted correctly, or has a conflict with Ownership Local/FTP", "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
+                                RadMessageBox.Show("Your data could not be extracted correctly, or has a conflict with Ownership Local/FTP", "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
                             }
                         }
                     }
                 }
             }
             catch (Exception ex) {
-                DialogResult dialogResult = RadMessageBox.Show(ex.Message, "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Info);
+                RadMessageBox.Show(ex.Message, "Error", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Info);
             }
         }
 
@@ -297,7 +297,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 }
             }
             catch (Exception exc) {
-                DialogResult dr = RadMessageBox.Show(exc.Message, "Error", MessageBoxButtons.OKCancel, Telerik.WinControls.RadMessageIcon.Error);
+                RadMessageBox.Show(exc.Message, "Error", MessageBoxButtons.OKCancel, Telerik.WinControls.RadMessageIcon.Error);
             }
         }
 

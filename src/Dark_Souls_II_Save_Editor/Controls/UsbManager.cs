@@ -202,7 +202,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 {
                     if (showError && stopped == null)
                     {
-                        var res = RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);                        
+                        RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);                        
                     }
                 }
             }
@@ -210,7 +210,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if(showError)
                 {
-                    var res =  RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);   
+                    RadMessageBox.Show("Unable to locate drice!", "Attention!", MessageBoxButtons.OK, RadMessageIcon.Exclamation);   
                 }
             }
             radGridView1.ResumeLayout();
