@@ -39,10 +39,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 save.OnUploaded += new FTPSave.FTPSaveChanged(LocationLockChange);
                 save.OnStatusChanged += new FTPSave.FTPSaveChanged(StatusChange);
                 save.OnLockChanged += new FTPSave.FTPSaveChanged(LocationLockChange);
-                string text = "Save File Location: ";
-                string format = ((!save.IsLocal) ? "ftp://{0}:{1}{2} ({3} bytes)" : "local:/{2}");
-                string text2 = String.Concat(text, format, ".");
-                labelFileDescription.Text = String.Format(text2, new object[4]
+                labelFileDescription.Text = String.Format(String.Concat("Save File Location: ", (!save.IsLocal) ? "ftp://{0}:{1}{2} ({3} bytes)" : "local:/{2}", "."), new object[4]
                 {
                 save.Host,
                 save.Port,
