@@ -88,7 +88,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             radListView1.Items.Clear();
             MainInstance = bnd;
             radListView1.BeginUpdate();
-            foreach (BndEntry item in MainInstance.Files)
+            foreach (BndEntry entry in MainInstance.Files)
             {
                 // Keeps the message loop running while long archives are listed; a listing
                 // started meanwhile (the search box changed) replaces this one.
@@ -97,14 +97,14 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     break;
                 // Matching ignores case and spaces on both sides, so the filter "ab c" matches the
                 // path "A BC.dat".
-                if (string.IsNullOrEmpty(filter) || item.Path.ToLower().Replace(" ", "").Contains(filter.ToLower().Replace(" ", "")))
+                if (string.IsNullOrEmpty(filter) || entry.Path.ToLower().Replace(" ", "").Contains(filter.ToLower().Replace(" ", "")))
                 {
                     ListViewDataItemCollection items = radListView1.Items;
-                    ListViewDataItem listViewDataItem = new ListViewDataItem(item.Path);
+                    ListViewDataItem listItem = new ListViewDataItem(entry.Path);
                     // The entry rides in Tag so the menu handler can get it back from the
                     // selection.
-                    listViewDataItem.Tag = item;
-                    items.Add(listViewDataItem);
+                    listItem.Tag = entry;
+                    items.Add(listItem);
                 }
             }
             radListView1.EndUpdate();
@@ -148,29 +148,29 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 return;
             }
-            BndEntry array = radListView1.SelectedItems[0].Tag as BndEntry;
-            if (array == null)
+            BndEntry entry = radListView1.SelectedItems[0].Tag as BndEntry;
+            if (entry == null)
             {
                 return;
             }
-            RadMenuItem radMenuItem1 = sender as RadMenuItem;
+            RadMenuItem menuItem = sender as RadMenuItem;
             // Both menu items share this handler and are told apart only by their text, so
             // renaming "Export File..." here or in the menu alone sends export clicks to the
             // import branch.
-            if (radMenuItem1.Text == "Export File...")
+            if (menuItem.Text == "Export File...")
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
-                saveFileDialog.FileName = array.Path;
+                saveFileDialog.FileName = entry.Path;
                 saveFileDialog.Title = "Export File...";
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    bool flag = false;
+                    bool saved = false;
                     // File.Create overwrites an existing file; the finally block closes it even if
                     // Save throws.
                     FileStream fileStream = File.Create(saveFileDialog.FileName);
                     try
                     {
-                        flag = array.Save(fileStream);
+                        saved = entry.Save(fileStream);
                     }
                     finally
                     {
@@ -179,37 +179,37 @@ namespace Dark_Souls_II_Save_Editor.Controls
                             fileStream.Dispose();
                         }
                     }
-                    if (flag)
+                    if (saved)
                     {
-                        RadMessageBox.Show(array.Path + " exported successfully.", "Done", MessageBoxButtons.OK, RadMessageIcon.Info);
+                        RadMessageBox.Show(entry.Path + " exported successfully.", "Done", MessageBoxButtons.OK, RadMessageIcon.Info);
                         return;
                     }
-                    RadMessageBox.Show("Unknown error while exporting " + array.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
+                    RadMessageBox.Show("Unknown error while exporting " + entry.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
                     return;
                 }
             }
             else
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
-                openFileDialog.FileName = array.Path;
+                openFileDialog.FileName = entry.Path;
                 openFileDialog.Title = "Import File...";
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    bool flag1 = false;
+                    bool loaded = false;
                     // A file of any other length is rejected before its bytes are read, so Load
                     // only ever receives data exactly the entry's recorded size.
-                    if (new FileInfo(openFileDialog.FileName).Length != array.Size)
+                    if (new FileInfo(openFileDialog.FileName).Length != entry.Size)
                     {
-                        RadMessageBox.Show("The file size does not match " + array.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
+                        RadMessageBox.Show("The file size does not match " + entry.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
                         return;
                     }
-                    flag1 = array.Load(File.ReadAllBytes(openFileDialog.FileName));
-                    if (flag1)
+                    loaded = entry.Load(File.ReadAllBytes(openFileDialog.FileName));
+                    if (loaded)
                     {
-                        RadMessageBox.Show(array.Path + " imported successfully.", "Done", MessageBoxButtons.OK, RadMessageIcon.Info);
+                        RadMessageBox.Show(entry.Path + " imported successfully.", "Done", MessageBoxButtons.OK, RadMessageIcon.Info);
                         return;
                     }
-                    RadMessageBox.Show("Unknown error while importing " + array.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
+                    RadMessageBox.Show("Unknown error while importing " + entry.Path, "Error", MessageBoxButtons.OK, RadMessageIcon.Error);
                 }
             }
         }
