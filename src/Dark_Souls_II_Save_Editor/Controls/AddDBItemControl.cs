@@ -32,13 +32,13 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private RadTextBox txtItemDesc;
 
         internal MainFile MainInstance { get; private set; }
-        public void LoadInstance(MainFile maininstance)
+        public void LoadInstance(MainFile file)
         {
             // Without an item cache the call does nothing, leaving MainInstance and the type list
             // as they were.
-            if (maininstance.itemCache == null)
+            if (file.itemCache == null)
                 return;
-            MainInstance = maininstance;
+            MainInstance = file;
             this.cboItemType.Items.Clear();
             foreach (var type in MainInstance.itemCache)
             {
@@ -99,16 +99,16 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
         private void butBrowse_Click(object sender, EventArgs e)
         {
-            OpenFileDialog dlg = new OpenFileDialog();
-            dlg.Filter = "Item Icons(*.png)|*.png";
-            dlg.Title = "Select Item Icon";
-            if (dlg.ShowDialog() == DialogResult.OK)
+            OpenFileDialog iconDialog = new OpenFileDialog();
+            iconDialog.Filter = "Item Icons(*.png)|*.png";
+            iconDialog.Title = "Select Item Icon";
+            if (iconDialog.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
-                    var img = Image.FromFile(dlg.FileName);
+                    var image = Image.FromFile(iconDialog.FileName);
                     // The icon is scaled to exactly 48x48 whatever the source aspect ratio.
-                    picItemIcon.Image = img.GetThumbnailImage(48, 48, null, IntPtr.Zero);
+                    picItemIcon.Image = image.GetThumbnailImage(48, 48, null, IntPtr.Zero);
                 }
                 catch (Exception exc)
                 {
@@ -137,27 +137,26 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     throw new Exception("Can't leave the name field blank.");
 
                 ItemTypeInstance type = cboItemType.SelectedItem.Value as ItemTypeInstance;
-                var sect = MainInstance.Database.Items.Where(t => t.ID >= type.StartID && t.ID <= type.EndID)
+                var itemsInRange = MainInstance.Database.Items.Where(t => t.ID >= type.StartID && t.ID <= type.EndID)
                     .Count();
                 // The subsection is full when its items take every ID of the type's range.
-                if (sect
+                if (itemsInRange
                     > type.EndID - type.StartID)
                     throw new Exception("Can't add this item because that particular subsection is at its max size.");
                 // With no subscriber the item is never built, so a click that passes validation
                 // has no effect.
                 if (OnItemAdded != null)
                 {
-                    var f = new ItemEntry();
-                    f.Name = this.txtItemName.Text;
-                    f.MaxCount = Convert.ToInt32(numQuantity.Value);
-                    f.Quantity = Convert.ToInt32(numQuantity.Value);
-                    f.ItemDescription = this.txtItemDesc.Text;
+                    var item = new ItemEntry();
+                    item.Name = this.txtItemName.Text;
+                    item.MaxCount = Convert.ToInt32(numQuantity.Value);
+                    item.Quantity = Convert.ToInt32(numQuantity.Value);
+                    item.ItemDescription = this.txtItemDesc.Text;
                     // Index is the current item count, so with 10 items the new one gets Index 10.
-                    f.Index = (uint)MainInstance.Database.Items.Length;
+                    item.Index = (uint)MainInstance.Database.Items.Length;
                     // The stored category is the selected type's category plus 4, so a type with
                     // Category 12 yields 16, and the type lookup below uses that shifted value.
-                    f.Category = (cboItemType.SelectedItem.Value as ItemTypeInstance).Category + 4;
-                    ItemEntry item = f;
+                    item.Category = (cboItemType.SelectedItem.Value as ItemTypeInstance).Category + 4;
                     item.TypeInstance = ItemTypeInstance.FromCategory(MainInstance.itemCache, item.Category);
                     item.ImageStream = new MemoryStream();
                     picItemIcon.Image.GetThumbnailImage(48, 48, null, IntPtr.Zero).Save(item.ImageStream, ImageFormat.Png);
