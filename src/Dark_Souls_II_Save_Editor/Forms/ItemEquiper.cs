@@ -37,13 +37,13 @@ namespace Dark_Souls_II_Save_Editor.Forms {
             }
         }
 
-        private void CreateListItems(ItemEntry[] a, ItemTypeInstance b) {
+        private void CreateListItems(ItemEntry[] dbItems, ItemTypeInstance type) {
             // Keeps only IDs within the slot type's range, with both ends inclusive.
-            this.Items = a.Where(q => (q.ID >= b.StartID) && (q.ID <= b.EndID)).ToArray();
+            this.Items = dbItems.Where(entry => (entry.ID >= type.StartID) && (entry.ID <= type.EndID)).ToArray();
             this.CreateListItems("");
         }
 
-        private void CreateListItems(string a) {
+        private void CreateListItems(string filter) {
             if (this.Items != null) {
                 // Suspends repainting while the list is rebuilt.
                 this.ItemListView.BeginUpdate();
@@ -58,13 +58,13 @@ namespace Dark_Souls_II_Save_Editor.Forms {
                     // The text handler strips ")", so the "(Search)" placeholder arrives here as
                     // "(Search" and must list everything. Matching is case-sensitive and ignores
                     // ")" in names.
-                    if (string.IsNullOrEmpty(a) || (a == "(Search") || entry.Name.Trim().Replace(")", "").Contains(a.Trim())) {
-                        ListViewDataItem item2 = new ListViewDataItem();
-                        item2.Value = entry;
-                        item2.Text = entry.Name;
-                        item2.Image = entry.ItemImage;
-                        item2.TextImageRelation = TextImageRelation.ImageAboveText;
-                        item = item2;
+                    if (string.IsNullOrEmpty(filter) || (filter == "(Search") || entry.Name.Trim().Replace(")", "").Contains(filter.Trim())) {
+                        ListViewDataItem entryItem = new ListViewDataItem();
+                        entryItem.Value = entry;
+                        entryItem.Text = entry.Name;
+                        entryItem.Image = entry.ItemImage;
+                        entryItem.TextImageRelation = TextImageRelation.ImageAboveText;
+                        item = entryItem;
                         this.ItemListView.Items.Add(item);
                     }
                 }
@@ -127,19 +127,19 @@ namespace Dark_Souls_II_Save_Editor.Forms {
                 // Remembers whether the entry already had a quantity. On cancel, zero is put back
                 // rather than leaving the default on the entry, because Items holds the same
                 // objects the caller passed in.
-                bool flag = this.SelectedItem.Quantity != 0;
-                if (!flag) {
+                bool hadQuantity = this.SelectedItem.Quantity != 0;
+                if (!hadQuantity) {
                     this.SelectedItem.SetDefaultQuantity();
                 }
                 if ((this.itemType.Type == ItemType.Item) || ((this.itemType.Type == ItemType.Material) || (this.itemType.Type == ItemType.Ammo))) {
-                    Set_Quantity quantity = new Set_Quantity(this.SelectedItem, this.itemType);
+                    Set_Quantity quantityDialog = new Set_Quantity(this.SelectedItem, this.itemType);
                     // On cancel, DialogResult stays unset, so this dialog stays open for another
                     // pick.
-                    if (quantity.ShowDialog() == DialogResult.OK) {
+                    if (quantityDialog.ShowDialog() == DialogResult.OK) {
                         base.DialogResult = DialogResult.OK;
                         return;
                     }
-                    if (!flag) {
+                    if (!hadQuantity) {
                         this.SelectedItem.Quantity = 0;
                     }
                     return;
