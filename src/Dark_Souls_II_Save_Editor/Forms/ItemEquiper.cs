@@ -64,8 +64,7 @@ namespace Dark_Souls_II_Save_Editor.Forms {
                         entryItem.Text = entry.Name;
                         entryItem.Image = entry.ItemImage;
                         entryItem.TextImageRelation = TextImageRelation.ImageAboveText;
-                        item = entryItem;
-                        this.ItemListView.Items.Add(item);
+                        this.ItemListView.Items.Add(entryItem);
                     }
                 }
                 this.ItemListView.EndUpdate();
