@@ -23,8 +23,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
 				/// Compares identity keys rather than references, so separate entries for one item
 				/// match.
 				/// </summary>
-				public bool IsSameItem(ItemEntry a) {
-					return ItemIdentity.GetId(a) == ItemIdentity.GetId(targetItem);
+				public bool IsSameItem(ItemEntry entry) {
+					return ItemIdentity.GetId(entry) == ItemIdentity.GetId(targetItem);
 				}
 			}
 			}

@@ -91,15 +91,15 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 // Left click to edit an item entry.
 
-                var radTileElement = sender as RadTileElement;
+                var clickedTile = sender as RadTileElement;
 
-                if (radTileElement == null)
+                if (clickedTile == null)
                     return;
 
                 // The tile must already have been filled by SetTileItem, because this cast expects
                 // its object[] Tag.
-                var inventoryItem = ((object[])radTileElement.Tag)[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
-                var itemTypeInstance = ((object[])radTileElement.Tag)[(int)EquipmentMenuTag.ItemTypeInstance] as ItemTypeInstance;
+                var inventoryItem = ((object[])clickedTile.Tag)[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
+                var itemTypeInstance = ((object[])clickedTile.Tag)[(int)EquipmentMenuTag.ItemTypeInstance] as ItemTypeInstance;
 
                 if (itemTypeInstance == null || inventoryItem == null)
                     return;
@@ -126,7 +126,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     if (setQuantity.ShowDialog() == DialogResult.OK)
                     {
                         // An item has been either changed or removed.
-                        SetTileItem(radTileElement, inventoryItem, itemTypeInstance);
+                        SetTileItem(clickedTile, inventoryItem, itemTypeInstance);
                     }
                 }
                 
@@ -144,85 +144,85 @@ namespace Dark_Souls_II_Save_Editor.Controls
             // Any exception is shown to the user in full instead of escaping the event handler.
             try
             {
-                var radTileElement = sender as RadTileElement;
+                var clickedTile = sender as RadTileElement;
 
-                if (radTileElement == null)
+                if (clickedTile == null)
                     return;
 
-                var itemTypeInstance = ((object[])radTileElement.Tag)[(int)EquipmentMenuTag.ItemTypeInstance] as ItemTypeInstance;
+                var itemTypeInstance = ((object[])clickedTile.Tag)[(int)EquipmentMenuTag.ItemTypeInstance] as ItemTypeInstance;
 
                 if (itemTypeInstance == null)
                     return;
 
-                var choose = new ItemEquiper(new EquipmentManager(this).HostedApplication.SaveDataManager.CurrentCharacter, itemTypeInstance);
+                var chooser = new ItemEquiper(new EquipmentManager(this).HostedApplication.SaveDataManager.CurrentCharacter, itemTypeInstance);
                 // The chooser is shown as a dialog, and its choice is read once it ends with OK.
-                if (choose.ShowDialog() == DialogResult.OK)
+                if (chooser.ShowDialog() == DialogResult.OK)
                 {
                     var filter = new ItemFilter();
-                    filter.targetItem = ((object[])radTileElement.Tag)[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
+                    filter.targetItem = ((object[])clickedTile.Tag)[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
 
-                    if (choose.SelectedItem.Quantity > ResourceReader.ReadInt32(1212))
+                    if (chooser.SelectedItem.Quantity > ResourceReader.ReadInt32(1212))
                     {
-                        ItemEntry[] thisEquipmentMenu = new EquipmentManager(this).GetItemEntries();
+                        ItemEntry[] equipmentItems = new EquipmentManager(this).GetItemEntries();
 
                         // A null result means no entry in this menu matches the target item.
-                        ItemEntry newEquippedItem = thisEquipmentMenu.Where(filter.IsSameItem).FirstOrDefault();
+                        ItemEntry newEquippedItem = equipmentItems.Where(filter.IsSameItem).FirstOrDefault();
 
                         if (newEquippedItem == null)
                         {
-                            choose.SelectedItem.Equipped = ResourceReader.ReadInt32(1216) != 0;
-                            choose.SelectedItem.Previous = filter.targetItem;
+                            chooser.SelectedItem.Equipped = ResourceReader.ReadInt32(1216) != 0;
+                            chooser.SelectedItem.Previous = filter.targetItem;
 
                             new EquipmentManager(this).PresetEquipmentUI(filter.targetItem, ResourceReader.ReadInt32(1220) != 0);
                         }
                         else
                         {
                             filter.targetItem.Selected = ResourceReader.ReadInt32(1224) != 0;
-                            choose.SelectedItem.Equipped = ResourceReader.ReadInt32(1228) != 0;
+                            chooser.SelectedItem.Equipped = ResourceReader.ReadInt32(1228) != 0;
 
-                            choose.SelectedItem.Previous = newEquippedItem;
+                            chooser.SelectedItem.Previous = newEquippedItem;
                         }
                     }
                     else
                     {
                         filter.targetItem.Equipped = ResourceReader.ReadInt32(1232) != 0;
                         // The category is assigned only on this path.
-                        choose.SelectedItem.Category = GetItemCategory(itemTypeInstance);
+                        chooser.SelectedItem.Category = GetItemCategory(itemTypeInstance);
                     }
 
                     if (itemTypeInstance.TypeOfItemInstance == ItemTypeInstance.InstanceEntryType.Weapon)
                     {
-                        if (choose.SelectedItem.Parameters != null)
+                        if (chooser.SelectedItem.Parameters != null)
                         {
-                            var slotsR1R2L1L2Ammo = new List<ItemEntry>();
+                            var keptItems = new List<ItemEntry>();
 
                             // This scans from RightHand1 to the last tile and keeps the entries
                             // above the threshold whose ID differs from the chosen weapon.
                             for (var slot = (int)RefreshedEquipmentMenu.RightHand1; slot < panorama.Items.Count; slot++)
                             {
-                                var radTileElements = panorama.Items[slot].Tag as object[];
+                                var tileTag = panorama.Items[slot].Tag as object[];
 
-                                var xInventoryItem = radTileElements[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
+                                var tileItem = tileTag[(int)EquipmentMenuTag.ItemEntry] as ItemEntry;
 
-                                if (xInventoryItem != null)
+                                if (tileItem != null)
                                 {
-                                    if (xInventoryItem.Quantity > ResourceReader.ReadInt32(1248) && xInventoryItem.ID != choose.SelectedItem.ID)
+                                    if (tileItem.Quantity > ResourceReader.ReadInt32(1248) && tileItem.ID != chooser.SelectedItem.ID)
                                     {
-                                        slotsR1R2L1L2Ammo.Add(xInventoryItem);
+                                        keptItems.Add(tileItem);
                                     }
                                 }
                             }
 
-                            var weaponParameters = choose.SelectedItem.Parameters;
+                            var weaponParameters = chooser.SelectedItem.Parameters;
 
                             // The kept items plus the weapon's ammo must fit in 2 tiles; for
                             // example, 1 kept item plus 2 ammo makes 3, which shows the warning
                             // and changes no tile, while 1 plus 1 fits.
-                            if (slotsR1R2L1L2Ammo.Count + weaponParameters.Ammos > 2)
+                            if (keptItems.Count + weaponParameters.Ammos > 2)
                             {
                                 RadMessageBox.Show(string.Concat(new object[]{
                         new References().GetFullString(905),
-                        new Reference().Item_Name(choose.SelectedItem),
+                        new Reference().Item_Name(chooser.SelectedItem),
                         new References().GetFullString(906),
                         weaponParameters.Ammos,
                         new References().GetFullString(907)}),
@@ -231,26 +231,26 @@ namespace Dark_Souls_II_Save_Editor.Controls
                             }
                             else
                             {
-                                for (var slot = ResourceReader.ReadInt32(1292); slot < slotsR1R2L1L2Ammo.Count; slot++)
+                                for (var slot = ResourceReader.ReadInt32(1292); slot < keptItems.Count; slot++)
                                 {
                                     // The same index selects both the tile and the kept entry, so
                                     // kept items are written back in list order, each with the
                                     // weapon's item type.
-                                    SetTileItem(panorama.Items[slot] as RadTileElement, slotsR1R2L1L2Ammo[slot], itemTypeInstance);
+                                    SetTileItem(panorama.Items[slot] as RadTileElement, keptItems[slot], itemTypeInstance);
                                 }
 
                                 for (var ammoSlot = ResourceReader.ReadInt32(1300); ammoSlot < weaponParameters.Ammos; ammoSlot++)
                                 {
                                     // Ammo tiles follow straight after the kept items; with 1 kept
                                     // item, ammo number 0 goes to tile 1.
-                                    SetTileItem(panorama.Items[slotsR1R2L1L2Ammo.Count + ammoSlot] as RadTileElement, choose.SelectedItem, itemTypeInstance);
+                                    SetTileItem(panorama.Items[keptItems.Count + ammoSlot] as RadTileElement, chooser.SelectedItem, itemTypeInstance);
                                 }
                             }
                         }
                     }
                     else
                     {
-                        SetTileItem(radTileElement, choose.SelectedItem, itemTypeInstance);
+                        SetTileItem(clickedTile, chooser.SelectedItem, itemTypeInstance);
                     }
                 }
             }
