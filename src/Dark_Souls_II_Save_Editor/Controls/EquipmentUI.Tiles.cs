@@ -71,7 +71,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 tile.ImageLayout = (ImageLayout)GameSettings.TileMenuImageLayout;
 
                 // A null shape leaves the tile with its default outline.
-                tile.Shape = GameSettings.TileShapeMode == 1 ? (ElementShape)new RandomShapes().Roundrectangle(112, 112) : null;
+                tile.Shape = GameSettings.TileShapeMode == 1 ? new RandomShapes().Roundrectangle(112, 112) : null;
             }
             else
             {
