@@ -15,11 +15,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
 {
 	public partial class InventoryViewer : UserControl
 	{
-		private void SetEditMode( Boolean Details )
+		private void SetEditMode( Boolean expanded )
 		{
 			DetailsPanel.Controls.Clear();
 
-			if ( !Details )
+			if ( !expanded )
 			{
 				DetailsPanel.Height = ResourceReader.ReadInt32( 4476 );
 				InfoButton.Image = Properties.Resources.ChevronDown;
@@ -39,7 +39,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			DetailsPanel.Refresh();
 		}
 		
-		private void UpdateItemDetails( ItemEntry entry, SaveSlot mSave, Object sender )
+		private void UpdateItemDetails( ItemEntry entry, SaveSlot slot, Object sender )
 		{
 			if ( entry == null )
 			{
@@ -71,11 +71,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			{
 				// SetEditMode overwrites IsRefreshing from the new panel height, so the earlier
 				// value is saved here and put back after the call.
-				Boolean pre = IsRefreshing;
+				Boolean wasRefreshing = IsRefreshing;
 
 				SetEditMode( ResourceReader.ReadInt32( 4504 ) != 0 );
 
-				IsRefreshing = pre;
+				IsRefreshing = wasRefreshing;
 			}
 		}
 

@@ -52,22 +52,22 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 {
                     if (actualItems.Length > 0)
                     {
-                        foreach (ItemEntry t in actualItems)
+                        foreach (ItemEntry entry in actualItems)
                         {
-                            if (string.IsNullOrEmpty(filter) || filter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
+                            if (string.IsNullOrEmpty(filter) || filter == StringTable.ReadString(5881) || entry.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
                             {
-                                ListViewDataItem casteditem = new ListViewDataItem();
-                                casteditem.Text = t.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
-                                casteditem.TextAlignment = ContentAlignment.MiddleLeft;
+                                ListViewDataItem listItem = new ListViewDataItem();
+                                listItem.Text = entry.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
+                                listItem.TextAlignment = ContentAlignment.MiddleLeft;
                                 // Tag keeps the ItemEntry so a selected row maps back to its
                                 // entry; Value keeps the raw name.
-                                casteditem.Tag = t;
+                                listItem.Tag = entry;
                                 // Each row gets its own regular-style Font built from the
                                 // control's font.
-                                casteditem.Font = new Font(Font, FontStyle.Regular);
-                                casteditem.Value = t.Name;
-                                casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
-                                AvailableItemsList.Items.Add(casteditem);
+                                listItem.Font = new Font(Font, FontStyle.Regular);
+                                listItem.Value = entry.Name;
+                                listItem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                                AvailableItemsList.Items.Add(listItem);
                             }
                         }
                     }
@@ -99,18 +99,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if (actualList.Length > 0)
                 {
-                    foreach (ItemEntry t in actualList)
+                    foreach (ItemEntry entry in actualList)
                     {
-                        if (string.IsNullOrEmpty(listFilter) || listFilter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
+                        if (string.IsNullOrEmpty(listFilter) || listFilter == StringTable.ReadString(5881) || entry.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
                         {
-                            ListViewDataItem casteditem = new ListViewDataItem();
-                            casteditem.Text = t.DisplayName;
-                            casteditem.TextAlignment = ContentAlignment.MiddleLeft;
-                            casteditem.Tag = t;
-                            casteditem.Font = new Font(Font, FontStyle.Regular);
-                            casteditem.Value = t.Name;
-                            casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
-                            ItemListView.Items.Add(casteditem);
+                            ListViewDataItem listItem = new ListViewDataItem();
+                            listItem.Text = entry.DisplayName;
+                            listItem.TextAlignment = ContentAlignment.MiddleLeft;
+                            listItem.Tag = entry;
+                            listItem.Font = new Font(Font, FontStyle.Regular);
+                            listItem.Value = entry.Name;
+                            listItem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                            ItemListView.Items.Add(listItem);
                         }
                     }
                 }
