@@ -31,7 +31,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// This is the record the spinner handlers edit in place. It is null until a spell is
         /// loaded and while one is being loaded.
         /// </summary>
-        private SpellParameter par;
+        private SpellParameter instance;
         /// <summary>
         /// Initializes a new instance of the <see cref="SpellProperties"/> class.
         /// </summary>
@@ -46,36 +46,36 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// </value>
         public SpellParameter Instance
         {
-            get { return par; }
-            private set{ par = value; }
+            get { return instance; }
+            private set{ instance = value; }
         }
         #endregion Properties
         #region Functions
         /// <summary>
         /// Sets the spell parameter.
         /// </summary>
-        /// <param name="x">The x.</param>
-        /// <param name="ent">The ent.</param>
-        public void SetSpellParam(SpellParameter x, ItemEntry ent)
+        /// <param name="spell">The spell.</param>
+        /// <param name="entry">The entry.</param>
+        public void SetSpellParam(SpellParameter spell, ItemEntry entry)
         {
             // Clearing Instance first makes the ValueChanged handlers return early while the
             // spinners are loaded below. Otherwise they would write the new spell's values into
             // the previously shown record.
             this.Instance = null;
-            lblName.Text = ent.Name;
-            lbIdentifier.Text = ent.ID.ToString();
-            picIcon.Image = ImageUtilities.ImageFromBytes(ent, ResourceReader.ReadInt32(8504) != 0);
+            lblName.Text = entry.Name;
+            lbIdentifier.Text = entry.ID.ToString();
+            picIcon.Image = ImageUtilities.ImageFromBytes(entry, ResourceReader.ReadInt32(8504) != 0);
 
             // Each of these assignments can raise ValueChanged. Nothing is written back because
             // Instance is still null here.
-            Quantity.Value = Convert.ToDecimal(x.Quantity);
-            Level.Value = Convert.ToDecimal(x.Level);
-            Index.Value = Convert.ToDecimal(x.Index);
+            Quantity.Value = Convert.ToDecimal(spell.Quantity);
+            Level.Value = Convert.ToDecimal(spell.Level);
+            Index.Value = Convert.ToDecimal(spell.Index);
 
             // The effects list is for display only, since the grid's template is read-only.
-            grid.DataSource = x.Effects;
-            // This is set last so that only edits made after loading reach x.
-            this.Instance = x;
+            grid.DataSource = spell.Effects;
+            // This is set last so that only edits made after loading reach spell.
+            this.Instance = spell;
         }
         #endregion FUnctions
         #region Events
@@ -84,7 +84,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="ValueChangingEventArgs"/> instance containing the event data.</param>
-        private void Quantity_ValueChanging(object sender, ValueChangingEventArgs e)
+        private void grid_ValueChanging(object sender, ValueChangingEventArgs e)
         {
             if (Convert.ToInt16(e.NewValue) > ResourceReader.ReadInt32(8508))
             {
@@ -96,7 +96,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
-        private void spellPropertySlotControl_LoadRequested(object sender, EventArgs e)
+        private void SpellProperties_Load(object sender, EventArgs e)
         {
             Program.ItemSelect.Prepare();
             Program.HandleIControl(this);
@@ -238,7 +238,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.grid.Size = new System.Drawing.Size(252, 92);
             this.grid.TabIndex = 1;
             this.grid.Text = "grid";
-            this.grid.ValueChanging += Quantity_ValueChanging;
+            this.grid.ValueChanging += grid_ValueChanging;
             this.lblName.AutoSize = ResourceReader.ReadInt32(8620) != 0;
             this.lblName.Dock = System.Windows.Forms.DockStyle.Left;
             this.lblName.Location = new System.Drawing.Point(57, 0); 
@@ -292,10 +292,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.Index.Size = new System.Drawing.Size(65, 20);
             this.Index.TabIndex = 14;
             this.Index.TabStop = ResourceReader.ReadInt32(8780) != 0;
-            int[] arr1 = new int[4];
-            arr1[0] = 255;
+            int[] indexMaximumBits = new int[4];
+            indexMaximumBits[0] = 255;
             this.Index.ValueChanged += Index_ValueChanged;
-            this.Index.Maximum = new decimal(arr1);
+            this.Index.Maximum = new decimal(indexMaximumBits);
             // 
             // lblLevel
             // 
@@ -312,9 +312,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.Level.Size = new System.Drawing.Size(65, 20);
             this.Level.TabIndex = 16;
             this.Level.TabStop = ResourceReader.ReadInt32(8836) != 0;
-            int[] arr2 = new int[4];
-            arr2[0] = 255;
-            this.Level.Maximum = new decimal(arr2);
+            int[] levelMaximumBits = new int[4];
+            levelMaximumBits[0] = 255;
+            this.Level.Maximum = new decimal(levelMaximumBits);
             this.Level.ValueChanged += Level_ValueChanged;
             // 
             // lblQuantity
@@ -332,9 +332,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.Quantity.Size = new System.Drawing.Size(65, 20);
             this.Quantity.TabIndex = 18;
             this.Quantity.TabStop = ResourceReader.ReadInt32(8892) != 0;
-            int[] arr3 = new int[4];
-            arr3[0] = 999;
-            this.Quantity.Maximum = new decimal(arr3);
+            int[] quantityMaximumBits = new int[4];
+            quantityMaximumBits[0] = 999;
+            this.Quantity.Maximum = new decimal(quantityMaximumBits);
             this.Quantity.ValueChanged += Quantity_ValueChanged;
             // 
             // pan2
@@ -370,7 +370,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.DoubleBuffered = ResourceReader.ReadInt32(8956) != 0;
             this.Name = "SpellProperties";
             this.Size = new System.Drawing.Size(500, 400);
-            this.Load += spellPropertySlotControl_LoadRequested;
+            this.Load += SpellProperties_Load;
             ((System.ComponentModel.ISupportInitialize)(this.groupSpells)).EndInit();
             this.groupSpells.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.grid.MasterTemplate)).EndInit();
