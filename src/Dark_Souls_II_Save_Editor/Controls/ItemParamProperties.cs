@@ -14,10 +14,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private RadSplitContainer radSplitContainer1;
         private SplitPanel splitPanel1;
         private SplitPanel splitPanel2;
-        private RadLabel radLabel7;
-        private RadLabel radCheckBox1;
+        private RadLabel typeLabel;
+        private RadLabel kindLabel;
         private RadPropertyGrid radPropertyGrid1;
-        private RadLabel radLabel2;
+        private RadLabel nameLabel;
 
         public ItemParamProperties()
         {
@@ -29,17 +29,17 @@ namespace Dark_Souls_II_Save_Editor.Controls
             if (item == null)
             {
                 this.radPropertyGrid1.SelectedObject = null;
-                this.radCheckBox1.Text = "<none>";
-                this.radLabel7.Text = "";
-                this.radLabel2.Text = "";
+                this.kindLabel.Text = "<none>";
+                this.typeLabel.Text = "";
+                this.nameLabel.Text = "";
             }
             else
             {
-                this.radCheckBox1.Text = item.IsWeapon ? "Weapon" : "Item";
+                this.kindLabel.Text = item.IsWeapon ? "Weapon" : "Item";
                 this.radPropertyGrid1.SelectedObject = data;
 
-                this.radLabel7.Text = item.GetGame();
-                this.radLabel2.Text = item.Name;
+                this.typeLabel.Text = item.GetGame();
+                this.nameLabel.Text = item.Name;
             }
         }
 
@@ -56,18 +56,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
         {
             this.radSplitContainer1 = new RadSplitContainer();
             this.splitPanel1 = new SplitPanel();
-            this.radLabel2 = new RadLabel();
-            this.radLabel7 = new RadLabel();
-            this.radCheckBox1 = new RadLabel();
+            this.nameLabel = new RadLabel();
+            this.typeLabel = new RadLabel();
+            this.kindLabel = new RadLabel();
             this.splitPanel2 = new SplitPanel();
             this.radPropertyGrid1 = new RadPropertyGrid();
             ((ISupportInitialize)(this.radSplitContainer1)).BeginInit();
             this.radSplitContainer1.SuspendLayout();
             ((ISupportInitialize)(this.splitPanel1)).BeginInit();
             this.splitPanel1.SuspendLayout();
-            ((ISupportInitialize)(this.radLabel2)).BeginInit();
-            ((ISupportInitialize)(this.radLabel7)).BeginInit();
-            ((ISupportInitialize)(this.radCheckBox1)).BeginInit();
+            ((ISupportInitialize)(this.nameLabel)).BeginInit();
+            ((ISupportInitialize)(this.typeLabel)).BeginInit();
+            ((ISupportInitialize)(this.kindLabel)).BeginInit();
             ((ISupportInitialize)(this.splitPanel2)).BeginInit();
             this.splitPanel2.SuspendLayout();
             ((ISupportInitialize)(this.radPropertyGrid1)).BeginInit();
@@ -86,9 +86,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.radSplitContainer1.Text = StringTable.ReadString(6729);
             this.radSplitContainer1.ThemeName = StringTable.ReadString(625);
 
-            this.splitPanel1.Controls.Add(this.radLabel2);
-            this.splitPanel1.Controls.Add(this.radLabel7);
-            this.splitPanel1.Controls.Add(this.radCheckBox1);
+            this.splitPanel1.Controls.Add(this.nameLabel);
+            this.splitPanel1.Controls.Add(this.typeLabel);
+            this.splitPanel1.Controls.Add(this.kindLabel);
             this.splitPanel1.Location = new Point(ResourceReader.ReadInt32(7320), ResourceReader.ReadInt32(7324));
             this.splitPanel1.Name = StringTable.ReadString(6766);
             this.splitPanel1.RootElement.MinSize = new Size(ResourceReader.ReadInt32(7328), ResourceReader.ReadInt32(7332));
@@ -100,32 +100,32 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.splitPanel1.Text = StringTable.ReadString(6766);
             this.splitPanel1.ThemeName = StringTable.ReadString(625);
 
-            this.radLabel2.AutoScroll = ResourceReader.ReadInt32(7368) != 0;
-            this.radLabel2.AutoSize = ResourceReader.ReadInt32(7372) != 0;
-            this.radLabel2.Dock = (DockStyle)ResourceReader.ReadInt32(7376);
-            this.radLabel2.Location = new Point(ResourceReader.ReadInt32(7380), ResourceReader.ReadInt32(7384));
-            this.radLabel2.Name = StringTable.ReadString(8391);
-            this.radLabel2.Size = new Size(ResourceReader.ReadInt32(7388), ResourceReader.ReadInt32(7392));
-            this.radLabel2.TabIndex = ResourceReader.ReadInt32(7396);
-            this.radLabel2.ThemeName = StringTable.ReadString(625);
+            this.nameLabel.AutoScroll = ResourceReader.ReadInt32(7368) != 0;
+            this.nameLabel.AutoSize = ResourceReader.ReadInt32(7372) != 0;
+            this.nameLabel.Dock = (DockStyle)ResourceReader.ReadInt32(7376);
+            this.nameLabel.Location = new Point(ResourceReader.ReadInt32(7380), ResourceReader.ReadInt32(7384));
+            this.nameLabel.Name = StringTable.ReadString(8391);
+            this.nameLabel.Size = new Size(ResourceReader.ReadInt32(7388), ResourceReader.ReadInt32(7392));
+            this.nameLabel.TabIndex = ResourceReader.ReadInt32(7396);
+            this.nameLabel.ThemeName = StringTable.ReadString(625);
 
-            this.radLabel7.AutoSize = ResourceReader.ReadInt32(7400) != 0;
-            this.radLabel7.Dock = (DockStyle)ResourceReader.ReadInt32(7404);
-            this.radLabel7.Font = new Font(StringTable.ReadString(1410), ResourceReader.ReadSingle(7408), (FontStyle)ResourceReader.ReadInt32(7412), (GraphicsUnit)ResourceReader.ReadInt32(7416), (byte)ResourceReader.ReadInt32(7420));
-            this.radLabel7.Location = new Point(ResourceReader.ReadInt32(7424), ResourceReader.ReadInt32(7428));
-            this.radLabel7.Name = StringTable.ReadString(8418);
-            this.radLabel7.Size = new Size(ResourceReader.ReadInt32(7432), ResourceReader.ReadInt32(7436));
-            this.radLabel7.TabIndex = ResourceReader.ReadInt32(7440);
-            this.radLabel7.ThemeName = StringTable.ReadString(625);
+            this.typeLabel.AutoSize = ResourceReader.ReadInt32(7400) != 0;
+            this.typeLabel.Dock = (DockStyle)ResourceReader.ReadInt32(7404);
+            this.typeLabel.Font = new Font(StringTable.ReadString(1410), ResourceReader.ReadSingle(7408), (FontStyle)ResourceReader.ReadInt32(7412), (GraphicsUnit)ResourceReader.ReadInt32(7416), (byte)ResourceReader.ReadInt32(7420));
+            this.typeLabel.Location = new Point(ResourceReader.ReadInt32(7424), ResourceReader.ReadInt32(7428));
+            this.typeLabel.Name = StringTable.ReadString(8418);
+            this.typeLabel.Size = new Size(ResourceReader.ReadInt32(7432), ResourceReader.ReadInt32(7436));
+            this.typeLabel.TabIndex = ResourceReader.ReadInt32(7440);
+            this.typeLabel.ThemeName = StringTable.ReadString(625);
 
-            this.radCheckBox1.AutoSize = ResourceReader.ReadInt32(7444) != 0;
-            this.radCheckBox1.Dock = (DockStyle)ResourceReader.ReadInt32(7448);
-            this.radCheckBox1.Font = new Font(StringTable.ReadString(1410), ResourceReader.ReadSingle(7452), (FontStyle)ResourceReader.ReadInt32(7456), (GraphicsUnit)ResourceReader.ReadInt32(7460), (byte)ResourceReader.ReadInt32(7464));
-            this.radCheckBox1.Location = new Point(ResourceReader.ReadInt32(7468), ResourceReader.ReadInt32(7472));
-            this.radCheckBox1.Name = StringTable.ReadString(916);
-            this.radCheckBox1.Size = new Size(ResourceReader.ReadInt32(7476), ResourceReader.ReadInt32(7480));
-            this.radCheckBox1.TabIndex = ResourceReader.ReadInt32(7484);
-            this.radCheckBox1.ThemeName = StringTable.ReadString(625);
+            this.kindLabel.AutoSize = ResourceReader.ReadInt32(7444) != 0;
+            this.kindLabel.Dock = (DockStyle)ResourceReader.ReadInt32(7448);
+            this.kindLabel.Font = new Font(StringTable.ReadString(1410), ResourceReader.ReadSingle(7452), (FontStyle)ResourceReader.ReadInt32(7456), (GraphicsUnit)ResourceReader.ReadInt32(7460), (byte)ResourceReader.ReadInt32(7464));
+            this.kindLabel.Location = new Point(ResourceReader.ReadInt32(7468), ResourceReader.ReadInt32(7472));
+            this.kindLabel.Name = StringTable.ReadString(916);
+            this.kindLabel.Size = new Size(ResourceReader.ReadInt32(7476), ResourceReader.ReadInt32(7480));
+            this.kindLabel.TabIndex = ResourceReader.ReadInt32(7484);
+            this.kindLabel.ThemeName = StringTable.ReadString(625);
 
             this.splitPanel2.Controls.Add(this.radPropertyGrid1);
             this.splitPanel2.Location = new Point(ResourceReader.ReadInt32(7488), ResourceReader.ReadInt32(7492));
@@ -163,9 +163,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.radSplitContainer1.ResumeLayout(ResourceReader.ReadInt32(7608) != 0);
             ((ISupportInitialize)(this.splitPanel1)).EndInit();
             this.splitPanel1.ResumeLayout(ResourceReader.ReadInt32(7612) != 0);
-            ((ISupportInitialize)(this.radLabel2)).EndInit();
-            ((ISupportInitialize)(this.radLabel7)).EndInit();
-            ((ISupportInitialize)(this.radCheckBox1)).EndInit();
+            ((ISupportInitialize)(this.nameLabel)).EndInit();
+            ((ISupportInitialize)(this.typeLabel)).EndInit();
+            ((ISupportInitialize)(this.kindLabel)).EndInit();
             ((ISupportInitialize)(this.splitPanel2)).EndInit();
             this.splitPanel2.ResumeLayout(ResourceReader.ReadInt32(7616) != 0);
             ((ISupportInitialize)(this.radPropertyGrid1)).EndInit();
