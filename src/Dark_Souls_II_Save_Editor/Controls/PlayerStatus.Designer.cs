@@ -10,68 +10,68 @@ namespace Dark_Souls_II_Save_Editor.Controls
     
     public partial class PlayerStatus : UserControl
     {
-        private void FirstSpinValueChanged(object sender, EventArgs e)
+        private void StrengthValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Strength = (ushort)(FirstSpinEditor.Value);
+            UsedSlot.Strength = (ushort)(StrengthSpinEditor.Value);
         }
 
-        private void SecondSpinValueChanged(object sender, EventArgs e)
+        private void DexterityValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Dexterity = (ushort)(SecondSpinEditor.Value);
+            UsedSlot.Dexterity = (ushort)(DexteritySpinEditor.Value);
         }
 
-        private void FourthSpinValueChanged(object sender, EventArgs e)
+        private void IntelligenceValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Intelligence = (ushort)(FourthSpinEditor.Value);
+            UsedSlot.Intelligence = (ushort)(IntelligenceSpinEditor.Value);
         }
 
-        private void FifthSpinValueChanged(object sender, EventArgs e)
+        private void FaithValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Faith = (ushort)(FifthSpinEditor.Value);
+            UsedSlot.Faith = (ushort)(FaithSpinEditor.Value);
         }
 
-        private void ThirdSpinValueChanged(object sender, EventArgs e)
+        private void AdaptabilityValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Adaptability = (ushort)(StatSpinEditor7.Value);
+            UsedSlot.Adaptability = (ushort)(AdaptabilitySpinEditor.Value);
         }
 
-        private void SixthSpinValueChanged(object sender, EventArgs e)
+        private void SoulLevelValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.BaseLevel = (ushort)(SixthSpinEditor.Value);
+            UsedSlot.BaseLevel = (ushort)(SoulLevelSpinEditor.Value);
         }
 
-        private void SeventhSpinValueChanged(object sender, EventArgs e)
+        private void PlayTimeValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.PlayTimeSeconds = (int)(SeventhSpinEditor.Value);
+            UsedSlot.PlayTimeSeconds = (int)(PlayTimeSpinEditor.Value);
         }
 
-        private void EighthSpinValueChanged(object sender, EventArgs e)
+        private void SoulsValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.SoulsTotal = (int)(EighthSpinEditor.Value);
+            UsedSlot.SoulsTotal = (int)(SoulsSpinEditor.Value);
         }
 
         private void NameTextChanged(object sender, EventArgs e)
@@ -98,42 +98,42 @@ namespace Dark_Souls_II_Save_Editor.Controls
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.Sex = (Dark_Souls_II_Save_Editor.SaveStuff.SaveSlot.Gender)((sbyte)this.SlotDropDown.SelectedIndex);
+            UsedSlot.Sex = (Dark_Souls_II_Save_Editor.SaveStuff.SaveSlot.Gender)((sbyte)this.SexDropDown.SelectedIndex);
         }
 
-        private void TrackBarValueChanged(object sender, EventArgs e)
+        private void SecondaryLevelValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.SecondaryLevel = (sbyte)this.LevelTrackBar.Value;
+            UsedSlot.SecondaryLevel = (sbyte)this.SecondaryLevelTrackBar.Value;
         }
 
-        private void MainSpinValueChanged(object sender, EventArgs e)
+        private void MultiplayMaxValueChanged(object sender, EventArgs e)
         {
             if (UsedSlot == null)
                 return;
 
-            UsedSlot.MultiplayMax = Convert.ToUInt16(this.LevelSpinEditor.Value);
+            UsedSlot.MultiplayMax = Convert.ToUInt16(this.MultiplayMaxSpinEditor.Value);
         }
 
-        private void HandleValueChanging(object sender, ValueChangingEventArgs e)
+        private void MultiplayMaxValueChanging(object sender, ValueChangingEventArgs e)
         {
         }
 
-        private void ActionButtonClick(object sender, EventArgs e)
+        private void ExpansionButton_Click(object sender, EventArgs e)
         {
-            bool result = this.ActionButton11.Text.Trim() == "Unlock Expansion";
+            bool result = this.ExpansionButton.Text.Trim() == "Unlock Expansion";
 
             if (!result)
             {
-                this.ActionButton11.Text = "Unlock Expansion";
-                this.ActionButton11.Image = global::Dark_Souls_II_Save_Editor.Properties.Resources.signature;
+                this.ExpansionButton.Text = "Unlock Expansion";
+                this.ExpansionButton.Image = global::Dark_Souls_II_Save_Editor.Properties.Resources.signature;
             }
             else
             {
-                this.ActionButton11.Text = "Lock Expansion";
-                this.ActionButton11.Image = global::Dark_Souls_II_Save_Editor.Properties.Resources.signature_key;
+                this.ExpansionButton.Text = "Lock Expansion";
+                this.ExpansionButton.Image = global::Dark_Souls_II_Save_Editor.Properties.Resources.signature_key;
             }
 
             if (refreshAfterTabEventsAreLoaded != null)
@@ -185,21 +185,21 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.InfoLabel15 = new RadLabel();
             this.NameTextBox = new RadTextBox();
             this.ClassDropDown = new RadDropDownList();
-            this.SlotDropDown = new RadDropDownList();
-            this.LevelTrackBar = new RadTrackBar();
-            this.LevelSpinEditor = new RadSpinEditor();
-            this.StatSpinEditor1 = new RadSpinEditor();
-            this.StatSpinEditor2 = new RadSpinEditor();
-            this.StatSpinEditor3 = new RadSpinEditor();
-            this.StatSpinEditor4 = new RadSpinEditor();
-            this.FirstSpinEditor = new RadSpinEditor();
-            this.SecondSpinEditor = new RadSpinEditor();
-            this.StatSpinEditor7 = new RadSpinEditor();
-            this.FourthSpinEditor = new RadSpinEditor();
-            this.FifthSpinEditor = new RadSpinEditor();
-            this.SixthSpinEditor = new RadSpinEditor();
-            this.SeventhSpinEditor = new RadSpinEditor();
-            this.EighthSpinEditor = new RadSpinEditor();
+            this.SexDropDown = new RadDropDownList();
+            this.SecondaryLevelTrackBar = new RadTrackBar();
+            this.MultiplayMaxSpinEditor = new RadSpinEditor();
+            this.VigorSpinEditor = new RadSpinEditor();
+            this.EnduranceSpinEditor = new RadSpinEditor();
+            this.VitalitySpinEditor = new RadSpinEditor();
+            this.AttunementSpinEditor = new RadSpinEditor();
+            this.StrengthSpinEditor = new RadSpinEditor();
+            this.DexteritySpinEditor = new RadSpinEditor();
+            this.AdaptabilitySpinEditor = new RadSpinEditor();
+            this.IntelligenceSpinEditor = new RadSpinEditor();
+            this.FaithSpinEditor = new RadSpinEditor();
+            this.SoulLevelSpinEditor = new RadSpinEditor();
+            this.PlayTimeSpinEditor = new RadSpinEditor();
+            this.SoulsSpinEditor = new RadSpinEditor();
             this.ActionButton1 = new RadButton();
             this.ActionButton2 = new RadButton();
             this.ActionButton3 = new RadButton();
@@ -212,7 +212,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.ActionButton10 = new RadButton();
             this.ExtraButton1 = new RadButton();
             this.ExtraButton2 = new RadButton();
-            this.ActionButton11 = new RadButton();
+            this.ExpansionButton = new RadButton();
             this.CommandButton1 = new CommandBarButton();
             this.CommandButton2 = new CommandBarButton();
             this.CommandButton3 = new CommandBarButton();
@@ -225,22 +225,22 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 new Control[] { this.NameLabel, this.NameTextBox },
                 new Control[] { this.InfoLabel8, this.ClassDropDown },
-                new Control[] { this.InfoLabel10, this.SlotDropDown },
-                new Control[] { this.InfoLabel1, this.StatSpinEditor1, this.ActionButton1 },
-                new Control[] { this.InfoLabel2, this.StatSpinEditor2, this.ActionButton2 },
-                new Control[] { this.InfoLabel3, this.StatSpinEditor3, this.ActionButton3 },
-                new Control[] { this.InfoLabel4, this.StatSpinEditor4, this.ActionButton4 },
-                new Control[] { this.InfoLabel5, this.FirstSpinEditor, this.ActionButton5 },
-                new Control[] { this.InfoLabel6, this.SecondSpinEditor, this.ActionButton6 },
-                new Control[] { this.InfoLabel7, this.StatSpinEditor7, this.ActionButton7 },
-                new Control[] { this.InfoLabel9, this.FourthSpinEditor, this.ActionButton8 },
-                new Control[] { this.InfoLabel13, this.FifthSpinEditor, this.ActionButton9 },
-                new Control[] { this.InfoLabel12, this.SixthSpinEditor },
-                new Control[] { this.InfoLabel14, this.SeventhSpinEditor, this.ExtraButton1 },
-                new Control[] { this.InfoLabel15, this.EighthSpinEditor, this.ExtraButton2 },
-                new Control[] { this.InfoLabel11, this.LevelTrackBar },
-                new Control[] { this.SlotLabel, this.LevelSpinEditor, this.ActionButton10 },
-                new Control[] { this.ActionButton11 },
+                new Control[] { this.InfoLabel10, this.SexDropDown },
+                new Control[] { this.InfoLabel1, this.VigorSpinEditor, this.ActionButton1 },
+                new Control[] { this.InfoLabel2, this.EnduranceSpinEditor, this.ActionButton2 },
+                new Control[] { this.InfoLabel3, this.VitalitySpinEditor, this.ActionButton3 },
+                new Control[] { this.InfoLabel4, this.AttunementSpinEditor, this.ActionButton4 },
+                new Control[] { this.InfoLabel5, this.StrengthSpinEditor, this.ActionButton5 },
+                new Control[] { this.InfoLabel6, this.DexteritySpinEditor, this.ActionButton6 },
+                new Control[] { this.InfoLabel7, this.AdaptabilitySpinEditor, this.ActionButton7 },
+                new Control[] { this.InfoLabel9, this.IntelligenceSpinEditor, this.ActionButton8 },
+                new Control[] { this.InfoLabel13, this.FaithSpinEditor, this.ActionButton9 },
+                new Control[] { this.InfoLabel12, this.SoulLevelSpinEditor },
+                new Control[] { this.InfoLabel14, this.PlayTimeSpinEditor, this.ExtraButton1 },
+                new Control[] { this.InfoLabel15, this.SoulsSpinEditor, this.ExtraButton2 },
+                new Control[] { this.InfoLabel11, this.SecondaryLevelTrackBar },
+                new Control[] { this.SlotLabel, this.MultiplayMaxSpinEditor, this.ActionButton10 },
+                new Control[] { this.ExpansionButton },
             };
             string[] captions = { "Name", "Class", "Sex", "Vigor", "Endurance", "Vitality", "Attunement", "Strength", "Dexterity", "Adaptability", "Intelligence", "Faith", "Soul Level", "Play Time (s)", "Souls", "Secondary Level", "Multiplayer Max" };
             for (int i = 0; i < rows.Length; i++)
@@ -261,17 +261,17 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 }
             }
 
-            foreach (RadSpinEditor stat in new[] { this.StatSpinEditor1, this.StatSpinEditor2, this.StatSpinEditor3, this.StatSpinEditor4, this.FirstSpinEditor, this.SecondSpinEditor, this.StatSpinEditor7, this.FourthSpinEditor, this.FifthSpinEditor })
+            foreach (RadSpinEditor stat in new[] { this.VigorSpinEditor, this.EnduranceSpinEditor, this.VitalitySpinEditor, this.AttunementSpinEditor, this.StrengthSpinEditor, this.DexteritySpinEditor, this.AdaptabilitySpinEditor, this.IntelligenceSpinEditor, this.FaithSpinEditor })
             {
                 stat.Maximum = 99;
             }
-            this.SixthSpinEditor.Maximum = 838;
-            this.SeventhSpinEditor.Maximum = int.MaxValue;
-            this.EighthSpinEditor.Maximum = 999999999;
-            this.LevelSpinEditor.Maximum = ushort.MaxValue;
-            this.LevelTrackBar.Maximum = sbyte.MaxValue;
-            this.ActionButton11.Size = new Size(270, 24);
-            this.ActionButton11.Text = "Unlock Expansion";
+            this.SoulLevelSpinEditor.Maximum = 838;
+            this.PlayTimeSpinEditor.Maximum = int.MaxValue;
+            this.SoulsSpinEditor.Maximum = 999999999;
+            this.MultiplayMaxSpinEditor.Maximum = ushort.MaxValue;
+            this.SecondaryLevelTrackBar.Maximum = sbyte.MaxValue;
+            this.ExpansionButton.Size = new Size(270, 24);
+            this.ExpansionButton.Text = "Unlock Expansion";
 
             this.HeaderLabel.Dock = DockStyle.Top;
             this.HeaderLabel.Font = new Font("Segoe UI", 14F, FontStyle.Bold);
@@ -280,37 +280,37 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.StatPanel.AutoScroll = true;
             this.StatPanel.Dock = DockStyle.Fill;
 
-            this.StatSpinEditor1.ValueChanged += new EventHandler(this.StoreStat1Changed);
-            this.StatSpinEditor2.ValueChanged += new EventHandler(this.StoreStat2Changed);
-            this.StatSpinEditor3.ValueChanged += new EventHandler(this.StoreStat3Changed);
-            this.StatSpinEditor4.ValueChanged += new EventHandler(this.StoreStat4Changed);
-            this.FirstSpinEditor.ValueChanged += new EventHandler(this.FirstSpinValueChanged);
-            this.SecondSpinEditor.ValueChanged += new EventHandler(this.SecondSpinValueChanged);
-            this.StatSpinEditor7.ValueChanged += new EventHandler(this.ThirdSpinValueChanged);
-            this.FourthSpinEditor.ValueChanged += new EventHandler(this.FourthSpinValueChanged);
-            this.FifthSpinEditor.ValueChanged += new EventHandler(this.FifthSpinValueChanged);
-            this.SixthSpinEditor.ValueChanged += new EventHandler(this.SixthSpinValueChanged);
-            this.SeventhSpinEditor.ValueChanged += new EventHandler(this.SeventhSpinValueChanged);
-            this.EighthSpinEditor.ValueChanged += new EventHandler(this.EighthSpinValueChanged);
-            this.LevelSpinEditor.ValueChanged += new EventHandler(this.MainSpinValueChanged);
-            this.LevelSpinEditor.ValueChanging += new ValueChangingEventHandler(this.HandleValueChanging);
-            this.LevelTrackBar.ValueChanged += new EventHandler(this.TrackBarValueChanged);
+            this.VigorSpinEditor.ValueChanged += new EventHandler(this.VigorValueChanged);
+            this.EnduranceSpinEditor.ValueChanged += new EventHandler(this.EnduranceValueChanged);
+            this.VitalitySpinEditor.ValueChanged += new EventHandler(this.VitalityValueChanged);
+            this.AttunementSpinEditor.ValueChanged += new EventHandler(this.AttunementValueChanged);
+            this.StrengthSpinEditor.ValueChanged += new EventHandler(this.StrengthValueChanged);
+            this.DexteritySpinEditor.ValueChanged += new EventHandler(this.DexterityValueChanged);
+            this.AdaptabilitySpinEditor.ValueChanged += new EventHandler(this.AdaptabilityValueChanged);
+            this.IntelligenceSpinEditor.ValueChanged += new EventHandler(this.IntelligenceValueChanged);
+            this.FaithSpinEditor.ValueChanged += new EventHandler(this.FaithValueChanged);
+            this.SoulLevelSpinEditor.ValueChanged += new EventHandler(this.SoulLevelValueChanged);
+            this.PlayTimeSpinEditor.ValueChanged += new EventHandler(this.PlayTimeValueChanged);
+            this.SoulsSpinEditor.ValueChanged += new EventHandler(this.SoulsValueChanged);
+            this.MultiplayMaxSpinEditor.ValueChanged += new EventHandler(this.MultiplayMaxValueChanged);
+            this.MultiplayMaxSpinEditor.ValueChanging += new ValueChangingEventHandler(this.MultiplayMaxValueChanging);
+            this.SecondaryLevelTrackBar.ValueChanged += new EventHandler(this.SecondaryLevelValueChanged);
             this.NameTextBox.TextChanged += new EventHandler(this.NameTextChanged);
             this.ClassDropDown.SelectedIndexChanged += new PositionChangedEventHandler(this.ClassSelectionChanged);
-            this.SlotDropDown.SelectedIndexChanged += new PositionChangedEventHandler(this.GenderSelectionChanged);
-            this.ActionButton1.Click += new EventHandler(this.OnStatSpinEditor1ValueChanged);
-            this.ActionButton2.Click += new EventHandler(this.OnStatSpinEditor2ValueChanged);
-            this.ActionButton3.Click += new EventHandler(this.OnStatSpinEditor3ValueChanged);
-            this.ActionButton4.Click += new EventHandler(this.OnStatSpinEditor4ValueChanged);
-            this.ActionButton5.Click += new EventHandler(this.OnStatSpinEditor5ValueChanged);
-            this.ActionButton6.Click += new EventHandler(this.OnStatSpinEditor6ValueChanged);
-            this.ActionButton7.Click += new EventHandler(this.OnStatSpinEditor7ValueChanged);
-            this.ActionButton8.Click += new EventHandler(this.OnStatSpinEditor8ValueChanged);
-            this.ActionButton9.Click += new EventHandler(this.OnStatSpinEditor9ValueChanged);
-            this.ActionButton10.Click += new EventHandler(this.OnLevelSpinEditorValueChanged);
-            this.ExtraButton1.Click += new EventHandler(this.OnStatSpinEditor11ValueChanged);
-            this.ExtraButton2.Click += new EventHandler(this.OnStatSpinEditor12ValueChanged);
-            this.ActionButton11.Click += new EventHandler(this.ActionButtonClick);
+            this.SexDropDown.SelectedIndexChanged += new PositionChangedEventHandler(this.GenderSelectionChanged);
+            this.ActionButton1.Click += new EventHandler(this.MaxVigor_Click);
+            this.ActionButton2.Click += new EventHandler(this.MaxEndurance_Click);
+            this.ActionButton3.Click += new EventHandler(this.MaxVitality_Click);
+            this.ActionButton4.Click += new EventHandler(this.MaxAttunement_Click);
+            this.ActionButton5.Click += new EventHandler(this.MaxStrength_Click);
+            this.ActionButton6.Click += new EventHandler(this.MaxDexterity_Click);
+            this.ActionButton7.Click += new EventHandler(this.MaxAdaptability_Click);
+            this.ActionButton8.Click += new EventHandler(this.MaxIntelligence_Click);
+            this.ActionButton9.Click += new EventHandler(this.MaxFaith_Click);
+            this.ActionButton10.Click += new EventHandler(this.MaxMultiplayMax_Click);
+            this.ExtraButton1.Click += new EventHandler(this.MaxPlayTime_Click);
+            this.ExtraButton2.Click += new EventHandler(this.MaxSouls_Click);
+            this.ExpansionButton.Click += new EventHandler(this.ExpansionButton_Click);
 
             this.Controls.Add(this.StatPanel);
             this.Controls.Add(this.HeaderLabel);

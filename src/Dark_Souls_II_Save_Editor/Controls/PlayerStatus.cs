@@ -44,29 +44,29 @@ namespace Dark_Souls_II_Save_Editor.Controls
         private RadLabel InfoLabel9;
         private RadTextBox NameTextBox;
         private RadLabel InfoLabel10;
-        private RadDropDownList SlotDropDown;
+        private RadDropDownList SexDropDown;
         private RadLabel InfoLabel11;
-        private RadTrackBar LevelTrackBar;
-        private RadSpinEditor LevelSpinEditor;
+        private RadTrackBar SecondaryLevelTrackBar;
+        private RadSpinEditor MultiplayMaxSpinEditor;
         private RadButton ActionButton10;
         private RadLabel InfoLabel12;
         private RadPanel StatPanel;
         private RadLabel InfoLabel13;
         private RadLabel InfoLabel14;
         private RadLabel InfoLabel15;
-        private RadButton ActionButton11;
-        internal RadSpinEditor StatSpinEditor1;
-        internal RadSpinEditor StatSpinEditor2;
-        internal RadSpinEditor StatSpinEditor3;
-        internal RadSpinEditor StatSpinEditor4;
-        internal RadSpinEditor FirstSpinEditor;
-        internal RadSpinEditor SecondSpinEditor;
-        internal RadSpinEditor StatSpinEditor7;
-        internal RadSpinEditor FourthSpinEditor;
-        internal RadSpinEditor FifthSpinEditor;
-        internal RadSpinEditor SixthSpinEditor;
-        internal RadSpinEditor SeventhSpinEditor;
-        internal RadSpinEditor EighthSpinEditor;
+        private RadButton ExpansionButton;
+        internal RadSpinEditor VigorSpinEditor;
+        internal RadSpinEditor EnduranceSpinEditor;
+        internal RadSpinEditor VitalitySpinEditor;
+        internal RadSpinEditor AttunementSpinEditor;
+        internal RadSpinEditor StrengthSpinEditor;
+        internal RadSpinEditor DexteritySpinEditor;
+        internal RadSpinEditor AdaptabilitySpinEditor;
+        internal RadSpinEditor IntelligenceSpinEditor;
+        internal RadSpinEditor FaithSpinEditor;
+        internal RadSpinEditor SoulLevelSpinEditor;
+        internal RadSpinEditor PlayTimeSpinEditor;
+        internal RadSpinEditor SoulsSpinEditor;
         internal RadButton ExtraButton1;
         internal RadButton ExtraButton2;
 
@@ -87,8 +87,8 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 this.ClassDropDown.Items.Add(Enum.GetName(typeof(SaveSlot.Class), c));
             }
 
-            this.SlotDropDown.Items.Add(StringTable.ReadString(36122));
-            this.SlotDropDown.Items.Add(StringTable.ReadString(36131));
+            this.SexDropDown.Items.Add(StringTable.ReadString(36122));
+            this.SexDropDown.Items.Add(StringTable.ReadString(36131));
         }
 
         public SaveSlot UsedSlot { get; private set; }
@@ -113,29 +113,29 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 // Built before any editor is set, and handed this control.
                 this.Legit = new LegitStats(slot, this);
 
-                this.SetValue(this.EighthSpinEditor, Convert.ToDecimal(slot.SoulsTotal));
+                this.SetValue(this.SoulsSpinEditor, Convert.ToDecimal(slot.SoulsTotal));
 
-                this.SetValue(this.SixthSpinEditor, Convert.ToDecimal(slot.BaseLevel));
+                this.SetValue(this.SoulLevelSpinEditor, Convert.ToDecimal(slot.BaseLevel));
 
-                this.SetValue(this.SeventhSpinEditor, Convert.ToDecimal(slot.PlayTimeSeconds));
+                this.SetValue(this.PlayTimeSpinEditor, Convert.ToDecimal(slot.PlayTimeSeconds));
 
-                this.SetValue(this.StatSpinEditor1, Convert.ToDecimal(slot.Vigor));
+                this.SetValue(this.VigorSpinEditor, Convert.ToDecimal(slot.Vigor));
 
-                this.SetValue(this.StatSpinEditor2, Convert.ToDecimal(slot.Endurance));
+                this.SetValue(this.EnduranceSpinEditor, Convert.ToDecimal(slot.Endurance));
 
-                this.SetValue(this.StatSpinEditor3, Convert.ToDecimal(slot.Vitality));
+                this.SetValue(this.VitalitySpinEditor, Convert.ToDecimal(slot.Vitality));
 
-                this.SetValue(this.StatSpinEditor4, Convert.ToDecimal(slot.Attunement));
+                this.SetValue(this.AttunementSpinEditor, Convert.ToDecimal(slot.Attunement));
 
-                this.SetValue(this.FirstSpinEditor, Convert.ToDecimal(slot.Strength));
+                this.SetValue(this.StrengthSpinEditor, Convert.ToDecimal(slot.Strength));
 
-                this.SetValue(this.SecondSpinEditor, Convert.ToDecimal(slot.Dexterity));
+                this.SetValue(this.DexteritySpinEditor, Convert.ToDecimal(slot.Dexterity));
 
-                this.SetValue(this.StatSpinEditor7, Convert.ToDecimal(slot.Adaptability));
+                this.SetValue(this.AdaptabilitySpinEditor, Convert.ToDecimal(slot.Adaptability));
 
-                this.SetValue(this.FourthSpinEditor, Convert.ToDecimal(slot.Intelligence));
+                this.SetValue(this.IntelligenceSpinEditor, Convert.ToDecimal(slot.Intelligence));
 
-                this.SetValue(this.FifthSpinEditor, Convert.ToDecimal(slot.Faith));
+                this.SetValue(this.FaithSpinEditor, Convert.ToDecimal(slot.Faith));
 
                 this.NameTextBox.Text = slot.PlayerName;
 
@@ -155,15 +155,15 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                 // The dropdown holds exactly the two entries added in the constructor, so valid
                 // indexes are 0 and 1.
-                this.SlotDropDown.SelectedIndex = (sbyte)slot.Sex;
+                this.SexDropDown.SelectedIndex = (sbyte)slot.Sex;
 
                 // The track bar takes a float, so this clamps by hand, the same way SetValue
                 // clamps the decimal editors.
-                this.LevelTrackBar.Value = ((float)slot.SecondaryLevel > this.LevelTrackBar.Maximum)
-                    ? this.LevelTrackBar.Maximum
+                this.SecondaryLevelTrackBar.Value = ((float)slot.SecondaryLevel > this.SecondaryLevelTrackBar.Maximum)
+                    ? this.SecondaryLevelTrackBar.Maximum
                     : (float)slot.SecondaryLevel;
 
-                this.SetValue(this.LevelSpinEditor, Convert.ToDecimal(slot.MultiplayMax));
+                this.SetValue(this.MultiplayMaxSpinEditor, Convert.ToDecimal(slot.MultiplayMax));
 
                 // Stored last. While UsedSlot is null, the handlers below return early, so filling
                 // the editors for any slot neither pins them to their maximum nor writes
@@ -179,123 +179,122 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// <summary>
         /// Once a slot is loaded, this editor's Max button pins it to its Maximum.
         /// </summary>
-        private void OnStatSpinEditor1ValueChanged(object sender, EventArgs e)
+        private void MaxVigor_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.StatSpinEditor1.Value = this.StatSpinEditor1.Maximum;
+            this.VigorSpinEditor.Value = this.VigorSpinEditor.Maximum;
         }
 
-        private void OnStatSpinEditor2ValueChanged(object sender, EventArgs e)
+        private void MaxEndurance_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.StatSpinEditor2.Value = this.StatSpinEditor2.Maximum;
+            this.EnduranceSpinEditor.Value = this.EnduranceSpinEditor.Maximum;
         }
 
-        private void OnStatSpinEditor3ValueChanged(object sender, EventArgs e)
+        private void MaxVitality_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.StatSpinEditor3.Value = this.StatSpinEditor3.Maximum;
+            this.VitalitySpinEditor.Value = this.VitalitySpinEditor.Maximum;
         }
 
-        private void OnStatSpinEditor4ValueChanged(object sender, EventArgs e)
+        private void MaxAttunement_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.StatSpinEditor4.Value = this.StatSpinEditor4.Maximum;
-        }
-
-        /// <summary>
-        /// Despite the handler number, this one drives FirstSpinEditor, which is loaded from
-        /// Strength.
-        /// </summary>
-        private void OnStatSpinEditor5ValueChanged(object sender, EventArgs e)
-        {
-            if (this.UsedSlot == null) { return; }
-            this.FirstSpinEditor.Value = this.FirstSpinEditor.Maximum;
+            this.AttunementSpinEditor.Value = this.AttunementSpinEditor.Maximum;
         }
 
         /// <summary>
-        /// Drives SecondSpinEditor, which is loaded from Dexterity.
+        /// Drives StrengthSpinEditor, which is loaded from Strength.
         /// </summary>
-        private void OnStatSpinEditor6ValueChanged(object sender, EventArgs e)
+        private void MaxStrength_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.SecondSpinEditor.Value = this.SecondSpinEditor.Maximum;
-        }
-
-        private void OnStatSpinEditor7ValueChanged(object sender, EventArgs e)
-        {
-            if (this.UsedSlot == null) { return; }
-            this.StatSpinEditor7.Value = this.StatSpinEditor7.Maximum;
+            this.StrengthSpinEditor.Value = this.StrengthSpinEditor.Maximum;
         }
 
         /// <summary>
-        /// Drives FourthSpinEditor, which is loaded from Intelligence.
+        /// Drives DexteritySpinEditor, which is loaded from Dexterity.
         /// </summary>
-        private void OnStatSpinEditor8ValueChanged(object sender, EventArgs e)
+        private void MaxDexterity_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.FourthSpinEditor.Value = this.FourthSpinEditor.Maximum;
+            this.DexteritySpinEditor.Value = this.DexteritySpinEditor.Maximum;
+        }
+
+        private void MaxAdaptability_Click(object sender, EventArgs e)
+        {
+            if (this.UsedSlot == null) { return; }
+            this.AdaptabilitySpinEditor.Value = this.AdaptabilitySpinEditor.Maximum;
         }
 
         /// <summary>
-        /// Drives FifthSpinEditor, which is loaded from Faith.
+        /// Drives IntelligenceSpinEditor, which is loaded from Intelligence.
         /// </summary>
-        private void OnStatSpinEditor9ValueChanged(object sender, EventArgs e)
+        private void MaxIntelligence_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.FifthSpinEditor.Value = this.FifthSpinEditor.Maximum;
-        }
-
-        private void OnLevelSpinEditorValueChanged(object sender, EventArgs e)
-        {
-            if (this.UsedSlot == null) { return; }
-            this.LevelSpinEditor.Value = this.LevelSpinEditor.Maximum;
+            this.IntelligenceSpinEditor.Value = this.IntelligenceSpinEditor.Maximum;
         }
 
         /// <summary>
-        /// Drives EighthSpinEditor, which is loaded from SoulsTotal.
+        /// Drives FaithSpinEditor, which is loaded from Faith.
         /// </summary>
-        private void OnStatSpinEditor12ValueChanged(object sender, EventArgs e)
+        private void MaxFaith_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.EighthSpinEditor.Value = this.EighthSpinEditor.Maximum;
+            this.FaithSpinEditor.Value = this.FaithSpinEditor.Maximum;
+        }
+
+        private void MaxMultiplayMax_Click(object sender, EventArgs e)
+        {
+            if (this.UsedSlot == null) { return; }
+            this.MultiplayMaxSpinEditor.Value = this.MultiplayMaxSpinEditor.Maximum;
         }
 
         /// <summary>
-        /// Drives SeventhSpinEditor, which is loaded from PlayTimeSeconds.
+        /// Drives SoulsSpinEditor, which is loaded from SoulsTotal.
         /// </summary>
-        private void OnStatSpinEditor11ValueChanged(object sender, EventArgs e)
+        private void MaxSouls_Click(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.SeventhSpinEditor.Value = this.SeventhSpinEditor.Maximum;
+            this.SoulsSpinEditor.Value = this.SoulsSpinEditor.Maximum;
+        }
+
+        /// <summary>
+        /// Drives PlayTimeSpinEditor, which is loaded from PlayTimeSeconds.
+        /// </summary>
+        private void MaxPlayTime_Click(object sender, EventArgs e)
+        {
+            if (this.UsedSlot == null) { return; }
+            this.PlayTimeSpinEditor.Value = this.PlayTimeSpinEditor.Maximum;
         }
 
         /// <summary>
         /// Writes the editor value back into the loaded slot. Convert.ToInt32 on a decimal rounds
         /// half to even, so 2.5 becomes 2 and 3.5 becomes 4.
         /// </summary>
-        private void StoreStat1Changed(object sender, EventArgs e)
+        private void VigorValueChanged(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.UsedSlot.Vigor = Convert.ToInt32(this.StatSpinEditor1.Value);
+            this.UsedSlot.Vigor = Convert.ToInt32(this.VigorSpinEditor.Value);
         }
 
-        private void StoreStat2Changed(object sender, EventArgs e)
+        private void EnduranceValueChanged(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.UsedSlot.Endurance = Convert.ToInt32(this.StatSpinEditor2.Value);
+            this.UsedSlot.Endurance = Convert.ToInt32(this.EnduranceSpinEditor.Value);
         }
 
-        private void StoreStat3Changed(object sender, EventArgs e)
+        private void VitalityValueChanged(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.UsedSlot.Vitality = Convert.ToInt32(this.StatSpinEditor3.Value);
+            this.UsedSlot.Vitality = Convert.ToInt32(this.VitalitySpinEditor.Value);
         }
 
-        private void StoreStat4Changed(object sender, EventArgs e)
+        private void AttunementValueChanged(object sender, EventArgs e)
         {
             if (this.UsedSlot == null) { return; }
-            this.UsedSlot.Attunement = Convert.ToInt32(this.StatSpinEditor4.Value);
+            this.UsedSlot.Attunement = Convert.ToInt32(this.AttunementSpinEditor.Value);
         }
     }
 }
