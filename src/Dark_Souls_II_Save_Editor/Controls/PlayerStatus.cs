@@ -159,9 +159,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
                 // The track bar takes a float, so this clamps by hand, the same way SetValue
                 // clamps the decimal editors.
-                this.SecondaryLevelTrackBar.Value = ((float)slot.SecondaryLevel > this.SecondaryLevelTrackBar.Maximum)
+                this.SecondaryLevelTrackBar.Value = (slot.SecondaryLevel > this.SecondaryLevelTrackBar.Maximum)
                     ? this.SecondaryLevelTrackBar.Maximum
-                    : (float)slot.SecondaryLevel;
+                    : slot.SecondaryLevel;
 
                 this.SetValue(this.MultiplayMaxSpinEditor, Convert.ToDecimal(slot.MultiplayMax));
 
