@@ -123,9 +123,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
         private void ExpansionButton_Click(object sender, EventArgs e)
         {
-            bool result = this.ExpansionButton.Text.Trim() == "Unlock Expansion";
+            bool unlocking = this.ExpansionButton.Text.Trim() == "Unlock Expansion";
 
-            if (!result)
+            if (!unlocking)
             {
                 this.ExpansionButton.Text = "Unlock Expansion";
                 this.ExpansionButton.Image = global::Dark_Souls_II_Save_Editor.Properties.Resources.signature;
@@ -137,7 +137,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
 
             if (refreshAfterTabEventsAreLoaded != null)
-                refreshAfterTabEventsAreLoaded(result == true);
+                refreshAfterTabEventsAreLoaded(unlocking == true);
         }
 
         protected override void Dispose(bool disposing)

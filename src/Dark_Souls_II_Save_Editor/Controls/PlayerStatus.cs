@@ -81,10 +81,10 @@ namespace Dark_Souls_II_Save_Editor.Controls
 
             // Items are enum names in declaration order; SetSlot selects the class by matching on
             // these names, so the list text must stay the plain enum name.
-            foreach (object c in
+            foreach (object startClass in
                 Enum.GetValues(typeof(SaveSlot.Class)))
             {
-                this.ClassDropDown.Items.Add(Enum.GetName(typeof(SaveSlot.Class), c));
+                this.ClassDropDown.Items.Add(Enum.GetName(typeof(SaveSlot.Class), startClass));
             }
 
             this.SexDropDown.Items.Add(StringTable.ReadString(36122));
@@ -140,15 +140,15 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 this.NameTextBox.Text = slot.PlayerName;
 
                 // select class
-                foreach (RadListDataItem c in this.ClassDropDown.Items)
+                foreach (RadListDataItem item in this.ClassDropDown.Items)
                 {
                     // Compares against the enum name so it lines up with the text added in the
                     // constructor; the loop stops at the first match.
-                    if (c.Text == Enum.GetName(typeof(SaveSlot.Class), slot.StartClass))
+                    if (item.Text == Enum.GetName(typeof(SaveSlot.Class), slot.StartClass))
                     {
                         // The matching item is selected only when the resource value read here is
                         // nonzero.
-                        c.Selected = ResourceReader.ReadInt32(43064) != 0;
+                        item.Selected = ResourceReader.ReadInt32(43064) != 0;
                         break;
                     }
                 }
