@@ -48,9 +48,9 @@ namespace Dark_Souls_II_Save_Editor.Tools
         /// <summary>
         /// Marks the item a slot held before a new choice as equipped or not.
         /// </summary>
-        public void PresetEquipmentUI(ItemEntry entry, bool value)
+        public void PresetEquipmentUI(ItemEntry entry, bool equipped)
         {
-            entry.Equipped = value;
+            entry.Equipped = equipped;
         }
 
         public class Host

@@ -18,9 +18,9 @@ namespace Dark_Souls_II_Save_Editor.Tools
         /// <summary>
         /// The given name, unless it is the text that stands for no name; then as above.
         /// </summary>
-        public string Item_Name(ItemEntry entry, string text, string name)
+        public string Item_Name(ItemEntry entry, string noName, string name)
         {
-            return name == text ? Item_Name(entry) : name;
+            return name == noName ? Item_Name(entry) : name;
         }
     }
 }

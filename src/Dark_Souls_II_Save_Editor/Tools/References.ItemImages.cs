@@ -13,9 +13,9 @@ namespace Dark_Souls_II_Save_Editor.Tools
             /// <summary>
             /// The item's icon; see ImageUtilities.ImageFromBytes.
             /// </summary>
-            public Image Lookup(ItemEntry entry, bool value)
+            public Image Lookup(ItemEntry entry, bool orDefault)
             {
-                return ImageUtilities.ImageFromBytes(entry, value);
+                return ImageUtilities.ImageFromBytes(entry, orDefault);
             }
         }
     }
