@@ -36,11 +36,11 @@ namespace Dark_Souls_II_Save_Editor.Controls
         {
             // Without an item cache the call does nothing, leaving MainInstance and the type list
             // as they were.
-            if (file.itemCache == null)
+            if (file.ItemTypes == null)
                 return;
             MainInstance = file;
             this.cboItemType.Items.Clear();
-            foreach (var type in MainInstance.itemCache)
+            foreach (var type in MainInstance.ItemTypes)
             {
                 // && binds tighter than ||, so this skips every category from CATEGORY_ARROWS up,
                 // the inclusive range CATEGORY_SOULS to CATEGORY_RESTOREFP, and
@@ -157,7 +157,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
                     // The stored category is the selected type's category plus 4, so a type with
                     // Category 12 yields 16, and the type lookup below uses that shifted value.
                     item.Category = (cboItemType.SelectedItem.Value as ItemTypeInstance).Category + 4;
-                    item.TypeInstance = ItemTypeInstance.FromCategory(MainInstance.itemCache, item.Category);
+                    item.TypeInstance = ItemTypeInstance.FromCategory(MainInstance.ItemTypes, item.Category);
                     item.ImageStream = new MemoryStream();
                     picItemIcon.Image.GetThumbnailImage(48, 48, null, IntPtr.Zero).Save(item.ImageStream, ImageFormat.Png);
                     OnItemAdded(item);

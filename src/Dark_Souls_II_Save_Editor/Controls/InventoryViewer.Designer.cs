@@ -51,9 +51,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
 			{
 				currentSave = value;
 				TypeDropDown.Items.Clear();
-				foreach ( ItemTypeInstance type in value.itemCache )
+				foreach ( ItemTypeInstance type in value.ItemTypes )
 					TypeDropDown.Items.Add( new RadListDataItem( type.Type.ToString(), type ) );
-				if ( value.itemCache.Length > 0 )
+				if ( value.ItemTypes.Length > 0 )
 					TypeDropDown.SelectedIndex = 0;
 			}
 		}

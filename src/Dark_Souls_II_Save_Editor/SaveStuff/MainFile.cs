@@ -72,7 +72,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
 
         public ItemDatabase Database { get; private set; }
 
-        public ItemTypeInstance[] itemCache { get; private set; }
+        public ItemTypeInstance[] ItemTypes { get; private set; }
 
         public bool HasChanges
         {
@@ -119,7 +119,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
                     TypeOfItemInstance = (ItemTypeInstance.InstanceEntryType)Enum.Parse(typeof(ItemTypeInstance.InstanceEntryType), f[4])
                 });
             }
-            itemCache = types.ToArray();
+            ItemTypes = types.ToArray();
 
             Report("Reading the item database", 25, 1, 3);
             List<ItemEntry> items = new List<ItemEntry>();
@@ -134,7 +134,7 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
                     MaxCount = int.Parse(f[4]),
                     Index = (uint)items.Count
                 };
-                item.TypeInstance = ItemTypeInstance.FromCategory(itemCache, item.Category);
+                item.TypeInstance = ItemTypeInstance.FromCategory(ItemTypes, item.Category);
                 if (f[5].Length > 0)
                 {
                     item.ImageStream = new MemoryStream(Convert.FromBase64String(f[5]));
