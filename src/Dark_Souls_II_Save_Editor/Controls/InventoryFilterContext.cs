@@ -14,7 +14,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// <summary>
         /// An item whose ID is in the type's range, both ends inclusive.
         /// </summary>
-        public bool MatchesPrimaryRange(ItemEntry entry)
+        public bool MatchesIdRange(ItemEntry entry)
         {
             return entry.ID >= ItemType.StartID && entry.ID <= ItemType.EndID;
         }
@@ -22,7 +22,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
         /// <summary>
         /// An item whose category is the type's.
         /// </summary>
-        public bool MatchesSecondaryRange(ItemEntry entry)
+        public bool MatchesCategory(ItemEntry entry)
         {
             return entry.Category == ItemType.Category;
         }

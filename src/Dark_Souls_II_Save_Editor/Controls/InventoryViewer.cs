@@ -28,7 +28,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 ItemEntry[] actualItems =
                     CurrentSave.Character.Inventory.Items.
-                    Where(filterContext.MatchesPrimaryRange).ToArray();
+                    Where(filterContext.MatchesIdRange).ToArray();
                 // The label counts the whole inventory, not just this category. With 120 items and
                 // 15 in range it reads 120, while the add caption below reads 15.
                 CountLabel.Text = string.Concat(StringTable.ReadString(5798), CurrentSave.Character.Inventory.Items.Length, StringTable.ReadString(5853));
@@ -76,9 +76,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
 
             // Two counts are shown: every database entry belonging to this viewer, and the subset
-            // in the secondary range that fills the list.
+            // in the type's category that fills the list.
             ItemEntry[] viewerItems = CurrentSave.Database.Items.Where(BelongsToViewer).ToArray();
-            ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesSecondaryRange).ToArray();
+            ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesCategory).ToArray();
             FilteredCountLabel.Text = string.Concat(new object[]
             {
                 IsStorageView ? StringTable.ReadString(5923) : StringTable.ReadString(5904),
