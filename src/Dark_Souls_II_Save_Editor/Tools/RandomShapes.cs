@@ -24,11 +24,11 @@ namespace Dark_Souls_II_Save_Editor.Tools
 
             internal PathShape(int width, int height)
             {
-                int d = System.Math.Max(2, System.Math.Min(width, height) / 4);
-                Path.AddArc(0, 0, d, d, 180, 90);
-                Path.AddArc(width - d, 0, d, d, 270, 90);
-                Path.AddArc(width - d, height - d, d, d, 0, 90);
-                Path.AddArc(0, height - d, d, d, 90, 90);
+                int diameter = System.Math.Max(2, System.Math.Min(width, height) / 4);
+                Path.AddArc(0, 0, diameter, diameter, 180, 90);
+                Path.AddArc(width - diameter, 0, diameter, diameter, 270, 90);
+                Path.AddArc(width - diameter, height - diameter, diameter, diameter, 0, 90);
+                Path.AddArc(0, height - diameter, diameter, diameter, 90, 90);
                 Path.CloseFigure();
             }
         }
