@@ -108,36 +108,36 @@ namespace Dark_Souls_II_Save_Editor.SaveStuff
         {
             Report("Reading the item types", 0, 0, 3);
             List<ItemTypeInstance> types = new List<ItemTypeInstance>();
-            foreach (string[] f in ReadTable(resourceFile2))
+            foreach (string[] fields in ReadTable(resourceFile2))
             {
                 types.Add(new ItemTypeInstance
                 {
-                    Type = (ItemType)Enum.Parse(typeof(ItemType), f[0]),
-                    StartID = uint.Parse(f[1]),
-                    EndID = uint.Parse(f[2]),
-                    Category = uint.Parse(f[3]),
-                    TypeOfItemInstance = (ItemTypeInstance.InstanceEntryType)Enum.Parse(typeof(ItemTypeInstance.InstanceEntryType), f[4])
+                    Type = (ItemType)Enum.Parse(typeof(ItemType), fields[0]),
+                    StartID = uint.Parse(fields[1]),
+                    EndID = uint.Parse(fields[2]),
+                    Category = uint.Parse(fields[3]),
+                    TypeOfItemInstance = (ItemTypeInstance.InstanceEntryType)Enum.Parse(typeof(ItemTypeInstance.InstanceEntryType), fields[4])
                 });
             }
             ItemTypes = types.ToArray();
 
             Report("Reading the item database", 25, 1, 3);
             List<ItemEntry> items = new List<ItemEntry>();
-            foreach (string[] f in ReadTable(resourceFile1))
+            foreach (string[] fields in ReadTable(resourceFile1))
             {
                 ItemEntry item = new ItemEntry
                 {
-                    ID = uint.Parse(f[0]),
-                    Name = f[1],
-                    ItemDescription = f[2],
-                    Category = uint.Parse(f[3]),
-                    MaxCount = int.Parse(f[4]),
+                    ID = uint.Parse(fields[0]),
+                    Name = fields[1],
+                    ItemDescription = fields[2],
+                    Category = uint.Parse(fields[3]),
+                    MaxCount = int.Parse(fields[4]),
                     Index = (uint)items.Count
                 };
                 item.TypeInstance = ItemTypeInstance.FromCategory(ItemTypes, item.Category);
-                if (f[5].Length > 0)
+                if (fields[5].Length > 0)
                 {
-                    item.ImageStream = new MemoryStream(Convert.FromBase64String(f[5]));
+                    item.ImageStream = new MemoryStream(Convert.FromBase64String(fields[5]));
                 }
                 items.Add(item);
             }
