@@ -166,23 +166,23 @@ namespace Dark_Souls_II_Save_Editor.Controls
         {
             this.HeaderLabel = new RadLabel();
             this.StatPanel = new RadPanel();
-            this.SlotLabel = new RadLabel();
+            this.MultiplayMaxLabel = new RadLabel();
             this.NameLabel = new RadLabel();
-            this.InfoLabel1 = new RadLabel();
-            this.InfoLabel2 = new RadLabel();
-            this.InfoLabel3 = new RadLabel();
-            this.InfoLabel4 = new RadLabel();
-            this.InfoLabel5 = new RadLabel();
-            this.InfoLabel6 = new RadLabel();
-            this.InfoLabel7 = new RadLabel();
-            this.InfoLabel8 = new RadLabel();
-            this.InfoLabel9 = new RadLabel();
-            this.InfoLabel10 = new RadLabel();
-            this.InfoLabel11 = new RadLabel();
-            this.InfoLabel12 = new RadLabel();
-            this.InfoLabel13 = new RadLabel();
-            this.InfoLabel14 = new RadLabel();
-            this.InfoLabel15 = new RadLabel();
+            this.VigorLabel = new RadLabel();
+            this.EnduranceLabel = new RadLabel();
+            this.VitalityLabel = new RadLabel();
+            this.AttunementLabel = new RadLabel();
+            this.StrengthLabel = new RadLabel();
+            this.DexterityLabel = new RadLabel();
+            this.AdaptabilityLabel = new RadLabel();
+            this.ClassLabel = new RadLabel();
+            this.IntelligenceLabel = new RadLabel();
+            this.SexLabel = new RadLabel();
+            this.SecondaryLevelLabel = new RadLabel();
+            this.SoulLevelLabel = new RadLabel();
+            this.FaithLabel = new RadLabel();
+            this.PlayTimeLabel = new RadLabel();
+            this.SoulsLabel = new RadLabel();
             this.NameTextBox = new RadTextBox();
             this.ClassDropDown = new RadDropDownList();
             this.SexDropDown = new RadDropDownList();
@@ -200,18 +200,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.SoulLevelSpinEditor = new RadSpinEditor();
             this.PlayTimeSpinEditor = new RadSpinEditor();
             this.SoulsSpinEditor = new RadSpinEditor();
-            this.ActionButton1 = new RadButton();
-            this.ActionButton2 = new RadButton();
-            this.ActionButton3 = new RadButton();
-            this.ActionButton4 = new RadButton();
-            this.ActionButton5 = new RadButton();
-            this.ActionButton6 = new RadButton();
-            this.ActionButton7 = new RadButton();
-            this.ActionButton8 = new RadButton();
-            this.ActionButton9 = new RadButton();
-            this.ActionButton10 = new RadButton();
-            this.ExtraButton1 = new RadButton();
-            this.ExtraButton2 = new RadButton();
+            this.VigorMaxButton = new RadButton();
+            this.EnduranceMaxButton = new RadButton();
+            this.VitalityMaxButton = new RadButton();
+            this.AttunementMaxButton = new RadButton();
+            this.StrengthMaxButton = new RadButton();
+            this.DexterityMaxButton = new RadButton();
+            this.AdaptabilityMaxButton = new RadButton();
+            this.IntelligenceMaxButton = new RadButton();
+            this.FaithMaxButton = new RadButton();
+            this.MultiplayMaxMaxButton = new RadButton();
+            this.PlayTimeMaxButton = new RadButton();
+            this.SoulsMaxButton = new RadButton();
             this.ExpansionButton = new RadButton();
             this.CommandButton1 = new CommandBarButton();
             this.CommandButton2 = new CommandBarButton();
@@ -224,22 +224,22 @@ namespace Dark_Souls_II_Save_Editor.Controls
             Control[][] rows =
             {
                 new Control[] { this.NameLabel, this.NameTextBox },
-                new Control[] { this.InfoLabel8, this.ClassDropDown },
-                new Control[] { this.InfoLabel10, this.SexDropDown },
-                new Control[] { this.InfoLabel1, this.VigorSpinEditor, this.ActionButton1 },
-                new Control[] { this.InfoLabel2, this.EnduranceSpinEditor, this.ActionButton2 },
-                new Control[] { this.InfoLabel3, this.VitalitySpinEditor, this.ActionButton3 },
-                new Control[] { this.InfoLabel4, this.AttunementSpinEditor, this.ActionButton4 },
-                new Control[] { this.InfoLabel5, this.StrengthSpinEditor, this.ActionButton5 },
-                new Control[] { this.InfoLabel6, this.DexteritySpinEditor, this.ActionButton6 },
-                new Control[] { this.InfoLabel7, this.AdaptabilitySpinEditor, this.ActionButton7 },
-                new Control[] { this.InfoLabel9, this.IntelligenceSpinEditor, this.ActionButton8 },
-                new Control[] { this.InfoLabel13, this.FaithSpinEditor, this.ActionButton9 },
-                new Control[] { this.InfoLabel12, this.SoulLevelSpinEditor },
-                new Control[] { this.InfoLabel14, this.PlayTimeSpinEditor, this.ExtraButton1 },
-                new Control[] { this.InfoLabel15, this.SoulsSpinEditor, this.ExtraButton2 },
-                new Control[] { this.InfoLabel11, this.SecondaryLevelTrackBar },
-                new Control[] { this.SlotLabel, this.MultiplayMaxSpinEditor, this.ActionButton10 },
+                new Control[] { this.ClassLabel, this.ClassDropDown },
+                new Control[] { this.SexLabel, this.SexDropDown },
+                new Control[] { this.VigorLabel, this.VigorSpinEditor, this.VigorMaxButton },
+                new Control[] { this.EnduranceLabel, this.EnduranceSpinEditor, this.EnduranceMaxButton },
+                new Control[] { this.VitalityLabel, this.VitalitySpinEditor, this.VitalityMaxButton },
+                new Control[] { this.AttunementLabel, this.AttunementSpinEditor, this.AttunementMaxButton },
+                new Control[] { this.StrengthLabel, this.StrengthSpinEditor, this.StrengthMaxButton },
+                new Control[] { this.DexterityLabel, this.DexteritySpinEditor, this.DexterityMaxButton },
+                new Control[] { this.AdaptabilityLabel, this.AdaptabilitySpinEditor, this.AdaptabilityMaxButton },
+                new Control[] { this.IntelligenceLabel, this.IntelligenceSpinEditor, this.IntelligenceMaxButton },
+                new Control[] { this.FaithLabel, this.FaithSpinEditor, this.FaithMaxButton },
+                new Control[] { this.SoulLevelLabel, this.SoulLevelSpinEditor },
+                new Control[] { this.PlayTimeLabel, this.PlayTimeSpinEditor, this.PlayTimeMaxButton },
+                new Control[] { this.SoulsLabel, this.SoulsSpinEditor, this.SoulsMaxButton },
+                new Control[] { this.SecondaryLevelLabel, this.SecondaryLevelTrackBar },
+                new Control[] { this.MultiplayMaxLabel, this.MultiplayMaxSpinEditor, this.MultiplayMaxMaxButton },
                 new Control[] { this.ExpansionButton },
             };
             string[] captions = { "Name", "Class", "Sex", "Vigor", "Endurance", "Vitality", "Attunement", "Strength", "Dexterity", "Adaptability", "Intelligence", "Faith", "Soul Level", "Play Time (s)", "Souls", "Secondary Level", "Multiplayer Max" };
@@ -298,18 +298,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
             this.NameTextBox.TextChanged += new EventHandler(this.NameTextChanged);
             this.ClassDropDown.SelectedIndexChanged += new PositionChangedEventHandler(this.ClassSelectionChanged);
             this.SexDropDown.SelectedIndexChanged += new PositionChangedEventHandler(this.GenderSelectionChanged);
-            this.ActionButton1.Click += new EventHandler(this.MaxVigor_Click);
-            this.ActionButton2.Click += new EventHandler(this.MaxEndurance_Click);
-            this.ActionButton3.Click += new EventHandler(this.MaxVitality_Click);
-            this.ActionButton4.Click += new EventHandler(this.MaxAttunement_Click);
-            this.ActionButton5.Click += new EventHandler(this.MaxStrength_Click);
-            this.ActionButton6.Click += new EventHandler(this.MaxDexterity_Click);
-            this.ActionButton7.Click += new EventHandler(this.MaxAdaptability_Click);
-            this.ActionButton8.Click += new EventHandler(this.MaxIntelligence_Click);
-            this.ActionButton9.Click += new EventHandler(this.MaxFaith_Click);
-            this.ActionButton10.Click += new EventHandler(this.MaxMultiplayMax_Click);
-            this.ExtraButton1.Click += new EventHandler(this.MaxPlayTime_Click);
-            this.ExtraButton2.Click += new EventHandler(this.MaxSouls_Click);
+            this.VigorMaxButton.Click += new EventHandler(this.MaxVigor_Click);
+            this.EnduranceMaxButton.Click += new EventHandler(this.MaxEndurance_Click);
+            this.VitalityMaxButton.Click += new EventHandler(this.MaxVitality_Click);
+            this.AttunementMaxButton.Click += new EventHandler(this.MaxAttunement_Click);
+            this.StrengthMaxButton.Click += new EventHandler(this.MaxStrength_Click);
+            this.DexterityMaxButton.Click += new EventHandler(this.MaxDexterity_Click);
+            this.AdaptabilityMaxButton.Click += new EventHandler(this.MaxAdaptability_Click);
+            this.IntelligenceMaxButton.Click += new EventHandler(this.MaxIntelligence_Click);
+            this.FaithMaxButton.Click += new EventHandler(this.MaxFaith_Click);
+            this.MultiplayMaxMaxButton.Click += new EventHandler(this.MaxMultiplayMax_Click);
+            this.PlayTimeMaxButton.Click += new EventHandler(this.MaxPlayTime_Click);
+            this.SoulsMaxButton.Click += new EventHandler(this.MaxSouls_Click);
             this.ExpansionButton.Click += new EventHandler(this.ExpansionButton_Click);
 
             this.Controls.Add(this.StatPanel);
