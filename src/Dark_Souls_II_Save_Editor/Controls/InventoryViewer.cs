@@ -28,7 +28,7 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 ItemEntry[] actualItems =
                     CurrentSave.Character.Inventory.Items.
-                    Where(filterContext.MatchesPrimaryRange).ToArray();
+                    Where(filterContext.MatchesIdRange).ToArray();
                 // The label counts the whole inventory, not just this category. With 120 items and
                 // 15 in range it reads 120, while the add caption below reads 15.
                 CountLabel.Text = string.Concat(StringTable.ReadString(5798), CurrentSave.Character.Inventory.Items.Length, StringTable.ReadString(5853));
@@ -52,22 +52,22 @@ namespace Dark_Souls_II_Save_Editor.Controls
                 {
                     if (actualItems.Length > 0)
                     {
-                        foreach (ItemEntry t in actualItems)
+                        foreach (ItemEntry entry in actualItems)
                         {
-                            if (string.IsNullOrEmpty(filter) || filter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
+                            if (string.IsNullOrEmpty(filter) || filter == StringTable.ReadString(5881) || entry.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(filter.ToLower()))
                             {
-                                ListViewDataItem casteditem = new ListViewDataItem();
-                                casteditem.Text = t.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
-                                casteditem.TextAlignment = ContentAlignment.MiddleLeft;
+                                ListViewDataItem listItem = new ListViewDataItem();
+                                listItem.Text = entry.GetDisplayName(ResourceReader.ReadInt32(3992) != 0);
+                                listItem.TextAlignment = ContentAlignment.MiddleLeft;
                                 // Tag keeps the ItemEntry so a selected row maps back to its
                                 // entry; Value keeps the raw name.
-                                casteditem.Tag = t;
+                                listItem.Tag = entry;
                                 // Each row gets its own regular-style Font built from the
                                 // control's font.
-                                casteditem.Font = new Font(Font, FontStyle.Regular);
-                                casteditem.Value = t.Name;
-                                casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
-                                AvailableItemsList.Items.Add(casteditem);
+                                listItem.Font = new Font(Font, FontStyle.Regular);
+                                listItem.Value = entry.Name;
+                                listItem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                                AvailableItemsList.Items.Add(listItem);
                             }
                         }
                     }
@@ -76,9 +76,9 @@ namespace Dark_Souls_II_Save_Editor.Controls
             }
 
             // Two counts are shown: every database entry belonging to this viewer, and the subset
-            // in the secondary range that fills the list.
+            // in the type's category that fills the list.
             ItemEntry[] viewerItems = CurrentSave.Database.Items.Where(BelongsToViewer).ToArray();
-            ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesSecondaryRange).ToArray();
+            ItemEntry[] actualList = viewerItems.Where(filterContext.MatchesCategory).ToArray();
             FilteredCountLabel.Text = string.Concat(new object[]
             {
                 IsStorageView ? StringTable.ReadString(5923) : StringTable.ReadString(5904),
@@ -99,18 +99,18 @@ namespace Dark_Souls_II_Save_Editor.Controls
             {
                 if (actualList.Length > 0)
                 {
-                    foreach (ItemEntry t in actualList)
+                    foreach (ItemEntry entry in actualList)
                     {
-                        if (string.IsNullOrEmpty(listFilter) || listFilter == StringTable.ReadString(5881) || t.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
+                        if (string.IsNullOrEmpty(listFilter) || listFilter == StringTable.ReadString(5881) || entry.Name.ToLower().Replace(StringTable.ReadString(59), "").Contains(listFilter.ToLower()))
                         {
-                            ListViewDataItem casteditem = new ListViewDataItem();
-                            casteditem.Text = t.DisplayName;
-                            casteditem.TextAlignment = ContentAlignment.MiddleLeft;
-                            casteditem.Tag = t;
-                            casteditem.Font = new Font(Font, FontStyle.Regular);
-                            casteditem.Value = t.Name;
-                            casteditem.TextImageRelation = TextImageRelation.TextBeforeImage;
-                            ItemListView.Items.Add(casteditem);
+                            ListViewDataItem listItem = new ListViewDataItem();
+                            listItem.Text = entry.DisplayName;
+                            listItem.TextAlignment = ContentAlignment.MiddleLeft;
+                            listItem.Tag = entry;
+                            listItem.Font = new Font(Font, FontStyle.Regular);
+                            listItem.Value = entry.Name;
+                            listItem.TextImageRelation = TextImageRelation.TextBeforeImage;
+                            ItemListView.Items.Add(listItem);
                         }
                     }
                 }
