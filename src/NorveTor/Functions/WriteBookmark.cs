@@ -29,8 +29,7 @@ namespace NorveTor.Functions {
             if ((Disposed == true)) {
                 throw new Exception(StringTable.ReadString(26468));
             }
-            byte[] offsetBytes, lengthBytes;
-            byte[] countBytes = null;
+            byte[] offsetBytes, lengthBytes, countBytes;
             offsetBytes = General.UIntToByteArray(offset);
             lengthBytes = General.UIntToByteArray(length);
             countBytes = General.UIntToByteArray(count);
@@ -44,9 +43,6 @@ namespace NorveTor.Functions {
             byte[] entry = GenerateEntry(name, BitConverter.ToString(offsetBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31916), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(lengthBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31920), Convert.ToChar(StringTable.ReadString(26000))), BitConverter.ToString(countBytes).Replace(StringTable.ReadString(25987), "").PadLeft(ResourceReader.ReadInt32(31924), Convert.ToChar(StringTable.ReadString(26000))));
             EntryData.Write(entry, ResourceReader.ReadInt32(31928), entry.Length);
             Offset = (Offset + ((uint)(ResourceReader.ReadInt32(31932))));
-            offsetBytes = null;
-            lengthBytes = null;
-            countBytes = null;
         }
         
         public void Close() {

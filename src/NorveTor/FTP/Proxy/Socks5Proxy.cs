@@ -86,7 +86,7 @@ namespace NorveTor.FTP.Proxy {
             return request;
         }
         private byte GetAddressType(string host) {
-            System.Net.IPAddress address = null;
+            System.Net.IPAddress address;
             // A host that does not parse as an address gets its own type code and is sent by name.
             if (!System.Net.IPAddress.TryParse(host, out address)) {
                 return (byte)ResourceReader.ReadInt32(29292);
